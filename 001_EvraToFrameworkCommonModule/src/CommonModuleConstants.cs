@@ -876,14 +876,14 @@ namespace EvraTo.Framework.Common.Module
         /// A float holds only about 7 significant digits, so 1e16 is stored as the nearest float
         /// value; as an upper bound it only rejects values above roughly that size.
         /// </summary>
-        public const float UniformLoadUpperLimit = (float)10000000000000000;
+        public const float UniformLoadUpperLimit = 10000000000000000;
 
 
         public const float AxleLoadLowerLimit = (float)0.01;
-        public const float AxleLoadUpperLimit = (float)10000000000000000;
+        public const float AxleLoadUpperLimit = 10000000000000000;
 
         public const float CarDeckAreaLowerLimit = (float)0.01;
-        public const float CarDeckLoadUpperLimit = (float)10000000000000000;
+        public const float CarDeckLoadUpperLimit = 10000000000000000;
         #endregion
 
         #region Enclosed space entry permit

@@ -87,7 +87,7 @@ public static class PagingFunctions
                     var field = EvraTo.DataServices.ShipSure.DAL.FactoryClasses.EntityFieldFactory.Create(enumFieldIndex);
                     // Directions are compared by integer value because the request and LLBLGen use
                     // two different enum types; anything not Ascending sorts descending.
-                    if ((int)sortInfo.SortDirection == (int)SortDirection.Ascending){sortClause = SortClauseProducers.Ascending(field);}
+                    if (sortInfo.SortDirection == (int)SortDirection.Ascending){sortClause = SortClauseProducers.Ascending(field);}
                     else{sortClause = SortClauseProducers.Descending(field);}
                     request.SortClauses.Add(sortClause);
                 }

@@ -909,7 +909,7 @@ namespace EvraTo.Framework.Common.Module.Model
                     VesselReportParameter reportRequest = new VesselReportParameter()
                     {
                         IsParameterOfBaseType = item.IsParameterOfBaseType,
-                        ValueToSet = (List<object>)item.ValueToSet,
+                        ValueToSet = item.ValueToSet,
                         ControlName = item.ControlName,
                         DefaultValue = item.DefaultValue,
                         DisplaySequence = item.DisplaySequence,
@@ -985,7 +985,7 @@ namespace EvraTo.Framework.Common.Module.Model
             }
 
             var validDates = dates.Where(d => d.HasValue).Select(d => d.Value);
-            return validDates != null && validDates.Any() ? validDates.Min() : (DateTime?)null;
+            return validDates != null && validDates.Any() ? validDates.Min() : null;
         }
 
         public static DateTime? MaxDate(params DateTime?[] dates)
@@ -996,7 +996,7 @@ namespace EvraTo.Framework.Common.Module.Model
             }
 
             var validDates = dates.Where(d => d.HasValue).Select(d => d.Value);
-            return validDates != null && validDates.Any() ? validDates.Max() : (DateTime?)null;
+            return validDates != null && validDates.Any() ? validDates.Max() : null;
         }
 
 

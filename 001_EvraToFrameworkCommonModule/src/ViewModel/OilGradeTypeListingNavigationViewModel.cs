@@ -190,7 +190,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel
             {
                 // Sends a List<string> of GrdId values; a recipient must register for List<string>
                 // with the same token to receive it.
-                Messenger.Default.Send(OilGradeTypeList.Where(x => x.IsChecked).Select(y => y.GrdId).ToList(), (object)_parentId);
+                Messenger.Default.Send(OilGradeTypeList.Where(x => x.IsChecked).Select(y => y.GrdId).ToList(), _parentId);
             }
 
             // The dialog closes whether or not anything was sent.

@@ -33,7 +33,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBased
                     }
                     // Change notification is raised even when the value is unchanged, so bound
                     // controls refresh after every assignment while the entity exists.
-                    this.RaisePropertyChanged<string>((Expression<System.Func<string>>)(() => HemId));
+                    this.RaisePropertyChanged<string>(() => HemId);
                 }
             }
         }
@@ -54,7 +54,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBased
                         this.Entity.SourceIdReference = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<string>((Expression<System.Func<string>>)(() => SourceIdReference));
+                    this.RaisePropertyChanged<string>(() => SourceIdReference);
                 }
             }
         }
@@ -73,7 +73,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBased
                         this.Entity.SourceId = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<string>((Expression<System.Func<string>>)(() => SourceId));
+                    this.RaisePropertyChanged<string>(() => SourceId);
                 }
             }
         }
@@ -92,7 +92,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBased
                         this.Entity.PgrId = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<string>((Expression<System.Func<string>>)(() => PgrId));
+                    this.RaisePropertyChanged<string>(() => PgrId);
                 }
             }
         }
@@ -111,7 +111,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBased
                         this.Entity.PtrId = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<string>((Expression<System.Func<string>>)(() => PtrId));
+                    this.RaisePropertyChanged<string>(() => PtrId);
                 }
             }
         }
@@ -136,7 +136,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBased
                     }
                     // Uses the bool overload so listeners receive the notification for a bool
                     // property.
-                    this.RaisePropertyChanged<bool>((Expression<System.Func<bool>>)(() => IsDeleted));
+                    this.RaisePropertyChanged<bool>(() => IsDeleted);
                 }
             }
         }
@@ -155,7 +155,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBased
                         this.Entity.ComponentName = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<string>((Expression<System.Func<string>>)(() => ComponentName));
+                    this.RaisePropertyChanged<string>(() => ComponentName);
                 }
             }
         }
@@ -175,7 +175,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBased
                         this.Entity.Maker = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<string>((Expression<System.Func<string>>)(() => Maker));
+                    this.RaisePropertyChanged<string>(() => Maker);
                 }
             }
         }
@@ -197,7 +197,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBased
                     }
                     // The property is named through an expression, so renaming it keeps the
                     // notification name in step.
-                    this.RaisePropertyChanged<string>((Expression<System.Func<string>>)(() => this.Model));
+                    this.RaisePropertyChanged<string>(() => this.Model);
                 }
             }
         }
@@ -216,7 +216,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBased
                         this.Entity.Designer = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<string>((Expression<System.Func<string>>)(() => Designer));
+                    this.RaisePropertyChanged<string>(() => Designer);
                 }
             }
         }
@@ -235,7 +235,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBased
                         this.Entity.Position = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<string>((Expression<System.Func<string>>)(() => Position));
+                    this.RaisePropertyChanged<string>(() => Position);
                 }
             }
         }
@@ -254,7 +254,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBased
                         this.Entity.SystemArea = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<string>((Expression<System.Func<string>>)(() => SystemArea));
+                    this.RaisePropertyChanged<string>(() => SystemArea);
                 }
             }
         }
@@ -275,7 +275,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBased
                         this.Entity.IsCritical = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<bool>((Expression<System.Func<bool>>)(() => IsCritical));
+                    this.RaisePropertyChanged<bool>(() => IsCritical);
                 }
             }
         }
@@ -294,7 +294,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBased
                         this.Entity.ClassCode = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged<string>((Expression<System.Func<string>>)(() => ClassCode));
+                    this.RaisePropertyChanged<string>(() => ClassCode);
                 }
             }
         }

@@ -27,7 +27,7 @@ namespace EvraTo.Framework.Common.Module.Helper.Crew
         /// This property is meant to be set on grid data columns and tells which menu state a click
         /// in that column selects.
         /// </summary>
-        public static readonly DependencyProperty CrewContextMenuTypeProperty = DependencyProperty.RegisterAttached("CrewContextMenuType", typeof(CrewContextMenuType?), typeof(GridViewDataColumn), new PropertyMetadata((PropertyChangedCallback)null));
+        public static readonly DependencyProperty CrewContextMenuTypeProperty = DependencyProperty.RegisterAttached("CrewContextMenuType", typeof(CrewContextMenuType?), typeof(GridViewDataColumn), new PropertyMetadata(null));
         public static readonly DependencyProperty ContextMenuTargetCollectionProperty = DependencyProperty.RegisterAttached("ContextMenuTargetCollection", typeof(IContextMenuTargetCollection), typeof(CrewContextMenuBehavior), new PropertyMetadata(null, OnItemsSourcePropertyChanged));
         public static RadContextMenu GetContextMenu(DependencyObject obj)
         {

@@ -27,14 +27,14 @@ namespace EvraTo.Framework.Common.Module.Helper.Data
             // disable history
             workbook.History.IsEnabled = false;
 
-            worksheet = SpreadsheetHelper.SetWidthOfColumns(worksheet, ((GridViewDataControl)grid).GroupDescriptors.Count, columns);
+            worksheet = SpreadsheetHelper.SetWidthOfColumns(worksheet, grid.GroupDescriptors.Count, columns);
             SetFormatForColumn(worksheet, columns);
 
             // add header file
             var headerIndex = 0;
-            if (((GridViewDataControl)grid).ShowColumnHeaders)
+            if (grid.ShowColumnHeaders)
             {
-                AddHeaderRow(workbook, worksheet, ((GridViewDataControl)grid).GroupDescriptors.Count, columns);
+                AddHeaderRow(workbook, worksheet, grid.GroupDescriptors.Count, columns);
                 headerIndex = 1;
             }
 
@@ -67,14 +67,14 @@ namespace EvraTo.Framework.Common.Module.Helper.Data
                 columns.Remove(columns.LastOrDefault());
             }
 
-            worksheet = SpreadsheetHelper.SetWidthOfColumns(worksheet, ((GridViewDataControl)grid).GroupDescriptors.Count, columns);
+            worksheet = SpreadsheetHelper.SetWidthOfColumns(worksheet, grid.GroupDescriptors.Count, columns);
             SetFormatForColumn(worksheet, columns);
 
             // add header file
             var headerIndex = 0;
-            if (showHeader && ((GridViewDataControl)grid).ShowColumnHeaders)
+            if (showHeader && grid.ShowColumnHeaders)
             {
-                AddHeaderRow(workbook, worksheet, ((GridViewDataControl)grid).GroupDescriptors.Count, columns);
+                AddHeaderRow(workbook, worksheet, grid.GroupDescriptors.Count, columns);
                 headerIndex = 1;
                 if (isFrozenColumnHeader)
                 {
@@ -109,14 +109,14 @@ namespace EvraTo.Framework.Common.Module.Helper.Data
             }
             
 
-            worksheet = SpreadsheetHelper.SetWidthOfColumns(worksheet, ((GridViewDataControl)grid).GroupDescriptors.Count, columns);
+            worksheet = SpreadsheetHelper.SetWidthOfColumns(worksheet, grid.GroupDescriptors.Count, columns);
             SetFormatForColumn(worksheet, columns);
 
             // add header file
             var headerIndex = 0;
-            if (((GridViewDataControl)grid).ShowColumnHeaders)
+            if (grid.ShowColumnHeaders)
             {
-                AddHeaderRow(workbook, worksheet, ((GridViewDataControl)grid).GroupDescriptors.Count, columns);
+                AddHeaderRow(workbook, worksheet, grid.GroupDescriptors.Count, columns);
                 headerIndex = 1;
             }
 

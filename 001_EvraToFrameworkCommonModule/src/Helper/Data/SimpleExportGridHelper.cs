@@ -30,14 +30,14 @@ namespace EvraTo.Framework.Common.Module.Helper.Data
 
             IList<GridViewBoundColumnBase> columns = grid.Columns.OfType<GridViewBoundColumnBase>().OrderBy(c => c.DisplayIndex).ToList();
 
-            worksheet = SpreadsheetHelper.SetWidthOfColumns(worksheet, ((GridViewDataControl)grid).GroupDescriptors.Count, columns);
+            worksheet = SpreadsheetHelper.SetWidthOfColumns(worksheet, grid.GroupDescriptors.Count, columns);
             SetFormatForColumn(worksheet, columns);
 
             // add header file
             var headerIndex = 0;
-            if (((GridViewDataControl)grid).ShowColumnHeaders)
+            if (grid.ShowColumnHeaders)
             {
-                AddHeaderRow(workbook, worksheet, ((GridViewDataControl)grid).GroupDescriptors.Count, columns);
+                AddHeaderRow(workbook, worksheet, grid.GroupDescriptors.Count, columns);
                 headerIndex = 1;
             }
 

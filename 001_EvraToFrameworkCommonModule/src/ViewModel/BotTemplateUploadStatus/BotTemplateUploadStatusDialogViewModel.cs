@@ -184,8 +184,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.BotTemplateUploadStatus
             WebworkerBatchDetailRequest batchSearchRequest = new WebworkerBatchDetailRequest()
             {
                 FileName = FileName,
-                FromDate = _fromDate.HasValue ? (DateTime?)DateTime.SpecifyKind(_fromDate.Value.Date, DateTimeKind.Unspecified) : null,
-                ToDate = _toDate.HasValue ? (DateTime?)DateTime.SpecifyKind(_toDate.Value.Date.AddDays(1), DateTimeKind.Unspecified) : null,
+                FromDate = _fromDate.HasValue ? DateTime.SpecifyKind(_fromDate.Value.Date, DateTimeKind.Unspecified) : null,
+                ToDate = _toDate.HasValue ? DateTime.SpecifyKind(_toDate.Value.Date.AddDays(1), DateTimeKind.Unspecified) : null,
                 FnlTypeId = _fnlTypeId
             };
 

@@ -126,8 +126,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CIIMaintainer
                 AddIsBusy();
                 try
                 {
-                    ((BasePagedRequest)Request).PageNumber = request.PageNumber;
-                    ((BasePagedRequest)Request).PageSize = 400;
+                    Request.PageNumber = request.PageNumber;
+                    Request.PageSize = 400;
                     Request.PageRequest = request;
                     pagedResponse = await VMService.DataService.SSMarineMaintainerAPI.GetCIIMappedVesselsPaged(Request, token);
                 }

@@ -105,7 +105,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonAddCrew
                 // given and teams apply.
                 _crewSearchFilter.CrewTeamHierarchyId = SelectedTeam?.CthId;
                 _crewSearchFilter.IsCrewAdvancedLookup = SelectedTeam != null && isTeamApplicable;
-                ((SpecialisedObservableCollection<OnboardCrewSearchResponseViewModel>)this).Refresh();
+                this.Refresh();
             }
         }
 

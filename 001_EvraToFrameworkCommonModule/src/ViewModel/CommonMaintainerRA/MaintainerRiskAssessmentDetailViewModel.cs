@@ -39,7 +39,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMaintainerRA
         {
             get
             {
-                return this.Entity != null ? this.Entity.MraId : (string)null;
+                return this.Entity != null ? this.Entity.MraId : null;
             }
             set
             {
@@ -61,7 +61,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMaintainerRA
         {
             get
             {
-                return this.Entity != null ? this.Entity.VlkIdSource : (string)null;
+                return this.Entity != null ? this.Entity.VlkIdSource : null;
             }
             set
             {
@@ -83,7 +83,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMaintainerRA
         {
             get
             {
-                return this.Entity != null ? this.Entity.SourceId : (string)null;
+                return this.Entity != null ? this.Entity.SourceId : null;
             }
             set
             {
@@ -105,7 +105,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMaintainerRA
         {
             get
             {
-                return this.Entity != null ? this.Entity.RagId : (string)null;
+                return this.Entity != null ? this.Entity.RagId : null;
             }
             set
             {
@@ -127,7 +127,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMaintainerRA
         {
             get
             {
-                return this.Entity != null ? this.Entity.WorkActivityId : (string)null;
+                return this.Entity != null ? this.Entity.WorkActivityId : null;
             }
             set
             {
@@ -149,7 +149,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMaintainerRA
         {
             get
             {
-                return this.Entity != null ? this.Entity.WorkActivityDescription : (string)null;
+                return this.Entity != null ? this.Entity.WorkActivityDescription : null;
             }
             set
             {
@@ -171,7 +171,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMaintainerRA
         {
             get
             {
-                return this.Entity != null ? this.Entity.SystemAreaId : (string)null;
+                return this.Entity != null ? this.Entity.SystemAreaId : null;
             }
             set
             {
@@ -193,7 +193,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMaintainerRA
         {
             get
             {
-                return this.Entity != null ? this.Entity.SystemAreaDescription : (string)null;
+                return this.Entity != null ? this.Entity.SystemAreaDescription : null;
             }
             set
             {
@@ -237,7 +237,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMaintainerRA
         {
             get
             {
-                return this.Entity != null ? this.Entity.Originator : (string)null;
+                return this.Entity != null ? this.Entity.Originator : null;
             }
             set
             {
@@ -303,7 +303,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMaintainerRA
         {
             get
             {
-                return this.Entity != null ? this.Entity.MaxRiskFactorDescription : (string)null;
+                return this.Entity != null ? this.Entity.MaxRiskFactorDescription : null;
             }
             set
             {
@@ -351,7 +351,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMaintainerRA
         {
             get
             {
-                return this.Entity != null ? this.Entity.AverageRiskFactorDescription : (string)null;
+                return this.Entity != null ? this.Entity.AverageRiskFactorDescription : null;
             }
             set
             {

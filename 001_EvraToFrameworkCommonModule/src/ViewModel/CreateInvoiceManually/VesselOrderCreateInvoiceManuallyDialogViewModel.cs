@@ -438,7 +438,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CreateInvoiceManually
                 // is "GLAS" or empty. Any other location, or no terms at all, falls back to the
                 // global default.
                 CreditDays = companyPaymentTerm != null && (companyPaymentTerm.LocationCode == "GLAS" || companyPaymentTerm.LocationCode == null) ? companyPaymentTerm.CreditDays
-                              : (int?)null;
+                              : null;
                 if (!CreditDays.HasValue && VMService.ModuleService.GlobalSettings != null)
                 {
                     CreditDays = VMService.ModuleService.GlobalSettings.DefaultCreditDays;

@@ -286,7 +286,7 @@ public class CommonFileVesselTypeMapper : EvraTo.Framework.Common.ViewModel.Base
                     }
                     // Progress is the share of batches done, as a whole percent. Batch 1 of 3
                     // gives 33 and batch 3 of 3 gives 100.
-                    ProgressBarValue = (int)(((double)counter / (double)_numberOfBatches) * 100);
+                    ProgressBarValue = (int)((counter / (double)_numberOfBatches) * 100);
                     counter++;
                 }
                 if (counter <= _numberOfBatches)

@@ -142,27 +142,27 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         {
             MenuItem menuItem = new MenuItem();
             if (this.VMService.ModuleService.GetSecurityKey("DocumentManager", "DC38BDCB-9F5E-4EE4-9ABF-F3D96EC0DFA1").Permission)
-                menuItem.Items.Add(new MenuItem("Create Folder", "Add a new folder under the selected folder", "PlusGeometry", (ICommand)this.AddFolderCommand)
+                menuItem.Items.Add(new MenuItem("Create Folder", "Add a new folder under the selected folder", "PlusGeometry", AddFolderCommand)
                 {
                     DisplaySize = DisplaySize.Command
                 });
             if (this.VMService.ModuleService.GetSecurityKey("DocumentManager", "2C5B501C-D214-4D94-A77D-46759AB5EB0E").Permission)
-                menuItem.Items.Add(new MenuItem("Create Root Folder", "Add a new root folder", "PlusGeometry", (ICommand)this.CreateRootFolderCommand)
+                menuItem.Items.Add(new MenuItem("Create Root Folder", "Add a new root folder", "PlusGeometry", CreateRootFolderCommand)
                 {
                     DisplaySize = DisplaySize.Command
                 });
             if (this.VMService.ModuleService.GetSecurityKey("DocumentManager", "6345D034-A6A5-418A-8E91-DB0529552475").Permission)
-                menuItem.Items.Add(new MenuItem("Manage Folder", "Edit the selected folder properties", "ConfigurationGeometry", (ICommand)this.EditFolderCommand)
+                menuItem.Items.Add(new MenuItem("Manage Folder", "Edit the selected folder properties", "ConfigurationGeometry", EditFolderCommand)
                 {
                     DisplaySize = DisplaySize.Command
                 });
             if (this.VMService.ModuleService.GetSecurityKey("DocumentManager", "0A415C42-794D-453C-8BE5-0CABE576F549").Permission)
-                menuItem.Items.Add(new MenuItem("Delete Folder", "Delete the selected folder", "DeleteGeometry", (ICommand)this.DeleteFolderCommand)
+                menuItem.Items.Add(new MenuItem("Delete Folder", "Delete the selected folder", "DeleteGeometry", DeleteFolderCommand)
                 {
                     DisplaySize = DisplaySize.Command
                 });
             if (this.VMService.ModuleService.GetSecurityKey("DocumentManager", "E1319E91-EF67-4D4A-88BE-2C61B0F9505A").Permission)
-                menuItem.Items.Add(new MenuItem("View Folder Details", "View the selected folder", "ViewGeometry", (ICommand)this.ViewFolderCommand)
+                menuItem.Items.Add(new MenuItem("View Folder Details", "View the selected folder", "ViewGeometry", ViewFolderCommand)
                 {
                     DisplaySize = DisplaySize.Command
                 });
@@ -641,16 +641,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             if (_treeNodeMenuItems != null)
             {
                 if (this.VMService.ModuleService.GetSecurityKey("DocumentManager", "DC38BDCB-9F5E-4EE4-9ABF-F3D96EC0DFA1").Permission)
-                    _treeNodeMenuItems.Add(new MenuItem("Create Folder", "Add a new folder under the selected folder", "PlusGeometry", (ICommand)this.AddFolderCommand));
+                    _treeNodeMenuItems.Add(new MenuItem("Create Folder", "Add a new folder under the selected folder", "PlusGeometry", AddFolderCommand));
                 if (this.VMService.ModuleService.GetSecurityKey("DocumentManager", "E1319E91-EF67-4D4A-88BE-2C61B0F9505A").Permission)
-                    _treeNodeMenuItems.Add(new MenuItem("View Folder Details", "View the selected folder", "ViewGeometry", (ICommand)this.ViewFolderCommand));
+                    _treeNodeMenuItems.Add(new MenuItem("View Folder Details", "View the selected folder", "ViewGeometry", ViewFolderCommand));
                 if (this.VMService.ModuleService.GetSecurityKey("DocumentManager", "6345D034-A6A5-418A-8E91-DB0529552475").Permission)
-                    _treeNodeMenuItems.Add(new MenuItem("Manage Folder", "Edit the selected folder properties", "ConfigurationGeometry", (ICommand)this.EditFolderCommand));
+                    _treeNodeMenuItems.Add(new MenuItem("Manage Folder", "Edit the selected folder properties", "ConfigurationGeometry", EditFolderCommand));
                 // Unlike the other entries, the Move key is checked here and again in CanMoveItem.
                 if (this.VMService.ModuleService.GetSecurityKey("DocumentManager", "AD5F58B4-88A2-470A-ADD4-CE5A2DD54E89").Permission)
-                    _treeNodeMenuItems.Add(new MenuItem("Move", "Move the selected folder", "SendtoOfficeJobGeometry", (ICommand)this.MoveItemCommand));
+                    _treeNodeMenuItems.Add(new MenuItem("Move", "Move the selected folder", "SendtoOfficeJobGeometry", MoveItemCommand));
                 if (this.VMService.ModuleService.GetSecurityKey("DocumentManager", "0A415C42-794D-453C-8BE5-0CABE576F549").Permission)
-                    _treeNodeMenuItems.Add(new MenuItem("Delete", "Delete the selected folder", "DeleteGeometry", (ICommand)this.DeleteFolderCommand));
+                    _treeNodeMenuItems.Add(new MenuItem("Delete", "Delete the selected folder", "DeleteGeometry", DeleteFolderCommand));
 
             }
         }

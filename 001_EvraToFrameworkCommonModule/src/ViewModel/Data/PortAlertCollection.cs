@@ -69,7 +69,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         }
 
         public PortAlertCollection()
-      : base((EvraTo.Framework.Common.Services.INavigationContext)EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
+      : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (!this.IsInDesignMode)
                 return;
@@ -89,7 +89,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         protected override async Task Refresh(CancellationToken token)
         {
             this.AddIsBusy();
-            List<PortAlertDetail> result = (List<PortAlertDetail>)null;
+            List<PortAlertDetail> result = null;
             // From the port-planning header, the header's own vessel-view flag overrides the
             // inherited IsVesselView.
             AcknowledgeAlertRequest request = new AcknowledgeAlertRequest()
@@ -98,7 +98,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
                 PortId = this._portId,
                 VesselId = this._vesselId,
                 PosIds = this._posIds,
-                PosId = this._posIds == null || !this._posIds.Any<string>() ? (string)null : this._posIds.FirstOrDefault<string>()
+                PosId = this._posIds == null || !this._posIds.Any<string>() ? null : this._posIds.FirstOrDefault<string>()
             };
             try
             {
@@ -133,11 +133,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             {
                 // Each row carries the collection's vessel, start date and first position id so it
                 // can act on the alert without going back to the collection.
-                this.AddRange((IEnumerable<PortAlertDetailViewModel>)result.Select(alert => new PortAlertDetailViewModel(alert, this.NavigationContext, false)
+                this.AddRange(result.Select(alert => new PortAlertDetailViewModel(alert, this.NavigationContext, false)
                 {
                     VesselId = this._vesselId,
                     StartDate = this._startDate,
-                    PosId = this._posIds == null || !this._posIds.Any<string>() ? (string)null : this._posIds.FirstOrDefault<string>()
+                    PosId = this._posIds == null || !this._posIds.Any<string>() ? null : this._posIds.FirstOrDefault<string>()
                 })
                 );
                 // Selecting the first row raises OnSelectedItemChanged, which sets checkbox
@@ -180,12 +180,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             // The checkbox shows only outside view mode, for an unacknowledged alert that still
             // has an unacknowledged rank entry matching the current user's rank; a null MappedRank
             // hides it.
-            this._isConfirmationCheckboxVisible = this.SelectedItem != null && !this._isInViewMode && this.SelectedItem.Entity.MappedRank != null && this.SelectedItem.Entity.MappedRank.Any<EvraTo.Framework.Common.Model.AlertMaintainer.AlertAcknowledgementRankResponse>((Func<EvraTo.Framework.Common.Model.AlertMaintainer.AlertAcknowledgementRankResponse, bool>)(x =>
+            this._isConfirmationCheckboxVisible = this.SelectedItem != null && !this._isInViewMode && this.SelectedItem.Entity.MappedRank != null && this.SelectedItem.Entity.MappedRank.Any<EvraTo.Framework.Common.Model.AlertMaintainer.AlertAcknowledgementRankResponse>(x =>
             {
                 if (!x.IsAcknowledged)
                     return x.RnkId == this.VMService.ModuleService.VesselUserDetail.RankId;
                 return false;
-            })) && !this.SelectedItem.IsAcknowledged;
+            }) && !this.SelectedItem.IsAcknowledged;
         }
 
         private void RaiseOnSelectedAlertChanged()
@@ -225,7 +225,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
                 ParentId = this.ID,
                 SourceId = checklist.MqaId
             };
-            this.VMService.ModuleNavigationService.Common.NavigateCommonAttachmentsDialog(this.NavigationContext, (object)content);
+            this.VMService.ModuleNavigationService.Common.NavigateCommonAttachmentsDialog(this.NavigationContext, content);
         }
 
         private AttachmentParameters GetAttachmentParameters(
@@ -246,10 +246,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         public override void Cleanup()
         {
             // OnSelectedAlertChanged is not cleared here, so the owner must detach it itself.
-            this.OnRefreshComplete = (Action)null;
-            this._showChecklistCommand = (RelayCommand)null;
-            this._showSummaryCommand = (RelayCommand)null;
-            this._openAttachmentCommand = (RelayCommand<QuestionDetailsResponseViewModel>)null;
+            this.OnRefreshComplete = null;
+            this._showChecklistCommand = null;
+            this._showSummaryCommand = null;
+            this._openAttachmentCommand = null;
             base.Cleanup();
         }
 

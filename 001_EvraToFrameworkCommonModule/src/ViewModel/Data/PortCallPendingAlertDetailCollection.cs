@@ -37,7 +37,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 
         protected override async Task Refresh(CancellationToken token)
         {
-            List<PortCallPendingAlertDetail> response = (List<PortCallPendingAlertDetail>)null;
+            List<PortCallPendingAlertDetail> response = null;
             this.AddIsBusy();
             try
             {
@@ -54,7 +54,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             if (response != null && response.Any<PortCallPendingAlertDetail>())
             {
                 // Newest FromDate first; null dates sort last under descending order.
-                this.AddRange(response.OrderByDescending<PortCallPendingAlertDetail, DateTime?>((Func<PortCallPendingAlertDetail, DateTime?>)(x => x.FromDate)).Select<PortCallPendingAlertDetail, PortCallPendingAlertDetailViewModel>((Func<PortCallPendingAlertDetail, PortCallPendingAlertDetailViewModel>)(x => new PortCallPendingAlertDetailViewModel(x, this.NavigationContext, false))));
+                this.AddRange(response.OrderByDescending<PortCallPendingAlertDetail, DateTime?>(x => x.FromDate).Select<PortCallPendingAlertDetail, PortCallPendingAlertDetailViewModel>(x => new PortCallPendingAlertDetailViewModel(x, this.NavigationContext, false)));
                 // ActivitiesCount is updated whenever a response comes back, so only a cancelled
                 // load keeps the previous count.
                 this._activitiesCount = response.Count;

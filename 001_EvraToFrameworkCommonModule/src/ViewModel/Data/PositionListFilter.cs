@@ -25,13 +25,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
     public DateTime? DateFrom
     {
       get => this._dateFrom;
-      set => this.Set<DateTime?>((System.Linq.Expressions.Expression<Func<DateTime?>>) (() => this.DateFrom), ref this._dateFrom, value);
+      set => this.Set<DateTime?>(() => this.DateFrom, ref this._dateFrom, value);
     }
 
     public DateTime? DateTo
     {
       get => this._dateTo;
-      set => this.Set<DateTime?>((System.Linq.Expressions.Expression<Func<DateTime?>>) (() => this.DateTo), ref this._dateTo, value);
+      set => this.Set<DateTime?>(() => this.DateTo, ref this._dateTo, value);
     }
 
     public bool ShowWarehouses
@@ -39,7 +39,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
       get => this._showWarehouses;
       set
       {
-        if (!this.Set<bool>((System.Linq.Expressions.Expression<Func<bool>>) (() => this.ShowWarehouses), ref this._showWarehouses, value))
+        if (!this.Set<bool>(() => this.ShowWarehouses, ref this._showWarehouses, value))
           return;
         this.OnShowWarehousesChanged();
       }
@@ -50,7 +50,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
       get => this._showJourney;
       set
       {
-        if (!this.Set<bool>((System.Linq.Expressions.Expression<Func<bool>>) (() => this.ShowJourney), ref this._showJourney, value))
+        if (!this.Set<bool>(() => this.ShowJourney, ref this._showJourney, value))
           return;
         this.OnShowJourneyChanged();
       }
@@ -61,7 +61,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
       get => this._showCharterParty;
       set
       {
-        if (!this.Set<bool>((System.Linq.Expressions.Expression<Func<bool>>) (() => this.ShowCharterParty), ref this._showCharterParty, value))
+        if (!this.Set<bool>(() => this.ShowCharterParty, ref this._showCharterParty, value))
           return;
         // Persists ShowJourney, not ShowCharterParty, so this toggle saves the journey setting and
         // its own value is not persisted.
@@ -74,7 +74,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
       get => this._showNoonReports;
       set
       {
-        if (!this.Set<bool>((System.Linq.Expressions.Expression<Func<bool>>) (() => this.ShowNoonReports), ref this._showNoonReports, value))
+        if (!this.Set<bool>(() => this.ShowNoonReports, ref this._showNoonReports, value))
           return;
         this.OnShowNoonReportsChanged();
       }
@@ -85,7 +85,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
       get => this._showFleet;
       set
       {
-        if (!this.Set<bool>((System.Linq.Expressions.Expression<Func<bool>>) (() => this.ShowFleet), ref this._showFleet, value))
+        if (!this.Set<bool>(() => this.ShowFleet, ref this._showFleet, value))
           return;
         // Saved through OnShowHideChanged under the fleet key.
         this.OnShowHideChanged("PositionListShowFleet", this._showFleet.ToString());
@@ -97,7 +97,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
       get => this._showCalculatedRoute;
       set
       {
-        if (!this.Set<bool>((System.Linq.Expressions.Expression<Func<bool>>) (() => this.ShowCalculatedRoute), ref this._showCalculatedRoute, value))
+        if (!this.Set<bool>(() => this.ShowCalculatedRoute, ref this._showCalculatedRoute, value))
           return;
         // Writes the fleet key with the fleet value, not this property's value.
         this.OnShowHideChanged("PositionListShowFleet", this._showFleet.ToString());
@@ -109,7 +109,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
       get => this._showCalculatedRouteWeather;
       set
       {
-        if (!this.Set<bool>((System.Linq.Expressions.Expression<Func<bool>>) (() => this.ShowCalculatedRouteWeather), ref this._showCalculatedRouteWeather, value))
+        if (!this.Set<bool>(() => this.ShowCalculatedRouteWeather, ref this._showCalculatedRouteWeather, value))
           return;
         this.OnShowHideChanged("PositionListShowFleet", this._showFleet.ToString());
       }

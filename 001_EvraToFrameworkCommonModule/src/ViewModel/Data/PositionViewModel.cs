@@ -216,9 +216,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 		public override void Cleanup()
 		{
 			this.PropertyChanged -= new PropertyChangedEventHandler(this.PositionViewModel_PropertyChanged);
-			this.SignalPropertyChanged = (EventHandler) null;
-			this.Details = (InsightInfo) null;
-			this.Entity = (VesselPreview) null;
+			this.SignalPropertyChanged = null;
+			this.Details = null;
+			this.Entity = null;
 			base.Cleanup();
 		}
 	}

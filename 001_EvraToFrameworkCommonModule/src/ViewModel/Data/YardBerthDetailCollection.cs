@@ -119,7 +119,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             MarineMaintenanceParameter parameter = new MarineMaintenanceParameter()
             {
                 SharedObject = _PortDetail,
-                BerthDetail = isAddMode == true ? null : SelectedItem != null ? (YardBerthDetail)SelectedItem.Entity : null,
+                BerthDetail = isAddMode == true ? null : SelectedItem != null ? SelectedItem.Entity : null,
             };
             // The callback decides how the result is applied when the add/edit view returns it.
             if (isAddMode)

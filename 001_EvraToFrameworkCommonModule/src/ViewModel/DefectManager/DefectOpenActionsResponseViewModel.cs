@@ -116,7 +116,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         /// </summary>
         public string VesselId
         {
-            get { return Entity != null ? Entity.VesselId : (string)null; }
+            get { return Entity != null ? Entity.VesselId : null; }
             set
             {
                 if (Entity != null)
@@ -137,7 +137,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         }
         public string VesselName
         {
-            get { return Entity != null ? Entity.VesselName : (string)null; }
+            get { return Entity != null ? Entity.VesselName : null; }
             set
             {
                 if (Entity != null)
@@ -155,7 +155,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         }
         public string DwoId
         {
-            get { return Entity != null ? Entity.DwoId : (string)null; }
+            get { return Entity != null ? Entity.DwoId : null; }
             set
             {
                 if (Entity != null)
@@ -173,7 +173,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         }
         public string DefectName
         {
-            get { return Entity != null ? Entity.DefectName : (string)null; }
+            get { return Entity != null ? Entity.DefectName : null; }
             set
             {
                 if (Entity != null)
@@ -191,7 +191,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         }
         public string DefectNumber
         {
-            get { return Entity != null ? Entity.DefectNumber : (string)null; }
+            get { return Entity != null ? Entity.DefectNumber : null; }
             set
             {
                 if (Entity != null)
@@ -209,7 +209,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         }
         public string DefectStatusId
         {
-            get { return Entity != null ? Entity.DefectStatusId : (string)null; }
+            get { return Entity != null ? Entity.DefectStatusId : null; }
             set
             {
                 if (Entity != null)
@@ -227,7 +227,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         }
         public string DefectStatus
         {
-            get { return Entity != null ? Entity.DefectStatus : (string)null; }
+            get { return Entity != null ? Entity.DefectStatus : null; }
             set
             {
                 if (Entity != null)
@@ -245,7 +245,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         }
         public string DefectStatusShortCode
         {
-            get { return Entity != null ? Entity.DefectStatusShortCode : (string)null; }
+            get { return Entity != null ? Entity.DefectStatusShortCode : null; }
             set
             {
                 if (Entity != null)
@@ -263,7 +263,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         }
         public DateTime? ReportedDate
         {
-            get { return Entity != null ? Entity.ReportedDate : (DateTime?)null; }
+            get { return Entity != null ? Entity.ReportedDate : null; }
             set
             {
                 if (Entity != null)
@@ -281,7 +281,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         }
         public DateTime? EstimatedCompleteDate
         {
-            get { return Entity != null ? Entity.EstimatedCompleteDate : (DateTime?)null; }
+            get { return Entity != null ? Entity.EstimatedCompleteDate : null; }
             set
             {
                 if (Entity != null)
@@ -299,7 +299,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         }
         public string Category
         {
-            get { return Entity != null ? Entity.Category : (string)null; }
+            get { return Entity != null ? Entity.Category : null; }
             set
             {
                 if (Entity != null)
@@ -317,7 +317,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         }
         public string MacId
         {
-            get { return Entity != null ? Entity.MacId : (string)null; }
+            get { return Entity != null ? Entity.MacId : null; }
             set
             {
                 if (Entity != null)
@@ -335,7 +335,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         }
         public string VlkIdResponsibility
         {
-            get { return Entity != null ? Entity.VlkIdResponsibility : (string)null; }
+            get { return Entity != null ? Entity.VlkIdResponsibility : null; }
             set
             {
                 if (Entity != null)
@@ -353,7 +353,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         }
         public string RankId
         {
-            get { return Entity != null ? Entity.RankId : (string)null; }
+            get { return Entity != null ? Entity.RankId : null; }
             set
             {
                 if (Entity != null)
@@ -371,7 +371,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         }
         public string RankName
         {
-            get { return Entity != null ? Entity.RankName : (string)null; }
+            get { return Entity != null ? Entity.RankName : null; }
             set
             {
                 if (Entity != null)
@@ -389,7 +389,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         }
         public string RoleId
         {
-            get { return Entity != null ? Entity.RoleId : (string)null; }
+            get { return Entity != null ? Entity.RoleId : null; }
             set
             {
                 if (Entity != null)
@@ -407,7 +407,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         }
         public string RoleName
         {
-            get { return Entity != null ? Entity.RoleName : (string)null; }
+            get { return Entity != null ? Entity.RoleName : null; }
             set
             {
                 if (Entity != null)
@@ -425,7 +425,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         }
         public string ThirdPartyPosition
         {
-            get { return Entity != null ? Entity.ThirdPartyPosition : (string)null; }
+            get { return Entity != null ? Entity.ThirdPartyPosition : null; }
             set
             {
                 if (Entity != null)
@@ -443,7 +443,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         }
         public string ActionTitle
         {
-            get { return Entity != null ? Entity.ActionTitle : (string)null; }
+            get { return Entity != null ? Entity.ActionTitle : null; }
             set
             {
                 if (Entity != null)
@@ -461,7 +461,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         }
         public string Description
         {
-            get { return Entity != null ? Entity.Description : (string)null; }
+            get { return Entity != null ? Entity.Description : null; }
             set
             {
                 if (Entity != null)
@@ -479,7 +479,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         }
         public DateTime? DueDate
         {
-            get { return Entity != null ? Entity.DueDate : (DateTime?)null; }
+            get { return Entity != null ? Entity.DueDate : null; }
             set
             {
                 if (Entity != null)
@@ -497,7 +497,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         }
         public DateTime? CreatedDate
         {
-            get { return Entity != null ? Entity.CreatedDate : (DateTime?)null; }
+            get { return Entity != null ? Entity.CreatedDate : null; }
             set
             {
                 if (Entity != null)
@@ -515,7 +515,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         }
         public string VlkIdStatus
         {
-            get { return Entity != null ? Entity.VlkIdStatus : (string)null; }
+            get { return Entity != null ? Entity.VlkIdStatus : null; }
             set
             {
                 if (Entity != null)
@@ -553,7 +553,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         }
         public string VoiRatingId
         {
-            get { return Entity != null ? Entity.VoiRatingId : (string)null; }
+            get { return Entity != null ? Entity.VoiRatingId : null; }
             set
             {
                 if (Entity != null)
@@ -571,7 +571,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         }
         public int? VoiRatingValue
         {
-            get { return Entity != null ? Entity.VoiRatingValue : (int?)null; }
+            get { return Entity != null ? Entity.VoiRatingValue : null; }
             set
             {
                 if (Entity != null)
@@ -589,7 +589,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         }
         public string VoiRatingColor
         {
-            get { return Entity != null ? Entity.VoiRatingColor : (string)null; }
+            get { return Entity != null ? Entity.VoiRatingColor : null; }
             set
             {
                 if (Entity != null)
@@ -607,7 +607,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         }
         public bool? IncludeInDamageForm
         {
-            get { return Entity != null ? Entity.IncludeInDamageForm : (bool?)null; }
+            get { return Entity != null ? Entity.IncludeInDamageForm : null; }
             set
             {
                 if (Entity != null)
@@ -625,7 +625,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         }
         public string DamageFormNumber
         {
-            get { return Entity != null ? Entity.DamageFormNumber : (string)null; }
+            get { return Entity != null ? Entity.DamageFormNumber : null; }
             set
             {
                 if (Entity != null)
@@ -643,7 +643,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         }
         public bool? GuaranteeClaimRequired
         {
-            get { return Entity != null ? Entity.GuaranteeClaimRequired : (bool?)null; }
+            get { return Entity != null ? Entity.GuaranteeClaimRequired : null; }
             set
             {
                 if (Entity != null)
@@ -661,7 +661,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         }
         public string GuaranteeClaimCode
         {
-            get { return Entity != null ? Entity.GuaranteeClaimCode : (string)null; }
+            get { return Entity != null ? Entity.GuaranteeClaimCode : null; }
             set
             {
                 if (Entity != null)
@@ -787,7 +787,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         }
         public string PosId
         {
-            get { return Entity != null ? Entity.PosId : (string)null; }
+            get { return Entity != null ? Entity.PosId : null; }
             set
             {
                 if (Entity != null)
@@ -805,7 +805,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         }
         public string DalIdCocStatus
         {
-            get { return Entity != null ? Entity.DalIdCocStatus : (string)null; }
+            get { return Entity != null ? Entity.DalIdCocStatus : null; }
             set
             {
                 if (Entity != null)
@@ -823,7 +823,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         }
         public string DalIdFlagStatus
         {
-            get { return Entity != null ? Entity.DalIdFlagStatus : (string)null; }
+            get { return Entity != null ? Entity.DalIdFlagStatus : null; }
             set
             {
                 if (Entity != null)
@@ -859,7 +859,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         }
         public string HdwId
         {
-            get { return Entity != null ? Entity.HdwId : (string)null; }
+            get { return Entity != null ? Entity.HdwId : null; }
             set
             {
                 if (Entity != null)
@@ -877,7 +877,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         }
         public string HotelDefectNumber
         {
-            get { return Entity != null ? Entity.HotelDefectNumber : (string)null; }
+            get { return Entity != null ? Entity.HotelDefectNumber : null; }
             set
             {
                 if (Entity != null)
@@ -895,7 +895,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         }
         public string HotelDefectStatus
         {
-            get { return Entity != null ? Entity.HotelDefectStatus : (string)null; }
+            get { return Entity != null ? Entity.HotelDefectStatus : null; }
             set
             {
                 if (Entity != null)
@@ -913,7 +913,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         }
         public string MaxRiskFactorRatId
         {
-            get { return Entity != null ? Entity.MaxRiskFactorRatId : (string)null; }
+            get { return Entity != null ? Entity.MaxRiskFactorRatId : null; }
             set
             {
                 if (Entity != null)
@@ -931,7 +931,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         }
         public int? MaxRiskFactor
         {
-            get { return Entity != null ? Entity.MaxRiskFactor : (int?)null; }
+            get { return Entity != null ? Entity.MaxRiskFactor : null; }
             set
             {
                 if (Entity != null)
@@ -949,7 +949,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         }
         public string MaxRiskFactorDesc
         {
-            get { return Entity != null ? Entity.MaxRiskFactorDesc : (string)null; }
+            get { return Entity != null ? Entity.MaxRiskFactorDesc : null; }
             set
             {
                 if (Entity != null)

@@ -151,7 +151,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         {
             // Without an entity the getter returns the type default, which is null here, false for
             // bool and 0 for int.
-            get {return (this.Entity == null ? (string)null : this.Entity.VmaId);}
+            get {return (this.Entity == null ? null : this.Entity.VmaId);}
             // Every wrapped setter follows one pattern. It does nothing when Entity is null. The
             // Changing hook may rewrite the value, the entity is updated and marked dirty only
             // when the value really differs, and PropertyChanged is raised even when the value is
@@ -177,7 +177,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         /// </summary>
         public string VmaSourcePkId
         {
-            get {return (this.Entity == null ? (string)null : this.Entity.VmaSourcePkId);}
+            get {return (this.Entity == null ? null : this.Entity.VmaSourcePkId);}
             set
             {
                 if((this.Entity != null))
@@ -199,7 +199,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         /// </summary>
         public string VmaRelatedPkId
         {
-            get {return (this.Entity == null ? (string)null : this.Entity.VmaRelatedPkId);}
+            get {return (this.Entity == null ? null : this.Entity.VmaRelatedPkId);}
             set
             {
                 if((this.Entity != null))
@@ -221,7 +221,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         /// </summary>
         public string InspectionId
         {
-            get {return (this.Entity == null ? (string)null : this.Entity.InspectionId);}
+            get {return (this.Entity == null ? null : this.Entity.InspectionId);}
             set
             {
                 if((this.Entity != null))
@@ -243,7 +243,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         /// </summary>
         public string FindingId
         {
-            get {return (this.Entity == null ? (string)null : this.Entity.FindingId);}
+            get {return (this.Entity == null ? null : this.Entity.FindingId);}
             set
             {
                 if((this.Entity != null))
@@ -265,7 +265,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         /// </summary>
         public string VesselReferenceNo
         {
-            get {return (this.Entity == null ? (string)null : this.Entity.VesselReferenceNo);}
+            get {return (this.Entity == null ? null : this.Entity.VesselReferenceNo);}
             set
             {
                 if((this.Entity != null))
@@ -287,7 +287,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         /// </summary>
         public string InspectionReferenceNo
         {
-            get {return (this.Entity == null ? (string)null : this.Entity.InspectionReferenceNo);}
+            get {return (this.Entity == null ? null : this.Entity.InspectionReferenceNo);}
             set
             {
                 if((this.Entity != null))
@@ -309,7 +309,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         /// </summary>
         public string CategoryId
         {
-            get {return (this.Entity == null ? (string)null : this.Entity.CategoryId);}
+            get {return (this.Entity == null ? null : this.Entity.CategoryId);}
             set
             {
                 if((this.Entity != null))
@@ -331,7 +331,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         /// </summary>
         public string CategoryName
         {
-            get {return (this.Entity == null ? (string)null : this.Entity.CategoryName);}
+            get {return (this.Entity == null ? null : this.Entity.CategoryName);}
             set
             {
                 if((this.Entity != null))
@@ -353,7 +353,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         /// </summary>
         public string Description
         {
-            get {return (this.Entity == null ? (string)null : this.Entity.Description);}
+            get {return (this.Entity == null ? null : this.Entity.Description);}
             set
             {
                 if((this.Entity != null))
@@ -375,7 +375,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         /// </summary>
         public string AssignedToName
         {
-            get {return (this.Entity == null ? (string)null : this.Entity.AssignedToName);}
+            get {return (this.Entity == null ? null : this.Entity.AssignedToName);}
             set
             {
                 if((this.Entity != null))
@@ -398,7 +398,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         public System.Nullable<System.DateTime> DueDate
         {
             // With no entity DueDate is null, so navigation then runs without a date range.
-            get {return (this.Entity == null ? (System.Nullable<System.DateTime>)default(System.Nullable<System.DateTime>) : this.Entity.DueDate);}
+            get {return (this.Entity == null ? default : this.Entity.DueDate);}
             set
             {
                 if((this.Entity != null))
@@ -420,7 +420,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         /// </summary>
         public string InspectionTypeId
         {
-            get {return (this.Entity == null ? (string)null : this.Entity.InspectionTypeId);}
+            get {return (this.Entity == null ? null : this.Entity.InspectionTypeId);}
             set
             {
                 if((this.Entity != null))
@@ -442,7 +442,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         /// </summary>
         public string InspectionTypeName
         {
-            get {return (this.Entity == null ? (string)null : this.Entity.InspectionTypeName);}
+            get {return (this.Entity == null ? null : this.Entity.InspectionTypeName);}
             set
             {
                 if((this.Entity != null))
@@ -489,7 +489,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         {
             // ManageActionCount reads 0 with no entity, so the manage-actions command is disabled
             // and the colour logic gives gray.
-            get {return (this.Entity == null ? (int)0 : this.Entity.ManageActionCount);}
+            get {return (this.Entity == null ? 0 : this.Entity.ManageActionCount);}
             set
             {
                 if((this.Entity != null))
@@ -513,7 +513,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         {
             // A null ClearedActionCount is kept distinct from zero, and the colour logic depends
             // on that difference.
-            get {return (this.Entity == null ? (System.Nullable<int>)default(System.Nullable<int>) : this.Entity.ClearedActionCount);}
+            get {return (this.Entity == null ? default : this.Entity.ClearedActionCount);}
             set
             {
                 if((this.Entity != null))
@@ -535,7 +535,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         /// </summary>
         public string VlkIdResponsibility
         {
-            get {return (this.Entity == null ? (string)null : this.Entity.VlkIdResponsibility);}
+            get {return (this.Entity == null ? null : this.Entity.VlkIdResponsibility);}
             set
             {
                 if((this.Entity != null))
@@ -557,7 +557,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         /// </summary>
         public string RankId
         {
-            get {return (this.Entity == null ? (string)null : this.Entity.RankId);}
+            get {return (this.Entity == null ? null : this.Entity.RankId);}
             set
             {
                 if((this.Entity != null))
@@ -579,7 +579,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         /// </summary>
         public string RankName
         {
-            get {return (this.Entity == null ? (string)null : this.Entity.RankName);}
+            get {return (this.Entity == null ? null : this.Entity.RankName);}
             set
             {
                 if((this.Entity != null))
@@ -601,7 +601,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         /// </summary>
         public string RoleName
         {
-            get {return (this.Entity == null ? (string)null : this.Entity.RoleName);}
+            get {return (this.Entity == null ? null : this.Entity.RoleName);}
             set
             {
                 if((this.Entity != null))
@@ -623,7 +623,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         /// </summary>
         public string ThirdPartyPosition
         {
-            get {return (this.Entity == null ? (string)null : this.Entity.ThirdPartyPosition);}
+            get {return (this.Entity == null ? null : this.Entity.ThirdPartyPosition);}
             set
             {
                 if((this.Entity != null))

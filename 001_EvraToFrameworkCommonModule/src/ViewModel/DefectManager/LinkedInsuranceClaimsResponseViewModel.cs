@@ -99,7 +99,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         }
         public DateTime? OpenDate
         {
-            get { return Entity == null ? (DateTime?)null : Entity.OpenDate; }
+            get { return Entity == null ? null : Entity.OpenDate; }
             set
             {
                 if (Entity != null)
@@ -131,7 +131,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         }
         public DateTime? ReportDate
         {
-            get { return Entity == null ? (DateTime?)null : Entity.ReportDate; }
+            get { return Entity == null ? null : Entity.ReportDate; }
             set
             {
                 if (Entity != null)
@@ -148,7 +148,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
 
         public decimal? Cost
         {
-            get { return Entity == null ? (decimal?)null : Entity.Cost; }
+            get { return Entity == null ? null : Entity.Cost; }
             set
             {
                 if (Entity != null)

@@ -137,7 +137,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         {
             // The nullable cast keeps both branches of the conditional the same type, so a missing
             // entity yields null rather than zero.
-            get => Entity != null ? Entity.RequisitionCount : (int?) null;
+            get => Entity != null ? Entity.RequisitionCount : null;
             set
             {
                 if (Entity != null)
@@ -293,7 +293,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         {
             // Dates compare by value and kind, so the same instant with a different DateTimeKind
             // still counts as a change.
-            get => Entity != null ? Entity.EstimatedCompleteDate : (DateTime?) null;
+            get => Entity != null ? Entity.EstimatedCompleteDate : null;
             set
             {
                 if (Entity != null)
@@ -312,7 +312,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
 
         public DateTime? ActualCompleteDate
         {
-            get => Entity != null ? Entity.ActualCompleteDate : (DateTime?) null;
+            get => Entity != null ? Entity.ActualCompleteDate : null;
             set
             {
                 if (Entity != null)
@@ -333,7 +333,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         {
             // A missing entity and an unset flag both read as null, so callers cannot tell the two
             // apart from this property.
-            get => Entity != null ? Entity.IsCritical : (bool?) null;
+            get => Entity != null ? Entity.IsCritical : null;
             set
             {
                 if (Entity != null)
@@ -371,7 +371,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
 
         public bool? GuaranteeClaimRequired
         {
-            get => Entity != null ? Entity.GuaranteeClaimRequired : (bool?) null;
+            get => Entity != null ? Entity.GuaranteeClaimRequired : null;
             set
             {
                 if (Entity != null)
@@ -390,7 +390,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
 
         public DateTime? OriginalDueDate
         {
-            get => Entity != null ? Entity.OriginalDueDate : (DateTime?) null;
+            get => Entity != null ? Entity.OriginalDueDate : null;
             set
             {
                 if (Entity != null)

@@ -58,7 +58,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         {
             // The reopen date stays nullable, so a record that has not been reopened keeps it
             // empty.
-            get => Entity != null ? Entity.ReopenDate : (DateTime?) null;
+            get => Entity != null ? Entity.ReopenDate : null;
             set
             {
                 if (Entity != null)

@@ -231,7 +231,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
 
         public DateTime? DmfRequestedTransferDate
         {
-            get => Entity != null ? Entity.DmfRequestedTransferDate : (DateTime?)null;
+            get => Entity != null ? Entity.DmfRequestedTransferDate : null;
             set
             {
                 if (Entity != null)
@@ -269,7 +269,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
 
         public int? DmfFileProperties
         {
-            get => Entity != null ? Entity.DmfFileProperties : (int?)null;
+            get => Entity != null ? Entity.DmfFileProperties : null;
             set
             {
                 if (Entity != null)
@@ -345,7 +345,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
 
         public DateTime? UpdatedOnUTC
         {
-            get => Entity != null ? Entity.UpdatedOnUTC : (DateTime?)null;
+            get => Entity != null ? Entity.UpdatedOnUTC : null;
             set
             {
                 if (Entity != null)
@@ -405,7 +405,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
 
         public bool? DMFApplicableForAllVessels
         {
-            get => Entity != null ? Entity.DMFApplicableForAllVessels : (bool?)null;
+            get => Entity != null ? Entity.DMFApplicableForAllVessels : null;
             set
             {
                 if (Entity != null)

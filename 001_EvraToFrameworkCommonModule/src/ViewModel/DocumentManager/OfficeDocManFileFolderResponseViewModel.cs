@@ -51,7 +51,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
         /// </summary>
         public string DmId
         {
-            get { return Entity != null ? Entity.DmId : (string)null; }
+            get { return Entity != null ? Entity.DmId : null; }
             set
             {
                 if (Entity != null)
@@ -78,7 +78,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
         /// </summary>
         public string FolderName
         {
-            get { return Entity != null ? Entity.FolderName : (string)null; }
+            get { return Entity != null ? Entity.FolderName : null; }
             set
             {
                 if (Entity != null)
@@ -100,7 +100,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
         /// </summary>
         public string FolderFileName
         {
-            get { return Entity != null ? Entity.FolderFileName : (string)null; }
+            get { return Entity != null ? Entity.FolderFileName : null; }
             set
             {
                 if (Entity != null)
@@ -122,7 +122,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
         /// </summary>
         public string FileName
         {
-            get { return Entity != null ? Entity.FileName : (string)null; }
+            get { return Entity != null ? Entity.FileName : null; }
             set
             {
                 if (Entity != null)
@@ -144,7 +144,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
         /// </summary>
         public bool? IsAutoDownload
         {
-            get { return Entity != null ? Entity.IsAutoDownload : (bool?)null; }
+            get { return Entity != null ? Entity.IsAutoDownload : null; }
             set
             {
                 if (Entity != null)
@@ -166,7 +166,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
         /// </summary>
         public string ParentId
         {
-            get { return Entity != null ? Entity.ParentId : (string)null; }
+            get { return Entity != null ? Entity.ParentId : null; }
             set
             {
                 if (Entity != null)
@@ -188,7 +188,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
         /// </summary>
         public string DmfId
         {
-            get { return Entity != null ? Entity.DmfId : (string)null; }
+            get { return Entity != null ? Entity.DmfId : null; }
             set
             {
                 if (Entity != null)
@@ -210,7 +210,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
         /// </summary>
         public string DmcId
         {
-            get { return Entity != null ? Entity.DmcId : (string)null; }
+            get { return Entity != null ? Entity.DmcId : null; }
             set
             {
                 if (Entity != null)
@@ -232,7 +232,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
         /// </summary>
         public string EttId
         {
-            get { return Entity != null ? Entity.EttId : (string)null; }
+            get { return Entity != null ? Entity.EttId : null; }
             set
             {
                 if (Entity != null)
@@ -254,7 +254,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
         /// </summary>
         public string VlkIdStatus
         {
-            get { return Entity != null ? Entity.VlkIdStatus : (string)null; }
+            get { return Entity != null ? Entity.VlkIdStatus : null; }
             set
             {
                 if (Entity != null)
@@ -276,7 +276,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
         /// </summary>
         public string FileStatus
         {
-            get { return Entity != null ? Entity.FileStatus : (string)null; }
+            get { return Entity != null ? Entity.FileStatus : null; }
             set
             {
                 if (Entity != null)
@@ -298,7 +298,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
         /// </summary>
         public DateTime? UpdatedOn
         {
-            get { return Entity != null ? Entity.UpdatedOn : (DateTime?)null; }
+            get { return Entity != null ? Entity.UpdatedOn : null; }
             set
             {
                 if (Entity != null)
@@ -320,7 +320,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
         /// </summary>
         public DateTime? UpdatedOnUtc
         {
-            get { return Entity != null ? Entity.UpdatedOnUtc : (DateTime?)null; }
+            get { return Entity != null ? Entity.UpdatedOnUtc : null; }
             set
             {
                 if (Entity != null)
@@ -342,7 +342,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
         /// </summary>
         public string UpdatedBy
         {
-            get { return Entity != null ? Entity.UpdatedBy : (string)null; }
+            get { return Entity != null ? Entity.UpdatedBy : null; }
             set
             {
                 if (Entity != null)
@@ -364,7 +364,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
         /// </summary>
         public string FileType
         {
-            get { return Entity != null ? Entity.FileType : (string)null; }
+            get { return Entity != null ? Entity.FileType : null; }
             set
             {
                 if (Entity != null)
@@ -386,7 +386,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
         /// </summary>
         public decimal? FileSize
         {
-            get { return Entity != null ? Entity.FileSize : (decimal?)null; }
+            get { return Entity != null ? Entity.FileSize : null; }
             set
             {
                 if (Entity != null)
@@ -408,7 +408,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
         /// </summary>
         public int? FileVersion
         {
-            get { return Entity != null ? Entity.FileVersion : (int?)null; }
+            get { return Entity != null ? Entity.FileVersion : null; }
             set
             {
                 if (Entity != null)
@@ -430,7 +430,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
         /// </summary>
         public string VlkIdCriticality
         {
-            get { return Entity != null ? Entity.VlkIdCriticality : (string)null; }
+            get { return Entity != null ? Entity.VlkIdCriticality : null; }
             set
             {
                 if (Entity != null)
@@ -452,7 +452,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
         /// </summary>
         public string VersionNumber
         {
-            get { return Entity != null ? Entity.VersionNumber : (string)null; }
+            get { return Entity != null ? Entity.VersionNumber : null; }
             set
             {
                 if (Entity != null)
@@ -474,7 +474,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
         /// </summary>
         public bool? IsApplicableForAllUsers
         {
-            get { return Entity != null ? Entity.IsApplicableForAllUsers : (bool?)null; }
+            get { return Entity != null ? Entity.IsApplicableForAllUsers : null; }
             set
             {
                 if (Entity != null)
@@ -542,7 +542,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
         /// </summary>
         public string Criticality
         {
-            get { return Entity != null ? Entity.Criticality : (string)null; }
+            get { return Entity != null ? Entity.Criticality : null; }
             set
             {
                 if (Entity != null)
@@ -564,7 +564,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
         /// </summary>
         public string DatId
         {
-            get { return Entity != null ? Entity.DatId : (string)null; }
+            get { return Entity != null ? Entity.DatId : null; }
             set
             {
                 if (Entity != null)
@@ -586,7 +586,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
         /// </summary>
         public string Notes
         {
-            get { return Entity != null ? Entity.Notes : (string)null; }
+            get { return Entity != null ? Entity.Notes : null; }
             set
             {
                 if (Entity != null)
@@ -608,7 +608,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
         /// </summary>
         public string DmfDocRefNo
         {
-            get { return Entity != null ? Entity.DmfDocRefNo : (string)null; }
+            get { return Entity != null ? Entity.DmfDocRefNo : null; }
             set
             {
                 if (Entity != null)

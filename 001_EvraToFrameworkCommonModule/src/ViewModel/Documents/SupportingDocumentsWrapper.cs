@@ -220,7 +220,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Documents
 
             if (!string.IsNullOrWhiteSpace(FileName))
             {
-                var thumb = await (Task<object>)VMService.ThumbnailService.GetThumbnailFromFile(FileName);
+                var thumb = await VMService.ThumbnailService.GetThumbnailFromFile(FileName);
                 return thumb;
             }
             return null;

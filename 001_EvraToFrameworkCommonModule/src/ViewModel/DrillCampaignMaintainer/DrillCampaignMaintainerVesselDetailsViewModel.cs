@@ -696,7 +696,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DrillCampaignMaintainer
             // Age is the elapsed days divided by 365.25 to allow for leap years. Convert.ToInt16
             // rounds to the nearest whole year, so 3652 days, about 9.998 years, gives 10. A built
             // date in the future gives a negative age.
-            VesselAge = BuiltDate is null ? default(double?) : Convert.ToInt16((DateTime.Now - (DateTime)Convert.ToDateTime(BuiltDate)).Days / 365.25);
+            VesselAge = BuiltDate is null ? default(double?) : Convert.ToInt16((DateTime.Now - Convert.ToDateTime(BuiltDate)).Days / 365.25);
             // The backing field is set directly to skip the setter. Going through it would mark
             // the row dirty, touch the due date and raise IsSelectedChanged during loading.
             _isSelected = IsMappedRecord;

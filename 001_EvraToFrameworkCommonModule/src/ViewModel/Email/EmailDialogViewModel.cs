@@ -216,7 +216,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Email
         /// </summary>
         private readonly Regex _emailRegex = new Regex("^([\\w\\.\\-]+)@([\\w\\-\\.]+)([.]+[(\\w)]{2,3})", RegexOptions.IgnoreCase);
 
-        public EmailDialogViewModel() : base("Email", (string)null, (BaseIconViewModel)null)
+        public EmailDialogViewModel() : base("Email", null, (BaseIconViewModel)null)
         {
             // Initialise is called here only in design mode, to fill sample data for the designer.
             // At runtime it is expected to come from the base class.

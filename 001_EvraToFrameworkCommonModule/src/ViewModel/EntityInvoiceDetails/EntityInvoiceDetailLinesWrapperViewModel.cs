@@ -182,7 +182,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityInvoiceDetails
         /// Null for credit lines or when no advance amount exists; otherwise Amount minus the
         /// advance, which may be negative.
         /// </summary>
-        public decimal? DifferenceAmount => (!base.Entity.IsCreditLine && base.Entity.IndAdvanceAmount.HasValue) ? (base.Entity.Amount - base.Entity.IndAdvanceAmount) : (decimal?)null;
+        public decimal? DifferenceAmount => (!base.Entity.IsCreditLine && base.Entity.IndAdvanceAmount.HasValue) ? (base.Entity.Amount - base.Entity.IndAdvanceAmount) : null;
 
         public string DrCrValue
         {
@@ -205,7 +205,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityInvoiceDetails
             get {
                 // Hides the tax amount on lines with neither a tax code nor a description, so
                 // untaxed lines show blank instead of zero.
-                return string.IsNullOrWhiteSpace(TaxShortCode) && string.IsNullOrWhiteSpace(TaxDescription) ? ((decimal?)null) : (TaxAmount);
+                return string.IsNullOrWhiteSpace(TaxShortCode) && string.IsNullOrWhiteSpace(TaxDescription) ? null : (TaxAmount);
             }
         }
 

@@ -171,7 +171,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityNavigationTree
                     var entity = _entityCompany.Where(item => item.Entity.Identifier == traversePath[0].Entity.Identifier
                      && item.Entity.UserMenuItemType == traversePath[0].Entity.UserMenuItemType).FirstOrDefault();
                     entity.IsSelected = true;
-                    SendNavigationParamerter((entity as FilterItemTree<UserMenuItem>).Entity);
+                    SendNavigationParamerter(entity.Entity);
                 }
                 else
                 {

@@ -162,7 +162,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityPOReports
                             // The id comes from the lookup's selected item, not from
                             // AccountingCompanyId; both are expected to match once validation has
                             // passed.
-                            parameter.ValueToSet = new List<object>() { ((AccountingCompanyPreviewViewModel)AccountingCompanyLookup.SelectedItem).Entity.AccountingCompanyId };
+                            parameter.ValueToSet = new List<object>() { AccountingCompanyLookup.SelectedItem.Entity.AccountingCompanyId };
                         }
                     }
 

@@ -2098,7 +2098,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EnvironmentManagement
 
             if (VesselSentinelValue != null)
             {
-                ((BaseViewModel)VesselSentinelValue).Cleanup();
+                VesselSentinelValue.Cleanup();
                 VesselSentinelValue = null;
             }
             if (ActionCommandMethod != null)

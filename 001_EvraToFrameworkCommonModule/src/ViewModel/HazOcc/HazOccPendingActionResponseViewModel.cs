@@ -381,7 +381,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HazOcc
 		{ 
 			// Yields a null date while no entity is attached; the incident navigation below reads
 			// .Value from this property.
-			get { return (this.Entity == null ? (Nullable<System.DateTime>)null : this.Entity.OccurenceDate); } 
+			get { return (this.Entity == null ? null : this.Entity.OccurenceDate); }
 
 			set
 			{	
@@ -477,7 +477,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HazOcc
 		/// </summary>
 		public Nullable<System.DateTime> DueDate
 		{ 
-			get { return (this.Entity == null ? (Nullable<System.DateTime>)null : this.Entity.DueDate); } 
+			get { return (this.Entity == null ? null : this.Entity.DueDate); }
 
 			set
 			{	

@@ -175,7 +175,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HazOcc
         {
             get
             {
-                return base.Entity == null ? (DateTime?)null : base.Entity.VesselBuiltDate;
+                return base.Entity == null ? null : base.Entity.VesselBuiltDate;
             }
             set
             {
@@ -228,7 +228,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HazOcc
         {
             get
             {
-                return base.Entity == null ? (int?)null : base.Entity.VoiRatingValue;
+                return base.Entity == null ? null : base.Entity.VoiRatingValue;
             }
             set
             {
@@ -336,7 +336,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HazOcc
         {
             get
             {
-                return base.Entity == null ? (decimal?)null : base.Entity.RightShipValue;
+                return base.Entity == null ? null : base.Entity.RightShipValue;
             }
             set
             {
@@ -444,7 +444,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HazOcc
         {
             get
             {
-                return base.Entity == null ? (decimal?)null : base.Entity.CIIRatingValue;
+                return base.Entity == null ? null : base.Entity.CIIRatingValue;
             }
             set
             {
@@ -525,7 +525,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HazOcc
         {
             get
             {
-                return base.Entity == null ? (decimal?)null : base.Entity.CIIAttainedValue;
+                return base.Entity == null ? null : base.Entity.CIIAttainedValue;
             }
             set
             {
@@ -1025,7 +1025,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HazOcc
         {
             get
             {
-                return base.Entity == null ? (DateTime?)null : base.Entity.ManagementStartDate;
+                return base.Entity == null ? null : base.Entity.ManagementStartDate;
             }
             set
             {
@@ -1052,7 +1052,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HazOcc
         {
             get
             {
-                return base.Entity == null ? (DateTime?)null : base.Entity.ManagementEndDate;
+                return base.Entity == null ? null : base.Entity.ManagementEndDate;
             }
             set
             {
@@ -1185,7 +1185,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HazOcc
         {
             get
             {
-                return base.Entity == null ? (int?)null : base.Entity.DaughterCount;
+                return base.Entity == null ? null : base.Entity.DaughterCount;
             }
             set
             {
@@ -1264,7 +1264,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HazOcc
         {
             get
             {
-                return base.Entity == null ? (int?)null : base.Entity.DaughterVesselOpenReportsCount;
+                return base.Entity == null ? null : base.Entity.DaughterVesselOpenReportsCount;
             }
             set
             {
@@ -1291,7 +1291,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HazOcc
         {
             get
             {
-                return base.Entity == null ? (int?)null : base.Entity.DaughterVesselOfficeRevCount;
+                return base.Entity == null ? null : base.Entity.DaughterVesselOfficeRevCount;
             }
             set
             {
@@ -1318,7 +1318,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HazOcc
         {
             get
             {
-                return base.Entity == null ? (int?)null : base.Entity.DaughterVesselOpenActionsCount;
+                return base.Entity == null ? null : base.Entity.DaughterVesselOpenActionsCount;
             }
             set
             {

@@ -965,7 +965,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager
             // The cast selects the BaseViewModel Cleanup implementation for the sentinel value.
             if (_vesselSentinelValue != null)
             {
-                ((BaseViewModel)_vesselSentinelValue).Cleanup();
+                _vesselSentinelValue.Cleanup();
                 _vesselSentinelValue = null;
             }
             _navigateVoyageReportingCommand = null;

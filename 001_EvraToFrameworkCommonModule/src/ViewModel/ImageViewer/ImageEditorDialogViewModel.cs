@@ -224,7 +224,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ImageViewer
                     {
                         // The configured limit is in kilobytes and is converted to megabytes
                         // below. For example, 5120 KB / 1024 gives 5 MB.
-                        imageSize = Items.Parameters.MaxAttachmentSizeInKb.HasValue ? Convert.ToDouble(Items.Parameters.MaxAttachmentSizeInKb) : (double?)null;
+                        imageSize = Items.Parameters.MaxAttachmentSizeInKb.HasValue ? Convert.ToDouble(Items.Parameters.MaxAttachmentSizeInKb) : null;
                         extensionDetails = Items.Parameters.CloudEntityExtensionDetails;
                     }
                     // Bytes to megabytes, so 3,565,158 bytes gives about 3.4 MB.
@@ -418,7 +418,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ImageViewer
             //if image max size from parameter is not null
             if (Items != null && Items.Parameters != null)
             {
-                imageSize = Items.Parameters.MaxAttachmentSizeInKb.HasValue ? Convert.ToDouble(Items.Parameters.MaxAttachmentSizeInKb) : (double?)null;
+                imageSize = Items.Parameters.MaxAttachmentSizeInKb.HasValue ? Convert.ToDouble(Items.Parameters.MaxAttachmentSizeInKb) : null;
                 extensionDetails = Items.Parameters.CloudEntityExtensionDetails;
             }
 

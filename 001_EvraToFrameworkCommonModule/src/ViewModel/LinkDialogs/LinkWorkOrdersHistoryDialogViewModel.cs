@@ -647,7 +647,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
 
             if (_selectedCategoryComponent != null)
             {
-                ((BaseViewModel)_selectedCategoryComponent).Cleanup();
+                _selectedCategoryComponent.Cleanup();
                 _selectedCategoryComponent = null;
             }
             if (_workOrderHistoryList != null)

@@ -447,7 +447,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 				if (OnSelectetalteFenChange != null)
 				{
 					// Notify the consumer about the change.
-					OnSelectetalteFenChange((Framework.Common.Module.ViewModelBase.VoyageSearchResponseViewModel)VoyageList.SelectedItem);
+					OnSelectetalteFenChange(VoyageList.SelectedItem);
 				}
 			}
 

@@ -382,7 +382,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MaintainerRA
         {
             if (this._selectedItem != null)
             {
-                ( this._selectedItem as BaseViewModel).Cleanup();
+                _selectedItem.Cleanup();
                 this._selectedItem = null;
             }
             if (this._detailsView != null)

@@ -495,11 +495,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Maps
             {
                 // Noon figures are copied into the individual fields. A missing degree or minute
                 // stays null instead of becoming zero.
-                VesselPosition.LatitudeDeg = VoyageReportingDetail.LantitudeDegree.HasValue ? (decimal?)VoyageReportingDetail.LantitudeDegree.Value : null;
-                VesselPosition.LatitudeMin = VoyageReportingDetail.LantitudeMinute.HasValue ? (decimal?)VoyageReportingDetail.LantitudeMinute.Value : null;
+                VesselPosition.LatitudeDeg = VoyageReportingDetail.LantitudeDegree.HasValue ? VoyageReportingDetail.LantitudeDegree.Value : null;
+                VesselPosition.LatitudeMin = VoyageReportingDetail.LantitudeMinute.HasValue ? VoyageReportingDetail.LantitudeMinute.Value : null;
                 VesselPosition.LatitudeDirection = VoyageReportingDetail.LantitudeDirection;
-                VesselPosition.LongitudeDeg = VoyageReportingDetail.LongitudeDegree.HasValue ? (decimal?)VoyageReportingDetail.LongitudeDegree.Value : null;
-                VesselPosition.LongitudeMin = VoyageReportingDetail.LongitudeMinute.HasValue ? (decimal?)VoyageReportingDetail.LongitudeMinute.Value : null;
+                VesselPosition.LongitudeDeg = VoyageReportingDetail.LongitudeDegree.HasValue ? VoyageReportingDetail.LongitudeDegree.Value : null;
+                VesselPosition.LongitudeMin = VoyageReportingDetail.LongitudeMinute.HasValue ? VoyageReportingDetail.LongitudeMinute.Value : null;
                 VesselPosition.LongitudeDirection = VoyageReportingDetail.LongitudeDirection;
                 VesselPosition.SetLatLongFromIndividualProperties();
 

@@ -328,7 +328,7 @@ public partial class CompanyDetailsViewModel : EvraTo.Framework.Common.ViewModel
         /// </summary>
         public System.Nullable<System.Boolean> IsSupplierOnhold
         {
-           get{ return Entity == null ? (System.Nullable<System.Boolean>)false : (Entity.CompanyPayments == null ? (System.Nullable<System.Boolean>)false : Entity.CompanyPayments.Any() ? (System.Nullable<System.Boolean>)Entity.CompanyPayments.FirstOrDefault().CopIsOnHold :  false ); }
+           get{ return Entity == null ? false : (Entity.CompanyPayments == null ? false : Entity.CompanyPayments.Any() ? Entity.CompanyPayments.FirstOrDefault().CopIsOnHold :  false ); }
         }
 
         /// <summary>
@@ -337,7 +337,7 @@ public partial class CompanyDetailsViewModel : EvraTo.Framework.Common.ViewModel
         /// </summary>
         public System.Nullable<System.DateTime> OnHoldStartDate
         {
-           get{ return Entity == null ? (System.Nullable<System.DateTime>)default(System.DateTime) : (Entity.CompanyPayments == null ? (System.Nullable<System.DateTime>)default(System.DateTime) : Entity.CompanyPayments.Any() ? (System.Nullable<System.DateTime>)Entity.CompanyPayments.FirstOrDefault().CopStartDate : (System.Nullable<System.DateTime>)default(System.DateTime) ); }
+           get{ return Entity == null ? default(System.DateTime) : (Entity.CompanyPayments == null ? default(System.DateTime) : Entity.CompanyPayments.Any() ? Entity.CompanyPayments.FirstOrDefault().CopStartDate : default(System.DateTime)); }
         }
 
         /// <summary>
@@ -346,7 +346,7 @@ public partial class CompanyDetailsViewModel : EvraTo.Framework.Common.ViewModel
         /// </summary>
         public System.String OnHoldReason
         {
-           get{ return Entity == null ? default(System.String) : (Entity.CompanyPayments == null ? (System.String)null : Entity.CompanyPayments.Any() ? (Entity.CompanyPayments.FirstOrDefault().PurchAttributeLookup == null ? null : Entity.CompanyPayments.FirstOrDefault().PurchAttributeLookup.PatDescription ) : (System.String)null ); }
+           get{ return Entity == null ? default(System.String) : (Entity.CompanyPayments == null ? null : Entity.CompanyPayments.Any() ? (Entity.CompanyPayments.FirstOrDefault().PurchAttributeLookup == null ? null : Entity.CompanyPayments.FirstOrDefault().PurchAttributeLookup.PatDescription ) : null); }
         }
 
 /// <summary>
@@ -538,14 +538,14 @@ private void CleanupProgess()
 {
     // Marshalled to the UI thread because Progress is a bound property and this may run after an
     // await on another thread.
-    Application.Current.Dispatcher.Invoke((System.Action)(() =>
+    Application.Current.Dispatcher.Invoke(() =>
     {
         if (Progress != null)
         {
             Progress.ProgressComplete -= ProgressIndicatorOnProgressComplete;
             Progress = null;
         }
-    }));
+    });
 }
 
 /// <summary>

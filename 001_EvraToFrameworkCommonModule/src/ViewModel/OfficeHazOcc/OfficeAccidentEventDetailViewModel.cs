@@ -65,7 +65,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
         public string ImrId
         {
             // Returns null rather than throwing while no entity is attached.
-            get { return Entity == null ? (string)null : Entity.ImrId; }
+            get { return Entity == null ? null : Entity.ImrId; }
             set
             {
                 if (Entity != null)
@@ -88,7 +88,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
 
         public string VesselId
         {
-            get { return Entity == null ? (string)null : Entity.VesselId; }
+            get { return Entity == null ? null : Entity.VesselId; }
             set
             {
                 if (Entity != null)
@@ -107,7 +107,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
 
         public string PaxStatusId
         {
-            get { return Entity == null ? (string)null : Entity.PaxStatusId; }
+            get { return Entity == null ? null : Entity.PaxStatusId; }
             set
             {
                 if (Entity != null)
@@ -126,7 +126,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
 
         public string DutyStatusId
         {
-            get { return Entity == null ? (string)null : Entity.DutyStatusId; }
+            get { return Entity == null ? null : Entity.DutyStatusId; }
             set
             {
                 if (Entity != null)
@@ -145,7 +145,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
 
         public string InjuryTypeId
         {
-            get { return Entity == null ? (string)null : Entity.InjuryTypeId; }
+            get { return Entity == null ? null : Entity.InjuryTypeId; }
             set
             {
                 if (Entity != null)
@@ -164,7 +164,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
 
         public string AccidentTypeId
         {
-            get { return Entity == null ? (string)null : Entity.AccidentTypeId; }
+            get { return Entity == null ? null : Entity.AccidentTypeId; }
             set
             {
                 if (Entity != null)
@@ -183,7 +183,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
 
         public string BodyAreaAffectedId
         {
-            get { return Entity == null ? (string)null : Entity.BodyAreaAffectedId; }
+            get { return Entity == null ? null : Entity.BodyAreaAffectedId; }
             set
             {
                 if (Entity != null)
@@ -202,7 +202,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
 
         public string ImmediateActionTaken
         {
-            get { return Entity == null ? (string)null : Entity.ImmediateActionTaken; }
+            get { return Entity == null ? null : Entity.ImmediateActionTaken; }
             set
             {
                 if (Entity != null)
@@ -221,7 +221,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
 
         public DateTime? AccidentDate
         {
-            get { return Entity == null ? (DateTime?)null : Entity.AccidentDate; }
+            get { return Entity == null ? null : Entity.AccidentDate; }
             set
             {
                 if (Entity != null)
@@ -240,7 +240,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
 
         public DateTime? ReportedDate
         {
-            get { return Entity == null ? (DateTime?)null : Entity.ReportedDate; }
+            get { return Entity == null ? null : Entity.ReportedDate; }
             set
             {
                 if (Entity != null)
@@ -259,7 +259,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
 
         public string ReportedToUserId
         {
-            get { return Entity == null ? (string)null : Entity.ReportedToUserId; }
+            get { return Entity == null ? null : Entity.ReportedToUserId; }
             set
             {
                 if (Entity != null)
@@ -278,7 +278,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
 
         public string ReportedToName
         {
-            get { return Entity == null ? (string)null : Entity.ReportedToName; }
+            get { return Entity == null ? null : Entity.ReportedToName; }
             set
             {
                 if (Entity != null)
@@ -297,7 +297,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
 
         public string AreaSupervisorUserId
         {
-            get { return Entity == null ? (string)null : Entity.AreaSupervisorUserId; }
+            get { return Entity == null ? null : Entity.AreaSupervisorUserId; }
             set
             {
                 if (Entity != null)
@@ -316,7 +316,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
 
         public string AreaSupervisorName
         {
-            get { return Entity == null ? (string)null : Entity.AreaSupervisorName; }
+            get { return Entity == null ? null : Entity.AreaSupervisorName; }
             set
             {
                 if (Entity != null)
@@ -335,7 +335,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
 
         public string AreaSupervisorRoleId
         {
-            get { return Entity == null ? (string)null : Entity.AreaSupervisorRoleId; }
+            get { return Entity == null ? null : Entity.AreaSupervisorRoleId; }
             set
             {
                 if (Entity != null)
@@ -354,7 +354,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
 
         public string AreaSupervisorRoleName
         {
-            get { return Entity == null ? (string)null : Entity.AreaSupervisorRoleName; }
+            get { return Entity == null ? null : Entity.AreaSupervisorRoleName; }
             set
             {
                 if (Entity != null)
@@ -373,7 +373,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
 
         public string Comments
         {
-            get { return Entity == null ? (string)null : Entity.Comments; }
+            get { return Entity == null ? null : Entity.Comments; }
             set
             {
                 if (Entity != null)
@@ -397,7 +397,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
         /// </summary>
         public string TimeWithCompany
         {
-            get { return Entity == null ? (string)null : Entity.TimeWithCompany; }
+            get { return Entity == null ? null : Entity.TimeWithCompany; }
             set
             {
                 if (Entity != null)
@@ -457,7 +457,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
 
         public string Occupation
         {
-            get { return Entity == null ? (string)null : Entity.Occupation; }
+            get { return Entity == null ? null : Entity.Occupation; }
             set
             {
                 if (Entity != null)
@@ -481,7 +481,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
         /// </summary>
         public decimal? UserTimeWithCompany
         {
-            get { return Entity == null ? (System.Decimal?)null : Entity.UserTimeWithCompany; }
+            get { return Entity == null ? null : Entity.UserTimeWithCompany; }
             set
             {
                 if (Entity != null)
@@ -666,7 +666,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
         {
             // The years value replaces the stored total outright.
             if (TimeWithCompanyYears.HasValue)
-                UserTimeWithCompany = TimeWithCompanyYears == null ? (decimal?)null : Convert.ToDecimal(TimeWithCompanyYears);
+                UserTimeWithCompany = TimeWithCompanyYears == null ? null : Convert.ToDecimal(TimeWithCompanyYears);
 
             // Months are added to the entered years, or to zero when years is empty, so the total
             // is rebuilt from the entry fields each time.

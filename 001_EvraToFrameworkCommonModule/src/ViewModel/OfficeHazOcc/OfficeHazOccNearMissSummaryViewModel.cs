@@ -77,7 +77,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
             {
                 // The cast gives the conditional a Nullable<DateTime> type, so a missing Entity
                 // reads as null.
-                return Entity != null ? Entity.ReportDate : (DateTime?)null;
+                return Entity != null ? Entity.ReportDate : null;
             }
             set
             {
@@ -102,7 +102,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
         {
             get
             {
-                return Entity != null ? Entity.UpdatedDate : (DateTime?)null;
+                return Entity != null ? Entity.UpdatedDate : null;
             }
             set
             {
@@ -148,7 +148,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
         {
             get
             {
-                return Entity != null ? Entity.NearMissDateTime : (DateTime?)null;
+                return Entity != null ? Entity.NearMissDateTime : null;
             }
             set
             {
@@ -401,7 +401,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
         {
             get
             {
-                return Entity != null ? Entity.ClosedDate : (DateTime?)null;
+                return Entity != null ? Entity.ClosedDate : null;
             }
             set
             {

@@ -444,7 +444,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
             // it was, so the last chosen flag wins.
             if(LevelOfSecNone == true)
             {
-                SupervisionLevel = (byte)1;
+                SupervisionLevel = 1;
             }
         }
 
@@ -452,7 +452,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
         {
             if(LevelOfSecDirect == true)
             {
-                SupervisionLevel = (byte)2;
+                SupervisionLevel = 2;
             }
         }
 
@@ -460,7 +460,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
         {
             if (LevelOfSecIndirect == true)
             {
-                SupervisionLevel = (byte)3;
+                SupervisionLevel = 3;
             }
         }
 

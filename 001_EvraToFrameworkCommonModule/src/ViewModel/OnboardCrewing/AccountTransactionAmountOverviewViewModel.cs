@@ -41,7 +41,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OnboardCrewing
             {
                 // Each wrapped property reads a default when there is no entity, and its setter
                 // ignores writes when Entity is null.
-                return this.Entity == null ? (string)null : this.Entity.VesselId;
+                return this.Entity == null ? null : this.Entity.VesselId;
             }
 
             set
@@ -68,7 +68,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OnboardCrewing
         {
             get
             {
-                return this.Entity == null ? (EvraTo.DataServices.Shared.Enumerations.Vessel.OBTransactionType)0 : this.Entity.TransactionType;
+                return this.Entity == null ? 0 : this.Entity.TransactionType;
             }
 
             set
@@ -92,7 +92,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OnboardCrewing
         {
             get
             {
-                return this.Entity == null ? (string)null : this.Entity.TransactionTypeId;
+                return this.Entity == null ? null : this.Entity.TransactionTypeId;
             }
 
             set
@@ -116,7 +116,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OnboardCrewing
         {
             get
             {
-                return this.Entity == null ? (string)null : this.Entity.TransactionTypeName;
+                return this.Entity == null ? null : this.Entity.TransactionTypeName;
             }
 
             set
@@ -140,7 +140,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OnboardCrewing
         {
             get
             {
-                return this.Entity == null ? (decimal?)null : this.Entity.Amount;
+                return this.Entity == null ? null : this.Entity.Amount;
             }
 
             set
@@ -164,7 +164,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OnboardCrewing
 		{
 			get
 			{
-				return this.Entity == null ? (DateTime?)null : this.Entity.TransactionDate;
+				return this.Entity == null ? null : this.Entity.TransactionDate;
 			}
 
 			set
@@ -188,7 +188,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OnboardCrewing
         {
             get
             {
-                return this.Entity == null ? (string)null : this.Entity.AccountTypeId;
+                return this.Entity == null ? null : this.Entity.AccountTypeId;
             }
 
             set
@@ -212,7 +212,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OnboardCrewing
         {
             get
             {
-                return this.Entity == null ? (string)null : this.Entity.Month;
+                return this.Entity == null ? null : this.Entity.Month;
             }
 
             set
@@ -236,7 +236,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OnboardCrewing
         {
             get
             {
-                return this.Entity == null ? (string)null : this.Entity.PsnId;
+                return this.Entity == null ? null : this.Entity.PsnId;
             }
 
             set
@@ -261,7 +261,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OnboardCrewing
         {
             get
             {
-                return this.Entity == null ? (string)null : this.Entity.PsnName;
+                return this.Entity == null ? null : this.Entity.PsnName;
             }
 
             set

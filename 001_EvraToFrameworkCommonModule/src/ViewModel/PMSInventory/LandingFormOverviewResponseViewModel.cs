@@ -295,7 +295,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSInventory
         {
             // A blank status maps to null, and GetDateHeader treats null as planned. A non-blank
             // value that maps to no enum member makes Enum.Parse throw.
-            return !string.IsNullOrWhiteSpace(status) ? (EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus)Enum.Parse(typeof(EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus), EnumsHelper.GetEnumItemFromKeyValue(typeof(EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus), status)) : (EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus?)null;
+            return !string.IsNullOrWhiteSpace(status) ? (EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus)Enum.Parse(typeof(EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus), EnumsHelper.GetEnumItemFromKeyValue(typeof(EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus), status)) : null;
         }
 
         /// <summary>
@@ -495,8 +495,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSInventory
                 // FromDate the start bound is null.
                 this.VMService.ModuleNavigationService.VoyageReporting.NavigateStart(new ModuleNavigation.VoyageReporting.VoyageListParameter
                 {
-                    FilterStartDate = this.FromDate == null ? (DateTime?)null : this.FromDate.Value.Date.AddMonths(-1),
-                    FilterEndDate = this.ToDate != null ? this.ToDate.Value.Date.AddMonths(1) : this.FromDate == null ? (DateTime?)null : this.FromDate.Value.Date.AddMonths(1),
+                    FilterStartDate = this.FromDate == null ? null : this.FromDate.Value.Date.AddMonths(-1),
+                    FilterEndDate = this.ToDate != null ? this.ToDate.Value.Date.AddMonths(1) : this.FromDate == null ? null : this.FromDate.Value.Date.AddMonths(1),
                     VesselDetail = new EvraTo.DataServices.Shared.Contracts.Vessel.VesselPreview() { Id = this.VesselId, Name = this.VesselName, VesselBuiltDate = this.VesselBuiltDate },
                     VesselId = this.VesselId,
                     PosId = this.POS_ID,

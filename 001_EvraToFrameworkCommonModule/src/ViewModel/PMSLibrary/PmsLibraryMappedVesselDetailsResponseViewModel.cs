@@ -589,7 +589,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSLibrary
             // floored to the whole years completed. For example, 3652 days gives 9.9986, which
             // becomes 9. A built date in the future gives a negative age. The current local time is
             // the reference, so the same record can show a different age on another day.
-            VesselAge = BuiltDate == null ? (double?)null : Convert.ToInt16(Math.Floor((DateTime.Now - Convert.ToDateTime(BuiltDate)).Days / 365.25));
+            VesselAge = BuiltDate == null ? null : Convert.ToInt16(Math.Floor((DateTime.Now - Convert.ToDateTime(BuiltDate)).Days / 365.25));
         }
         /// <summary>
         /// This changes the selection and refreshes bindings without calling OnSelected. Use it

@@ -182,7 +182,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
         {
             get
             {
-                return Entity == null ? (Nullable<PurchaseOrderType>)null : Entity.PurchaseOrderType;
+                return Entity == null ? null : Entity.PurchaseOrderType;
             }
             set
             {
@@ -209,7 +209,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
         {
             get
             {
-                return Entity == null ? (Nullable<PurchaseOrderPriority>)null : Entity.PurchaseOrderPriority;
+                return Entity == null ? null : Entity.PurchaseOrderPriority;
             }
             set
             {
@@ -236,7 +236,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
         {
             get
             {
-                return Entity == null ? (Nullable<PurchaseOrderStatus>)null : Entity.PurchaseOrderStatus;
+                return Entity == null ? null : Entity.PurchaseOrderStatus;
             }
             set
             {
@@ -290,7 +290,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
         {
             get
             {
-                return Entity == null ? (Nullable<DateTime>)null : Entity.RequisitionDate;
+                return Entity == null ? null : Entity.RequisitionDate;
             }
             set
             {
@@ -344,7 +344,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
         {
             get
             {
-                return Entity == null ? (Nullable<DateTime>)null : Entity.ExpectDeliveryDate;
+                return Entity == null ? null : Entity.ExpectDeliveryDate;
             }
             set
             {
@@ -371,7 +371,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
         {
             get
             {
-                return Entity == null ? (Nullable<DateTime>)null : Entity.OrderReceivedDate;
+                return Entity == null ? null : Entity.OrderReceivedDate;
             }
             set
             {
@@ -398,7 +398,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
         {
             get
             {
-                return Entity == null ? (Nullable<DateTime>)null : Entity.OrderDate;
+                return Entity == null ? null : Entity.OrderDate;
             }
             set
             {
@@ -425,7 +425,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
         {
             get
             {
-                return Entity == null ? (Nullable<PurchaseOrderStage>)null : Entity.PurchaseOrderStage;
+                return Entity == null ? null : Entity.PurchaseOrderStage;
             }
             set
             {
@@ -641,7 +641,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
         {
             get
             {
-                return Entity == null ? (Nullable<DateTime>)null : Entity.RequestedDate;
+                return Entity == null ? null : Entity.RequestedDate;
             }
             set
             {
@@ -749,7 +749,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
         {
             get
             {
-                return Entity == null ? (Nullable<bool>)null : Entity.IsComponentActive;
+                return Entity == null ? null : Entity.IsComponentActive;
             }
             set
             {
@@ -776,7 +776,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
         {
             get
             {
-                return Entity == null ? (Nullable<bool>)null : Entity.IsComponentDeleted;
+                return Entity == null ? null : Entity.IsComponentDeleted;
             }
             set
             {
@@ -992,7 +992,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
         {
             get
             {
-                return Entity == null ? (Nullable<bool>)null : Entity.IsRequestAdditionalInfo;
+                return Entity == null ? null : Entity.IsRequestAdditionalInfo;
             }
             set
             {
@@ -1020,7 +1020,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
             get
             {
                 // With no entity the count reads 0 instead of null.
-                return Entity == null ? (int)0 : Entity.LinkedItemsCount;
+                return Entity == null ? 0 : Entity.LinkedItemsCount;
             }
             set
             {

@@ -53,7 +53,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
         /// </summary>
         public System.Nullable<DateTime> WorkDoneDate
         {
-            get { return this.Entity == null ? (System.Nullable<DateTime>)null : this.Entity.WorkDoneDate; }
+            get { return this.Entity == null ? null : this.Entity.WorkDoneDate; }
             set
             {
                 if (this.Entity != null)
@@ -192,7 +192,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
         /// </summary>
         public System.Nullable<int> CounterReading
         {
-            get { return this.Entity == null ? (System.Nullable<int>)null : this.Entity.CounterReading; }
+            get { return this.Entity == null ? null : this.Entity.CounterReading; }
             set
             {
                 if (this.Entity != null)
@@ -215,7 +215,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
         /// </summary>
         public System.Nullable<int> CounterRevolutionsReading
         {
-            get { return this.Entity == null ? (System.Nullable<int>)null : this.Entity.CounterRevolutionsReading; }
+            get { return this.Entity == null ? null : this.Entity.CounterRevolutionsReading; }
             set
             {
                 if (this.Entity != null)
@@ -238,7 +238,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
         /// </summary>
         public System.Nullable<int> CounterEventsReading
         {
-            get { return this.Entity == null ? (System.Nullable<int>)null : this.Entity.CounterEventsReading; }
+            get { return this.Entity == null ? null : this.Entity.CounterEventsReading; }
             set
             {
                 if (this.Entity != null)
@@ -277,7 +277,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
 
         public System.Nullable<int> RunningHoursMeterReading
         {
-            get { return this.Entity == null ? (System.Nullable<int>)null : this.Entity.RunningHoursMeterReading; }
+            get { return this.Entity == null ? null : this.Entity.RunningHoursMeterReading; }
             set
             {
                 if (this.Entity != null)
@@ -296,7 +296,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
 
         public System.Nullable<int> RevolutionsMeterReading
         {
-            get { return this.Entity == null ? (System.Nullable<int>)null : this.Entity.RevolutionsMeterReading; }
+            get { return this.Entity == null ? null : this.Entity.RevolutionsMeterReading; }
             set
             {
                 if (this.Entity != null)
@@ -315,7 +315,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
 
         public System.Nullable<int> EventsMeterReading
         {
-            get { return this.Entity == null ? (System.Nullable<int>)null : this.Entity.EventsMeterReading; }
+            get { return this.Entity == null ? null : this.Entity.EventsMeterReading; }
             set
             {
                 if (this.Entity != null)
@@ -353,7 +353,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
 
         public int DueInterval
         {
-            get { return this.Entity == null ? (int)0 : this.Entity.DueInterval; }
+            get { return this.Entity == null ? 0 : this.Entity.DueInterval; }
             set
             {
                 if (this.Entity != null)
@@ -420,7 +420,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
         /// </summary>
         public bool HasRunningHoursCounter
         {
-            get { return this.Entity == null ? (bool)false : this.Entity.HasRunningHoursCounter; }
+            get { return this.Entity == null ? false : this.Entity.HasRunningHoursCounter; }
             set
             {
                 if (this.Entity != null)
@@ -439,7 +439,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
 
         public bool HasEventCounter
         {
-            get { return this.Entity == null ? (bool)false : this.Entity.HasEventCounter; }
+            get { return this.Entity == null ? false : this.Entity.HasEventCounter; }
             set
             {
                 if (this.Entity != null)
@@ -458,7 +458,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
 
         public bool HasRevolutionCounter
         {
-            get { return this.Entity == null ? (bool)false : this.Entity.HasRevolutionCounter; }
+            get { return this.Entity == null ? false : this.Entity.HasRevolutionCounter; }
             set
             {
                 if (this.Entity != null)
@@ -500,7 +500,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
         /// </summary>
         public bool IsCalenderBased
         {
-            get { return this.Entity == null ? (bool)false : this.Entity.IsCalenderBased; }
+            get { return this.Entity == null ? false : this.Entity.IsCalenderBased; }
             set
             {
                 if (this.Entity != null)
@@ -820,7 +820,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
 
         public bool OfficeApprovalRequired
         {
-            get { return this.Entity == null ? (bool)false : this.Entity.OfficeApprovalRequired; }
+            get { return this.Entity == null ? false : this.Entity.OfficeApprovalRequired; }
             set
             {
                 if (this.Entity != null)
@@ -839,7 +839,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
 
         public bool HSEAssessmentRequired
         {
-            get { return this.Entity == null ? (bool)false : this.Entity.HSEAssessmentRequired; }
+            get { return this.Entity == null ? false : this.Entity.HSEAssessmentRequired; }
             set
             {
                 if (this.Entity != null)
@@ -978,7 +978,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
 
         public System.Nullable<DateTime> ReportReceivedDate
         {
-            get { return this.Entity == null ? (System.Nullable<DateTime>)null : this.Entity.ReportReceivedDate; }
+            get { return this.Entity == null ? null : this.Entity.ReportReceivedDate; }
             set
             {
                 if (this.Entity != null)

@@ -80,7 +80,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
             get
             {
                 // The cast is needed so both branches of the conditional share the DateTime? type.
-                return Entity == null ? (DateTime?)null : Entity.CurrentDueDate;
+                return Entity == null ? null : Entity.CurrentDueDate;
             }
             set
             {
@@ -101,7 +101,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
         {
             get
             {
-                return Entity == null ? (DateTime?)null : Entity.DateCompleted;
+                return Entity == null ? null : Entity.DateCompleted;
             }
             set
             {
@@ -247,7 +247,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
             {
                 // A null count may mean either no entity or no count on the entity. The two cases
                 // cannot be told apart here.
-                return Entity == null ? (int?)null : Entity.LinkedRequisitionCount;
+                return Entity == null ? null : Entity.LinkedRequisitionCount;
             }
             set
             {
@@ -512,7 +512,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
         /// </summary>
         private void Unlink()
         {
-            VMService.DialogService.Confirm("Do you want to unlink selected link?", (Action<bool?>)(confirmed =>
+            VMService.DialogService.Confirm("Do you want to unlink selected link?", confirmed =>
             {
                 // The result is a nullable bool. A closed dialog (null) or an explicit "no" leaves
                 // the row linked, and only an explicit "yes" marks it deleted.
@@ -522,7 +522,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
                     // not raised a second time.
                     IsDeleted = true;
                 }
-            }));
+            });
         }
 
         /// <summary>
@@ -537,7 +537,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
                 // their DefectFormName is blank. The defect always opens editable, with no
                 // association detail.
                 VMService.ModuleNavigationService.DefectManager.NavigateAddEditDefect(NavigationContext, ID, vesselId:VesselId,
-                    defectId:DefectId, closeTabNavigationDetail: VMService.ModuleService.GlobalSettings == null || string.IsNullOrWhiteSpace(VMService.ModuleService.GlobalSettings.DefectFormName) ? Constant.Tec01 : VMService.ModuleService.GlobalSettings.DefectFormName, isEditable:true, associationModuleDetail:(VesModuleAssociationDetail)null);
+                    defectId:DefectId, closeTabNavigationDetail: VMService.ModuleService.GlobalSettings == null || string.IsNullOrWhiteSpace(VMService.ModuleService.GlobalSettings.DefectFormName) ? Constant.Tec01 : VMService.ModuleService.GlobalSettings.DefectFormName, isEditable:true, associationModuleDetail: null);
             }
         }
 

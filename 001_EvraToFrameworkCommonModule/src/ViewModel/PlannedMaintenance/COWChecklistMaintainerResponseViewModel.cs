@@ -226,7 +226,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
         }
         public DateTime? CreatedDate
         {
-            get { return Entity != null ? Entity.CreatedDate : (DateTime?)null; }
+            get { return Entity != null ? Entity.CreatedDate : null; }
             set
             {
                 if (Entity != null)

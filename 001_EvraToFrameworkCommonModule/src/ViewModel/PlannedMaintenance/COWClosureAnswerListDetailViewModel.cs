@@ -35,7 +35,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
         }
         public Nullable<bool> ValueOnSelected
         {
-            get { return Entity != null ? Entity.ValueOnSelected : (Nullable<bool>)null; }
+            get { return Entity != null ? Entity.ValueOnSelected : null; }
             set
             {
                 if (Entity != null)

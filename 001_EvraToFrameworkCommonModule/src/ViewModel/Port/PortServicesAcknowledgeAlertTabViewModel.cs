@@ -314,7 +314,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port
                         else if (reportParameter.ParameterName.Contains("@Pos_id") && _posIds != null && _posIds.Any())
                         {
                             reportParameter.ValueToSet = new List<object>();
-                            _posIds.ForEach(id => ((List<object>)reportParameter.ValueToSet).Add(id));                            
+                            _posIds.ForEach(id => reportParameter.ValueToSet.Add(id));
                         }
                     }
 

@@ -14,7 +14,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PortOrLocationMaintainer
         {
             get
             {
-                return (this.Entity == null ? (string)null : this.Entity.PmhId);
+                return (this.Entity == null ? null : this.Entity.PmhId);
             }
             set
             {
@@ -41,7 +41,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PortOrLocationMaintainer
         {
             get
             {
-                return (this.Entity == null ? (string)null : this.Entity.PrtId);
+                return (this.Entity == null ? null : this.Entity.PrtId);
             }
             set
             {
@@ -63,7 +63,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PortOrLocationMaintainer
         {
             get
             {
-                return (this.Entity == null ? (string)null : this.Entity.CountryCode);
+                return (this.Entity == null ? null : this.Entity.CountryCode);
             }
             set
             {
@@ -85,7 +85,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PortOrLocationMaintainer
         {
             get
             {
-                return (this.Entity == null ? (string)null : this.Entity.CountryName);
+                return (this.Entity == null ? null : this.Entity.CountryName);
             }
             set
             {
@@ -107,7 +107,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PortOrLocationMaintainer
         {
             get
             {
-                return (this.Entity == null ? (string)null : this.Entity.UnLocCode);
+                return (this.Entity == null ? null : this.Entity.UnLocCode);
             }
             set
             {
@@ -129,7 +129,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PortOrLocationMaintainer
         {
             get
             {
-                return (this.Entity == null ? (decimal?)null : this.Entity.LatDegree);
+                return (this.Entity == null ? null : this.Entity.LatDegree);
             }
             set
             {
@@ -153,7 +153,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PortOrLocationMaintainer
         {
             get
             {
-                return (this.Entity == null ? (string)null : this.Entity.LatIndicator);
+                return (this.Entity == null ? null : this.Entity.LatIndicator);
             }
             set
             {
@@ -175,7 +175,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PortOrLocationMaintainer
         {
             get
             {
-                return (this.Entity == null ? (decimal?)null : this.Entity.LatMin);
+                return (this.Entity == null ? null : this.Entity.LatMin);
             }
             set
             {
@@ -197,7 +197,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PortOrLocationMaintainer
         {
             get
             {
-                return (this.Entity == null ? (decimal?)null : this.Entity.LongDegree);
+                return (this.Entity == null ? null : this.Entity.LongDegree);
             }
             set
             {
@@ -219,7 +219,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PortOrLocationMaintainer
         {
             get
             {
-                return (this.Entity == null ? (string)null : this.Entity.LongIndicator);
+                return (this.Entity == null ? null : this.Entity.LongIndicator);
             }
             set
             {
@@ -241,7 +241,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PortOrLocationMaintainer
         {
             get
             {
-                return (this.Entity == null ? (decimal?)null : this.Entity.LongMin);
+                return (this.Entity == null ? null : this.Entity.LongMin);
             }
             set
             {
@@ -262,7 +262,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PortOrLocationMaintainer
         {
             get
             {
-                return (this.Entity == null ? (DateTime?)null : this.Entity.StartDate);
+                return (this.Entity == null ? null : this.Entity.StartDate);
             }
             set
             {
@@ -284,7 +284,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PortOrLocationMaintainer
         {
             get
             {
-                return (this.Entity == null ? (DateTime?)null : this.Entity.EndDate);
+                return (this.Entity == null ? null : this.Entity.EndDate);
             }
             set
             {
@@ -305,7 +305,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PortOrLocationMaintainer
         {
             get
             {
-                return (this.Entity == null ? (string)null : this.Entity.UpdatedBy);
+                return (this.Entity == null ? null : this.Entity.UpdatedBy);
             }
             set
             {
@@ -327,7 +327,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PortOrLocationMaintainer
         {
             get
             {
-                return (this.Entity == null ? (string)null : this.Entity.UpdatedByName);
+                return (this.Entity == null ? null : this.Entity.UpdatedByName);
             }
             set
             {

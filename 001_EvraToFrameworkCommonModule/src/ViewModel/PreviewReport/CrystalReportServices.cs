@@ -104,7 +104,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PreviewReport
                     var parameter = new VesselReportParameter
                     {
                         IsParameterOfBaseType = para.IsParameterOfBaseType,
-                        ValueToSet = (System.Collections.Generic.List<object>) para.ValueToSet,
+                        ValueToSet = para.ValueToSet,
                         ControlName = para.ControlName,
                         DefaultValue = para.DefaultValue,
                         DisplaySequence = para.DisplaySequence,

@@ -203,7 +203,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
                         {
                             // When IsAll is set, or nothing is selected, the report gets an empty
                             // port name instead of the selected port's name.
-                            string portName = (((PortLookupControl != null) && (PortLookupControl.SelectedItem != null) && (((PortLookupWrapper)PortLookupControl.SelectedItem).Entity != null)) && !IsAll) ? ((PortLookupWrapper)PortLookupControl.SelectedItem).Entity.PortName : "";
+                            string portName = (((PortLookupControl != null) && (PortLookupControl.SelectedItem != null) && (PortLookupControl.SelectedItem.Entity != null)) && !IsAll) ? PortLookupControl.SelectedItem.Entity.PortName : "";
                             reportParameter.ValueToSet = new List<object> { portName };
                         }
                     }

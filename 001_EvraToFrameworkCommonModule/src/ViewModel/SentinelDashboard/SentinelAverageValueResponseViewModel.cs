@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
 
         public decimal? AverageValue
         {
-            get { return Entity == null ? (decimal?)null : Entity.AverageValue; }
+            get { return Entity == null ? null : Entity.AverageValue; }
             set
             {
                 if (Entity != null)
@@ -60,7 +60,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
 
         public DateTime? StatDate
         {
-            get { return Entity == null ? (DateTime?)null : Entity.StatDate; }
+            get { return Entity == null ? null : Entity.StatDate; }
             set
             {
                 if (Entity != null)

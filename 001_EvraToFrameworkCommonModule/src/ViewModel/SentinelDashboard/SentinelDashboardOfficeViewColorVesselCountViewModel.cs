@@ -61,7 +61,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
 
         public int? VesselCount
         {
-            get { return Entity == null ? (int?)null : Entity.VesselCount; }
+            get { return Entity == null ? null : Entity.VesselCount; }
             set
             {
                 if (Entity != null)

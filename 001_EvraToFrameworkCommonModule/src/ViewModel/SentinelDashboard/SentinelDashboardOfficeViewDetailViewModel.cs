@@ -107,7 +107,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
         {
 			get
             {
-                return Entity == null ? (int?)null : Entity.TotalVesselCount;
+                return Entity == null ? null : Entity.TotalVesselCount;
             }
 			set
             {				
@@ -133,7 +133,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
         {
 			get
             {
-                return Entity == null ? (decimal?)null : Entity.LowestScore;
+                return Entity == null ? null : Entity.LowestScore;
             }
 			set
             {				
@@ -185,7 +185,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
         {
 			get
             {
-                return Entity == null ? (decimal?)null : Entity.AverageScore;
+                return Entity == null ? null : Entity.AverageScore;
             }
 			set
             {				
@@ -237,7 +237,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
         {
 			get
             {
-                return Entity == null ? (decimal?)null : Entity.HighestScore;
+                return Entity == null ? null : Entity.HighestScore;
             }
 			set
             {				
@@ -289,7 +289,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
         {
 			get
             {
-                return Entity == null ? (int?)null : Entity.NewToManagementVesselCount;
+                return Entity == null ? null : Entity.NewToManagementVesselCount;
             }
 			set
             {				

@@ -73,7 +73,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
             {
                 // A missing entity reads as 0 for both bounds, so an unset range looks like the
                 // range from 0 to 0 and not like a missing one.
-                return Entity == null ? (decimal)0 : Entity.FromRange;
+                return Entity == null ? 0 : Entity.FromRange;
             }
 			set
             {				
@@ -101,7 +101,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
         {
 			get
             {
-                return Entity == null ? (decimal)0 : Entity.ToRange;
+                return Entity == null ? 0 : Entity.ToRange;
             }
 			set
             {				
@@ -155,7 +155,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
             {
                 // Null means no opacity is set, which is different from an opacity of 0. A missing
                 // entity also gives null.
-                return Entity == null ? (decimal?)null : Entity.Opacity;
+                return Entity == null ? null : Entity.Opacity;
             }
 			set
             {				
@@ -182,7 +182,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
 			get
             {
                 // Null stands for an unknown count, kept apart from a count of 0.
-                return Entity == null ? (int?)null : Entity.RangeVesselCount;
+                return Entity == null ? null : Entity.RangeVesselCount;
             }
 			set
             {				

@@ -44,7 +44,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
         {
 			get
             {
-                return Entity == null ? (string)null : Entity.ModelDimensionId;
+                return Entity == null ? null : Entity.ModelDimensionId;
             }
 			set
             {				
@@ -70,7 +70,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
         {
 			get
             {
-                return Entity == null ? (string)null : Entity.ModelDimensionName;
+                return Entity == null ? null : Entity.ModelDimensionName;
             }
 			set
             {				
@@ -98,7 +98,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
             {
                 // With no entity this returns 0, not null, and ModelTypeValue does the same.
                 // Callers cannot tell a missing entity from level 0 by this value.
-                return Entity == null ? (int?)0 : Entity.ModelDimensionLevel;
+                return Entity == null ? 0 : Entity.ModelDimensionLevel;
             }
 			set
             {				
@@ -124,7 +124,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
         {
 			get
             {
-                return Entity == null ? (string)null : Entity.ModelDimensionParent;
+                return Entity == null ? null : Entity.ModelDimensionParent;
             }
 			set
             {				
@@ -152,7 +152,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
         {
 			get
             {
-                return Entity == null ? (string)null : Entity.ModelType;
+                return Entity == null ? null : Entity.ModelType;
             }
 			set
             {				
@@ -178,7 +178,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
         {
 			get
             {
-                return Entity == null ? (int?)0 : Entity.ModelTypeValue;
+                return Entity == null ? 0 : Entity.ModelTypeValue;
             }
 			set
             {				

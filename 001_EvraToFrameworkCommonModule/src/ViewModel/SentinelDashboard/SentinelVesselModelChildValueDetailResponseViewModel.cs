@@ -51,7 +51,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
                     OnVesselIdChanging(ref value);
                     if (!Object.Equals((Entity.VesselId), (value)))
                     {
-                        Entity.VesselId = ((string)(value));
+                        Entity.VesselId = value;
                         AddConditionalIsDirty();
                         OnVesselIdChanged();
                     }
@@ -76,7 +76,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
                     OnModelDimensionIdChanging(ref value);
                     if (!Object.Equals((Entity.ModelDimensionId), (value)))
                     {
-                        Entity.ModelDimensionId = ((string)(value));
+                        Entity.ModelDimensionId = value;
                         AddConditionalIsDirty();
                         OnModelDimensionIdChanged();
                     }
@@ -99,7 +99,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
                     OnModelDimensionNameChanging(ref value);
                     if (!Object.Equals((Entity.ModelDimensionName), (value)))
                     {
-                        Entity.ModelDimensionName = ((string)(value));
+                        Entity.ModelDimensionName = value;
                         AddConditionalIsDirty();
                         OnModelDimensionNameChanged();
                     }
@@ -126,7 +126,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
                     OnModelCombinedValueChanging(ref value);
                     if (!Object.Equals((Entity.ModelCombinedValue), (value)))
                     {
-                        Entity.ModelCombinedValue = ((decimal?)(value));
+                        Entity.ModelCombinedValue = value;
                         AddConditionalIsDirty();
                         OnModelCombinedValueChanged();
                     }
@@ -149,7 +149,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
                     OnModelCombinedValueColorChanging(ref value);
                     if (!Object.Equals((Entity.ModelCombinedValueColor), (value)))
                     {
-                        Entity.ModelCombinedValueColor = ((string)(value));
+                        Entity.ModelCombinedValueColor = value;
                         AddConditionalIsDirty();
                         OnModelCombinedValueColorChanged();
                     }
@@ -172,7 +172,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
                     OnModelCurrentValueChanging(ref value);
                     if (!Object.Equals((Entity.ModelCurrentValue), (value)))
                     {
-                        Entity.ModelCurrentValue = ((decimal?)(value));
+                        Entity.ModelCurrentValue = value;
                         AddConditionalIsDirty();
                         OnModelCurrentValueChanged();
                     }
@@ -195,7 +195,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
                     OnModelCurrentValueColorChanging(ref value);
                     if (!Object.Equals((Entity.ModelCurrentValueColor), (value)))
                     {
-                        Entity.ModelCurrentValueColor = ((string)(value));
+                        Entity.ModelCurrentValueColor = value;
                         AddConditionalIsDirty();
                         OnModelCurrentValueColorChanged();
                     }
@@ -217,7 +217,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
                     OnModelLaggingValueChanging(ref value);
                     if (!Object.Equals((Entity.ModelLaggingValue), (value)))
                     {
-                        Entity.ModelLaggingValue = ((decimal?)(value));
+                        Entity.ModelLaggingValue = value;
                         AddConditionalIsDirty();
                         OnModelLaggingValueChanged();
                     }
@@ -240,7 +240,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
                     OnModelLaggingValueColorChanging(ref value);
                     if (!Object.Equals((Entity.ModelLaggingValueColor), (value)))
                     {
-                        Entity.ModelLaggingValueColor = ((string)(value));
+                        Entity.ModelLaggingValueColor = value;
                         AddConditionalIsDirty();
                         OnModelLaggingValueColorChanged();
                     }
@@ -263,7 +263,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
                     OnModelOverrideDimensionIdChanging(ref value);
                     if (!Object.Equals((Entity.ModelOverrideDimensionId), (value)))
                     {
-                        Entity.ModelOverrideDimensionId = ((string)(value));
+                        Entity.ModelOverrideDimensionId = value;
                         AddConditionalIsDirty();
                         OnModelOverrideDimensionIdChanged();
                     }
@@ -286,7 +286,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
                     OnModelOverrideDimensionDescriptionChanging(ref value);
                     if (!Object.Equals((Entity.ModelOverrideDimensionDescription), (value)))
                     {
-                        Entity.ModelOverrideDimensionDescription = ((string)(value));
+                        Entity.ModelOverrideDimensionDescription = value;
                         AddConditionalIsDirty();
                         OnModelOverrideDimensionDescriptionChanged();
                     }
@@ -309,7 +309,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
                     OnModelOverrideDimensionValueChanging(ref value);
                     if (!Object.Equals((Entity.ModelOverrideDimensionValue), (value)))
                     {
-                        Entity.ModelOverrideDimensionValue = ((decimal?)(value));
+                        Entity.ModelOverrideDimensionValue = value;
                         AddConditionalIsDirty();
                         OnModelOverrideDimensionValueChanged();
                     }
@@ -332,7 +332,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
                     OnModelOverrideDimensionValueColorChanging(ref value);
                     if (!Object.Equals((Entity.ModelOverrideDimensionValueColor), (value)))
                     {
-                        Entity.ModelOverrideDimensionValueColor = ((string)(value));
+                        Entity.ModelOverrideDimensionValueColor = value;
                         AddConditionalIsDirty();
                         OnModelOverrideDimensionValueColorChanged();
                     }
@@ -355,7 +355,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
                     OnNavigationLinkNameChanging(ref value);
                     if (!Object.Equals((Entity.NavigationLinkName), (value)))
                     {
-                        Entity.NavigationLinkName = ((string)(value));
+                        Entity.NavigationLinkName = value;
                         AddConditionalIsDirty();
                         OnNavigationLinkNameChanged();
                     }
@@ -378,7 +378,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
                     OnModuleNameChanging(ref value);
                     if (!Object.Equals((Entity.ModuleName), (value)))
                     {
-                        Entity.ModuleName = ((string)(value));
+                        Entity.ModuleName = value;
                         AddConditionalIsDirty();
                         OnModuleNameChanged();
                     }
@@ -401,7 +401,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
                     OnViewNameChanging(ref value);
                     if (!Object.Equals((Entity.ViewName), (value)))
                     {
-                        Entity.ViewName = ((string)(value));
+                        Entity.ViewName = value;
                         AddConditionalIsDirty();
                         OnViewNameChanged();
                     }
@@ -424,7 +424,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
                     OnNavigationTypeChanging(ref value);
                     if (!Object.Equals((Entity.NavigationType), (value)))
                     {
-                        Entity.NavigationType = ((string)(value));
+                        Entity.NavigationType = value;
                         AddConditionalIsDirty();
                         OnNavigationTypeChanged();
                     }
@@ -447,7 +447,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
                     OnNavigationFilterChanging(ref value);
                     if (!Object.Equals((Entity.NavigationFilter), (value)))
                     {
-                        Entity.NavigationFilter = ((string)(value));
+                        Entity.NavigationFilter = value;
                         AddConditionalIsDirty();
                         OnNavigationFilterChanged();
                     }
@@ -470,7 +470,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
                     OnAdditionalInfoChanging(ref value);
                     if (!Object.Equals((Entity.AdditionalInfo), (value)))
                     {
-                        Entity.AdditionalInfo = ((string)(value));
+                        Entity.AdditionalInfo = value;
                         AddConditionalIsDirty();
                         OnAdditionalInfoChanged();
                     }
@@ -496,7 +496,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
                     OnSortOrderChanging(ref value);
                     if (!Object.Equals((Entity.SortOrder), (value)))
                     {
-                        Entity.SortOrder = ((int?)(value));
+                        Entity.SortOrder = value;
                         AddConditionalIsDirty();
                         OnSortOrderChanged();
                     }
@@ -519,7 +519,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
                     OnModelTypeChanging(ref value);
                     if (!Object.Equals((Entity.ModelType), (value)))
                     {
-                        Entity.ModelType = ((string)(value));
+                        Entity.ModelType = value;
                         AddConditionalIsDirty();
                         OnModelTypeChanged();
                     }
@@ -542,7 +542,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
                     OnModelTypeValueChanging(ref value);
                     if (!Object.Equals((Entity.ModelTypeValue), (value)))
                     {
-                        Entity.ModelTypeValue = ((int?)(value));
+                        Entity.ModelTypeValue = value;
                         AddConditionalIsDirty();
                         OnModelTypeValueChanged();
                     }

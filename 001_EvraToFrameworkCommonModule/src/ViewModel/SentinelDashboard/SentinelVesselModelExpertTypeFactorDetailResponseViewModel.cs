@@ -81,7 +81,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
 
         public decimal? IndicatorValue
         {
-            get { return this.Entity == null ? (decimal?)null : this.Entity.IndicatorValue; }
+            get { return this.Entity == null ? null : this.Entity.IndicatorValue; }
             set
             {
                 if (this.Entity != null)
@@ -122,7 +122,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
 
         public decimal? ThresholdValue
         {
-            get { return this.Entity == null ? (decimal?)null : this.Entity.ThresholdValue; }
+            get { return this.Entity == null ? null : this.Entity.ThresholdValue; }
             set
             {
                 if (this.Entity != null)
@@ -141,7 +141,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
 
         public decimal? Weight
         {
-            get { return this.Entity == null ? (decimal?)null : this.Entity.Weight; }
+            get { return this.Entity == null ? null : this.Entity.Weight; }
             set
             {
                 if (this.Entity != null)
@@ -316,7 +316,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
         /// </summary>
         public int? Scale
         {
-            get { return this.Entity == null ? (int?)null : this.Entity.Scale; }
+            get { return this.Entity == null ? null : this.Entity.Scale; }
             set
             {
                 if (this.Entity != null)
@@ -377,7 +377,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
         /// </summary>
         public bool? SymbolSuffix
         {
-            get { return this.Entity == null ? (bool?)null : this.Entity.SymbolSuffix; }
+            get { return this.Entity == null ? null : this.Entity.SymbolSuffix; }
             set
             {
                 if (this.Entity != null)

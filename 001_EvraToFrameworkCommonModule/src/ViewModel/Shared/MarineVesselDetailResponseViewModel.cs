@@ -126,7 +126,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Shared
             // 3652 days / 365.25 = 9.998 becomes 10, and 3470 days = 9.5 becomes 10. A future
             // build date gives a negative age. The age is measured against the local clock at
             // construction time, so it is not refreshed while the object lives.
-            VesselAge = BuiltDate == null ? (double?)null : Convert.ToInt16((DateTime.Now - Convert.ToDateTime(BuiltDate)).Days / 365.25);
+            VesselAge = BuiltDate == null ? null : Convert.ToInt16((DateTime.Now - Convert.ToDateTime(BuiltDate)).Days / 365.25);
 
         }
       
@@ -168,7 +168,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Shared
         /// </summary>
         public string SourceId
         {
-            get => Entity == null ? (string)null : Entity.SourceId;
+            get => Entity == null ? null : Entity.SourceId;
             set
             {
                 if (Entity != null)
@@ -196,7 +196,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Shared
         public bool IsDeleted
         {
             // With no entity this reads as not deleted.
-            get => Entity == null ? (bool)false : Entity.IsDeleted;
+            get => Entity == null ? false : Entity.IsDeleted;
             set
             {
                 if (Entity != null)
@@ -221,7 +221,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Shared
 
         public string VesselId
         {
-            get => Entity == null ? (string)null : Entity.VesselId;
+            get => Entity == null ? null : Entity.VesselId;
             set
             {
                 if (Entity != null)
@@ -246,7 +246,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Shared
 
         public string VesselName
         {
-            get => Entity == null ? (string)null : Entity.VesselName;
+            get => Entity == null ? null : Entity.VesselName;
             set
             {
                 if (Entity != null)
@@ -271,7 +271,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Shared
 
         public string Type
         {
-            get => Entity == null ? (string)null : Entity.Type;
+            get => Entity == null ? null : Entity.Type;
             set
             {
                 if (Entity != null)
@@ -296,7 +296,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Shared
 
         public string ImoNumber
         {
-            get => Entity == null ? (string)null : Entity.ImoNumber;
+            get => Entity == null ? null : Entity.ImoNumber;
             set
             {
                 if (Entity != null)
@@ -325,7 +325,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Shared
         /// </summary>
         public DateTime? BuiltDate
         {
-            get => Entity == null ? (DateTime?)null : Entity.BuiltDate;
+            get => Entity == null ? null : Entity.BuiltDate;
             set
             {
                 if (Entity != null)
@@ -352,7 +352,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Shared
 
         public string Size
         {
-            get => Entity == null ? (string)null : Entity.Size;
+            get => Entity == null ? null : Entity.Size;
             set
             {
                 if (Entity != null)
@@ -377,7 +377,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Shared
 
         public string VesselType
         {
-            get => Entity == null ? (string)null : Entity.VesselType;
+            get => Entity == null ? null : Entity.VesselType;
             set
             {
                 if (Entity != null)
@@ -406,7 +406,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Shared
         /// </summary>
         public int? TotalRecords
         {
-            get => Entity == null ? (int?)null : Entity.TotalRecords;
+            get => Entity == null ? null : Entity.TotalRecords;
             set
             {
                 if (Entity != null)
@@ -431,7 +431,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Shared
 
         public string OfficeName
         {
-            get => Entity == null ? (string)null : Entity.OfficeName;
+            get => Entity == null ? null : Entity.OfficeName;
             set
             {
                 if (Entity != null)
@@ -456,7 +456,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Shared
 
         public string GroupName
         {
-            get => Entity == null ? (string)null : Entity.GroupName;
+            get => Entity == null ? null : Entity.GroupName;
             set
             {
                 if (Entity != null)
@@ -481,7 +481,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Shared
 
         public string ClientName
         {
-            get => Entity == null ? (string)null : Entity.ClientName;
+            get => Entity == null ? null : Entity.ClientName;
             set
             {
                 if (Entity != null)
@@ -506,7 +506,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Shared
 
         public string Flag
         {
-            get => Entity == null ? (string)null : Entity.Flag;
+            get => Entity == null ? null : Entity.Flag;
             set
             {
                 if (Entity != null)
@@ -531,7 +531,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Shared
 
         public string VtyId
         {
-            get => Entity == null ? (string)null : Entity.VtyId;
+            get => Entity == null ? null : Entity.VtyId;
             set
             {
                 if (Entity != null)
@@ -556,7 +556,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Shared
 
         public string VesGenTypeId
         {
-            get => Entity == null ? (string)null : Entity.VesGenTypeId;
+            get => Entity == null ? null : Entity.VesGenTypeId;
             set
             {
                 if (Entity != null)
@@ -581,7 +581,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Shared
 
         public string VesGeTypeDescription
         {
-            get => Entity == null ? (string)null : Entity.VesGeTypeDescription;
+            get => Entity == null ? null : Entity.VesGeTypeDescription;
             set
             {
                 if (Entity != null)
@@ -606,7 +606,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Shared
 
         public string Country
         {
-            get => Entity == null ? (string)null : Entity.Country;
+            get => Entity == null ? null : Entity.Country;
             set
             {
                 if (Entity != null)
@@ -631,7 +631,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Shared
 
         public string GroupId
         {
-            get => Entity == null ? (string)null : Entity.GroupId;
+            get => Entity == null ? null : Entity.GroupId;
             set
             {
                 if (Entity != null)
@@ -656,7 +656,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Shared
 
         public string DimensionId
         {
-            get => Entity == null ? (string)null : Entity.DimensionId;
+            get => Entity == null ? null : Entity.DimensionId;
             set
             {
                 if (Entity != null)
@@ -681,7 +681,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Shared
 
         public string OfficeId
         {
-            get => Entity == null ? (string)null : Entity.OfficeId;
+            get => Entity == null ? null : Entity.OfficeId;
             set
             {
                 if (Entity != null)
@@ -706,7 +706,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Shared
 
         public string FleetId
         {
-            get => Entity == null ? (string)null : Entity.FleetId;
+            get => Entity == null ? null : Entity.FleetId;
             set
             {
                 if (Entity != null)
@@ -731,7 +731,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Shared
 
         public string FleetName
         {
-            get => Entity == null ? (string)null : Entity.FleetName;
+            get => Entity == null ? null : Entity.FleetName;
             set
             {
                 if (Entity != null)
@@ -756,7 +756,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Shared
 
         public string ClientId
         {
-            get => Entity == null ? (string)null : Entity.ClientId;
+            get => Entity == null ? null : Entity.ClientId;
             set
             {
                 if (Entity != null)
@@ -781,7 +781,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Shared
 
         public string ClientFleetId
         {
-            get => Entity == null ? (string)null : Entity.ClientFleetId;
+            get => Entity == null ? null : Entity.ClientFleetId;
             set
             {
                 if (Entity != null)
@@ -806,7 +806,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Shared
 
         public string ClientFleetName
         {
-            get => Entity == null ? (string)null : Entity.ClientFleetName;
+            get => Entity == null ? null : Entity.ClientFleetName;
             set
             {
                 if (Entity != null)
@@ -832,7 +832,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Shared
         public bool IsMappedRecord
         {
             // With no entity this reads as false.
-            get => Entity == null ? (bool)false : Entity.IsMappedRecord;
+            get => Entity == null ? false : Entity.IsMappedRecord;
             set
             {
                 if (Entity != null)

@@ -34,7 +34,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Shared
         /// </summary>
         public string SourceId
         {
-            get => Entity == null ? (string)null : Entity.SourceId;
+            get => Entity == null ? null : Entity.SourceId;
             set
             {
                 if (Entity != null)
@@ -63,7 +63,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Shared
         /// </summary>
         public DateTime? EstStart
         {
-            get => Entity == null ? (DateTime?)null : Entity.EstStart;
+            get => Entity == null ? null : Entity.EstStart;
             set
             {
                 if (Entity != null)
@@ -90,7 +90,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Shared
 
         public DateTime? EstEnd
         {
-            get => Entity == null ? (DateTime?)null : Entity.EstEnd;
+            get => Entity == null ? null : Entity.EstEnd;
             set
             {
                 if (Entity != null)
@@ -117,7 +117,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Shared
         {
             // With no entity this reads as false. Writes are then ignored, so a bound checkbox
             // keeps showing false.
-            get => Entity == null ? (bool)false : Entity.CopyFromVessel;
+            get => Entity == null ? false : Entity.CopyFromVessel;
             set
             {
                 if (Entity != null)

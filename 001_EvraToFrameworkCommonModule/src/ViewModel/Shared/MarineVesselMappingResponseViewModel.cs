@@ -19,7 +19,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Shared
         /// </summary>
         public string MfmId
         {
-            get => Entity == null ? (string)null : Entity.MfmId;
+            get => Entity == null ? null : Entity.MfmId;
             set
             {
                 if (Entity != null)
@@ -46,7 +46,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Shared
 
         public string MfmSourceId
         {
-            get => Entity == null ? (string)null : Entity.MfmSourceId;
+            get => Entity == null ? null : Entity.MfmSourceId;
             set
             {
                 if (Entity != null)
@@ -71,7 +71,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Shared
 
         public string VlkIdSourceType
         {
-            get => Entity == null ? (string)null : Entity.VlkIdSourceType;
+            get => Entity == null ? null : Entity.VlkIdSourceType;
             set
             {
                 if (Entity != null)
@@ -96,7 +96,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Shared
 
         public string VesId
         {
-            get => Entity == null ? (string)null : Entity.VesId;
+            get => Entity == null ? null : Entity.VesId;
             set
             {
                 if (Entity != null)
@@ -122,7 +122,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Shared
         public bool MfmDeleted
         {
             // With no entity this reads as false, not as deleted.
-            get => Entity == null ? (bool)false : Entity.MfmDeleted;
+            get => Entity == null ? false : Entity.MfmDeleted;
             set
             {
                 if (Entity != null)
@@ -149,7 +149,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Shared
 
         public string VesName
         {
-            get => Entity == null ? (string)null : Entity.VesName;
+            get => Entity == null ? null : Entity.VesName;
             set
             {
                 if (Entity != null)

@@ -156,7 +156,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Shared
         /// </summary>
         public DateTime? BuiltDate
         {
-            get { return Entity == null ? (DateTime?)null : Entity.BuiltDate; }
+            get { return Entity == null ? null : Entity.BuiltDate; }
             set
             {
                 if (Entity != null)
@@ -498,7 +498,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Shared
             // Example: 3,653 days / 365.25 = 10.001, giving 10. Convert.ToInt16 rounds to the
             // nearest whole number, halves to even, so 3,470 days (9.5 years) gives 10, not 9. A
             // date in the future gives a negative age.
-            VesselAge = BuiltDate == null ? (double?)null : Convert.ToInt16((DateTime.Now - Convert.ToDateTime(BuiltDate)).Days / 365.25);//As it is calculating the age with 365.25, not taking leap year days, can ignore the universal calculation. For UI show as double and for calculation convert as int
+            VesselAge = BuiltDate == null ? null : Convert.ToInt16((DateTime.Now - Convert.ToDateTime(BuiltDate)).Days / 365.25);//As it is calculating the age with 365.25, not taking leap year days, can ignore the universal calculation. For UI show as double and for calculation convert as int
         }
 
         private void RaiseExternalChanges()

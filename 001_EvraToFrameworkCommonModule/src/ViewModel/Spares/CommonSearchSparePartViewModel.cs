@@ -142,7 +142,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Spares
                 _sourceId = _navigationParameter.SourceId;
                 _sourceTypeId = _navigationParameter.SourceTypeId;
                 _addedParts = _navigationParameter.SparesList as List<SearchPartResponseViewModel>;
-                OpenAddNewSparePopupAction = (Action<object>)_navigationParameter.OpenAddNewSparePopupAction;
+                OpenAddNewSparePopupAction = _navigationParameter.OpenAddNewSparePopupAction;
                 _popupOrigin = _navigationParameter.PopupOrigin;
                 _isFromLubeOilSetup = _navigationParameter.IsFromLubeOilSetup;
                 // Spare counts are hidden only when the dialog was opened from FastReplyPopUp.

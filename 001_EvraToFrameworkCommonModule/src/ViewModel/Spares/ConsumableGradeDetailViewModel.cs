@@ -47,7 +47,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Spares
         /// </summary>
         public int? ObrandId
         {
-            get { return (Entity != null ? Entity.ObrandId : (int?)null); }
+            get { return (Entity != null ? Entity.ObrandId : null); }
             set
             {
                 if (Entity != null)
@@ -65,7 +65,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Spares
         }
         public int? OilGradeId
         {
-            get { return (Entity != null ? Entity.OilGradeId : (int?)null); }
+            get { return (Entity != null ? Entity.OilGradeId : null); }
             set
             {
                 if (Entity != null)

@@ -189,7 +189,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Spares
                 // Action<object> can be held as Action<OrderLineParameters> through delegate
                 // contravariance, so the caller's popup callback is stored as is and gets the
                 // OrderLineParameters built in OpenAddNewSpareView.
-                OpenAddNewSparePopupAction = (Action<object>)_navigationParameter.OpenAddNewSparePopupAction;
+                OpenAddNewSparePopupAction = _navigationParameter.OpenAddNewSparePopupAction;
                 _popupOrigin = _navigationParameter.PopupOrigin;
                 _isFromLubeOilSetup = _navigationParameter.IsFromLubeOilSetup;
                 // Spare counts are hidden only when the popup was opened from LubeOil.

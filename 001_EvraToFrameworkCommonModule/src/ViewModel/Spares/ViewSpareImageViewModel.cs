@@ -330,7 +330,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Spares
 
             if(_spareDetails != null)
             {
-                ((BaseViewModel)_spareDetails).Cleanup();
+                _spareDetails.Cleanup();
                 _spareDetails = null;
             }
 

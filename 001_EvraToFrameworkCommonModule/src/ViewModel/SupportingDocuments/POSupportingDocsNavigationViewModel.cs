@@ -176,7 +176,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SupportingDocuments
                 if (_cloudEntityExtensionDetails == null || !_cloudEntityExtensionDetails.Any())
                 {
                     // Assigned to the field, so no property change is raised for bindings.
-                    _cloudEntityExtensionDetails = await VMService.DataService.SolmeLixDocumentServiceAPI.GetAllowedExtension("GLAS00000013", (string)null, token);
+                    _cloudEntityExtensionDetails = await VMService.DataService.SolmeLixDocumentServiceAPI.GetAllowedExtension("GLAS00000013", null, token);
                 }
 
             }

@@ -44,7 +44,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 			get {
 				// With no entity the getter returns null and the setter does nothing, including
 				// raising no change notification.
-				return Entity != null ? Entity.CurId : (System.String)default( System.String );
+				return Entity != null ? Entity.CurId : default;
 			}
 			set {
 				if (Entity != null) {
@@ -67,7 +67,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 		}
 		public System.String CmpId {
 			get {
-				return Entity != null ? Entity.CmpId : (System.String)default( System.String );
+				return Entity != null ? Entity.CmpId : default;
 			}
 			set {
 				if (Entity != null) {

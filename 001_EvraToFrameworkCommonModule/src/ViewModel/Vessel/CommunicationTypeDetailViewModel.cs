@@ -37,7 +37,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 
 		public System.String CtyId {
 			get {
-				return Entity != null ? Entity.CtyId : (System.String)default( System.String );
+				return Entity != null ? Entity.CtyId : default;
 			}
 			set {
 				if (Entity != null) {
@@ -63,7 +63,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 		}
 		public System.String CtcId {
 			get {
-				return Entity != null ? Entity.CtcId : (System.String)default( System.String );
+				return Entity != null ? Entity.CtcId : default;
 			}
 			set {
 				if (Entity != null) {
@@ -82,7 +82,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 		}
 		public System.String CtyName {
 			get {
-				return Entity != null ? Entity.CtyName : (System.String)default( System.String );
+				return Entity != null ? Entity.CtyName : default;
 			}
 			set {
 				if (Entity != null) {
@@ -101,7 +101,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 		}
 		public System.String CtySatcom {
 			get {
-				return Entity != null ? Entity.CtySatcom : (System.String)default( System.String );
+				return Entity != null ? Entity.CtySatcom : default;
 			}
 			set {
 				if (Entity != null) {
@@ -120,7 +120,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 		}
 		public System.String CtyType {
 			get {
-				return Entity != null ? Entity.CtyType : (System.String)default( System.String );
+				return Entity != null ? Entity.CtyType : default;
 			}
 			set {
 				if (Entity != null) {
@@ -141,7 +141,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 			get {
 				// Nullable: null means no preferred sequence, and it is also what a missing entity
 				// reads as.
-				return Entity != null ? Entity.CtyPreferredSeq : (System.Int32?)default( System.Int32? );
+				return Entity != null ? Entity.CtyPreferredSeq : default;
 			}
 			set {
 				if (Entity != null) {

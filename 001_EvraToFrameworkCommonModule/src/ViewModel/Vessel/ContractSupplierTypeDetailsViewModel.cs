@@ -27,7 +27,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
     {
         public System.String CstId {
 			get {
-				return Entity != null ? Entity.CstId : (System.String)default( System.String );
+				return Entity != null ? Entity.CstId : default;
 			}
 			set {
 				if (Entity != null) {
@@ -48,7 +48,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 		}
 		public System.String CstArea {
 			get {
-				return Entity != null ? Entity.CstArea : (System.String)default( System.String );
+				return Entity != null ? Entity.CstArea : default;
 			}
 			set {
 				if (Entity != null) {
@@ -67,7 +67,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 		}
 		public System.String CstContractSupplierType {
 			get {
-				return Entity != null ? Entity.CstContractSupplierType : (System.String)default( System.String );
+				return Entity != null ? Entity.CstContractSupplierType : default;
 			}
 			set {
 				if (Entity != null) {
@@ -86,7 +86,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 		}
 		public VesselContractSupplierDetails VesselContractSupplier {
 			get {
-				return Entity != null ? Entity.VesselContractSupplier : (VesselContractSupplierDetails)default( VesselContractSupplierDetails );
+				return Entity != null ? Entity.VesselContractSupplier : default;
 			}
 			set {
 				if (Entity != null) {

@@ -285,7 +285,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         {
             get
             {
-                return Entity == null ? (DateTime?)null : Entity.VesDateBuilt;
+                return Entity == null ? null : Entity.VesDateBuilt;
             }
 
             set
@@ -385,7 +385,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         {
             get
             {
-                return Entity == null ? (bool?)null : Entity.VlkBitValue;
+                return Entity == null ? null : Entity.VlkBitValue;
             }
 
             set
@@ -435,7 +435,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         {
             get
             {
-                return Entity == null ? (float?)null : Entity.VesLoa;
+                return Entity == null ? null : Entity.VesLoa;
             }
 
             set
@@ -460,7 +460,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         {
             get
             {
-                return Entity == null ? (float?)null : Entity.VesLbp;
+                return Entity == null ? null : Entity.VesLbp;
             }
 
             set
@@ -485,7 +485,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         {
             get
             {
-                return Entity == null ? (float?)null : Entity.VesBreadthMoulded;
+                return Entity == null ? null : Entity.VesBreadthMoulded;
             }
 
             set
@@ -510,7 +510,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         {
             get
             {
-                return Entity == null ? (float?)null : Entity.VesBreadthExtreme;
+                return Entity == null ? null : Entity.VesBreadthExtreme;
             }
 
             set
@@ -535,7 +535,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         {
             get
             {
-                return Entity == null ? (float?)null : Entity.VesDepthExtreme;
+                return Entity == null ? null : Entity.VesDepthExtreme;
             }
 
             set
@@ -585,7 +585,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         {
             get
             {
-                return Entity == null ? (DateTime?)null : Entity.VesConversionDate;
+                return Entity == null ? null : Entity.VesConversionDate;
             }
 
             set
@@ -610,7 +610,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         {
             get
             {
-                return Entity == null ? (bool?)null : Entity.VesDualClass;
+                return Entity == null ? null : Entity.VesDualClass;
             }
 
             set
@@ -660,7 +660,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         {
             get
             {
-                return Entity == null ? (float?)null : Entity.VesIntGrossTon;
+                return Entity == null ? null : Entity.VesIntGrossTon;
             }
 
             set
@@ -685,7 +685,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         {
             get
             {
-                return Entity == null ? (float?)null : Entity.VesSuezGrossTon;
+                return Entity == null ? null : Entity.VesSuezGrossTon;
             }
 
             set
@@ -710,7 +710,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         {
             get
             {
-                return Entity == null ? (float?)null : Entity.VesPanamaGrossTon;
+                return Entity == null ? null : Entity.VesPanamaGrossTon;
             }
 
             set
@@ -735,7 +735,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         {
             get
             {
-                return Entity == null ? (float?)null : Entity.VesIntNetTon;
+                return Entity == null ? null : Entity.VesIntNetTon;
             }
 
             set
@@ -760,7 +760,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         {
             get
             {
-                return Entity == null ? (float?)null : Entity.VesSuezNetTon;
+                return Entity == null ? null : Entity.VesSuezNetTon;
             }
 
             set
@@ -785,7 +785,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         {
             get
             {
-                return Entity == null ? (float?)null : Entity.VesPanamaNetTon;
+                return Entity == null ? null : Entity.VesPanamaNetTon;
             }
 
             set
@@ -810,7 +810,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         {
             get
             {
-                return Entity == null ? (double?)null : Entity.VesWintDraft;
+                return Entity == null ? null : Entity.VesWintDraft;
             }
 
             set
@@ -835,7 +835,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         {
             get
             {
-                return Entity == null ? (decimal?)null : Entity.VesNewWintDwt;
+                return Entity == null ? null : Entity.VesNewWintDwt;
             }
 
             set
@@ -860,7 +860,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         {
             get
             {
-                return Entity == null ? (decimal?)null : Entity.VesNewWintDisplacement;
+                return Entity == null ? null : Entity.VesNewWintDisplacement;
             }
 
             set
@@ -885,7 +885,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         {
             get
             {
-                return Entity == null ? (double?)null : Entity.VesSumDraft;
+                return Entity == null ? null : Entity.VesSumDraft;
             }
 
             set
@@ -910,7 +910,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         {
             get
             {
-                return Entity == null ? (decimal?)null : Entity.VesNewSumDwt;
+                return Entity == null ? null : Entity.VesNewSumDwt;
             }
 
             set
@@ -935,7 +935,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         {
             get
             {
-                return Entity == null ? (decimal?)null : Entity.VesNewSumDisplacement;
+                return Entity == null ? null : Entity.VesNewSumDisplacement;
             }
 
             set
@@ -960,7 +960,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         {
             get
             {
-                return Entity == null ? (double?)null : Entity.VesTropDraft;
+                return Entity == null ? null : Entity.VesTropDraft;
             }
 
             set
@@ -985,7 +985,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         {
             get
             {
-                return Entity == null ? (decimal?)null : Entity.VesNewTropDwt;
+                return Entity == null ? null : Entity.VesNewTropDwt;
             }
 
             set
@@ -1010,7 +1010,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         {
             get
             {
-                return Entity == null ? (decimal?)null : Entity.VesNewTropDisplacement;
+                return Entity == null ? null : Entity.VesNewTropDisplacement;
             }
 
             set
@@ -1035,7 +1035,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         {
             get
             {
-                return Entity == null ? (decimal?)null : Entity.VesNewLightweight;
+                return Entity == null ? null : Entity.VesNewLightweight;
             }
 
             set
@@ -1060,7 +1060,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         {
             get
             {
-                return Entity == null ? (decimal?)null : Entity.VesNewLightDisplacement;
+                return Entity == null ? null : Entity.VesNewLightDisplacement;
             }
 
             set
@@ -1085,7 +1085,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         {
             get
             {
-                return Entity == null ? (double?)null : Entity.VesNormalDraft;
+                return Entity == null ? null : Entity.VesNormalDraft;
             }
 
             set
@@ -1110,7 +1110,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         {
             get
             {
-                return Entity == null ? (decimal?)null : Entity.VesNewNormalDwt;
+                return Entity == null ? null : Entity.VesNewNormalDwt;
             }
 
             set
@@ -1135,7 +1135,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         {
             get
             {
-                return Entity == null ? (decimal?)null : Entity.VesNewNormalDisplacement;
+                return Entity == null ? null : Entity.VesNewNormalDisplacement;
             }
 
             set
@@ -1410,7 +1410,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         {
             get
             {
-                return Entity == null ? (DateTime?)null : Entity.VesKeelLaid;
+                return Entity == null ? null : Entity.VesKeelLaid;
             }
 
             set
@@ -1434,7 +1434,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         {
             get
             {
-                return Entity == null ? (int?)null : Entity.VesWintDwt;
+                return Entity == null ? null : Entity.VesWintDwt;
             }
 
             set
@@ -1459,7 +1459,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         {
             get
             {
-                return Entity == null ? (int?)null : Entity.VesSumDwt;
+                return Entity == null ? null : Entity.VesSumDwt;
             }
 
             set
@@ -1484,7 +1484,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         {
             get
             {
-                return Entity == null ? (int?)null : Entity.VesTropDwt;
+                return Entity == null ? null : Entity.VesTropDwt;
             }
 
             set
@@ -1509,7 +1509,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         {
             get
             {
-                return Entity == null ? (int?)null : Entity.VesLightweight;
+                return Entity == null ? null : Entity.VesLightweight;
             }
 
             set
@@ -1534,7 +1534,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         {
             get
             {
-                return Entity == null ? (int?)null : Entity.VesNormalDwt;
+                return Entity == null ? null : Entity.VesNormalDwt;
             }
 
             set
@@ -1559,7 +1559,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         {
             get
             {
-                return Entity == null ? (int?)null : Entity.VesWintDisplacement;
+                return Entity == null ? null : Entity.VesWintDisplacement;
             }
 
             set
@@ -1584,7 +1584,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         {
             get
             {
-                return Entity == null ? (int?)null : Entity.VesSumDisplacement;
+                return Entity == null ? null : Entity.VesSumDisplacement;
             }
 
             set
@@ -1609,7 +1609,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         {
             get
             {
-                return Entity == null ? (int?)null : Entity.VesTropDisplacement;
+                return Entity == null ? null : Entity.VesTropDisplacement;
             }
 
             set
@@ -1634,7 +1634,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         {
             get
             {
-                return Entity == null ? (int?)null : Entity.VesLightDisplacement;
+                return Entity == null ? null : Entity.VesLightDisplacement;
             }
 
             set
@@ -1659,7 +1659,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         {
             get
             {
-                return Entity == null ? (int?)null : Entity.VesNormalDisplacement;
+                return Entity == null ? null : Entity.VesNormalDisplacement;
             }
 
             set
@@ -1759,7 +1759,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         {
             get
             {
-                return Entity == null ? (DateTime?)null : Entity.VesManEstdateStart;
+                return Entity == null ? null : Entity.VesManEstdateStart;
             }
 
             set
@@ -1809,7 +1809,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         {
             get
             {
-                return Entity == null ? (byte?)null : Entity.VesConversion;
+                return Entity == null ? null : Entity.VesConversion;
             }
 
             set
@@ -2697,7 +2697,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 
             // Passing VesFlag as the country limits port search to the flag state.
             // OnVesFlagChanged keeps this limit in step when the flag changes later.
-            PortLookupControl = new PortLookupControlViewModel(base.NavigationContext, port, (string)null,
+            PortLookupControl = new PortLookupControlViewModel(base.NavigationContext, port, null,
                                                                PortLookupControlOnSelectedItemChanged, VesFlag);
 
             CompanySearchResponse piClubResponse = null;
@@ -2997,34 +2997,34 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
                 // OverflowException.
                 this.Entity.VesWintDwt = Entity.VesNewWintDwt.HasValue
                                          ? (int)Math.Floor(Entity.VesNewWintDwt.Value)
-                                         : (int?)null;
+                                         : null;
                 this.Entity.VesSumDwt = Entity.VesNewSumDwt.HasValue
                                         ? (int)Math.Floor(Entity.VesNewSumDwt.Value)
-                                        : (int?)null;
+                                        : null;
                 this.Entity.VesTropDwt = Entity.VesNewTropDwt.HasValue
                                          ? (int)Math.Floor(Entity.VesNewTropDwt.Value)
-                                         : (int?)null;
+                                         : null;
                 this.Entity.VesLightweight = Entity.VesNewLightweight.HasValue
                                              ? (int)Math.Floor(Entity.VesNewLightweight.Value)
-                                             : (int?)null;
+                                             : null;
                 this.Entity.VesNormalDwt = Entity.VesNewNormalDwt.HasValue
                                            ? (int)Math.Floor(Entity.VesNewNormalDwt.Value)
-                                           : (int?)null;
+                                           : null;
                 this.Entity.VesWintDisplacement = Entity.VesNewWintDisplacement.HasValue
                     ? (int)Math.Floor(Entity.VesNewWintDisplacement.Value)
-                    : (int?)null;
+                    : null;
                 this.Entity.VesSumDisplacement = Entity.VesNewSumDisplacement.HasValue
                                                  ? (int)Math.Floor(Entity.VesNewSumDisplacement.Value)
-                                                 : (int?)null;
+                                                 : null;
                 this.Entity.VesTropDisplacement = Entity.VesNewTropDisplacement.HasValue
                                                   ? (int)Math.Floor(Entity.VesNewTropDisplacement.Value)
-                                                  : (int?)null;
+                                                  : null;
                 this.Entity.VesLightDisplacement = Entity.VesNewLightDisplacement.HasValue
                                                    ? (int)Math.Floor(Entity.VesNewLightDisplacement.Value)
-                                                   : (int?)null;
+                                                   : null;
                 this.Entity.VesNormalDisplacement = Entity.VesNewNormalDisplacement.HasValue
                                                     ? (int)Math.Floor(Entity.VesNewNormalDisplacement.Value)
-                                                    : (int?)null;
+                                                    : null;
                 // The characteristic figures are floored the same way. The block is skipped when
                 // there is no characteristic record, so those integer columns keep whatever they
                 // held.
@@ -3032,25 +3032,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
                 {
                     this.Entity.VesselCharacteristic.VcsServiceSpeed = Entity.VesselCharacteristic.VcsNewServiceSpeed.HasValue
                                                  ? (int)Math.Floor(Entity.VesselCharacteristic.VcsNewServiceSpeed.Value)
-                                                 : (int?)null;
+                                                 : null;
                     this.Entity.VesselCharacteristic.VcsMcr = Entity.VesselCharacteristic.VcsNewMcr.HasValue
                                                  ? (int)Math.Floor(Entity.VesselCharacteristic.VcsNewMcr.Value)
-                                                 : (int?)null;
+                                                 : null;
                     this.Entity.VesselCharacteristic.VcsMcrrevolution = Entity.VesselCharacteristic.VcsNewMcrrevolution.HasValue
                                                  ? (int)Math.Floor(Entity.VesselCharacteristic.VcsNewMcrrevolution.Value)
-                                                 : (int?)null;
+                                                 : null;
                     this.Entity.VesselCharacteristic.VcsNcr = Entity.VesselCharacteristic.VcsNewNcr.HasValue
                                                  ? (int)Math.Floor(Entity.VesselCharacteristic.VcsNewNcr.Value)
-                                                 : (int?)null;
+                                                 : null;
                     this.Entity.VesselCharacteristic.VcsNcrrevolution = Entity.VesselCharacteristic.VcsNewNcrrevolution.HasValue
                                                  ? (int)Math.Floor(Entity.VesselCharacteristic.VcsNewNcrrevolution.Value)
-                                                 : (int?)null;
+                                                 : null;
                     this.Entity.VesselCharacteristic.VcsElectricalLoad = Entity.VesselCharacteristic.VcsNewElectricalLoad.HasValue
                                                  ? (int)Math.Floor(Entity.VesselCharacteristic.VcsNewElectricalLoad.Value)
-                                                 : (int?)null;
+                                                 : null;
                     this.Entity.VesselCharacteristic.VcsDailyFuelConsump = Entity.VesselCharacteristic.VcsNewDailyFuelConsump.HasValue
                                                  ? (int)Math.Floor(Entity.VesselCharacteristic.VcsNewDailyFuelConsump.Value)
-                                                 : (int?)null;
+                                                 : null;
                 }
             }
         }

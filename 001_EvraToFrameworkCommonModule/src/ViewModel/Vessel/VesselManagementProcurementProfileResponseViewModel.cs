@@ -116,7 +116,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         {
             // The cast to bool? is needed so both branches of the conditional share a nullable
             // type.
-            get { return Entity != null ? Entity.IsSplitOrder : (bool?)null; }
+            get { return Entity != null ? Entity.IsSplitOrder : null; }
             set
             {
                 if (Entity != null)
@@ -137,7 +137,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 
         public bool? IsExcludeOpex
         {
-            get { return Entity != null ? Entity.IsExcludeOpex : (bool?)null; }
+            get { return Entity != null ? Entity.IsExcludeOpex : null; }
             set
             {
                 if (Entity != null)
@@ -158,7 +158,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 
         public bool? IsMarketplace
         {
-            get { return Entity != null ? Entity.IsMarketplace : (bool?)null; }
+            get { return Entity != null ? Entity.IsMarketplace : null; }
             set
             {
                 if (Entity != null)
@@ -284,7 +284,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 
         public bool? IsWarehouseAutomation
         {
-            get { return Entity != null ? Entity.IsWarehouseAutomation : (bool?)null; }
+            get { return Entity != null ? Entity.IsWarehouseAutomation : null; }
             set
             {
                 if (Entity != null)
@@ -350,7 +350,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         /// </summary>
         public int? SupplyPeriod
         {
-            get { return Entity != null ? Entity.SupplyPeriod : (int?)null; }
+            get { return Entity != null ? Entity.SupplyPeriod : null; }
             set
             {
                 if (Entity != null)
@@ -375,7 +375,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         /// </summary>
         public DateTime? StartDate
         {
-            get { return Entity != null ? Entity.StartDate : (DateTime?)null; }
+            get { return Entity != null ? Entity.StartDate : null; }
             set
             {
                 if (Entity != null)
@@ -522,7 +522,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 
         public bool? IsAutoSpareReq
         {
-            get { return Entity != null ? Entity.IsAutoSpareReq : (bool?)null; }
+            get { return Entity != null ? Entity.IsAutoSpareReq : null; }
             set
             {
                 if (Entity != null)
@@ -543,7 +543,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 
         public bool? IsAutoServiceReq
         {
-            get { return Entity != null ? Entity.IsAutoServiceReq : (bool?)null; }
+            get { return Entity != null ? Entity.IsAutoServiceReq : null; }
             set
             {
                 if (Entity != null)
@@ -564,7 +564,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 
         public bool? IsExcludeOpexNonPo
         {
-            get { return Entity != null ? Entity.IsExcludeOpexNonPo : (bool?)null; }
+            get { return Entity != null ? Entity.IsExcludeOpexNonPo : null; }
             set
             {
                 if (Entity != null)

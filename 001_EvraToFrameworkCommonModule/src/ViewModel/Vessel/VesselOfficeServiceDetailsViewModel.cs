@@ -53,7 +53,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         }
         public bool? VosDeleted
         {
-            get { return Entity != null ? Entity.VosDeleted : (bool?)null; }
+            get { return Entity != null ? Entity.VosDeleted : null; }
             set
             {
                 if (Entity != null)

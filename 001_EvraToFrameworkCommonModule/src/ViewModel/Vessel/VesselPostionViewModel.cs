@@ -269,7 +269,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
                 var mapping = attributeList.First(x => x.VlkIdLookupCode == EnumsHelper.GetKeyValue(VesselSpecificAttributeType.GlobalAttributeNextHighRiskVesselReviewAcknowledgementStartDate));
                 // A missing detail or a blank value gives no date. Convert.ToDateTime parses with
                 // the current culture and throws on text it cannot read.
-                this._alertAcknowledgementStartDate = mapping != null && mapping.AttributeDetail != null && !string.IsNullOrWhiteSpace(mapping.AttributeDetail.AttributeValue) ? Convert.ToDateTime(mapping.AttributeDetail.AttributeValue) : (DateTime?)null;
+                this._alertAcknowledgementStartDate = mapping != null && mapping.AttributeDetail != null && !string.IsNullOrWhiteSpace(mapping.AttributeDetail.AttributeValue) ? Convert.ToDateTime(mapping.AttributeDetail.AttributeValue) : null;
             }
 
             // If the vessel has no start date of its own, the global lookup value is used as the
@@ -307,7 +307,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
                 {
                     // Only the first returned item is used. A blank name gives no date.
                     var item = vesGlobalAttributes.FirstOrDefault();
-                    this._alertAcknowledgementStartDate = item != null && !string.IsNullOrWhiteSpace(item.VlkName) ? Convert.ToDateTime(item.VlkName) : (DateTime?)null;
+                    this._alertAcknowledgementStartDate = item != null && !string.IsNullOrWhiteSpace(item.VlkName) ? Convert.ToDateTime(item.VlkName) : null;
                 }
             }
             catch (OperationCanceledException)

@@ -356,7 +356,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         {
             get
             {
-                return this.Entity == null ? (decimal?)null : this.Entity.TloSg;
+                return this.Entity == null ? null : this.Entity.TloSg;
             }
             set
             {
@@ -382,7 +382,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         {
             get
             {
-                return this.Entity == null ? (decimal?)null : this.Entity.TloCapacity;
+                return this.Entity == null ? null : this.Entity.TloCapacity;
             }
             set
             {
@@ -413,7 +413,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         {
             get
             {
-                return this.Entity == null ? (decimal?)null : this.Entity.TloWeight;
+                return this.Entity == null ? null : this.Entity.TloWeight;
             }
             set
             {

@@ -235,7 +235,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         {
             get
             {
-                return this.Entity == null ? (bool?)null : this.Entity.TslIsIoppTank;
+                return this.Entity == null ? null : this.Entity.TslIsIoppTank;
             }
             set
             {
@@ -287,7 +287,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         {
             get
             {
-                return this.Entity == null ? (decimal?)null : this.Entity.TslSg;
+                return this.Entity == null ? null : this.Entity.TslSg;
             }
             set
             {
@@ -313,7 +313,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         {
             get
             {
-                return this.Entity == null ? (decimal?)null : this.Entity.TslVolume;
+                return this.Entity == null ? null : this.Entity.TslVolume;
             }
             set
             {
@@ -343,7 +343,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         {
             get
             {
-                return this.Entity == null ? (decimal?)null : this.Entity.TslWeight;
+                return this.Entity == null ? null : this.Entity.TslWeight;
             }
             set
             {

@@ -445,7 +445,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselAccountingCompanyList
 				}
 
 				if (Filter != null && Filter.Filter != null)
-					Filter.Filter.MenuItem = selectedItem.Entity == null ? (UserMenuItem)null : new UserMenuItem()
+					Filter.Filter.MenuItem = selectedItem.Entity == null ? null : new UserMenuItem()
 					{
 						DisplayText = selectedItem.Entity.VesselName + " - " + selectedItem.Entity.AccountingCompanyId,
 						Identifier = selectedItem.Entity.VesselId,

@@ -81,7 +81,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselCertificates
 
         public string CrtId
         {
-            get { return Entity == null ? (string)null : Entity.CrtId; }
+            get { return Entity == null ? null : Entity.CrtId; }
             set
             {
                 if (Entity != null)
@@ -107,7 +107,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselCertificates
 
         public string CrtRestId
         {
-            get { return Entity == null ? (string)null : Entity.CrtRestId; }
+            get { return Entity == null ? null : Entity.CrtRestId; }
             set
             {
                 if (Entity != null)
@@ -131,7 +131,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselCertificates
         /// </summary>
         public string CrtRstId
         {
-            get { return Entity == null ? (string)null : Entity.CrtRstId; }
+            get { return Entity == null ? null : Entity.CrtRstId; }
             set
             {
                 if (Entity != null)
@@ -151,7 +151,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselCertificates
 
         public string Operator
         {
-            get { return Entity == null ? (string)null : Entity.Operator; }
+            get { return Entity == null ? null : Entity.Operator; }
             set
             {
                 if (Entity != null)
@@ -171,7 +171,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselCertificates
 
         public string VtyId
         {
-            get { return Entity == null ? (string)null : Entity.VtyId; }
+            get { return Entity == null ? null : Entity.VtyId; }
             set
             {
                 if (Entity != null)
@@ -191,7 +191,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselCertificates
 
         public string VgtId
         {
-            get { return Entity == null ? (string)null : Entity.VgtId; }
+            get { return Entity == null ? null : Entity.VgtId; }
             set
             {
                 if (Entity != null)
@@ -215,7 +215,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselCertificates
         /// </summary>
         public bool? CrtRestDelete
         {
-            get { return Entity == null ? (bool? )null : Entity.CrtRestDelete; }
+            get { return Entity == null ? null : Entity.CrtRestDelete; }
             set
             {
                 if (Entity != null)
@@ -239,7 +239,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselCertificates
         /// </summary>
         public decimal? Units
         {
-            get { return Entity == null ? (decimal? )null : Entity.Units; }
+            get { return Entity == null ? null : Entity.Units; }
             set
             {
                 if (Entity != null)
@@ -262,7 +262,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselCertificates
         /// </summary>
         public DateTime? CrtrestDate
         {
-            get { return Entity == null ? (DateTime? )null : Entity.CrtrestDate; }
+            get { return Entity == null ? null : Entity.CrtrestDate; }
             set
             {
                 if (Entity != null)

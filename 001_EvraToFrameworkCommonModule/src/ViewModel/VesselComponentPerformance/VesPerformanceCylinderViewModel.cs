@@ -141,7 +141,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
             {
                 // Reading with no entity gives null instead of throwing, so bindings can read
                 // before an entity is attached.
-                return this.Entity == null ? (decimal?)null : this.Entity.AreaOfDiagram;
+                return this.Entity == null ? null : this.Entity.AreaOfDiagram;
             }
         }
 
@@ -167,7 +167,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
             }
             get
             {
-                return this.Entity == null ? (decimal?)null : this.Entity.CompPressure;
+                return this.Entity == null ? null : this.Entity.CompPressure;
             }
         }
 
@@ -193,7 +193,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
             }
             get
             {
-                return this.Entity == null ? (decimal?)null : this.Entity.CompPressureCorrected;
+                return this.Entity == null ? null : this.Entity.CompPressureCorrected;
             }
         }
 
@@ -204,7 +204,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
         {
             get
             {
-                return this.Entity == null ? (string)null : this.Entity.CylinderId;
+                return this.Entity == null ? null : this.Entity.CylinderId;
             }
             set
             {
@@ -251,7 +251,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
             }
             get
             {
-                return this.Entity == null ? (bool?)null : this.Entity.Deleted;
+                return this.Entity == null ? null : this.Entity.Deleted;
             }
         }
 
@@ -277,7 +277,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
             }
             get
             {
-                return this.Entity == null ? (decimal?)null : this.Entity.ExhaustGasTemperature;
+                return this.Entity == null ? null : this.Entity.ExhaustGasTemperature;
             }
         }
 
@@ -303,7 +303,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
             }
             get
             {
-                return this.Entity == null ? (decimal?)null : this.Entity.FuelRack;
+                return this.Entity == null ? null : this.Entity.FuelRack;
             }
         }
 
@@ -331,7 +331,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
             }
             get
             {
-                return this.Entity == null ? (decimal?)null : this.Entity.IndicativePower;
+                return this.Entity == null ? null : this.Entity.IndicativePower;
             }
         }
 
@@ -359,7 +359,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
             }
             get
             {
-                return this.Entity == null ? (decimal?)null : this.Entity.IndicativePressure;
+                return this.Entity == null ? null : this.Entity.IndicativePressure;
             }
         }
 
@@ -385,7 +385,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
             }
             get
             {
-                return this.Entity == null ? (decimal?)null : this.Entity.JacketCoolingWaterOutlet;
+                return this.Entity == null ? null : this.Entity.JacketCoolingWaterOutlet;
             }
         }
 
@@ -411,7 +411,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
             }
             get
             {
-                return this.Entity == null ? (decimal?)null : this.Entity.LengthOfDiagram;
+                return this.Entity == null ? null : this.Entity.LengthOfDiagram;
             }
         }
 
@@ -437,7 +437,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
             }
             get
             {
-                return this.Entity == null ? (decimal?)null : this.Entity.MaxPressure;
+                return this.Entity == null ? null : this.Entity.MaxPressure;
             }
         }
 
@@ -463,7 +463,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
             }
             get
             {
-                return this.Entity == null ? (decimal?)null : this.Entity.MaxPressureCorrected;
+                return this.Entity == null ? null : this.Entity.MaxPressureCorrected;
             }
         }
 
@@ -489,7 +489,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
             }
             get
             {
-                return this.Entity == null ? (decimal?)null : this.Entity.MeanEffectivePower;
+                return this.Entity == null ? null : this.Entity.MeanEffectivePower;
             }
         }
 
@@ -541,7 +541,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
         {
             get
             {
-                return this.Entity == null ? (string)null : this.Entity.PerformanceId;
+                return this.Entity == null ? null : this.Entity.PerformanceId;
             }
             set
             {
@@ -569,7 +569,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
         {
             get
             {
-                return this.Entity == null ? (string)null : this.Entity.PtrId;
+                return this.Entity == null ? null : this.Entity.PtrId;
             }
             set
             {
@@ -612,7 +612,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
             }
             get
             {
-                return this.Entity == null ? (decimal?)null : this.Entity.TcexhaustCorrected;
+                return this.Entity == null ? null : this.Entity.TcexhaustCorrected;
             }
         }
 
@@ -638,7 +638,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
             }
             get
             {
-                return this.Entity == null ? (decimal?)null : this.Entity.TscavengeCorrected;
+                return this.Entity == null ? null : this.Entity.TscavengeCorrected;
             }
         }
 
@@ -665,7 +665,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
             }
             get
             {
-                return this.Entity == null ? (int?)null : this.Entity.CylinderNumber;
+                return this.Entity == null ? null : this.Entity.CylinderNumber;
             }
         }
 
@@ -691,7 +691,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
             }
             get
             {
-                return this.Entity == null ? (decimal?)null : this.Entity.CylinderVITIndex;
+                return this.Entity == null ? null : this.Entity.CylinderVITIndex;
             }
         }
 
@@ -717,7 +717,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
             }
             get
             {
-                return this.Entity == null ? (decimal?)null : this.Entity.MFIOffset;
+                return this.Entity == null ? null : this.Entity.MFIOffset;
             }
         }
 
@@ -743,7 +743,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
             }
             get
             {
-                return this.Entity == null ? (decimal?)null : this.Entity.PFIOffset;
+                return this.Entity == null ? null : this.Entity.PFIOffset;
             }
         }
 

@@ -388,7 +388,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
                             {
                                 // A measured value of zero is shown as an empty cell; for example
                                 // 0 becomes null while 12.5 stays 12.5.
-                                column.CellValue = loadFoRun.MeasuredValue != 0 ? (decimal?)loadFoRun.MeasuredValue : default(decimal?);
+                                column.CellValue = loadFoRun.MeasuredValue != 0 ? loadFoRun.MeasuredValue : default(decimal?);
                             }
 
 
@@ -396,7 +396,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
                             {
                                 // The same zero-to-empty rule applies to the ISO corrected value,
                                 // shown in its own column.
-                                column.CellValue = loadFoRun.IsoValue != 0 ? (decimal?)loadFoRun.IsoValue : default(decimal?);
+                                column.CellValue = loadFoRun.IsoValue != 0 ? loadFoRun.IsoValue : default(decimal?);
                             }
                         }
                     }

@@ -63,7 +63,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
         /// </summary>
         public decimal? AfterShiftDraft
         {
-            get { return Entity != null ? Entity.AfterShiftDraft : (decimal?)null; }
+            get { return Entity != null ? Entity.AfterShiftDraft : null; }
             set
             {
                 if (Entity != null)
@@ -88,7 +88,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
 
         public decimal? AirTemperature
         {
-            get { return Entity != null ? Entity.AirTemperature : (decimal?)null; }
+            get { return Entity != null ? Entity.AirTemperature : null; }
             set
             {
                 if (Entity != null)
@@ -109,7 +109,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
 
         public decimal? CoTemperature
         {
-            get { return Entity != null ? Entity.CoTemperature : (decimal?)null; }
+            get { return Entity != null ? Entity.CoTemperature : null; }
             set
             {
                 if (Entity != null)
@@ -130,7 +130,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
 
         public decimal? CoViscosity
         {
-            get { return Entity != null ? Entity.CoViscosity : (decimal?)null; }
+            get { return Entity != null ? Entity.CoViscosity : null; }
             set
             {
                 if (Entity != null)
@@ -151,7 +151,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
 
         public bool? Deleted
         {
-            get { return Entity != null ? Entity.Deleted : (bool?)null; }
+            get { return Entity != null ? Entity.Deleted : null; }
             set
             {
                 if (Entity != null)
@@ -172,7 +172,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
 
         public decimal? Displacement
         {
-            get { return Entity != null ? Entity.Displacement : (decimal?)null; }
+            get { return Entity != null ? Entity.Displacement : null; }
             set
             {
                 if (Entity != null)
@@ -193,7 +193,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
 
         public decimal? EngineRoomTemperature
         {
-            get { return Entity != null ? Entity.EngineRoomTemperature : (decimal?)null; }
+            get { return Entity != null ? Entity.EngineRoomTemperature : null; }
             set
             {
                 if (Entity != null)
@@ -214,7 +214,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
 
         public decimal? ForwardDraft
         {
-            get { return Entity != null ? Entity.ForwardDraft : (decimal?)null; }
+            get { return Entity != null ? Entity.ForwardDraft : null; }
             set
             {
                 if (Entity != null)
@@ -235,7 +235,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
 
         public decimal? FoTemperature
         {
-            get { return Entity != null ? Entity.FoTemperature : (decimal?)null; }
+            get { return Entity != null ? Entity.FoTemperature : null; }
             set
             {
                 if (Entity != null)
@@ -256,7 +256,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
 
         public decimal? FoViscosity
         {
-            get { return Entity != null ? Entity.FoViscosity : (decimal?)null; }
+            get { return Entity != null ? Entity.FoViscosity : null; }
             set
             {
                 if (Entity != null)
@@ -319,7 +319,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
 
         public int? LatitudeDegrees
         {
-            get { return Entity != null ? Entity.LatitudeDegrees : (int?)null; }
+            get { return Entity != null ? Entity.LatitudeDegrees : null; }
             set
             {
                 if (Entity != null)
@@ -361,7 +361,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
 
         public int? LatitudeMinutes
         {
-            get { return Entity != null ? Entity.LatitudeMinutes : (int?)null; }
+            get { return Entity != null ? Entity.LatitudeMinutes : null; }
             set
             {
                 if (Entity != null)
@@ -382,7 +382,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
 
         public int? LongitudeDegrees
         {
-            get { return Entity != null ? Entity.LongitudeDegrees : (int?)null; }
+            get { return Entity != null ? Entity.LongitudeDegrees : null; }
             set
             {
                 if (Entity != null)
@@ -424,7 +424,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
 
         public int? LongitudeMinutes
         {
-            get { return Entity != null ? Entity.LongitudeMinutes : (int?)null; }
+            get { return Entity != null ? Entity.LongitudeMinutes : null; }
             set
             {
                 if (Entity != null)
@@ -449,7 +449,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
         /// </summary>
         public decimal? MidShiftDraft
         {
-            get { return Entity != null ? Entity.MidShiftDraft : (decimal?)null; }
+            get { return Entity != null ? Entity.MidShiftDraft : null; }
             set
             {
                 if (Entity != null)
@@ -516,7 +516,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
 
         public decimal? PropellerImmersion
         {
-            get { return Entity != null ? Entity.PropellerImmersion : (decimal?)null; }
+            get { return Entity != null ? Entity.PropellerImmersion : null; }
             set
             {
                 if (Entity != null)
@@ -558,7 +558,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
 
         public decimal? SeaWaterDepth
         {
-            get { return Entity != null ? Entity.SeaWaterDepth : (decimal?)null; }
+            get { return Entity != null ? Entity.SeaWaterDepth : null; }
             set
             {
                 if (Entity != null)
@@ -579,7 +579,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
 
         public decimal? SeaWaterSpecificGravity
         {
-            get { return Entity != null ? Entity.SeaWaterSpecificGravity : (decimal?)null; }
+            get { return Entity != null ? Entity.SeaWaterSpecificGravity : null; }
             set
             {
                 if (Entity != null)
@@ -600,7 +600,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
 
         public decimal? SeaWaterTemp
         {
-            get { return Entity != null ? Entity.SeaWaterTemp : (decimal?)null; }
+            get { return Entity != null ? Entity.SeaWaterTemp : null; }
             set
             {
                 if (Entity != null)
@@ -666,7 +666,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
         /// </summary>
         public DateTime? TrailDate
         {
-            get { return Entity != null ? Entity.TrailDate : (DateTime?)null; }
+            get { return Entity != null ? Entity.TrailDate : null; }
             set
             {
                 if (Entity != null)
@@ -750,7 +750,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
 
         public int? COBrandId
         {
-            get { return Entity != null ? Entity.COBrandId : (int?)null; }
+            get { return Entity != null ? Entity.COBrandId : null; }
             set
             {
                 if (Entity != null)
@@ -881,15 +881,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
             this.LongitudeDirection = null;
             // Clearing the drafts makes their sea-trial required checks irrelevant, because
             // IsSeaTrial is already false when this runs.
-            this.ForwardDraft = (decimal?)null;
-            this.AfterShiftDraft = (decimal?)null;
-            this.SeaWaterTemp = (decimal?)null;
-            this.SeaWaterDepth = (decimal?)null;
-            this.SeaWaterSpecificGravity = (decimal?)null;
-            this.Displacement = (decimal?)null;
-            this.PropellerImmersion = (decimal?)null;
-            this.AirTemperature = (decimal?)null;
-            this.EngineRoomTemperature = (decimal?)null;
+            this.ForwardDraft = null;
+            this.AfterShiftDraft = null;
+            this.SeaWaterTemp = null;
+            this.SeaWaterDepth = null;
+            this.SeaWaterSpecificGravity = null;
+            this.Displacement = null;
+            this.PropellerImmersion = null;
+            this.AirTemperature = null;
+            this.EngineRoomTemperature = null;
             this.TalIdCargoDetail = null;
             // The callback is optional. Without one, only the fields of this trial are blanked.
             if (ResetSeaTrialPropertiesFromRuns != null)

@@ -130,7 +130,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
             if (AfterShiftDraft != null && ForwardDraft != null)
                 MidShiftDraft = StaticMethods.Calculate_MidDraft(AfterShiftDraft.Value, ForwardDraft.Value);
             else
-                MidShiftDraft = (decimal?)null;
+                MidShiftDraft = null;
         }
 
         /// <summary>

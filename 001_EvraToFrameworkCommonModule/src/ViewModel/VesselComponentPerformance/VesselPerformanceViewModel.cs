@@ -1202,7 +1202,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
 
             // Missing hours or minutes count as 0 here. The result is cast to double because the
             // period is both compared with 0 and passed on to linked screens.
-            this._measuringPeriod = (double)StaticMethods.Calculate_MeasuringPeriod(this.StartTimeHours ?? 0, this.StartTimeMinutes ?? 0, this.EndTimeHours ?? 0, this.EndTimeMinutes ?? 0);
+            this._measuringPeriod = StaticMethods.Calculate_MeasuringPeriod(this.StartTimeHours ?? 0, this.StartTimeMinutes ?? 0, this.EndTimeHours ?? 0, this.EndTimeMinutes ?? 0);
             double knots = (double)StaticMethods.CoordinateDistanceInKnots(_startLatitude, _startLongitude, _endLatitude, _endLongitude);
             // Speed over ground is written only when every position and time part has been entered
             // and the period is positive. When a part is blank but the distance and period are

@@ -3334,7 +3334,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
                 EvraTo.Contracts.Custom.Common.VesselSpecificAttribute mapping = attributeList.First(x => x.VlkIdLookupCode == EnumsHelper.GetKeyValue(VesselSpecificAttributeType.WeatherAlertAcknowledgmentFunctionalityFrom));
                 // The stored value is parsed with Convert.ToDateTime, which uses the current
                 // culture's date format.
-                this._alertAcknowledgementStartDate = mapping?.AttributeDetail == null || string.IsNullOrWhiteSpace(mapping.AttributeDetail.AttributeValue) ? (DateTime?)null : Convert.ToDateTime(mapping.AttributeDetail.AttributeValue);
+                this._alertAcknowledgementStartDate = mapping?.AttributeDetail == null || string.IsNullOrWhiteSpace(mapping.AttributeDetail.AttributeValue) ? null : Convert.ToDateTime(mapping.AttributeDetail.AttributeValue);
             }
 
             // The fallback also runs when the vessel attribute exists but is empty, because only a
@@ -3366,7 +3366,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
                 {
                     VesAttributeLookupDetailResponse item = vesGlobalAttributes.FirstOrDefault();
                     // The global entry's name is parsed as a date in the current culture.
-                    this._alertAcknowledgementStartDate = item == null || string.IsNullOrWhiteSpace(item.VlkName) ? (DateTime?)null : Convert.ToDateTime(item.VlkName);
+                    this._alertAcknowledgementStartDate = item == null || string.IsNullOrWhiteSpace(item.VlkName) ? null : Convert.ToDateTime(item.VlkName);
                 }
             }
             catch (OperationCanceledException) { }

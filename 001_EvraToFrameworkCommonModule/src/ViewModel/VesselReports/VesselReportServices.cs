@@ -212,7 +212,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselReports
                     var vesselReportParameters = new VesselReportParameter
                     {
                         IsParameterOfBaseType = reportParameters.IsParameterOfBaseType,
-                        ValueToSet = (List<object>)reportParameters.ValueToSet,
+                        ValueToSet = reportParameters.ValueToSet,
                         ControlName = reportParameters.ControlName,
                         DefaultValue = reportParameters.DefaultValue,
                         DisplaySequence = reportParameters.DisplaySequence,

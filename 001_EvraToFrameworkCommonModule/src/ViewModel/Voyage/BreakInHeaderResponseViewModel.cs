@@ -144,7 +144,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         }
         public DateTime? StartDate
         {
-            get { return Entity != null ? Entity.StartDate : (DateTime?)null; }
+            get { return Entity != null ? Entity.StartDate : null; }
             set
             {
                 if ((Entity != null))
@@ -162,7 +162,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         }
         public DateTime? EndDate
         {
-            get { return Entity != null ? Entity.EndDate : (DateTime?)null; }
+            get { return Entity != null ? Entity.EndDate : null; }
             set
             {
                 if ((Entity != null))
@@ -180,7 +180,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         }
         public DateTime? NoonReportDate
         {
-            get { return Entity != null ? Entity.NoonReportDate : (DateTime?)null; }
+            get { return Entity != null ? Entity.NoonReportDate : null; }
             set
             {
                 if ((Entity != null))
@@ -337,11 +337,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
 
             // The window starts one month before the start date at midnight, e.g. a StartDate of
             // 15 Mar 10:30 gives 15 Feb 00:00.
-            voyageListParameter.FilterStartDate = StartDate == null ? (DateTime?)null : StartDate.Value.Date.AddMonths(-1);
+            voyageListParameter.FilterStartDate = StartDate == null ? null : StartDate.Value.Date.AddMonths(-1);
             // The window ends one month after EndDate, or one month after StartDate if the break
             // has no end. If neither date is set the filter stays open. AddMonths clamps to month
             // end, e.g. 31 Jan becomes 28 or 29 Feb.
-            voyageListParameter.FilterEndDate = EndDate != null ? EndDate.Value.Date.AddMonths(1) : StartDate == null ? (DateTime?)null : StartDate.Value.Date.AddMonths(1);
+            voyageListParameter.FilterEndDate = EndDate != null ? EndDate.Value.Date.AddMonths(1) : StartDate == null ? null : StartDate.Value.Date.AddMonths(1);
             // Only the Id is filled in this vessel preview; other fields stay at their defaults.
             voyageListParameter.VesselDetail = new EvraTo.DataServices.Shared.Contracts.Vessel.VesselPreview() { Id = VesId };
             voyageListParameter.VesselId = VesId;

@@ -125,7 +125,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         public DateTime? Date
         {
             // A null entity reads as no date, the same as a date left unset.
-            get { return Entity == null?(DateTime?)null:Entity.Date;}
+            get { return Entity == null? null : Entity.Date;}
             set
             {
                 // With no entity this setter ignores the value without notifying, as every
@@ -233,7 +233,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         public bool? IsDamaged
         {
             // This is a three-way value: null means not answered, which is not the same as false.
-            get { return Entity == null?(bool?)null:Entity.IsDamaged;}
+            get { return Entity == null? null : Entity.IsDamaged;}
             set
             {
                 if (Entity != null)

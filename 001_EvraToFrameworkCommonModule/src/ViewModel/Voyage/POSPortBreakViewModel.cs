@@ -198,7 +198,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         {
             get
             {
-                return Entity == null ? (TimeSpan?)null : Entity.BreakTime;
+                return Entity == null ? null : Entity.BreakTime;
             }
             set
             {
@@ -231,7 +231,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         {
             get
             {
-                return Entity == null ? (string)null : Entity.EquipmentName;
+                return Entity == null ? null : Entity.EquipmentName;
             }
             set
             {
@@ -259,7 +259,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         {
             get
             {
-                return Entity == null ? (Guid)default(Guid) : Entity.BreakGuid;
+                return Entity == null ? default : Entity.BreakGuid;
             }
             set
             {
@@ -287,7 +287,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         {
             get
             {
-                return Entity == null ? (string)null : Entity.ActivityTypeName;
+                return Entity == null ? null : Entity.ActivityTypeName;
             }
             set
             {
@@ -315,7 +315,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         {
             get
             {
-                return Entity == null ? (string)null : Entity.ActivityTypeNameId;
+                return Entity == null ? null : Entity.ActivityTypeNameId;
             }
             set
             {
@@ -343,7 +343,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         {
             get
             {
-                return Entity == null ? (string)null : Entity.ActivityTypeNameType;
+                return Entity == null ? null : Entity.ActivityTypeNameType;
             }
             set
             {
@@ -371,7 +371,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         {
             get
             {
-                return Entity == null ? (string)null : Entity.Comments;
+                return Entity == null ? null : Entity.Comments;
             }
             set
             {
@@ -399,7 +399,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         {
             get
             {
-                return Entity == null ? (DateTime?)null : Entity.From;
+                return Entity == null ? null : Entity.From;
             }
             set
             {
@@ -427,7 +427,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         {
             get
             {
-                return Entity == null ? (bool?)null : Entity.IsDeleted;
+                return Entity == null ? null : Entity.IsDeleted;
             }
             set
             {
@@ -454,7 +454,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         {
             get
             {
-                return Entity == null ? (byte?)null : Entity.IsOutOfService;
+                return Entity == null ? null : Entity.IsOutOfService;
             }
             set
             {
@@ -482,7 +482,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         {
             get
             {
-                return Entity == null ? (float?)null : Entity.OutDistance;
+                return Entity == null ? null : Entity.OutDistance;
             }
             set
             {
@@ -510,7 +510,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         {
             get
             {
-                return Entity == null ? (string)null : Entity.PgrId;
+                return Entity == null ? null : Entity.PgrId;
             }
             set
             {
@@ -538,7 +538,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         {
             get
             {
-                return Entity == null ? (string)null : Entity.PlaId;
+                return Entity == null ? null : Entity.PlaId;
             }
             set
             {
@@ -566,7 +566,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         {
             get
             {
-                return Entity == null ? (string)null : Entity.PlkIdBreakInPassageType;
+                return Entity == null ? null : Entity.PlkIdBreakInPassageType;
             }
             set
             {
@@ -594,7 +594,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         {
             get
             {
-                return Entity == null ? (string)null : Entity.PlkIdOffHireType;
+                return Entity == null ? null : Entity.PlkIdOffHireType;
             }
             set
             {
@@ -622,7 +622,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         {
             get
             {
-                return Entity == null ? (string)null : Entity.PosId;
+                return Entity == null ? null : Entity.PosId;
             }
             set
             {
@@ -650,7 +650,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         {
             get
             {
-                return Entity == null ? (string)null : Entity.PtrId;
+                return Entity == null ? null : Entity.PtrId;
             }
             set
             {
@@ -678,7 +678,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         {
             get
             {
-                return Entity == null ? (string)null : Entity.RecId;
+                return Entity == null ? null : Entity.RecId;
             }
             set
             {
@@ -706,7 +706,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         {
             get
             {
-                return Entity == null ? (string)null : Entity.PpbSource;
+                return Entity == null ? null : Entity.PpbSource;
             }
             set
             {
@@ -734,7 +734,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         {
             get
             {
-                return Entity == null ? (string)null : Entity.PpbId;
+                return Entity == null ? null : Entity.PpbId;
             }
             set
             {
@@ -762,7 +762,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         {
             get
             {
-                return Entity == null ? (string)null : Entity.PpbOutServ;
+                return Entity == null ? null : Entity.PpbOutServ;
             }
             set
             {
@@ -790,7 +790,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         {
             get
             {
-                return Entity == null ? (DateTime?)null : Entity.To;
+                return Entity == null ? null : Entity.To;
             }
             set
             {
@@ -818,7 +818,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         {
             get
             {
-                return Entity == null ? (string)null : Entity.VesId;
+                return Entity == null ? null : Entity.VesId;
             }
             set
             {
@@ -846,7 +846,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         {
             get
             {
-                return Entity == null ? (decimal?)null : Entity.ApprovedHrs;
+                return Entity == null ? null : Entity.ApprovedHrs;
             }
             set
             {
@@ -919,7 +919,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         {
             get
             {
-                return _breakTimeD == null ? (decimal?)null : _breakTimeD;
+                return _breakTimeD == null ? null : _breakTimeD;
             }
             set
             {
@@ -1451,7 +1451,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
             // BreakTimeD uses. The part after the colon becomes hundredths, so "05:30" gives 5.30
             // and not 5.5. Text with no colon is read as a plain decimal. Empty or whitespace text
             // gives null.
-            this.BreakTimeD = string.IsNullOrWhiteSpace(this.PpbOutServ) ? (decimal?)null : (this.PpbOutServ.Contains(":") ? (decimal)(Convert.ToInt32(this.PpbOutServ.Substring(0, this.PpbOutServ.IndexOf(":"))) + (Convert.ToInt32(this.PpbOutServ.Substring(this.PpbOutServ.IndexOf(":") + 1, 2)) * .01)) : Convert.ToDecimal(this.PpbOutServ));
+            this.BreakTimeD = string.IsNullOrWhiteSpace(this.PpbOutServ) ? null : (this.PpbOutServ.Contains(":") ? (decimal)(Convert.ToInt32(this.PpbOutServ.Substring(0, this.PpbOutServ.IndexOf(":"))) + (Convert.ToInt32(this.PpbOutServ.Substring(this.PpbOutServ.IndexOf(":") + 1, 2)) * .01)) : Convert.ToDecimal(this.PpbOutServ));
         }
         private void OnBreakTimeChanged()
         {

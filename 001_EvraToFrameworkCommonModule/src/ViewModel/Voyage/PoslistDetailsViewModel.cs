@@ -19,7 +19,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
 		{
 			get
 			{
-				return (this.Entity == null) ? (string)(null) : this.Entity.ChtId;
+				return (this.Entity == null) ? null : this.Entity.ChtId;
 			}
 			set
 			{
@@ -52,7 +52,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
 		{
 			get
 			{
-				return (this.Entity == null) ? (string)(null) : this.Entity.VesId;
+				return (this.Entity == null) ? null : this.Entity.VesId;
 			}
 			set
 			{
@@ -74,7 +74,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
 		{
 			get
 			{
-				return (this.Entity == null) ? (string)(null) : this.Entity.VoyId;
+				return (this.Entity == null) ? null : this.Entity.VoyId;
 			}
 			set
 			{
@@ -96,7 +96,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
 		{
 			get
 			{
-				return (this.Entity == null) ? (string)(null) : this.Entity.PosId;
+				return (this.Entity == null) ? null : this.Entity.PosId;
 			}
 			set
 			{
@@ -118,7 +118,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
 		{
 			get
 			{
-				return (this.Entity == null) ? (string)(null) : this.Entity.PosPortFrom;
+				return (this.Entity == null) ? null : this.Entity.PosPortFrom;
 			}
 			set
 			{
@@ -140,7 +140,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
 		{
 			get
 			{
-				return (this.Entity == null) ? (string)(null) : this.Entity.PosPortTo;
+				return (this.Entity == null) ? null : this.Entity.PosPortTo;
 			}
 			set
 			{
@@ -167,7 +167,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
 		{
 			get
 			{
-				return (this.Entity == null) ? (decimal?)null : this.Entity.PosPax;
+				return (this.Entity == null) ? null : this.Entity.PosPax;
 			}
 			set
 			{
@@ -191,7 +191,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
 		{
 			get
 			{
-				return (this.Entity == null) ? (decimal?)null : this.Entity.PosCrew;
+				return (this.Entity == null) ? null : this.Entity.PosCrew;
 			}
 			set
 			{
@@ -213,7 +213,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
 		{
 			get
 			{
-				return (this.Entity == null) ? (string)(null) : this.Entity.PosCargo;
+				return (this.Entity == null) ? null : this.Entity.PosCargo;
 			}
 			set
 			{
@@ -235,7 +235,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
 		{
 			get
 			{
-				return (this.Entity == null) ? (decimal?)null : this.Entity.PosSupernumeraries;
+				return (this.Entity == null) ? null : this.Entity.PosSupernumeraries;
 			}
 			set
 			{
@@ -257,7 +257,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
 		{
 			get
 			{
-				return (this.Entity == null) ? (decimal?)null : this.Entity.PosTotalCargoOnVessel;
+				return (this.Entity == null) ? null : this.Entity.PosTotalCargoOnVessel;
 			}
 			set
 			{
@@ -283,7 +283,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
 		{
 			get
 			{
-				return (this.Entity == null) ? (DateTime?)null : this.Entity.PosDate2;
+				return (this.Entity == null) ? null : this.Entity.PosDate2;
 			}
 			set
 			{
@@ -305,7 +305,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
 		{
 			get
 			{
-				return (this.Entity == null) ? (DateTime?)null : this.Entity.PosDate3;
+				return (this.Entity == null) ? null : this.Entity.PosDate3;
 			}
 			set
 			{
@@ -331,7 +331,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
 		{
 			get
 			{
-				return (this.Entity == null) ? (decimal?)null : this.Entity.PosGmtdate2;
+				return (this.Entity == null) ? null : this.Entity.PosGmtdate2;
 			}
 			set
 			{
@@ -353,7 +353,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
 		{
 			get
 			{
-				return (this.Entity == null) ? (decimal?)null : this.Entity.PosGmtdate3;
+				return (this.Entity == null) ? null : this.Entity.PosGmtdate3;
 			}
 			set
 			{
@@ -375,7 +375,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
 		{
 			get
 			{
-				return (this.Entity == null) ? (string)(null) : this.Entity.PosAgent1;
+				return (this.Entity == null) ? null : this.Entity.PosAgent1;
 			}
 			set
 			{
@@ -397,7 +397,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
 		{
 			get
 			{
-				return (this.Entity == null) ? (string)(null) : this.Entity.PosAgent2;
+				return (this.Entity == null) ? null : this.Entity.PosAgent2;
 			}
 			set
 			{
@@ -419,7 +419,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
 		{
 			get
 			{
-				return (this.Entity == null) ? (string)(null) : this.Entity.PosAgent3V;
+				return (this.Entity == null) ? null : this.Entity.PosAgent3V;
 			}
 			set
 			{

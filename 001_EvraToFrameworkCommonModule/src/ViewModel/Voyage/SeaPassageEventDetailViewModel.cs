@@ -317,7 +317,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         {
             get
                {
-                return (Entity == null) ? (DateTime?)null : Entity.EventDate; }
+                return (Entity == null) ? null : Entity.EventDate; }
             set{
             if (Entity != null) 
             {

@@ -40,7 +40,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         {
             get
                {
-                return (Entity == null) ? (DateTime?)null : Entity.SpaDate; }
+                return (Entity == null) ? null : Entity.SpaDate; }
             set{
             if (Entity != null) 
             {
@@ -65,7 +65,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         {
             get
                {
-                return (Entity == null) ? (decimal?)null : Entity.TimeZoneClock; }
+                return (Entity == null) ? null : Entity.TimeZoneClock; }
             set{
             if (Entity != null) 
             {
@@ -87,7 +87,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         {
             get
                {
-                return (Entity == null) ? (decimal?)null : Entity.NewShipTime; }
+                return (Entity == null) ? null : Entity.NewShipTime; }
             set{
             if (Entity != null) 
             {
@@ -226,7 +226,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         {
             get
                {
-                return (Entity == null) ? (DateTime?)null : Entity.PreviousEventDate; }
+                return (Entity == null) ? null : Entity.PreviousEventDate; }
             set{
             if (Entity != null) 
             {

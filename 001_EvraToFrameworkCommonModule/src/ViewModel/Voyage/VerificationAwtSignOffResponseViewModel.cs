@@ -1142,8 +1142,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         {
             var param = new VoyageListParameter
             {
-                FilterStartDate = FromDate != null ? FromDate.Value.Date.AddMonths(-1) as DateTime? : null,
-                FilterEndDate = ToDate != null ? ToDate.Value.Date.AddMonths(1) as DateTime? : FromDate != null ? FromDate.Value.Date.AddMonths(1) as DateTime? : null,
+                FilterStartDate = FromDate != null ? FromDate.Value.Date.AddMonths(-1) : null,
+                FilterEndDate = ToDate != null ? ToDate.Value.Date.AddMonths(1) : FromDate != null ? FromDate.Value.Date.AddMonths(1) : null,
                 VesselDetail = new VesselPreview
                 {
                     Id = VesId,

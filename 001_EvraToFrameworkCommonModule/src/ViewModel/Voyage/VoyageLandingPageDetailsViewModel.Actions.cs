@@ -95,7 +95,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
                 {
                     VoyageActivityBadWeatherDetail detail = new VoyageActivityBadWeatherDetail()
                     {
-                        DistanceOnPassage = DistanceTravelled + (decimal) item.Distance,
+                        DistanceOnPassage = DistanceTravelled + item.Distance,
                         DistanceLog = DistanceTravelled,
                         BadWeatherAlert = true
                     };

@@ -190,7 +190,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
             // Tolerances are whole percentages of the charter speed. For example, with a charter
             // of 12 knots, 10% over and 5% under, the green band is 11.4 < speed < 13.2.
             decimal atrSpecValue = charterSpeedValue.Value * atrSpecOver / 100;
-            decimal? maximum = (charterSpeed.HasValue ? (decimal?)(charterSpeed.GetValueOrDefault() + atrSpecValue) : null);
+            decimal? maximum = (charterSpeed.HasValue ? charterSpeed.GetValueOrDefault() + atrSpecValue : null);
             // Both bounds are exclusive. A speed exactly on a green limit falls through to the
             // amber test.
             if (getValues < maximum.GetValueOrDefault() && maximum != null && getValues > charterSpeed.GetValueOrDefault() - (charterSpeedValue.Value * atrSpecUnder / 100) && maximum != null)

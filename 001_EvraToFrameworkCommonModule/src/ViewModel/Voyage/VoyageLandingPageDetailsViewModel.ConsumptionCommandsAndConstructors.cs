@@ -25,7 +25,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         private static int? ParseWindForce(string windForce)
         {
             int force;
-            return int.TryParse(windForce, out force) ? force : (int?)null;
+            return int.TryParse(windForce, out force) ? force : null;
         }
 
         public decimal? CPAdjustedAverageSpeed
@@ -57,7 +57,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
                 // Average speed is total distance over total steaming time, for example 300 over
                 // 25 giving 12. SailingTime is always above zero here, because every passage left
                 // after the filter has a positive value.
-                return (DistanceToBeTravelled.HasValue && SailingTime.HasValue) ? (decimal?)(decimal)(DistanceToBeTravelled.Value / SailingTime.Value) : null;
+                return (DistanceToBeTravelled.HasValue && SailingTime.HasValue) ? (decimal)(DistanceToBeTravelled.Value / SailingTime.Value) : null;
             }
         }
 

@@ -16,7 +16,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         {
             // With no entity attached, every getter in this class returns null instead of
             // throwing. Bindings therefore show empty fields until a record is present.
-            get { return Entity == null ? (decimal?)null : this.Entity.BilgeRob; }
+            get { return Entity == null ? null : this.Entity.BilgeRob; }
             set
             {
                 // With no entity attached, the setter drops the value without storing it and
@@ -51,7 +51,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         /// <summary>Sets the SlopsRob of the underlying entity</summary>
         public decimal? SlopsRob
         {
-            get { return Entity == null ? (decimal?)null : this.Entity.SlopsRob; }
+            get { return Entity == null ? null : this.Entity.SlopsRob; }
             set
             {
                 if (Entity != null)
@@ -74,7 +74,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         /// <summary>Sets the SewageRob of the underlying entity</summary>
         public decimal? SewageRob
         {
-            get { return Entity == null ? (decimal?)null : this.Entity.SewageRob; }
+            get { return Entity == null ? null : this.Entity.SewageRob; }
             set
             {
                 if (Entity != null)
@@ -94,7 +94,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         /// <summary>Sets the RemainingDistance of the underlying entity</summary>
         public float? RemainingDistance
         {
-            get { return Entity == null ? (float?)null : this.Entity.RemainingDistance; }
+            get { return Entity == null ? null : this.Entity.RemainingDistance; }
             set
             {
                 if (Entity != null)
@@ -119,7 +119,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         {
             // DistanceTravelled is decimal while RemainingDistance is float. Code that combines
             // the two has to convert one of them explicitly.
-            get { return Entity == null ? (decimal?)null : this.Entity.DistanceTravelled; }
+            get { return Entity == null ? null : this.Entity.DistanceTravelled; }
             set
             {
                 if (Entity != null)
@@ -139,7 +139,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         /// <summary>Sets the FWDomesticCapacity of the underlying entity</summary>
         public decimal? FWDomesticCapacity
         {
-            get { return Entity == null ? (decimal?)null : this.Entity.FWDomesticCapacity; }
+            get { return Entity == null ? null : this.Entity.FWDomesticCapacity; }
             set
             {
                 if (Entity != null)
@@ -159,7 +159,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         /// <summary>Sets the FWTechnicalCapacity of the underlying entity</summary>
         public decimal? FWTechnicalCapacity
         {
-            get { return Entity == null ? (decimal?)null : this.Entity.FWTechnicalCapacity; }
+            get { return Entity == null ? null : this.Entity.FWTechnicalCapacity; }
             set
             {
                 if (Entity != null)
@@ -179,7 +179,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         /// <summary>Sets the BilgeCapacity of the underlying entity</summary>
         public decimal? BilgeCapacity
         {
-            get { return Entity == null ? (decimal?)null : this.Entity.BilgeCapacity; }
+            get { return Entity == null ? null : this.Entity.BilgeCapacity; }
             set
             {
                 if (Entity != null)
@@ -199,7 +199,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         /// <summary>Sets the SludgeCapacity of the underlying entity</summary>
         public decimal? SludgeCapacity
         {
-            get { return Entity == null ? (decimal?)null : this.Entity.SludgeCapacity; }
+            get { return Entity == null ? null : this.Entity.SludgeCapacity; }
             set
             {
                 if (Entity != null)
@@ -219,7 +219,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         /// <summary>Sets the SlopCapacity of the underlying entity</summary>
         public decimal? SlopCapacity
         {
-            get { return Entity == null ? (decimal?)null : this.Entity.SlopCapacity; }
+            get { return Entity == null ? null : this.Entity.SlopCapacity; }
             set
             {
                 if (Entity != null)
@@ -239,7 +239,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         /// <summary>Sets the SewageCapacity of the underlying entity</summary>
         public decimal? SewageCapacity
         {
-            get { return Entity == null ? (decimal?)null : this.Entity.SewageCapacity; }
+            get { return Entity == null ? null : this.Entity.SewageCapacity; }
             set
             {
                 if (Entity != null)
@@ -322,7 +322,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         /// <summary>Sets the VesselBuiltDate of the underlying entity</summary> 
         public System.DateTime? VesselBuiltDate
         {
-            get { return Entity == null ? (System.DateTime?)null : this.Entity.VesselBuiltDate; }
+            get { return Entity == null ? null : this.Entity.VesselBuiltDate; }
             set
             {
                 if (Entity != null)
@@ -345,7 +345,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         /// <summary>Sets the IsNextPositionAvailable of the underlying entity</summary> 
         public bool? IsNextPositionAvailable
         {
-            get { return Entity == null ? (bool?)null : this.Entity.IsNextPositionAvailable; }
+            get { return Entity == null ? null : this.Entity.IsNextPositionAvailable; }
             set
             {
                 if (Entity != null)
@@ -369,7 +369,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         {
             // This rating value is an int, while RightShipValue and the CII values are decimals.
             // Bindings and converters have to match each type.
-            get { return Entity == null ? (int?)null : this.Entity.VoiRatingValue; }
+            get { return Entity == null ? null : this.Entity.VoiRatingValue; }
             set
             {
                 if (Entity != null)
@@ -451,7 +451,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         /// <summary>Sets the RightShipValue of the underlying entity</summary>
         public decimal? RightShipValue
         {
-            get { return Entity == null ? (decimal?)null : this.Entity.RightShipValue; }
+            get { return Entity == null ? null : this.Entity.RightShipValue; }
             set
             {
                 if (Entity != null)
@@ -534,7 +534,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         /// <summary>Sets the CIIRatingValue of the underlying entity</summary>
         public decimal? CIIRatingValue
         {
-            get { return Entity == null ? (decimal?)null : this.Entity.CIIRatingValue; }
+            get { return Entity == null ? null : this.Entity.CIIRatingValue; }
             set
             {
                 if (Entity != null)
@@ -597,7 +597,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         /// <summary>Sets the CIIAttainedValue of the underlying entity</summary>
         public decimal? CIIAttainedValue
         {
-            get { return Entity == null ? (decimal?)null : this.Entity.CIIAttainedValue; }
+            get { return Entity == null ? null : this.Entity.CIIAttainedValue; }
             set
             {
                 if (Entity != null)
@@ -683,7 +683,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         /// <summary>Sets the LastestEventDate of the underlying entity</summary> 
         public System.DateTime? LastestEventDate
         {
-            get { return Entity == null ? (System.DateTime?)null : this.Entity.LastestEventDate; }
+            get { return Entity == null ? null : this.Entity.LastestEventDate; }
             set
             {
                 if (Entity != null)
@@ -705,7 +705,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         /// <summary>Sets the IsAgentAvailable of the underlying entity</summary> 
         public bool? IsAgentAvailable
         {
-            get { return Entity == null ? (bool?)null : this.Entity.IsAgentAvailable; }
+            get { return Entity == null ? null : this.Entity.IsAgentAvailable; }
             set
             {
                 if (Entity != null)
@@ -727,7 +727,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         /// <summary>Sets the LantitudeDegree of the underlying entity</summary> 
         public int? LantitudeDegree
         {
-            get { return Entity == null ? (int?)null : this.Entity.LantitudeDegree; }
+            get { return Entity == null ? null : this.Entity.LantitudeDegree; }
             set
             {
                 if (Entity != null)
@@ -750,7 +750,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         /// <summary>Sets the LantitudeMinute of the underlying entity</summary> 
         public int? LantitudeMinute
         {
-            get { return Entity == null ? (int?)null : this.Entity.LantitudeMinute; }
+            get { return Entity == null ? null : this.Entity.LantitudeMinute; }
             set
             {
                 if (Entity != null)
@@ -794,7 +794,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         /// <summary>Sets the LongitudeDegree of the underlying entity</summary> 
         public int? LongitudeDegree
         {
-            get { return Entity == null ? (int?)null : this.Entity.LongitudeDegree; }
+            get { return Entity == null ? null : this.Entity.LongitudeDegree; }
             set
             {
                 if (Entity != null)
@@ -816,7 +816,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         /// <summary>Sets the LongitudeMinute of the underlying entity</summary> 
         public int? LongitudeMinute
         {
-            get { return Entity == null ? (int?)null : this.Entity.LongitudeMinute; }
+            get { return Entity == null ? null : this.Entity.LongitudeMinute; }
             set
             {
                 if (Entity != null)
@@ -856,7 +856,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         /// <summary>Sets the IsDelay of the underlying entity</summary> 
         public bool? IsDelay
         {
-            get { return Entity == null ? (bool?)null : this.Entity.IsDelay; }
+            get { return Entity == null ? null : this.Entity.IsDelay; }
             set
             {
                 if (Entity != null)
@@ -900,7 +900,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         /// <summary>Sets the NextPortDate of the underlying entity</summary> 
         public System.DateTime? NextPortDate
         {
-            get { return Entity == null ? (System.DateTime?)null : this.Entity.NextPortDate; }
+            get { return Entity == null ? null : this.Entity.NextPortDate; }
             set
             {
                 if (Entity != null)

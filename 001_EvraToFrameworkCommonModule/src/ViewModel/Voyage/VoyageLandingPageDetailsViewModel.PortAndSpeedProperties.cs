@@ -1149,7 +1149,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
                 // the last 24 hours. Sorting before filtering gives the same result as filtering
                 // first. The Any guard keeps First from throwing when there is no NN passage, so
                 // the result is null.
-                return this.SeaPassages != null && SeaPassages.Any(x => x.PlaId == "NN") ? (decimal?)this.SeaPassages.OrderByDescending(o => o.SpaDate).Where(x => x.PlaId == "NN").First().SpaSpeed : default(decimal?);
+                return this.SeaPassages != null && SeaPassages.Any(x => x.PlaId == "NN") ? SeaPassages.OrderByDescending(o => o.SpaDate).Where(x => x.PlaId == "NN").First().SpaSpeed : default(decimal?);
             }
         }
     }

@@ -67,7 +67,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkAndRest
         {
             // The cast gives the conditional a nullable type, so a missing Entity reads as null
             // rather than failing to compile.
-            get { return Entity != null ? Entity.ImrIncDate : (DateTime?)null; }
+            get { return Entity != null ? Entity.ImrIncDate : null; }
             set
             {
                 if ((Entity != null))
@@ -87,7 +87,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkAndRest
         }
         public DateTime? ImrRepDate
         {
-            get { return Entity != null ? Entity.ImrRepDate : (DateTime?)null; }
+            get { return Entity != null ? Entity.ImrRepDate : null; }
             set
             {
                 if ((Entity != null))

@@ -104,7 +104,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkAndRest
         }
         public int? DrillRefNo
         {
-            get { return Entity != null ? Entity.DrillRefNo : (int?)null; }
+            get { return Entity != null ? Entity.DrillRefNo : null; }
             // Equality goes through object.Equals, so null and null compare equal and no dirty
             // mark is set.
             set
@@ -160,7 +160,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkAndRest
         }
         public DateTime? StartDate
         {
-            get { return Entity != null ? Entity.StartDate : (DateTime?)null; }
+            get { return Entity != null ? Entity.StartDate : null; }
             set
             {
                 if ((Entity != null))
@@ -178,7 +178,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkAndRest
         }
         public DateTime? EndDate
         {
-            get { return Entity != null ? Entity.EndDate : (DateTime?)null; }
+            get { return Entity != null ? Entity.EndDate : null; }
             set
             {
                 if ((Entity != null))

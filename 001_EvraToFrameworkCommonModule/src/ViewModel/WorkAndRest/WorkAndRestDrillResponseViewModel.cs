@@ -56,7 +56,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkAndRest
         public int DrillHours
         {
             // With no Entity this reads as 0, which looks the same as a real zero-hour drill.
-            get { return Entity != null ? Entity.DrillHours : (int)0; }
+            get { return Entity != null ? Entity.DrillHours : 0; }
             set
             {
                 if ((Entity != null))
@@ -93,7 +93,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkAndRest
         }
         public int? DrillRefNo
         {
-            get { return Entity != null ? Entity.DrillRefNo : (int?)null; }
+            get { return Entity != null ? Entity.DrillRefNo : null; }
             set
             {
                 if ((Entity != null))

@@ -39,7 +39,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         /// </summary>
         public string PpwId
         {
-            get { return this.Entity != null ? this.Entity.PpwId : (string)null; }
+            get { return this.Entity != null ? this.Entity.PpwId : null; }
             set
             {
                 if (this.Entity == null)
@@ -58,13 +58,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
 
                 // The change notification is raised even when the value did not change, so
                 // bindings are refreshed after every set on a live entity.
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.PpwId));
+                this.RaisePropertyChanged<string>(() => this.PpwId);
             }
         }
 
         public string VesId
         {
-            get { return this.Entity != null ? this.Entity.VesId : (string)null; }
+            get { return this.Entity != null ? this.Entity.VesId : null; }
             set
             {
                 if (this.Entity == null)
@@ -77,13 +77,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                     OnVesIdChanged();
                 }
 
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.VesId));
+                this.RaisePropertyChanged<string>(() => this.VesId);
             }
         }
 
         public string StatusId
         {
-            get { return this.Entity != null ? this.Entity.StatusId : (string)null; }
+            get { return this.Entity != null ? this.Entity.StatusId : null; }
             set
             {
                 if (this.Entity == null)
@@ -96,13 +96,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                     OnStatusIdChanged();
                 }
 
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.StatusId));
+                this.RaisePropertyChanged<string>(() => this.StatusId);
             }
         }
 
         public string Status
         {
-            get { return this.Entity != null ? this.Entity.Status : (string)null; }
+            get { return this.Entity != null ? this.Entity.Status : null; }
             set
             {
                 if (this.Entity == null)
@@ -115,13 +115,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                     OnStatusChanged();
                 }
 
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.Status));
+                this.RaisePropertyChanged<string>(() => this.Status);
             }
         }
 
         public string StatusColor
         {
-            get { return this.Entity != null ? this.Entity.StatusColor : (string)null; }
+            get { return this.Entity != null ? this.Entity.StatusColor : null; }
             set
             {
                 if (this.Entity == null)
@@ -134,13 +134,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                     OnStatusColorChanged();
                 }
 
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.StatusColor));
+                this.RaisePropertyChanged<string>(() => this.StatusColor);
             }
         }
 
         public string JobNumber
         {
-            get { return this.Entity != null ? this.Entity.JobNumber : (string)null; }
+            get { return this.Entity != null ? this.Entity.JobNumber : null; }
             set
             {
                 if (this.Entity == null)
@@ -153,13 +153,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                     OnJobNumberChanged();
                 }
 
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.JobNumber));
+                this.RaisePropertyChanged<string>(() => this.JobNumber);
             }
         }
 
         public string JobName
         {
-            get { return this.Entity != null ? this.Entity.JobName : (string)null; }
+            get { return this.Entity != null ? this.Entity.JobName : null; }
             set
             {
                 if (this.Entity == null)
@@ -172,7 +172,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                     OnJobNameChanged();
                 }
 
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.JobName));
+                this.RaisePropertyChanged<string>(() => this.JobName);
             }
         }
 
@@ -197,7 +197,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                     OnPlannedDateChanged();
                 }
 
-                this.RaisePropertyChanged<DateTime?>((System.Linq.Expressions.Expression<Func<DateTime?>>)(() => this.PlannedDate));
+                this.RaisePropertyChanged<DateTime?>(() => this.PlannedDate);
             }
         }
 
@@ -216,13 +216,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                     OnEstimatedCompletionDateChanged();
                 }
 
-                this.RaisePropertyChanged<DateTime?>((System.Linq.Expressions.Expression<Func<DateTime?>>)(() => this.EstimatedCompletionDate));
+                this.RaisePropertyChanged<DateTime?>(() => this.EstimatedCompletionDate);
             }
         }
 
         public string HseMaxRiskFactorRatId
         {
-            get { return this.Entity != null ? this.Entity.HseMaxRiskFactorRatId : (string)null; }
+            get { return this.Entity != null ? this.Entity.HseMaxRiskFactorRatId : null; }
             set
             {
                 if (this.Entity == null)
@@ -235,13 +235,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                     OnHseMaxRiskFactorRatIdChanged();
                 }
 
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.HseMaxRiskFactorRatId));
+                this.RaisePropertyChanged<string>(() => this.HseMaxRiskFactorRatId);
             }
         }
 
         public string HseMaxRiskFactorDesc
         {
-            get { return this.Entity != null ? this.Entity.HseMaxRiskFactorDesc : (string)null; }
+            get { return this.Entity != null ? this.Entity.HseMaxRiskFactorDesc : null; }
             set
             {
                 if (this.Entity == null)
@@ -254,7 +254,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                     OnHseMaxRiskFactorDescChanged();
                 }
 
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.HseMaxRiskFactorDesc));
+                this.RaisePropertyChanged<string>(() => this.HseMaxRiskFactorDesc);
             }
         }
 
@@ -277,13 +277,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                     OnHseMaxRiskFactorChanged();
                 }
 
-                this.RaisePropertyChanged<int?>((System.Linq.Expressions.Expression<Func<int?>>)(() => this.HseMaxRiskFactor));
+                this.RaisePropertyChanged<int?>(() => this.HseMaxRiskFactor);
             }
         }
 
         public string MlaIdRiskFactor
         {
-            get { return this.Entity != null ? this.Entity.MlaIdRiskFactor : (string)null; }
+            get { return this.Entity != null ? this.Entity.MlaIdRiskFactor : null; }
             set
             {
                 if (this.Entity == null)
@@ -296,7 +296,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                     OnMlaIdRiskFactorChanged();
                 }
 
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.MlaIdRiskFactor));
+                this.RaisePropertyChanged<string>(() => this.MlaIdRiskFactor);
             }
         }
 
@@ -306,7 +306,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         /// </summary>
         public string CowRiskFactor
         {
-            get { return this.Entity != null ? this.Entity.CowRiskFactor : (string)null; }
+            get { return this.Entity != null ? this.Entity.CowRiskFactor : null; }
             set
             {
                 if (this.Entity == null)
@@ -319,13 +319,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                     OnCowRiskFactorChanged();
                 }
 
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.CowRiskFactor));
+                this.RaisePropertyChanged<string>(() => this.CowRiskFactor);
             }
         }
 
         public string CowRiskFactorDescription
         {
-            get { return this.Entity != null ? this.Entity.CowRiskFactorDescription : (string)null; }
+            get { return this.Entity != null ? this.Entity.CowRiskFactorDescription : null; }
             set
             {
                 if (this.Entity == null)
@@ -338,7 +338,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                     OnCowRiskFactorDescriptionChanged();
                 }
 
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.CowRiskFactorDescription));
+                this.RaisePropertyChanged<string>(() => this.CowRiskFactorDescription);
             }
         }
 
@@ -348,7 +348,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         /// </summary>
         public string CowRiskFactorDetails
         {
-            get { return this.Entity != null ? this.Entity.CowRiskFactorDetails : (string)null; }
+            get { return this.Entity != null ? this.Entity.CowRiskFactorDetails : null; }
             set
             {
                 if (this.Entity == null)
@@ -361,7 +361,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                     OnCowRiskFactorDetailsChanged();
                 }
 
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.CowRiskFactorDetails));
+                this.RaisePropertyChanged<string>(() => this.CowRiskFactorDetails);
             }
         }
 
@@ -380,13 +380,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                     OnSafetyPrecautionCountChanged();
                 }
 
-                this.RaisePropertyChanged<int?>((System.Linq.Expressions.Expression<Func<int?>>)(() => this.SafetyPrecautionCount));
+                this.RaisePropertyChanged<int?>(() => this.SafetyPrecautionCount);
             }
         }
 
         public string PerformingAuthorityCrwId
         {
-            get { return this.Entity != null ? this.Entity.PerformingAuthorityCrwId : (string)null; }
+            get { return this.Entity != null ? this.Entity.PerformingAuthorityCrwId : null; }
             set
             {
                 if (this.Entity == null)
@@ -399,13 +399,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                     OnPerformingAuthorityCrwIdChanged();
                 }
 
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.PerformingAuthorityCrwId));
+                this.RaisePropertyChanged<string>(() => this.PerformingAuthorityCrwId);
             }
         }
 
         public string PerformingAuthorityCrwIdTp
         {
-            get { return this.Entity != null ? this.Entity.PerformingAuthorityCrwIdTp : (string)null; }
+            get { return this.Entity != null ? this.Entity.PerformingAuthorityCrwIdTp : null; }
             set
             {
                 if (this.Entity == null)
@@ -418,7 +418,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                     OnPerformingAuthorityCrwIdTpChanged();
                 }
 
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.PerformingAuthorityCrwIdTp));
+                this.RaisePropertyChanged<string>(() => this.PerformingAuthorityCrwIdTp);
             }
         }
 
@@ -428,7 +428,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         /// </summary>
         public string PerformingAuthorityForename
         {
-            get { return this.Entity != null ? this.Entity.PerformingAuthorityForename : (string)null; }
+            get { return this.Entity != null ? this.Entity.PerformingAuthorityForename : null; }
             set
             {
                 if (this.Entity == null)
@@ -441,13 +441,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                     OnPerformingAuthorityForenameChanged();
                 }
 
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.PerformingAuthorityForename));
+                this.RaisePropertyChanged<string>(() => this.PerformingAuthorityForename);
             }
         }
 
         public string PerformingAuthorityMiddlename
         {
-            get { return this.Entity != null ? this.Entity.PerformingAuthorityMiddlename : (string)null; }
+            get { return this.Entity != null ? this.Entity.PerformingAuthorityMiddlename : null; }
             set
             {
                 if (this.Entity == null)
@@ -460,13 +460,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                     OnPerformingAuthorityMiddlenameChanged();
                 }
 
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.PerformingAuthorityMiddlename));
+                this.RaisePropertyChanged<string>(() => this.PerformingAuthorityMiddlename);
             }
         }
 
         public string PerformingAuthoritySurname
         {
-            get { return this.Entity != null ? this.Entity.PerformingAuthoritySurname : (string)null; }
+            get { return this.Entity != null ? this.Entity.PerformingAuthoritySurname : null; }
             set
             {
                 if (this.Entity == null)
@@ -479,13 +479,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                     OnPerformingAuthoritySurnameChanged();
                 }
 
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.PerformingAuthoritySurname));
+                this.RaisePropertyChanged<string>(() => this.PerformingAuthoritySurname);
             }
         }
 
         public string PerformingAuthorityRnkId
         {
-            get { return this.Entity != null ? this.Entity.PerformingAuthorityRnkId : (string)null; }
+            get { return this.Entity != null ? this.Entity.PerformingAuthorityRnkId : null; }
             set
             {
                 if (this.Entity == null)
@@ -498,13 +498,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                     OnPerformingAuthorityRnkIdChanged();
                 }
 
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.PerformingAuthorityRnkId));
+                this.RaisePropertyChanged<string>(() => this.PerformingAuthorityRnkId);
             }
         }
 
         public string PerformingAuthorityRnkShortCode
         {
-            get { return this.Entity != null ? this.Entity.PerformingAuthorityRnkShortCode : (string)null; }
+            get { return this.Entity != null ? this.Entity.PerformingAuthorityRnkShortCode : null; }
             set
             {
                 if (this.Entity == null)
@@ -517,13 +517,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                     OnPerformingAuthorityRnkShortCodeChanged();
                 }
 
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.PerformingAuthorityRnkShortCode));
+                this.RaisePropertyChanged<string>(() => this.PerformingAuthorityRnkShortCode);
             }
         }
 
         public string PerformingAuthorityRank
         {
-            get { return this.Entity != null ? this.Entity.PerformingAuthorityRank : (string)null; }
+            get { return this.Entity != null ? this.Entity.PerformingAuthorityRank : null; }
             set
             {
                 if (this.Entity == null)
@@ -536,7 +536,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                     OnPerformingAuthorityRankChanged();
                 }
 
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.PerformingAuthorityRank));
+                this.RaisePropertyChanged<string>(() => this.PerformingAuthorityRank);
             }
         }
 
@@ -555,7 +555,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                     OnActualCompletionDateChanged();
                 }
 
-                this.RaisePropertyChanged<DateTime?>((System.Linq.Expressions.Expression<Func<DateTime?>>)(() => this.ActualCompletionDate));
+                this.RaisePropertyChanged<DateTime?>(() => this.ActualCompletionDate);
             }
         }
 
@@ -574,13 +574,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                     OnClosedDateChanged();
                 }
 
-                this.RaisePropertyChanged<DateTime?>((System.Linq.Expressions.Expression<Func<DateTime?>>)(() => this.ClosedDate));
+                this.RaisePropertyChanged<DateTime?>(() => this.ClosedDate);
             }
         }
 
         public string ClosedById
         {
-            get { return this.Entity != null ? this.Entity.ClosedById : (string)null; }
+            get { return this.Entity != null ? this.Entity.ClosedById : null; }
             set
             {
                 if (this.Entity == null)
@@ -593,13 +593,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                     OnClosedByIdChanged();
                 }
 
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.ClosedById));
+                this.RaisePropertyChanged<string>(() => this.ClosedById);
             }
         }
 
         public string ClosedBy
         {
-            get { return this.Entity != null ? this.Entity.ClosedBy : (string)null; }
+            get { return this.Entity != null ? this.Entity.ClosedBy : null; }
             set
             {
                 if (this.Entity == null)
@@ -611,7 +611,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                     this.AddConditionalIsDirty();
                     OnClosedByChanged();
                 }
-                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.ClosedBy));
+                this.RaisePropertyChanged<string>(() => this.ClosedBy);
             }
         }
 

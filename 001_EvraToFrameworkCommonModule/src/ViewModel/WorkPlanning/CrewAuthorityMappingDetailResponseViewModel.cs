@@ -32,7 +32,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
             {
                 // A missing entity reads as null rather than throwing, so bindings can evaluate
                 // before an entity is attached.
-                return (this.Entity != null ? this.Entity.RankId : (String)null);
+                return (this.Entity != null ? this.Entity.RankId : null);
             }
             set
             {
@@ -54,7 +54,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         {
             get
             { 
-                return (this.Entity != null ? this.Entity.RankDescription : (String)null);
+                return (this.Entity != null ? this.Entity.RankDescription : null);
             }
             set
             {
@@ -76,7 +76,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         {
             get
             { 
-                return (this.Entity != null ? this.Entity.RankShortCode : (String)null);
+                return (this.Entity != null ? this.Entity.RankShortCode : null);
             }
             set
             {
@@ -98,7 +98,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         {
             get
             { 
-                return (this.Entity != null ? this.Entity.DepartmentShortName : (String)null);
+                return (this.Entity != null ? this.Entity.DepartmentShortName : null);
             }
             set
             {
@@ -120,7 +120,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         {
             get
             { 
-                return (this.Entity != null ? this.Entity.DepartmentName : (String)null);
+                return (this.Entity != null ? this.Entity.DepartmentName : null);
             }
             set
             {
@@ -142,7 +142,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         {
             get
             { 
-                return (this.Entity != null ? this.Entity.CrewFirstName : (String)null);
+                return (this.Entity != null ? this.Entity.CrewFirstName : null);
             }
             set
             {
@@ -164,7 +164,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         {
             get
             { 
-                return (this.Entity != null ? this.Entity.CrewMiddleName : (String)null);
+                return (this.Entity != null ? this.Entity.CrewMiddleName : null);
             }
             set
             {
@@ -186,7 +186,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         {
             get
             { 
-                return (this.Entity != null ? this.Entity.CrewLastName : (String)null);
+                return (this.Entity != null ? this.Entity.CrewLastName : null);
             }
             set
             {
@@ -211,7 +211,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         {
             get
             { 
-                return (this.Entity != null ? this.Entity.CrewSignOn : (DateTime?)null);
+                return (this.Entity != null ? this.Entity.CrewSignOn : null);
             }
             set
             {
@@ -235,7 +235,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         {
             get
             { 
-                return (this.Entity != null ? this.Entity.CrewDueRelief : (DateTime?)null);
+                return (this.Entity != null ? this.Entity.CrewDueRelief : null);
             }
             set
             {
@@ -257,7 +257,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         {
             get
             { 
-                return (this.Entity != null ? this.Entity.CrewId : (String)null);
+                return (this.Entity != null ? this.Entity.CrewId : null);
             }
             set
             {
@@ -279,7 +279,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         {
             get
             { 
-                return (this.Entity != null ? this.Entity.CrewIdTemp : (String)null);
+                return (this.Entity != null ? this.Entity.CrewIdTemp : null);
             }
             set
             {
@@ -301,7 +301,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         {
             get
             { 
-                return (this.Entity != null ? this.Entity.MlaId : (String)null);
+                return (this.Entity != null ? this.Entity.MlaId : null);
             }
             set
             {
@@ -323,7 +323,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         {
             get
             { 
-                return (this.Entity != null ? this.Entity.CamId : (String)null);
+                return (this.Entity != null ? this.Entity.CamId : null);
             }
             set
             {

@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         public String PpwId
         {
             // With no Entity the getter yields null and the setter silently drops the value.
-            get { return Entity != null ? Entity.PpwId : null as String; }
+            get { return Entity != null ? Entity.PpwId : null; }
             set
             {
                 if (Entity != null)
@@ -38,7 +38,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
 
         public String VesselId
         {
-            get { return Entity != null ? Entity.VesselId : null as String; }
+            get { return Entity != null ? Entity.VesselId : null; }
             set
             {
                 if (Entity != null)
@@ -102,7 +102,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
 
         public String LinkedJsaId
         {
-            get { return Entity != null ? Entity.LinkedJsaId : null as String; }
+            get { return Entity != null ? Entity.LinkedJsaId : null; }
             set
             {
                 if (Entity != null)

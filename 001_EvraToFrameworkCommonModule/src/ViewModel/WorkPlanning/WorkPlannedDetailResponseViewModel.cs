@@ -3735,8 +3735,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
             {
                 parameter.WorkOrderId = this.SourceId;
                 // Start and end are the same day: the due date when set, else today at midnight.
-                parameter.StartDate = this.DueDate.HasValue ? this.DueDate.Value : (DateTime?)new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
-                parameter.EndDate = this.DueDate.HasValue ? this.DueDate.Value : (DateTime?)new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
+                parameter.StartDate = this.DueDate.HasValue ? this.DueDate.Value : new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
+                parameter.EndDate = this.DueDate.HasValue ? this.DueDate.Value : new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
             }
 
             VMService.ModuleNavigationService.PlannedMaintenance.NavigateToWorkPlanningView(parameter);

@@ -176,7 +176,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         {
             get
             {
-                return Entity == null ? (DateTime?) null : Entity.PlanDate;
+                return Entity == null ? null : Entity.PlanDate;
             }
             set
             {
@@ -199,7 +199,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         {
             get
             {
-                return Entity == null ? (DateTime?)null : Entity.ToDate;
+                return Entity == null ? null : Entity.ToDate;
             }
             set
             {
@@ -222,7 +222,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         {
             get
             {
-                return Entity == null ? (DateTime?) null : Entity.EstimatedCompletionDate;
+                return Entity == null ? null : Entity.EstimatedCompletionDate;
             }
             set
             {
@@ -1034,7 +1034,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         {
             get
             {
-                return Entity == null ? (int?) null : Entity.MaxRiskFactor;
+                return Entity == null ? null : Entity.MaxRiskFactor;
             }
             set
             {
@@ -1103,7 +1103,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         {
             get
             {
-                return Entity == null ? (DateTime?) null : Entity.ActualStartDate;
+                return Entity == null ? null : Entity.ActualStartDate;
             }
             set
             {
@@ -1126,7 +1126,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         {
             get
             {
-                return Entity == null ? (DateTime?) null : Entity.ActualCompletionDate;
+                return Entity == null ? null : Entity.ActualCompletionDate;
             }
             set
             {
@@ -1221,7 +1221,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         {
             get
             {
-                return Entity == null ? (int?) null : Entity.RiskFactor;
+                return Entity == null ? null : Entity.RiskFactor;
             }
             set
             {
@@ -1385,7 +1385,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         {
             get
             {
-                return Entity == null ? (DateTime?) null : Entity.CrewMeetingDate;
+                return Entity == null ? null : Entity.CrewMeetingDate;
             }
             set
             {
@@ -1454,7 +1454,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         {
             get
             {
-                return Entity == null ? (DateTime?) null : Entity.CrewAcknowledgedOn;
+                return Entity == null ? null : Entity.CrewAcknowledgedOn;
             }
             set
             {

@@ -63,7 +63,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         {
             // Three states: null means unknown or no entity, which is different from false,
             // meaning not mapped.
-            get { return this.Entity == null ? ((bool?)null) : this.Entity.IsJsaMapped; }
+            get { return this.Entity == null ? null : this.Entity.IsJsaMapped; }
             set
             {
                 if (this.Entity != null)
@@ -89,7 +89,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         /// </summary>
         public bool? IsPermitMapped
         {
-            get { return this.Entity == null ? ((bool?)null) : this.Entity.IsPermitMapped; }
+            get { return this.Entity == null ? null : this.Entity.IsPermitMapped; }
             set
             {
                 if (this.Entity != null)
@@ -111,7 +111,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         /// </summary>
         public bool? IsHseMapped
         {
-            get { return this.Entity == null ? ((bool?)null) : this.Entity.IsHseMapped; }
+            get { return this.Entity == null ? null : this.Entity.IsHseMapped; }
             set
             {
                 if (this.Entity != null)
@@ -133,7 +133,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         /// </summary>
         public bool? IsMocMapped
         {
-            get { return this.Entity == null ? ((bool?)null) : this.Entity.IsMocMapped; }
+            get { return this.Entity == null ? null : this.Entity.IsMocMapped; }
             set
             {
                 if (this.Entity != null)

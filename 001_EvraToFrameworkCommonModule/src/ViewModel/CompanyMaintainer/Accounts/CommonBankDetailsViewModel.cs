@@ -102,7 +102,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
         {
             if(message.Notification == "ServiceListHasEMPL")
             {
-                HasEMPL = ((GenericMessage<bool>)message).Content;
+                HasEMPL = message.Content;
             }
         }
 

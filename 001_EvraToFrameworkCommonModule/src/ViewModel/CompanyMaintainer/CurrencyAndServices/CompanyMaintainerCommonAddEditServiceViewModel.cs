@@ -203,7 +203,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.CurrencyAnd
             // IsMakeDirty is read from the previous MappedServiceList, so that collection must
             // already exist when this runs.
             MappedServiceList = new ServiceCollectionViewModel(NavigationContext, RaiseCommandChanges, MappedServiceList.IsMakeDirty);
-            ((SpecialisedObservableCollection<CommonServiceDetailsWrapper>)MappedServiceList).AddRange(mappedServices);
+            MappedServiceList.AddRange(mappedServices);
             // Category changes on a row recompute IsCreditControl through this handler.
             ((INotifyPropertyChanged)MappedServiceList).PropertyChanged += CompanyService_PropertyChanged;
 

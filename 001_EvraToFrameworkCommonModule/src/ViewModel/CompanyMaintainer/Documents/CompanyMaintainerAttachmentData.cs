@@ -58,7 +58,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Documents
             // entities share the same refresh callback and extension details.
             var items = new SpecialisedObservableCollection<CompanyMaintainerAttachmentEntity>(NavigationContext,
                 files.Select(x => new CompanyMaintainerAttachmentEntity(_vettingTitleId, _companyId, NavigationContext,
-                    x, _refreshTitleList, _isForEdit, (DocumentDetailsDTO)null, (ApplicableDocumentTypeResponseDTO)null, _cloudEntityExtensionDetails)));
+                    x, _refreshTitleList, _isForEdit, null, null, _cloudEntityExtensionDetails)));
             // The items are existing objects, so the rules are added to the same entities that the
             // collection returns.
             items.ToList().ForEach(x => { x.AddValidationRules(); });

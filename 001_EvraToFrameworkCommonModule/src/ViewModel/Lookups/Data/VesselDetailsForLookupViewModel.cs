@@ -115,7 +115,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
             {
                 // The cast gives both branches of the conditional the type DateTime?, so a missing
                 // entity yields null instead of a compile error.
-                return Entity != null ? Entity.VesselManagementPurchasingDateStart : (System.DateTime?)null;
+                return Entity != null ? Entity.VesselManagementPurchasingDateStart : null;
             }
             set
             {
@@ -137,7 +137,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         {
             get
             {
-                return Entity != null ? Entity.VesselManagementPurchasingDateEnd : (System.DateTime?)null;
+                return Entity != null ? Entity.VesselManagementPurchasingDateEnd : null;
             }
             set
             {
@@ -181,7 +181,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         {
             get
             {
-                return Entity != null ? Entity.ManagementEndDate : (System.DateTime?)null;
+                return Entity != null ? Entity.ManagementEndDate : null;
             }
             set
             {
@@ -201,7 +201,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         {
             get
             {
-                return Entity != null ? Entity.ManagementStartDate : (System.DateTime?)null;
+                return Entity != null ? Entity.ManagementStartDate : null;
             }
             set
             {

@@ -38,7 +38,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
             // design surface something to show.
             if (IsInDesignMode)
             {
-                ((SpecialisedObservableCollection<PartSearchResponseViewModel>)this).Refresh();
+                this.Refresh();
             }
         }
         protected override async Task<ScrollResult<List<PartSearchResponseViewModel>>> GetItems(PagedRequest request, CancellationToken token)

@@ -322,7 +322,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
             {
                 // The cast gives both branches of the conditional the type DateTime?, so a missing
                 // entity yields null rather than a default date.
-                return (Entity != null) ? Entity.IncidentDate : (DateTime?)null;
+                return (Entity != null) ? Entity.IncidentDate : null;
             }
             set
             {
@@ -344,7 +344,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
         {
             get
             {
-                return (Entity != null) ? Entity.ReportDate : (DateTime?)null;
+                return (Entity != null) ? Entity.ReportDate : null;
             }
             set
             {
@@ -438,7 +438,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
         {
             get
             {
-                return (Entity != null) ? Entity.ClosedDate : (DateTime?)null;
+                return (Entity != null) ? Entity.ClosedDate : null;
             }
             set
             {

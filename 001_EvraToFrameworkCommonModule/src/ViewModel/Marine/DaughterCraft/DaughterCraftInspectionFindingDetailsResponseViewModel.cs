@@ -165,7 +165,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
             {
                 // The cast makes the conditional a DateTime?, so a missing entity reads as null,
                 // not a minimum date.
-                return (Entity != null) ? Entity.InspectionDoneDate : (DateTime?)null;
+                return (Entity != null) ? Entity.InspectionDoneDate : null;
             }
             set
             {
@@ -257,7 +257,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
         {
             get
             {
-                return (Entity != null) ? Entity.FindingDueDate : (DateTime?)null;
+                return (Entity != null) ? Entity.FindingDueDate : null;
             }
             set
             {

@@ -1159,8 +1159,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
             IVoyageReportingNavigation navigation = VMService.ModuleNavigationService.VoyageReporting;
             VoyageListParameter para = new VoyageListParameter
             {
-                FilterStartDate = (FromDate != null) ? FromDate.Value.Date.AddMonths(-1) : (DateTime?)null,
-                FilterEndDate = (FromDate != null) ? FromDate.Value.Date.AddMonths(1) : (DateTime?)null,
+                FilterStartDate = (FromDate != null) ? FromDate.Value.Date.AddMonths(-1) : null,
+                FilterEndDate = (FromDate != null) ? FromDate.Value.Date.AddMonths(1) : null,
                 VesselDetail = new EvraTo.DataServices.Shared.Contracts.Vessel.VesselPreview { Id = AssignedToId },
                 VesselId = AssignedToId,
                 PosId = ActivityId,

@@ -135,7 +135,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
     public DateTime? InspectionDoneDate
     {
       // The null cast is needed so both branches of the conditional have the type DateTime?.
-      get { return (base.Entity != null) ? base.Entity.InspectionDoneDate : (DateTime?)null; }
+      get { return (base.Entity != null) ? base.Entity.InspectionDoneDate : null; }
       set
       {
         if (base.Entity != null)
@@ -213,7 +213,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
 
     public DateTime? FindingDueDate
     {
-      get { return (base.Entity != null) ? base.Entity.FindingDueDate : (DateTime?)null; }
+      get { return (base.Entity != null) ? base.Entity.FindingDueDate : null; }
       set
       {
         if (base.Entity != null)
@@ -289,7 +289,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
 
     public DateTime? ActionDate
     {
-      get { return (base.Entity != null) ? base.Entity.ActionDate : (DateTime?)null; }
+      get { return (base.Entity != null) ? base.Entity.ActionDate : null; }
       set
       {
         if (base.Entity != null)

@@ -119,7 +119,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
 
     public DateTime? BuiltDate
     {
-      get { return (base.Entity != null) ? base.Entity.BuiltDate : (DateTime?)null; }
+      get { return (base.Entity != null) ? base.Entity.BuiltDate : null; }
       set
       {
         if (base.Entity != null)

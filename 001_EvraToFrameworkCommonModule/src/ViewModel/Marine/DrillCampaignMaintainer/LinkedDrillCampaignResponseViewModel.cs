@@ -157,7 +157,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DrillCampaignMaintaine
         {
             get
             {
-                return Entity == null ? (Nullable<Int32>)null : Entity.IntervalValue;
+                return Entity == null ? null : Entity.IntervalValue;
             }
             set
             {

@@ -95,7 +95,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.LubeOilConsumption
 			{
 				// When there is no entity the getter returns no value; CalculateVesselAge receives
 				// that when the age is worked out during initialisation.
-				return Entity == null ? (DateTime?)null : Entity.VesselBuiltDate;
+				return Entity == null ? null : Entity.VesselBuiltDate;
 			}
 			set
 			{
@@ -181,7 +181,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.LubeOilConsumption
 		{
 			get
 			{
-				return Entity == null ? (int?)null : Entity.VoiRatingValue;
+				return Entity == null ? null : Entity.VoiRatingValue;
 			}
 			set
 			{
@@ -261,7 +261,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.LubeOilConsumption
 		{
 			get
 			{
-				return Entity == null ? (bool?)null : Entity.IsNextPositionAvailable;
+				return Entity == null ? null : Entity.IsNextPositionAvailable;
 			}
 			set
 			{
@@ -281,7 +281,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.LubeOilConsumption
 		{
 			get
 			{
-				return Entity == null ? (decimal?)null : Entity.RightShipValue;
+				return Entity == null ? null : Entity.RightShipValue;
 			}
 			set
 			{
@@ -361,7 +361,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.LubeOilConsumption
 		{
 			get
 			{
-				return Entity == null ? (decimal?)null : Entity.CiiRatingValue;
+				return Entity == null ? null : Entity.CiiRatingValue;
 			}
 			set
 			{
@@ -421,7 +421,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.LubeOilConsumption
 		{
 			get
 			{
-				return Entity == null ? (decimal?)null : Entity.CiiAttainedValue;
+				return Entity == null ? null : Entity.CiiAttainedValue;
 			}
 			set
 			{
@@ -552,7 +552,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.LubeOilConsumption
 		{
 			get
 			{
-				return Entity == null ? (DateTime?)null : Entity.CurrentReadingDate;
+				return Entity == null ? null : Entity.CurrentReadingDate;
 			}
 			set
 			{
@@ -572,7 +572,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.LubeOilConsumption
 		{
 			get
 			{
-				return Entity == null ? (DateTime?)null : Entity.PreviousReadingDate;
+				return Entity == null ? null : Entity.PreviousReadingDate;
 			}
 			set
 			{
@@ -588,7 +588,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.LubeOilConsumption
 			}
 		}
 
-		public int? MappedLubeOilComponentCount { get { return Entity == null ? (int?)null : Entity.MappedLubeOilComponentCount; } set { if (Entity != null) { if (!Equals(Entity.MappedLubeOilComponentCount, value)) { Entity.MappedLubeOilComponentCount = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => MappedLubeOilComponentCount); } } }
+		public int? MappedLubeOilComponentCount { get { return Entity == null ? null : Entity.MappedLubeOilComponentCount; } set { if (Entity != null) { if (!Equals(Entity.MappedLubeOilComponentCount, value)) { Entity.MappedLubeOilComponentCount = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => MappedLubeOilComponentCount); } } }
 		private bool _isPreviousMonthGradesInUseSelected;
 
 		public bool IsPreviousMonthGradesInUseSelected

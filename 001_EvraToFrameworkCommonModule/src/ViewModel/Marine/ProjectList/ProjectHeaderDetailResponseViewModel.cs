@@ -229,7 +229,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.ProjectList
             {
                 // The explicit cast to bool? is needed so both branches of the conditional have
                 // the same type.
-                return Entity != null ? Entity.isActive : (bool?)null;
+                return Entity != null ? Entity.isActive : null;
             }
             set
             {

@@ -26,7 +26,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
             {
                // With no wrapped entity the getter returns null instead of throwing, so bindings
                // show an empty cell.
-               return Entity == null ? null :  (System.String)Entity.IdentityId;
+               return Entity == null ? null : Entity.IdentityId;
             }
                
             set
@@ -60,7 +60,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         {
             get
             {
-               return Entity == null ? null :  (System.String)Entity.IdentityName;
+               return Entity == null ? null : Entity.IdentityName;
             }
                
             set
@@ -88,7 +88,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
             {
                // Null means no count was supplied, which differs from zero. The cast keeps the
                // Nullable type so both branches of the conditional agree.
-               return Entity == null ? null :  (Nullable<System.Int32>)Entity.TotalVessels;
+               return Entity == null ? null : Entity.TotalVessels;
             }
                
             set
@@ -114,7 +114,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         {
             get
             {
-               return Entity == null ? null :  (Nullable<System.Int32>)Entity.AwtVesselApprovalsCount;
+               return Entity == null ? null : Entity.AwtVesselApprovalsCount;
             }
                
             set
@@ -138,7 +138,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         {
             get
             {
-               return Entity == null ? null :  (Nullable<System.Int32>)Entity.AwtOfficeApprovalsCount;
+               return Entity == null ? null : Entity.AwtOfficeApprovalsCount;
             }
                
             set
@@ -162,7 +162,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         {
             get
             {
-               return Entity == null ? null :  (Nullable<System.Int32>)Entity.PendingSubmitLloydCount;
+               return Entity == null ? null : Entity.PendingSubmitLloydCount;
             }
                
             set

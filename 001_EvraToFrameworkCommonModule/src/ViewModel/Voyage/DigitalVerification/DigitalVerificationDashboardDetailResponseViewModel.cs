@@ -25,7 +25,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
             get
             {
                // Returns null rather than throwing when no entity is wrapped.
-               return Entity == null ? null :  (System.String)Entity.IdentityId;
+               return Entity == null ? null : Entity.IdentityId;
             }
                
             set
@@ -55,7 +55,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         {
             get
             {
-               return Entity == null ? null :  (System.String)Entity.IdentityName;
+               return Entity == null ? null : Entity.IdentityName;
             }
                
             set
@@ -79,7 +79,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         {
             get
             {
-               return Entity == null ? null :  (System.String)Entity.VesselId;
+               return Entity == null ? null : Entity.VesselId;
             }
                
             set
@@ -103,7 +103,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         {
             get
             {
-               return Entity == null ? null :  (System.String)Entity.VesselName;
+               return Entity == null ? null : Entity.VesselName;
             }
                
             set
@@ -129,7 +129,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
             {
                // Null means the count is unknown, not zero, so the screen can tell a missing
                // figure from an empty queue.
-               return Entity == null ? null :  (Nullable<System.Int32>)Entity.AwtVesselApprovalsCount;
+               return Entity == null ? null : Entity.AwtVesselApprovalsCount;
             }
                
             set
@@ -155,7 +155,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
             {
                // A null date means there is no recorded verification. Equal timestamps, including
                // equal Kind, count as no change and do not mark the record dirty.
-               return Entity == null ? null :  (Nullable<System.DateTime>)Entity.VesselLastEventVerifyOn;
+               return Entity == null ? null : Entity.VesselLastEventVerifyOn;
             }
                
             set
@@ -181,7 +181,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         {
             get
             {
-               return Entity == null ? null :  (System.String)Entity.VesselEventVerifyByCrewName;
+               return Entity == null ? null : Entity.VesselEventVerifyByCrewName;
             }
                
             set
@@ -205,7 +205,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         {
             get
             {
-               return Entity == null ? null :  (System.String)Entity.VesselEventVerifyByCrewRank;
+               return Entity == null ? null : Entity.VesselEventVerifyByCrewRank;
             }
                
             set
@@ -229,7 +229,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         {
             get
             {
-               return Entity == null ? null :  (Nullable<System.DateTime>)Entity.VesselEventVerifyOn;
+               return Entity == null ? null : Entity.VesselEventVerifyOn;
             }
                
             set
@@ -257,7 +257,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         {
             get
             {
-               return Entity == null ? null :  (Nullable<System.Int32>)Entity.AwtOfficeApprovalsCount;
+               return Entity == null ? null : Entity.AwtOfficeApprovalsCount;
             }
                
             set
@@ -281,7 +281,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         {
             get
             {
-               return Entity == null ? null :  (Nullable<System.DateTime>)Entity.OfficeLastEventVerifyOn;
+               return Entity == null ? null : Entity.OfficeLastEventVerifyOn;
             }
                
             set
@@ -309,7 +309,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         {
             get
             {
-               return Entity == null ? null :  (Nullable<System.Int32>)Entity.AwOfficeApprovalsCount;
+               return Entity == null ? null : Entity.AwOfficeApprovalsCount;
             }
                
             set
@@ -333,7 +333,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         {
             get
             {
-               return Entity == null ? null :  (System.String)Entity.OfficeEventVerifyByName;
+               return Entity == null ? null : Entity.OfficeEventVerifyByName;
             }
                
             set
@@ -357,7 +357,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         {
             get
             {
-               return Entity == null ? null :  (System.String)Entity.OfficeEventVerifyByRole;
+               return Entity == null ? null : Entity.OfficeEventVerifyByRole;
             }
                
             set
@@ -381,7 +381,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         {
             get
             {
-               return Entity == null ? null :  (Nullable<System.DateTime>)Entity.OfficeEventVerifyOn;
+               return Entity == null ? null : Entity.OfficeEventVerifyOn;
             }
                
             set
@@ -409,7 +409,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         {
             get
             {
-               return Entity == null ? null :  (Nullable<System.DateTime>)Entity.LloydLastSyncDate;
+               return Entity == null ? null : Entity.LloydLastSyncDate;
             }
                
             set
@@ -433,7 +433,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         {
             get
             {
-               return Entity == null ? null :  (System.String)Entity.LloydVerifyByCrewName;
+               return Entity == null ? null : Entity.LloydVerifyByCrewName;
             }
                
             set
@@ -457,7 +457,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         {
             get
             {
-               return Entity == null ? null :  (System.String)Entity.LloydVerifyByCrewRank;
+               return Entity == null ? null : Entity.LloydVerifyByCrewRank;
             }
                
             set
@@ -481,7 +481,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         {
             get
             {
-               return Entity == null ? null :  (Nullable<System.DateTime>)Entity.LloydVerifyOn;
+               return Entity == null ? null : Entity.LloydVerifyOn;
             }
                
             set
@@ -509,7 +509,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         {
             get
             {
-               return Entity == null ? null :  (Nullable<System.Int32>)Entity.PendingSubmitLloydCount;
+               return Entity == null ? null : Entity.PendingSubmitLloydCount;
             }
                
             set
@@ -533,7 +533,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         {
             get
             {
-               return Entity == null ? null :  (Nullable<System.Int32>)Entity.PendingApprovalLloydCount;
+               return Entity == null ? null : Entity.PendingApprovalLloydCount;
             }
                
             set
@@ -561,7 +561,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         {
             get
             {
-               return Entity == null ? null :  (Nullable<System.Boolean>)Entity.IsDigitalVerificationApplicableForVessel;
+               return Entity == null ? null : Entity.IsDigitalVerificationApplicableForVessel;
             }
                
             set

@@ -24,7 +24,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
             get
             {
                // A null entity yields null, so bindings do not throw before an entity is attached.
-               return Entity == null ? null :  (System.String)Entity.PosId;
+               return Entity == null ? null : Entity.PosId;
             }
                
             set
@@ -52,7 +52,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
             {
                // Null is distinct from false here, so the screen can leave the pending state
                // undetermined.
-               return Entity == null ? null :  (Nullable<System.Boolean>)Entity.IsPendingVerification;
+               return Entity == null ? null : Entity.IsPendingVerification;
             }
                
             set

@@ -25,7 +25,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
             {
                // Returns null when no entity is wrapped, so an unset request reads as having no
                // vessel.
-               return Entity == null ? null :  (System.String)Entity.VesId;
+               return Entity == null ? null : Entity.VesId;
             }
                
             set
@@ -56,7 +56,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         {
             get
             {
-               return Entity == null ? null :  (System.String)Entity.SpaId;
+               return Entity == null ? null : Entity.SpaId;
             }
                
             set
@@ -83,7 +83,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         {
             get
             {
-               return Entity == null ? null :  (System.String)Entity.EnhancedNoonReportId;
+               return Entity == null ? null : Entity.EnhancedNoonReportId;
             }
                
             set

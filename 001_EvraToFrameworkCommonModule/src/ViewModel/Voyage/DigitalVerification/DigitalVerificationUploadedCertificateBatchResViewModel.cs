@@ -142,7 +142,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         {
             get
             {
-                return this.Entity == null ? (System.Nullable<System.DateTime>)null : this.Entity.fromDate;
+                return this.Entity == null ? null : this.Entity.fromDate;
             }
             set
             {
@@ -165,7 +165,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         {
             get
             {
-                return this.Entity == null ? (System.Nullable<System.DateTime>)null : this.Entity.toDate;
+                return this.Entity == null ? null : this.Entity.toDate;
             }
             set
             {
@@ -234,7 +234,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         {
             get
             {
-                return this.Entity == null ? (System.Nullable<System.DateTime>)null : this.Entity.submittedOn;
+                return this.Entity == null ? null : this.Entity.submittedOn;
             }
             set
             {
@@ -304,7 +304,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
             get
             {
                 // Reads 0 when there is no entity, so bindings never see a missing count.
-                return this.Entity == null ? (System.Int32)0 : this.Entity.totalRecordCount;
+                return this.Entity == null ? 0 : this.Entity.totalRecordCount;
             }
             set
             {
@@ -373,7 +373,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         {
             get
             {
-                return this.Entity == null ? (System.Nullable<System.Boolean>)null : this.Entity.fromPortAlertAdded;
+                return this.Entity == null ? null : this.Entity.fromPortAlertAdded;
             }
             set
             {
@@ -396,7 +396,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         {
             get
             {
-                return this.Entity == null ? (System.Nullable<System.Boolean>)null : this.Entity.fromPortServiceMapped;
+                return this.Entity == null ? null : this.Entity.fromPortServiceMapped;
             }
             set
             {
@@ -465,7 +465,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         {
             get
             {
-                return this.Entity == null ? (System.Nullable<System.Boolean>)null : this.Entity.toPortAlertAdded;
+                return this.Entity == null ? null : this.Entity.toPortAlertAdded;
             }
             set
             {
@@ -488,7 +488,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         {
             get
             {
-                return this.Entity == null ? (System.Nullable<System.Boolean>)null : this.Entity.toPortServiceMapped;
+                return this.Entity == null ? null : this.Entity.toPortServiceMapped;
             }
             set
             {
@@ -511,7 +511,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         {
             get
             {
-                return this.Entity == null ? (System.Nullable<System.Boolean>)null : this.Entity.isCertificateUploaded;
+                return this.Entity == null ? null : this.Entity.isCertificateUploaded;
             }
             set
             {

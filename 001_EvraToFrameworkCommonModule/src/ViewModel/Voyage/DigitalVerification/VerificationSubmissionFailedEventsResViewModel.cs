@@ -2501,8 +2501,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
                 PosId = posId,
                 VesselId = vesId,
                 PlaId = activityTypeId,
-                FilterStartDate = !activityStartDate.HasValue ? (DateTime?)null : activityStartDate.Value.Date.AddMonths(-1),
-                FilterEndDate = activityEndDate.HasValue ? activityEndDate.Value.Date.AddMonths(1) : activityStartDate == null ? (DateTime?)null : activityStartDate.Value.Date.AddMonths(1),
+                FilterStartDate = !activityStartDate.HasValue ? null : activityStartDate.Value.Date.AddMonths(-1),
+                FilterEndDate = activityEndDate.HasValue ? activityEndDate.Value.Date.AddMonths(1) : activityStartDate == null ? null : activityStartDate.Value.Date.AddMonths(1),
                 VesselDetail = new VesselPreview
                 {
                     Id = vesId,

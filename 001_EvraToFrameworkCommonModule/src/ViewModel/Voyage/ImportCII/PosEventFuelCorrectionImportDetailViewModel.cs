@@ -914,13 +914,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.ImportCII
             // part of the RecordStatus rule. Setting IsCreated to true is what switches the
             // blank-field checks on. This one returns string.Empty for no error while the other
             // rules return null, so the base validation must treat both as passing.
-            AddPropertyValidation(() => StartDate, () => (bool)(IsCreated && !StartDate.HasValue) ? String.Format("{0} cannot be blank", "From date") : string.Empty);
+            AddPropertyValidation(() => StartDate, () => IsCreated && !StartDate.HasValue ? String.Format("{0} cannot be blank", "From date") : string.Empty);
             // The order check runs only when IsCreated is true and both dates are set, so a
             // missing date never produces this message. Equal dates pass, and only an EndDate
             // strictly earlier than StartDate fails. For example, a start of 10:00 and an end of
             // 09:59 on the same day fails. The comparison uses the full DateTime value, so time of
             // day counts as well as the date.
-            AddPropertyValidation(() => EndDate, () => (bool)(IsCreated && EndDate != null && StartDate != null && (EndDate < StartDate)) ? "End date cannot be less than from date." : null);
+            AddPropertyValidation(() => EndDate, () => IsCreated && EndDate != null && StartDate != null && (EndDate < StartDate) ? "End date cannot be less than from date." : null);
             // This rule is attached to RecordStatus but checks two things. While IsCreated is true
             // and the status is blank, only the status message is returned, and the fuel check is
             // not reached. In every other case, including when IsCreated is false, the eight fuel
@@ -931,10 +931,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.ImportCII
             // appears against the status field, not against any fuel field. Editing a fuel total
             // does not re-evaluate this rule unless the validation base also re-checks
             // RecordStatus when other properties change.
-            AddPropertyValidation(() => RecordStatus, () => (bool)(IsCreated && string.IsNullOrWhiteSpace(RecordStatus)) ? String.Format("{0} cannot be blank", "Status") : (TotalFo.GetValueOrDefault()+TotalDo.GetValueOrDefault()+TotalGo.GetValueOrDefault()+TotalLng.GetValueOrDefault()+TotalLngCargo.GetValueOrDefault()+TotalLpgButane.GetValueOrDefault()+ TotalLpgPropane.GetValueOrDefault()+TotalLsfo.GetValueOrDefault()) <= decimal.Zero  ? "At least one fuel consumption is mandatory." : null);
+            AddPropertyValidation(() => RecordStatus, () => IsCreated && string.IsNullOrWhiteSpace(RecordStatus) ? String.Format("{0} cannot be blank", "Status") : (TotalFo.GetValueOrDefault()+TotalDo.GetValueOrDefault()+TotalGo.GetValueOrDefault()+TotalLng.GetValueOrDefault()+TotalLngCargo.GetValueOrDefault()+TotalLpgButane.GetValueOrDefault()+ TotalLpgPropane.GetValueOrDefault()+TotalLsfo.GetValueOrDefault()) <= decimal.Zero  ? "At least one fuel consumption is mandatory." : null);
             // The activity is checked by its display name, CorrectionActivityName, not by an id
             // field. A value made only of spaces counts as blank.
-            AddPropertyValidation(() => CorrectionActivityName, () => (bool)(IsCreated && string.IsNullOrWhiteSpace(CorrectionActivityName)) ? String.Format("{0} cannot be blank", "Activity") : null);
+            AddPropertyValidation(() => CorrectionActivityName, () => IsCreated && string.IsNullOrWhiteSpace(CorrectionActivityName) ? String.Format("{0} cannot be blank", "Activity") : null);
         }
 
         #endregion

@@ -138,7 +138,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.Port_Call
         {
             get
             {
-                return Entity == null ? (DateTime?)null : Entity.StartDate;
+                return Entity == null ? null : Entity.StartDate;
             }
             set
             {
@@ -160,7 +160,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.Port_Call
         {
             get
             {
-                return Entity == null ? (DateTime?)null : Entity.EndDate;
+                return Entity == null ? null : Entity.EndDate;
             }
             set
             {
@@ -182,7 +182,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.Port_Call
         {
             get
             {
-                return Entity == null ? (decimal?)null : Entity.StartMeterReading;
+                return Entity == null ? null : Entity.StartMeterReading;
             }
             set
             {
@@ -204,7 +204,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.Port_Call
         {
             get
             {
-                return Entity == null ? (decimal?)null : Entity.EndMeterReading;
+                return Entity == null ? null : Entity.EndMeterReading;
             }
             set
             {
@@ -229,7 +229,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.Port_Call
         {
             get
             {
-                return Entity == null ? (decimal?)null : Entity.EnergyUsed;
+                return Entity == null ? null : Entity.EnergyUsed;
             }
             set
             {
@@ -251,7 +251,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.Port_Call
         {
             get
             {
-                return Entity == null ? (bool?)null : Entity.PsfIsIncompleteEvent;
+                return Entity == null ? null : Entity.PsfIsIncompleteEvent;
             }
             set
             {

@@ -146,16 +146,16 @@ namespace EvraTo.Framework.Common.ViewModel.Data
             if (activeItems.Any())
             {
                 decimal total = activeItems.Sum(y => y.InitialQuantity.GetValueOrDefault());
-                TotalInitialQty = total > 0 ? total : (decimal?)null;
+                TotalInitialQty = total > 0 ? total : null;
 
                 total = activeItems.Sum(y => y.FinalQuantity.GetValueOrDefault());
-                TotalFinalQty = total > 0 ? total : (decimal?)null;
+                TotalFinalQty = total > 0 ? total : null;
 
                 total = activeItems.Sum(y => y.BunkeredQuantity.GetValueOrDefault());
-                TotalBunkeredQty = total > 0 ? total : (decimal?)null;
+                TotalBunkeredQty = total > 0 ? total : null;
 
                 total = activeItems.Sum(y => y.TankCapacity.GetValueOrDefault());
-                TotalTankCapacity = total > 0 ? total : (decimal?)null;
+                TotalTankCapacity = total > 0 ? total : null;
             }
             else
             {
