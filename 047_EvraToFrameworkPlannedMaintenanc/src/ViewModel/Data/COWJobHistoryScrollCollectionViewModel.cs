@@ -634,144 +634,144 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
             {
                 // The vessel name spans columns 0 to columns.Count, which is one column wider than
                 // the grid; with 10 columns it merges 0 to 10.
-                worksheet.Cells[new CellIndex(4, (int)0),
-                                new CellIndex(4, (int)(columns.Count))].Merge();
+                worksheet.Cells[new CellIndex(4, 0),
+                                new CellIndex(4, columns.Count)].Merge();
 
-                worksheet.Cells[new CellIndex(4, (int)0),
-                    new CellIndex(4, (int)(columns.Count))].SetIsBold(true);
+                worksheet.Cells[new CellIndex(4, 0),
+                    new CellIndex(4, columns.Count)].SetIsBold(true);
 
-                worksheet.Cells[new CellIndex(4, (int)0),
-                  new CellIndex(4, (int)(columns.Count))].SetFontSize(PointToPixelConverter(11));
+                worksheet.Cells[new CellIndex(4, 0),
+                  new CellIndex(4, columns.Count)].SetFontSize(PointToPixelConverter(11));
 
-                worksheet.Cells[new CellIndex(4, (int)0),
-                  new CellIndex(4, (int)(columns.Count))].SetValue(VesselHeaderDetail.VesselDetail.Name);
+                worksheet.Cells[new CellIndex(4, 0),
+                  new CellIndex(4, columns.Count)].SetValue(VesselHeaderDetail.VesselDetail.Name);
 
-                worksheet.Cells[new CellIndex(4, (int)0),
-                                new CellIndex(4, (int)(columns.Count))].SetVerticalAlignment(RadVerticalAlignment.Center);
+                worksheet.Cells[new CellIndex(4, 0),
+                                new CellIndex(4, columns.Count)].SetVerticalAlignment(RadVerticalAlignment.Center);
 
-                worksheet.Cells[new CellIndex(4, (int)0),
-                                new CellIndex(4, (int)(columns.Count))].SetHorizontalAlignment(RadHorizontalAlignment.Left);
+                worksheet.Cells[new CellIndex(4, 0),
+                                new CellIndex(4, columns.Count)].SetHorizontalAlignment(RadHorizontalAlignment.Left);
 
 
                 // Each label takes columns 0 and 1 and its value fills columns 2 to columns.Count
                 // - 1, so at least three exported columns are needed to keep this range valid.
-                worksheet.Cells[new CellIndex(5, (int)0),
-                            new CellIndex(5, (int)1)].Merge();
+                worksheet.Cells[new CellIndex(5, 0),
+                            new CellIndex(5, 1)].Merge();
 
-                worksheet.Cells[new CellIndex(5, (int)0),
+                worksheet.Cells[new CellIndex(5, 0),
                                 new CellIndex(5, 1)].SetIsBold(true);
 
-                worksheet.Cells[new CellIndex(5, (int)0),
+                worksheet.Cells[new CellIndex(5, 0),
                                new CellIndex(5, 1)].SetFontSize(PointToPixelConverter(10));
 
-                worksheet.Cells[new CellIndex(5, (int)0),
+                worksheet.Cells[new CellIndex(5, 0),
                    new CellIndex(5, 1)].SetValue(("Vessel Type"));
 
-                worksheet.Cells[new CellIndex(5, (int)0),
+                worksheet.Cells[new CellIndex(5, 0),
                                 new CellIndex(5, 1)].SetVerticalAlignment(RadVerticalAlignment.Center);
 
-                worksheet.Cells[new CellIndex(5, (int)0),
+                worksheet.Cells[new CellIndex(5, 0),
                                 new CellIndex(5, 1)].SetHorizontalAlignment(RadHorizontalAlignment.Left);
 
-                worksheet.Cells[new CellIndex(5, (int)2),
+                worksheet.Cells[new CellIndex(5, 2),
                             new CellIndex(5, columns.Count - 1)].Merge();
 
-                worksheet.Cells[new CellIndex(5, (int)2),
-                                new CellIndex(5, (int)(columns.Count - 1))].SetIsBold(false);
+                worksheet.Cells[new CellIndex(5, 2),
+                                new CellIndex(5, columns.Count - 1)].SetIsBold(false);
 
-                worksheet.Cells[new CellIndex(5, (int)2),
-                              new CellIndex(5, (int)(columns.Count - 1))].SetFontSize(10);
+                worksheet.Cells[new CellIndex(5, 2),
+                              new CellIndex(5, columns.Count - 1)].SetFontSize(10);
 
-                worksheet.Cells[new CellIndex(5, (int)2),
-                   new CellIndex(5, (int)(columns.Count - 1))].SetValue((VesselHeaderDetail.VesselDetail.Type != null) ? VesselHeaderDetail.VesselDetail.Type : "");
-
-
-                worksheet.Cells[new CellIndex(5, (int)2),
-                                new CellIndex(5, (int)(columns.Count - 1))].SetVerticalAlignment(RadVerticalAlignment.Center);
-
-                worksheet.Cells[new CellIndex(5, (int)2),
-                                new CellIndex(5, (int)(columns.Count - 1))].SetHorizontalAlignment(RadHorizontalAlignment.Left);
+                worksheet.Cells[new CellIndex(5, 2),
+                   new CellIndex(5, columns.Count - 1)].SetValue((VesselHeaderDetail.VesselDetail.Type != null) ? VesselHeaderDetail.VesselDetail.Type : "");
 
 
+                worksheet.Cells[new CellIndex(5, 2),
+                                new CellIndex(5, columns.Count - 1)].SetVerticalAlignment(RadVerticalAlignment.Center);
 
-                worksheet.Cells[new CellIndex(6, (int)0),
-                            new CellIndex(6, (int)1)].Merge();
+                worksheet.Cells[new CellIndex(5, 2),
+                                new CellIndex(5, columns.Count - 1)].SetHorizontalAlignment(RadHorizontalAlignment.Left);
 
-                worksheet.Cells[new CellIndex(6, (int)0),
-                                new CellIndex(6, (int)1)].SetIsBold(true);
 
-                worksheet.Cells[new CellIndex(6, (int)0),
+
+                worksheet.Cells[new CellIndex(6, 0),
+                            new CellIndex(6, 1)].Merge();
+
+                worksheet.Cells[new CellIndex(6, 0),
+                                new CellIndex(6, 1)].SetIsBold(true);
+
+                worksheet.Cells[new CellIndex(6, 0),
                                new CellIndex(6, 1)].SetFontSize(PointToPixelConverter(10));
 
-                worksheet.Cells[new CellIndex(6, (int)0),
-                   new CellIndex(6, (int)1)].SetValue(("IMO"));
+                worksheet.Cells[new CellIndex(6, 0),
+                   new CellIndex(6, 1)].SetValue(("IMO"));
 
-                worksheet.Cells[new CellIndex(6, (int)0),
+                worksheet.Cells[new CellIndex(6, 0),
                                 new CellIndex(6, 1)].SetVerticalAlignment(RadVerticalAlignment.Center);
 
-                worksheet.Cells[new CellIndex(6, (int)0),
+                worksheet.Cells[new CellIndex(6, 0),
                                 new CellIndex(6, 1)].SetHorizontalAlignment(RadHorizontalAlignment.Left);
 
-                worksheet.Cells[new CellIndex(6, (int)2),
+                worksheet.Cells[new CellIndex(6, 2),
                             new CellIndex(6, columns.Count - 1)].Merge();
 
-                worksheet.Cells[new CellIndex(6, (int)2),
-                                new CellIndex(6, (int)(columns.Count - 1))].SetIsBold(false);
+                worksheet.Cells[new CellIndex(6, 2),
+                                new CellIndex(6, columns.Count - 1)].SetIsBold(false);
 
-                worksheet.Cells[new CellIndex(6, (int)2),
-                              new CellIndex(6, (int)(columns.Count - 1))].SetFontSize(PointToPixelConverter(10));
+                worksheet.Cells[new CellIndex(6, 2),
+                              new CellIndex(6, columns.Count - 1)].SetFontSize(PointToPixelConverter(10));
 
-                worksheet.Cells[new CellIndex(6, (int)2),
-                   new CellIndex(6, (int)(columns.Count - 1))].SetValue((VesselHeaderDetail.VesselDetail.Imo != null) ? VesselHeaderDetail.VesselDetail.Imo : "");
+                worksheet.Cells[new CellIndex(6, 2),
+                   new CellIndex(6, columns.Count - 1)].SetValue((VesselHeaderDetail.VesselDetail.Imo != null) ? VesselHeaderDetail.VesselDetail.Imo : "");
 
 
 
-                worksheet.Cells[new CellIndex(6, (int)2),
-                                new CellIndex(6, (int)(columns.Count - 1))].SetVerticalAlignment(RadVerticalAlignment.Center);
+                worksheet.Cells[new CellIndex(6, 2),
+                                new CellIndex(6, columns.Count - 1)].SetVerticalAlignment(RadVerticalAlignment.Center);
 
-                worksheet.Cells[new CellIndex(6, (int)2),
-                                new CellIndex(6, (int)(columns.Count - 1))].SetHorizontalAlignment(RadHorizontalAlignment.Left);
+                worksheet.Cells[new CellIndex(6, 2),
+                                new CellIndex(6, columns.Count - 1)].SetHorizontalAlignment(RadHorizontalAlignment.Left);
 
 
                 // Row 7 places Built in columns 0 and 1 and Age in columns 4 and 5, and this row
                 // is used by the grid headers too when column headers are shown.
-                worksheet.Cells[new CellIndex(7, (int)0)].SetIsBold(true);
+                worksheet.Cells[new CellIndex(7, 0)].SetIsBold(true);
 
-                worksheet.Cells[new CellIndex(7, (int)0)].SetFontSize(PointToPixelConverter(10));
+                worksheet.Cells[new CellIndex(7, 0)].SetFontSize(PointToPixelConverter(10));
 
-                worksheet.Cells[new CellIndex(7, (int)0)].SetValue("Built");
+                worksheet.Cells[new CellIndex(7, 0)].SetValue("Built");
 
-                worksheet.Cells[new CellIndex(7, (int)0)].SetVerticalAlignment(RadVerticalAlignment.Center);
+                worksheet.Cells[new CellIndex(7, 0)].SetVerticalAlignment(RadVerticalAlignment.Center);
 
-                worksheet.Cells[new CellIndex(7, (int)0)].SetHorizontalAlignment(RadHorizontalAlignment.Left);
+                worksheet.Cells[new CellIndex(7, 0)].SetHorizontalAlignment(RadHorizontalAlignment.Left);
 
-                worksheet.Cells[new CellIndex(7, (int)1)].SetFontSize(PointToPixelConverter(10));
+                worksheet.Cells[new CellIndex(7, 1)].SetFontSize(PointToPixelConverter(10));
 
                 // The built date is written as text in the short date pattern of the current
                 // thread culture, which SetCulture may have switched.
-                worksheet.Cells[new CellIndex(7, (int)1)].SetValue(string.Format("{0:d}", VesselHeaderDetail.VesselDetail.VesselBuiltDate));
+                worksheet.Cells[new CellIndex(7, 1)].SetValue(string.Format("{0:d}", VesselHeaderDetail.VesselDetail.VesselBuiltDate));
 
-                worksheet.Cells[new CellIndex(7, (int)1)].SetVerticalAlignment(RadVerticalAlignment.Center);
+                worksheet.Cells[new CellIndex(7, 1)].SetVerticalAlignment(RadVerticalAlignment.Center);
 
-                worksheet.Cells[new CellIndex(7, (int)1)].SetHorizontalAlignment(RadHorizontalAlignment.Left);
+                worksheet.Cells[new CellIndex(7, 1)].SetHorizontalAlignment(RadHorizontalAlignment.Left);
 
-                worksheet.Cells[new CellIndex(7, (int)4)].SetIsBold(true);
+                worksheet.Cells[new CellIndex(7, 4)].SetIsBold(true);
 
-                worksheet.Cells[new CellIndex(7, (int)4)].SetFontSize(PointToPixelConverter(10));
+                worksheet.Cells[new CellIndex(7, 4)].SetFontSize(PointToPixelConverter(10));
 
-                worksheet.Cells[new CellIndex(7, (int)4)].SetValue("Age");
+                worksheet.Cells[new CellIndex(7, 4)].SetValue("Age");
 
-                worksheet.Cells[new CellIndex(7, (int)4)].SetVerticalAlignment(RadVerticalAlignment.Center);
+                worksheet.Cells[new CellIndex(7, 4)].SetVerticalAlignment(RadVerticalAlignment.Center);
 
-                worksheet.Cells[new CellIndex(7, (int)4)].SetHorizontalAlignment(RadHorizontalAlignment.Left);
+                worksheet.Cells[new CellIndex(7, 4)].SetHorizontalAlignment(RadHorizontalAlignment.Left);
 
-                worksheet.Cells[new CellIndex(7, (int)5)].SetFontSize(PointToPixelConverter(10));
+                worksheet.Cells[new CellIndex(7, 5)].SetFontSize(PointToPixelConverter(10));
 
-                worksheet.Cells[new CellIndex(7, (int)5)].SetValue(VesselHeaderDetail.VesselDetail.VesselAge);
+                worksheet.Cells[new CellIndex(7, 5)].SetValue(VesselHeaderDetail.VesselDetail.VesselAge);
 
-                worksheet.Cells[new CellIndex(7, (int)5)].SetVerticalAlignment(RadVerticalAlignment.Center);
+                worksheet.Cells[new CellIndex(7, 5)].SetVerticalAlignment(RadVerticalAlignment.Center);
 
-                worksheet.Cells[new CellIndex(7, (int)5)].SetHorizontalAlignment(RadHorizontalAlignment.Left);
+                worksheet.Cells[new CellIndex(7, 5)].SetHorizontalAlignment(RadHorizontalAlignment.Left);
 
 
             }
@@ -817,7 +817,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
                 }
                 groupHeaderStyle = SpreadsheetHelper.SetGridHeaderRowStyle(groupHeaderStyle);
 
-                Telerik.Windows.Documents.Spreadsheet.Model.CellBorder bordersubmodulename = new Telerik.Windows.Documents.Spreadsheet.Model.CellBorder(Telerik.Windows.Documents.Spreadsheet.Model.CellBorderStyle.Thin, new Telerik.Windows.Documents.Spreadsheet.Model.ThemableColor(System.Windows.Media.Color.FromArgb(255, (byte)0, (byte)0, (byte)0)));
+                Telerik.Windows.Documents.Spreadsheet.Model.CellBorder bordersubmodulename = new Telerik.Windows.Documents.Spreadsheet.Model.CellBorder(Telerik.Windows.Documents.Spreadsheet.Model.CellBorderStyle.Thin, new Telerik.Windows.Documents.Spreadsheet.Model.ThemableColor(System.Windows.Media.Color.FromArgb(255, 0, 0, 0)));
                 groupHeaderStyle.LeftBorder = bordersubmodulename;
                 groupHeaderStyle.RightBorder = bordersubmodulename;
 

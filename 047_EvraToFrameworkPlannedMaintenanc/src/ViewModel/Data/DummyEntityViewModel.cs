@@ -1784,7 +1784,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
         {
             // Unknown is shown as no status. A null status also stays null, so both cases display
             // the same way.
-            get { return (PurchaseOrderStatus?)(OrderStatus != PurchaseOrderStatus.Unknown ? OrderStatus : null); }
+            get { return OrderStatus != PurchaseOrderStatus.Unknown ? OrderStatus : null; }
         }
 
         public PurchaseOrderStatus? OrderStatus

@@ -164,7 +164,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
         /// </summary>
         public void SearchJob()
         {
-            ((SpecialisedObservableCollection<JobDescriptionResponseViewModel>)this).Refresh();
+            this.Refresh();
         }
         #endregion
         private void GetDropDown()

@@ -450,7 +450,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
             var response = new List<SaveVesParticularExtraInfoRequest>();
             // Each pair becomes a nullable flag: null when neither box is ticked, otherwise the
             // "Yes" value. Ticking "No" alone sends false.
-            response.Add(new SaveVesParticularExtraInfoRequest() { PtrId = _ptrId, EquipmentUsesSystemOil = (EquipmentUsesSystemOilYes || EquipmentUsesSystemOilNo ? (bool?)EquipmentUsesSystemOilYes : null), IsCLOFeedRateApplicable = (IsCLOFeedRateApplicableYes || IsCLOFeedRateApplicableNo ? (bool?)IsCLOFeedRateApplicableYes : null), IsAvgBHPApplicable = (IsAvgBHPApplicableYes || IsAvgBHPApplicableNo ? (bool?)IsAvgBHPApplicableYes : null) });
+            response.Add(new SaveVesParticularExtraInfoRequest() { PtrId = _ptrId, EquipmentUsesSystemOil = (EquipmentUsesSystemOilYes || EquipmentUsesSystemOilNo ? EquipmentUsesSystemOilYes : null), IsCLOFeedRateApplicable = (IsCLOFeedRateApplicableYes || IsCLOFeedRateApplicableNo ? IsCLOFeedRateApplicableYes : null), IsAvgBHPApplicable = (IsAvgBHPApplicableYes || IsAvgBHPApplicableNo ? IsAvgBHPApplicableYes : null) });
             return response;
         }
 

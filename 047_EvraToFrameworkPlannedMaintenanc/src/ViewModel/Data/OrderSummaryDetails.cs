@@ -137,11 +137,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
             }
         }
 
-        public DateTime? DateUpdated => Entity == null ? (DateTime?)null : Entity.OrderDate;
+        public DateTime? DateUpdated => Entity == null ? null : Entity.OrderDate;
 
         public DateTime? RequisitionDate
         {
-            get => Entity == null ? (DateTime?)null : Entity.RequisitionDate;
+            get => Entity == null ? null : Entity.RequisitionDate;
             set
             {
                 if (Entity != null)

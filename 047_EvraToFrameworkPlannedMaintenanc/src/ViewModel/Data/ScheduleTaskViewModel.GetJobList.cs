@@ -162,7 +162,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
                     }
                 }
 
-                ((SpecialisedObservableCollection<DocumentDetailViewModel>)Items).Refresh();
+                Items.Refresh();
 
                 _isLoaded = true;
 

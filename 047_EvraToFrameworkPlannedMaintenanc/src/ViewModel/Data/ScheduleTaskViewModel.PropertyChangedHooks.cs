@@ -145,7 +145,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
                             PartName = sparePart.PartName,
                             MakerReferenceNumber = sparePart.MakerReferenceNo,
                             DrawingPosition = sparePart.PartNo,
-                            QuantityRequired = (float)sparePart.QuantityNeeded,
+                            QuantityRequired = sparePart.QuantityNeeded,
                             VesselInventoryId = sparePart.VivId,
                             MeasurUnit = sparePart.MeasurUnit,
                             NumberFitted = sparePart.NumberFitted,
@@ -245,7 +245,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
                     Items.Parameters.EtxId = "GLAS00000085";
                 }
 
-                ((SpecialisedObservableCollection<DocumentDetailViewModel>)Items).Refresh();
+                Items.Refresh();
             }
             else if (_isAnOilJob)
             {

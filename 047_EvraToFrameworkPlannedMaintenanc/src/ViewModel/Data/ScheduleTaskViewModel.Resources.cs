@@ -398,7 +398,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
                 // Rows are flagged deleted over a copied list, and the collection is marked dirty
                 // as well as the task.
                 StaffList.ToList().ForEach(staff => staff.IsDeleted = true);
-                ((SpecialisedObservableCollection<EvraTo.Framework.Common.Module.ViewModelBase.Vessel.TaskMappedRanksViewModel>)this.StaffList).AddIsDirty();
+                StaffList.AddIsDirty();
                 this.AddIsDirty();
                 RaiseValuesChanged();
             }

@@ -168,7 +168,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
             {
                 // GroupName is cast to string, so columns must be grouped by string ids matching
                 // the card State values.
-                return (string)(state as TaskBoardColumnDragDropState).TargetColumn.GroupName;
+                return (state as TaskBoardColumnDragDropState).TargetColumn.GroupName;
             }
             return null;
         }

@@ -53,7 +53,7 @@ namespace EvraTo.Framework.PlannedMaintenance.View.Start.AddEditComponent
             // out of parents and ends at null.
             while (incrementalElement != null && incrementalElement is RadTreeViewItem == false)
             {
-                incrementalElement = VisualTreeHelper.GetParent(incrementalElement as DependencyObject) as UIElement;
+                incrementalElement = VisualTreeHelper.GetParent(incrementalElement) as UIElement;
             }
 
             // A right click on empty tree space finds no item, so the value here is null and

@@ -46,7 +46,7 @@ namespace EvraTo.Framework.PlannedMaintenance.View.Start.Component
             // climbs the visual tree until it reaches a tree view item or runs out of parents.
             UIElement currentVisualParent = VisualTreeHelper.GetParent(e.OriginalSource as UIElement) as UIElement;
             while (currentVisualParent != null && !(currentVisualParent is RadTreeViewItem))
-                currentVisualParent = VisualTreeHelper.GetParent(currentVisualParent as DependencyObject) as UIElement;
+                currentVisualParent = VisualTreeHelper.GetParent(currentVisualParent) as UIElement;
             // This is null when the click lands outside any node, such as on empty tree space; the
             // selection then stays as it was.
             treeViewItem = currentVisualParent as RadTreeViewItem;

@@ -16,8 +16,8 @@ namespace EvraTo.Framework.PlannedMaintenance.View.Start.WorkPlanning
             // Turning off automatic loading must precede registration, so only HTML and plain text
             // providers exist process-wide.
             DocumentFormatProvidersManager.AutomaticallyLoadFormatProviders = false;
-            DocumentFormatProvidersManager.RegisterFormatProvider((IDocumentFormatProvider)new HtmlFormatProvider());
-            DocumentFormatProvidersManager.RegisterFormatProvider((IDocumentFormatProvider)new TxtFormatProvider());
+            DocumentFormatProvidersManager.RegisterFormatProvider(new HtmlFormatProvider());
+            DocumentFormatProvidersManager.RegisterFormatProvider(new TxtFormatProvider());
             this.InitializeComponent();
             // The named box may be absent from the XAML, so the setup below is skipped.
             if (this.RichTextBoxCrewMeetingGuidelines == null)
@@ -28,9 +28,9 @@ namespace EvraTo.Framework.PlannedMaintenance.View.Start.WorkPlanning
             DocumentSpellChecker spellChecker = this.RichTextBoxCrewMeetingGuidelines.SpellChecker as DocumentSpellChecker;
             spellChecker.AutomaticallyLoadDefaultDictionaries = false;
             // The same US dictionary serves en-GB and en-IN too, since defaults are not loaded.
-            spellChecker.AddDictionary((IWordDictionary)new RadEn_USDictionary(), new CultureInfo("en-US"));
-            spellChecker.AddDictionary((IWordDictionary)new RadEn_USDictionary(), new CultureInfo("en-GB"));
-            spellChecker.AddDictionary((IWordDictionary)new RadEn_USDictionary(), new CultureInfo("en-IN"));
+            spellChecker.AddDictionary(new RadEn_USDictionary(), new CultureInfo("en-US"));
+            spellChecker.AddDictionary(new RadEn_USDictionary(), new CultureInfo("en-GB"));
+            spellChecker.AddDictionary(new RadEn_USDictionary(), new CultureInfo("en-IN"));
         }
     }
 }

@@ -1198,7 +1198,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent
             // tab land on one shared object.
             foreach (TabItemViewModel item in Items)
             {
-                item.Refresh((object)ComponentDetails);
+                item.Refresh(ComponentDetails);
             }
             // This is not awaited. Parameters load in the background on the current token, and
             // their visibility settles when they arrive.

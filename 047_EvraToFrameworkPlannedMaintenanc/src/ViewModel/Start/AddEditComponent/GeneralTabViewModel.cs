@@ -2737,7 +2737,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent
             List<CloudEntityExtensionDetail> cloudentityExtensionDetails = null;
             if (ImageCollection != null && ImageCollection.Parameters != null)
             {
-                maxSizeAllowed = ImageCollection.Parameters.MaxAttachmentSizeInKb != null ? (double?)ImageCollection.Parameters.MaxAttachmentSizeInKb : null;
+                maxSizeAllowed = ImageCollection.Parameters.MaxAttachmentSizeInKb != null ? ImageCollection.Parameters.MaxAttachmentSizeInKb : null;
                 cloudentityExtensionDetails = ImageCollection.Parameters.CloudEntityExtensionDetails;
             }
             string errormessage = "";

@@ -227,7 +227,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
                 Attachments.OnDocumentCollectionChanged -= RaiseValueChanged;
                 Attachments.OnPropertyValuesChanged -= RaiseValueChanged;
                 Attachments.OnRefreshComplete -= OnRefreshComplete;
-                ((SpecialisedObservableCollection<DocumentDetailViewModel>)Attachments).Cleanup();
+                Attachments.Cleanup();
                 Attachments = null;
             }
             if (_calendarBasedList != null)

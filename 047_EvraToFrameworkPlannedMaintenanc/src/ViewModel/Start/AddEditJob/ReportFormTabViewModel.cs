@@ -591,7 +591,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
                     if (controlTemp is RadGridView || controlTempArrangementControlNameWS is RadGridView)
                     {
                         var control = (controlTemp ?? controlTempArrangementControlNameWS) as VGridView;
-                        _gridViewForm = control as VGridView;
+                        _gridViewForm = control;
                     }
                 }
             }

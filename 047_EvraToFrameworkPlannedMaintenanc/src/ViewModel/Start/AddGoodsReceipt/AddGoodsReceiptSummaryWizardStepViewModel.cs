@@ -282,7 +282,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddGoodsReceipt
         /// Parameterless constructor for the designer; it passes a design navigation context, no
         /// callback, no shared object and step index 4, and loads sample data only in design mode.
         /// </summary>
-        public AddGoodsReceiptSummaryWizardStepViewModel() : base(NavigationContext.DesignContext(), "Summary", (Action)null, (GoodReceiptViewModelWrapper)null, 4)
+        public AddGoodsReceiptSummaryWizardStepViewModel() : base(NavigationContext.DesignContext(), "Summary", null, null, 4)
         {
             if (IsInDesignMode)
             {

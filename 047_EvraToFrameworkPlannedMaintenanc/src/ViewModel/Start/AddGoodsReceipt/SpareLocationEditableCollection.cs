@@ -121,7 +121,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddGoodsReceipt
         {
                 if (Items != null)
                 {
-                    if (!((BaseViewModel)item).Validate())
+                    if (!item.Validate())
                     {
                         return false;
                     }

@@ -376,7 +376,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
         /// </summary>
         private void SearchComponent()
         {
-            ((SpecialisedObservableCollection<SearchJobMapComponentResponseViewModel>)this).Refresh();
+            this.Refresh();
         }
 
         private void Clear()
@@ -428,7 +428,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
                         {
                             // The criticality is sent as the enum's key value converted to short.
                             // A key that is not numeric or is outside the short range throws here.
-                            _searchRequest.IsCritical = (short)Convert.ToInt16(EnumsHelper.GetKeyValue(SelectedCriticality.Value));
+                            _searchRequest.IsCritical = Convert.ToInt16(EnumsHelper.GetKeyValue(SelectedCriticality.Value));
                         }
                     }
                     try

@@ -850,13 +850,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
                 _completionDate = string.IsNullOrWhiteSpace(ResourceDetails.Entity.PstId) && !_isCompletionDateChanged ? System.DateTime.Now : ResourceDetails.Entity.LastCompleteDate;
                 RaisePropertyChanged(() => CompletionDate);
 
-                _runningHoursValue = ResourceDetails.Entity.LastRunningHours == null ? null : (decimal?)ResourceDetails.Entity.LastRunningHours;
+                _runningHoursValue = ResourceDetails.Entity.LastRunningHours == null ? null : ResourceDetails.Entity.LastRunningHours;
                 RaisePropertyChanged(() => RunningHoursValue);
 
-                _revolutionValue = ResourceDetails.Entity.LastRevolution == null ? null : (decimal?)ResourceDetails.Entity.LastRevolution;
+                _revolutionValue = ResourceDetails.Entity.LastRevolution == null ? null : ResourceDetails.Entity.LastRevolution;
                 RaisePropertyChanged(() => RevolutionValue);
 
-                _eventValue = ResourceDetails.Entity.LastEvent == null ? null : (decimal?)ResourceDetails.Entity.LastEvent;
+                _eventValue = ResourceDetails.Entity.LastEvent == null ? null : ResourceDetails.Entity.LastEvent;
                 RaisePropertyChanged(() => EventValue);
 
                 _beforeWindow = ResourceDetails.ToleranceValue;
@@ -929,7 +929,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
                         // Shore staff keeps a single cost row, and the first row, deleted or not,
                         // supplies the values.
                         var StaffCostDetail = ResourceDetails.Entity.TaskMappedRanks.FirstOrDefault();
-                        _manHoursShore = StaffCostDetail.ManHours == null ? null : (decimal?)StaffCostDetail.ManHours;
+                        _manHoursShore = StaffCostDetail.ManHours == null ? null : StaffCostDetail.ManHours;
                         RaisePropertyChanged(() => ManHoursShore);
                         _costPerManHoursShore = StaffCostDetail.Cost;
                         RaisePropertyChanged(() => CostPerManHoursShore);

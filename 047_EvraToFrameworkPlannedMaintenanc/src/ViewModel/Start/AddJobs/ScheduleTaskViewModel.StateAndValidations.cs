@@ -428,7 +428,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
                         }
                     }
 
-                    ((SpecialisedObservableCollection<DocumentDetailViewModel>)this.Items).Refresh();
+                    Items.Refresh();
 
                     if (this.JobList == null)
                     {

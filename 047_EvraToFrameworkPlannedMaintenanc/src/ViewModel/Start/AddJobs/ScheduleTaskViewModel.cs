@@ -601,7 +601,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs {
             {
                 // Every read copies Entity.NextDueDate into the backing field, so this property
                 // always mirrors the entity. A null date stays null.
-                return _nextDueDate = Entity.NextDueDate ?? (DateTime?)null;
+                return _nextDueDate = Entity.NextDueDate ?? null;
             }
 
         }

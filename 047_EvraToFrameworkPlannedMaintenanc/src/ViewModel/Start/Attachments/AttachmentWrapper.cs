@@ -595,7 +595,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Attachments
         {
             get
             {
-                return ((CloudDocumentEntityViewModel)this).Thumbnail;               
+                return this.Thumbnail;
             }
         }
 

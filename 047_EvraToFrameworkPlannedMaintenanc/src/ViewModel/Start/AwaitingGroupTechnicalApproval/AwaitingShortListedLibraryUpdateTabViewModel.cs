@@ -145,7 +145,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechn
                 ComponentId = _SelectedJob.ComponentId,
                 WorkOrderId = _SelectedJob.SourceId,
                 SaveAction = RefreshJobs
-            } as PMSNavigationParameter;
+            };
             if (param != null)
             {
                 VMService.ModuleNavigationService.PlannedMaintenance.NavigateToAwaitingApprovalReviewRequestDialogView(NavigationContext, param);

@@ -171,7 +171,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CompleteWorkOrder
             fluidAnalysisWorkOrder.PwoId = data.PwoId;
             fluidAnalysisWorkOrder.PstId = data.PstId;
             // A new report starts with no work-done date; an edited history entry keeps its date.
-            fluidAnalysisWorkOrder.WorkDoneDate = string.IsNullOrWhiteSpace(_workOrderHistoryId) ? (DateTime?)null : data.WorkDoneDate;
+            fluidAnalysisWorkOrder.WorkDoneDate = string.IsNullOrWhiteSpace(_workOrderHistoryId) ? null : data.WorkDoneDate;
             fluidAnalysisWorkOrder.DueDate = data.DueDate;
             fluidAnalysisWorkOrder.DueInterval = data.DueInterval;
             fluidAnalysisWorkOrder.PtrId = data.PtrId;

@@ -125,7 +125,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ComponentCounter
         {
             if (IsInDesignMode)
             {
-                _vessels = new VesselFilters((INavigationContext)null, true, UserMenuItemType.UserVessel);
+                _vessels = new VesselFilters(null, true, UserMenuItemType.UserVessel);
                 _vessels.Initialise();
                 VesselLookup = new CommonVesselLookupControlViewModel(NavigationContext, null, true);
                 VesselLookup.SelectedItem = new BaseScrollItem<VesselLookupWrapper>()
@@ -185,7 +185,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ComponentCounter
             {
                 // The tree offers both user vessel and technical office nodes, but only vessel
                 // leaves are acted on in VesselsOnValueChanged.
-                _vessels = new VesselFilters((INavigationContext)null, true, UserMenuItemType.UserVessel, UserMenuItemType.TechnicalOffice);
+                _vessels = new VesselFilters(null, true, UserMenuItemType.UserVessel, UserMenuItemType.TechnicalOffice);
                 _vessels.IsVesselWithoutCoyRequired = 1;
                 // These handlers are removed in Cleanup. Any handler added here needs a matching
                 // removal there.

@@ -286,7 +286,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ComponentCounter
 
                             // Progress advances per batch, including batches that had nothing to
                             // send, e.g. batch 2 of 3 gives (int)(2 / 3.0 * 100) = 66.
-                            ProgressBarValue = (int)(((double)counter / (double)_numberOfBatches) * 100);
+                            ProgressBarValue = (int)((counter / (double)_numberOfBatches) * 100);
                             // Cleared so a success from an earlier batch is never applied to a
                             // later batch that sent nothing.
                             response = null;

@@ -784,7 +784,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
                     result = await VMService.DataService.PurchasingDataserviceAPI.MapCatalogueItemAndInventory(new MapCatalogueItemAndInventoryRequest ()
                     {
                         VesselId = _orderlineParameters.VesselId,
-                        ComponentId = (string)null,
+                        ComponentId = null,
                         Request = parts,
                     }, token);
                 }

@@ -185,7 +185,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
             // SelectedItem is cast to VesselInventoryResponseViewModel. This assumes PartList only
             // ever holds that type. PartHasImage is compared with true, so a null value counts as
             // no image.
-            return PartList != null && PartList.SelectedItem != null && ((VesselInventoryResponseViewModel)PartList.SelectedItem).PartHasImage == true;
+            return PartList != null && PartList.SelectedItem != null && PartList.SelectedItem.PartHasImage == true;
         }
 
         private void ViewSpareImage()
@@ -194,7 +194,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
             var parameter = new PMSNavigationParameter
             {
                 VesselId = _vesselId,
-                VivId = PartList == null || PartList.SelectedItem == null ? null : ((VesselInventoryResponseViewModel)PartList.SelectedItem).VesselInventoryId
+                VivId = PartList == null || PartList.SelectedItem == null ? null : PartList.SelectedItem.VesselInventoryId
             };
 
             VMService.ModuleNavigationService.Common.NavigateViewSpareImageView(NavigationContext, parameter);

@@ -332,7 +332,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
                     // is watched afterwards, so that lines changed there re-evaluate the commands
                     // and the Next button.
                     VMService.ModuleNavigationService.PlannedMaintenance.NavigateSuggestedOrderLine(NavigationContext, orderLines);
-                    ((ObservableCollection<VesselInventoryResponseWrapper>)SelectedOrderLinesView.OrderLines).CollectionChanged += OrderLines_CollectionChanged;
+                    SelectedOrderLinesView.OrderLines.CollectionChanged += OrderLines_CollectionChanged;
                     RaiseCommandChanged();
                 }
             }
@@ -602,7 +602,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
             if (_selectedOrderLinesView != null && SelectedOrderLinesView.OrderLines != null)
             {
                 _selectedOrderLinesView.QuantityRequiredChanges -= RaiseCommandChanged;
-                ((ObservableCollection<VesselInventoryResponseWrapper>)_selectedOrderLinesView.OrderLines).CollectionChanged -= OrderLines_CollectionChanged;
+                _selectedOrderLinesView.OrderLines.CollectionChanged -= OrderLines_CollectionChanged;
                 _selectedOrderLinesView.Cleanup();
                 _selectedOrderLinesView = null;
             }

@@ -154,14 +154,14 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
 						{
 							ComponentId = "CPSS00000261", ComponentName = "Test Component 9", DrawingPosition = "PST1",
 							EstimatedPrice = random.Next(1, 500), IsCritical = 1000/random.Next(1,5)<500, MakerReferenceNumber = "GL-5478-56", MeasurUnit = "PC", MinimunStock = random.Next(1,50), PartName = "spare04", PendingOrderCount = random.Next(1,30), PlateSheetNumber = "GL - 5478 - 56", QuantityROB = random.Next(1,15), RecommendedQuantity = random.Next(1,30),VesselInventoryId = "FKAT00000001"
-						}, _navigationContext) { QuantityRequired = random.Next(1, 45), LastPurchaseCost =(decimal) (1000/random.Next(1,5)) ,ReorderLevel = random.Next(1,8) },
+						}, _navigationContext) { QuantityRequired = random.Next(1, 45), LastPurchaseCost = 1000/random.Next(1,5) ,ReorderLevel = random.Next(1,8) },
 
 					new VesselInventoryResponseWrapper(
 						new VesselInventoryResponse
 						{
 							ComponentId = "CPSS00000461", ComponentName = "Test Component 1", DrawingPosition = "UYT1",
 							EstimatedPrice = random.Next(1, 500), IsCritical = 1000/random.Next(1,5)<500, MakerReferenceNumber = "KJ-5478-56", MeasurUnit = "PC", MinimunStock = random.Next(1,50), PartName = "TEst Spare", PendingOrderCount = random.Next(1,30), PlateSheetNumber = "GL - 5478 - 56", QuantityROB = random.Next(1,15), RecommendedQuantity = random.Next(1,30),VesselInventoryId = "FKAT00000004"
-						}, _navigationContext) { QuantityRequired = random.Next(1, 45), LastPurchaseCost =(decimal) (1000/random.Next(1,5)) ,ReorderLevel = random.Next(1,8) , IsSorted = true}
+						}, _navigationContext) { QuantityRequired = random.Next(1, 45), LastPurchaseCost = 1000/random.Next(1,5) ,ReorderLevel = random.Next(1,8) , IsSorted = true}
 				});
 				PartName = @"ABC Fire Extinguisher";
 				MakerReferenceNumber = @"16276";

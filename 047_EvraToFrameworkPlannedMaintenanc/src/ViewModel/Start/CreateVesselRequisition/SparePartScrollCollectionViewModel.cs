@@ -118,7 +118,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
                 responseModel.ComponentId = "CPSS00000" + random.Next(100, 999).ToString();
                 responseModel.ComponentName = "Test Component " + random.Next(1, 10).ToString();
                 responseModel.DrawingPosition = "PST1";
-                responseModel.EstimatedCostValue = (decimal)random.Next(1, 500);
+                responseModel.EstimatedCostValue = random.Next(1, 500);
                 responseModel.IsCritical = (1000 / random.Next(1, 5)) < 500;
                 responseModel.MakerReferenceNumber = "GL-5478-56";
                 responseModel.MeasurUnit = "PC";

@@ -186,8 +186,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.DashBoard
                 request.OfficeApproval = -1;
                 do
                 {
-                    request.PageNumber = (int)pageRequest.PageNumber;
-                    request.PageSize = (int)pageRequest.PageSize;
+                    request.PageNumber = pageRequest.PageNumber;
+                    request.PageSize = pageRequest.PageSize;
 
                     var result = await VMService.DataService.SSMarineWorkBasketAPI.GetVesselWorkBasketDetail(request, token);
 

@@ -492,7 +492,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.FluidAnalysisWorkO
                 fluidAnalysisWorkOrder.PstId = data.PstId;
                 // A new report starts with no work-done date, so the user must pick one, which
                 // triggers the counter lookup. An edited history entry keeps the saved date.
-                fluidAnalysisWorkOrder.WorkDoneDate = String.IsNullOrWhiteSpace(_workOrderHistoryId) ? (DateTime?)null : data.WorkDoneDate;
+                fluidAnalysisWorkOrder.WorkDoneDate = String.IsNullOrWhiteSpace(_workOrderHistoryId) ? null : data.WorkDoneDate;
                 fluidAnalysisWorkOrder.DueDate = data.DueDate;
                 fluidAnalysisWorkOrder.DueInterval = data.DueInterval;
                 fluidAnalysisWorkOrder.PtrId = data.PtrId;

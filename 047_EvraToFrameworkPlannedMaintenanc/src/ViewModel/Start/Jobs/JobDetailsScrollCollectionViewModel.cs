@@ -810,12 +810,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Jobs
                     TopSystemAreaId = this._topsystemAreaId,
                     JobTypeId = this.JobTypeId,
                     JobIntervalTypeId = this.JobIntervalTypeId,
-                    JsaRequired = this.IsJsaRequired ? true : (bool?)null,
-                    JobsWithJobSurveyCode = this.JobSurveyCode ? true : (bool?)null,
-                    ToolsAndJigsRequired = this.IsToolsAndJigsRequired ? true : (bool?)null,
-                    CertificationAndTrainingRequired = this.IsCertificateRequired ? true : (bool?)null,
-                    GoThroughControlOfWork = this.GoThroughControlOfWork ? true : (bool?)null,
-                    ExternalContractorRequired = this.ExternalContractorRequired ? true : (bool?)null,
+                    JsaRequired = this.IsJsaRequired ? true : null,
+                    JobsWithJobSurveyCode = this.JobSurveyCode ? true : null,
+                    ToolsAndJigsRequired = this.IsToolsAndJigsRequired ? true : null,
+                    CertificationAndTrainingRequired = this.IsCertificateRequired ? true : null,
+                    GoThroughControlOfWork = this.GoThroughControlOfWork ? true : null,
+                    ExternalContractorRequired = this.ExternalContractorRequired ? true : null,
                 };
                 if (request != null)
                 {

@@ -207,9 +207,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.LubeOilConsumption
                     VesselId = _vesselId,
                     IsSource = false,
                     SourceId = _lorId,
-                    RelatedToName = EnumsHelper.GetKeyValue((VesselModuleAssociationTable)VesselModuleAssociationTable.OrderLines),
-                    SourceName = EnumsHelper.GetKeyValue((VesselModuleAssociationTable)VesselModuleAssociationTable.LubeOilSupply),
-                    AssociationTypeId = EnumsHelper.GetKeyValue((VesselModuleAssociationType)VesselModuleAssociationType.LubeOilSupplyOrderLines)
+                    RelatedToName = EnumsHelper.GetKeyValue(VesselModuleAssociationTable.OrderLines),
+                    SourceName = EnumsHelper.GetKeyValue(VesselModuleAssociationTable.LubeOilSupply),
+                    AssociationTypeId = EnumsHelper.GetKeyValue(VesselModuleAssociationType.LubeOilSupplyOrderLines)
                 };
 
                 try
@@ -241,9 +241,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.LubeOilConsumption
                     {
                         VmaId = x.VmaId,
                         VesId = _vesselId,
-                        RelatedTo = EnumsHelper.GetKeyValue((VesselModuleAssociationTable)VesselModuleAssociationTable.OrderLines),
-                        SourceName = EnumsHelper.GetKeyValue((VesselModuleAssociationTable)VesselModuleAssociationTable.LubeOilSupply),
-                        AssociationTypeId = EnumsHelper.GetKeyValue((VesselModuleAssociationType)VesselModuleAssociationType.LubeOilSupplyOrderLines),
+                        RelatedTo = EnumsHelper.GetKeyValue(VesselModuleAssociationTable.OrderLines),
+                        SourceName = EnumsHelper.GetKeyValue(VesselModuleAssociationTable.LubeOilSupply),
+                        AssociationTypeId = EnumsHelper.GetKeyValue(VesselModuleAssociationType.LubeOilSupplyOrderLines),
                         SourceId = x.VmaSourcePkId,
                         RelatedId = x.VmaRelatedPkId,
                         OrderNo = x.OrderNumber

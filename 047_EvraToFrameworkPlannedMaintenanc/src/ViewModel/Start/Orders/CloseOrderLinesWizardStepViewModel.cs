@@ -309,8 +309,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Orders
             VMService.ModuleNavigationService.PlannedMaintenance.NavigateAddOrEditSpares(NavigationContext
                                                                                          , vessel
                                                                                          , vesselInventoryId
-                                                                                         , (string)null
-                                                                                         , (object)null
+                                                                                         , null
+                                                                                         , null
                                                                                          , true);
         }
 
@@ -483,13 +483,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Orders
                 VMService.ModuleNavigationService.PlannedMaintenance.NavigateAddOrEditComponent(ID
                                                                                               , SharedData.ComponentDetails.SystemAreaId
                                                                                               , SharedData.ComponentDetails.ComponentId
-                                                                                              , (string)null
+                                                                                              , null
                                                                                               , vessel
-                                                                                              , (object)null
+                                                                                              , null
                                                                                               , true
                                                                                               , false
                                                                                               , false
-                                                                                              , (string)null
+                                                                                              , null
                                                                                               , false);
             }
         }

@@ -358,7 +358,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PostponeWO
 
                             // Progress counts batches, not items: with 3 batches it moves to 33,
                             // 66 and then 100.
-                            ProgressBarValue = (int)(((double)counter / (double)batches) * 100);
+                            ProgressBarValue = (int)((counter / (double)batches) * 100);
                             // The response is reset so that a batch with no matching items cannot
                             // reuse the previous batch's success and mark itself postponed.
                             response = null;

@@ -759,7 +759,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PurchaseBasket
             Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter = new Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter()
             {
                 VesselId = this._vesselId,
-                ComponentId = this.SelectedMainComponent != null ? this.SelectedMainComponent.ComponentId : (string)null,
+                ComponentId = this.SelectedMainComponent != null ? this.SelectedMainComponent.ComponentId : null,
                 OnPurchaseBasketItemsMerged = RefreshComponentsList
 
             };

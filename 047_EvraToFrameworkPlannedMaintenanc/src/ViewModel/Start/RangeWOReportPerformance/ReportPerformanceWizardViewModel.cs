@@ -892,8 +892,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RangeWOReportPerfo
             int itemType = 30;
             if (response != null && !string.IsNullOrWhiteSpace(response.PjiId) && response.PjiId == EnumsHelper.GetKeyValue(JobIntervalType.Months))
             {
-                response.ExtendedBy = response.ExtendedBy != null ? response.ExtendedBy * (decimal)itemType : null;
-                response.ApprovedExtendedBy = response.ApprovedExtendedBy != null ? response.ApprovedExtendedBy * (decimal)itemType : null;
+                response.ExtendedBy = response.ExtendedBy != null ? response.ExtendedBy * itemType : null;
+                response.ApprovedExtendedBy = response.ApprovedExtendedBy != null ? response.ApprovedExtendedBy * itemType : null;
             }
         }
 
@@ -1001,8 +1001,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RangeWOReportPerfo
                     _rescheduleStatusId = null;
                 }
                 _frequencyTypeId = dictionaryElements.ContainsKey("FrequencyTypeId") ? (string)dictionaryElements["FrequencyTypeId"] : null;
-                _frequencyValue = dictionaryElements.ContainsKey("FrequencyValue") ? (int?)dictionaryElements["FrequencyValue"] : (int?)null;
-                _fromFrequencyValue = dictionaryElements.ContainsKey("FromFrequencyValue") ? (int?)dictionaryElements["FromFrequencyValue"] : (int?)null;
+                _frequencyValue = dictionaryElements.ContainsKey("FrequencyValue") ? (int?)dictionaryElements["FrequencyValue"] : null;
+                _fromFrequencyValue = dictionaryElements.ContainsKey("FromFrequencyValue") ? (int?)dictionaryElements["FromFrequencyValue"] : null;
                 _isAcknowledged = dictionaryElements.ContainsKey("IsAcknowledged") ? (bool)dictionaryElements["IsAcknowledged"] : false;
                 _isViewMode = dictionaryElements.ContainsKey("IsViewMode") ? (bool)dictionaryElements["IsViewMode"] : false;
                 // Zero is used when the limits are not passed. They feed the maximum interval and

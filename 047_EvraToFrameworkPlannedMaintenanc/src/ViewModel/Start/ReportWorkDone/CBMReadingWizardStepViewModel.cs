@@ -434,7 +434,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
                     // worst parameter drives the rating. Example: sort orders 1, 3, 2 give the
                     // condition whose SortOrder is 3.
                     var maxValue = ParametersList.Where(x => x.SortOrder.HasValue).Any()
-                                       ? (int?) ParametersList.Where(x => x.SortOrder.HasValue)
+                                       ? ParametersList.Where(x => x.SortOrder.HasValue)
                                            .Max(x => x.SortOrder)
                                        : null;
                     if (maxValue != null)

@@ -516,7 +516,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
                         var currentValue = _formAssignment.FormDatas.Where(x => x.FieldName == control.Name).Select(x => x.FieldValue).FirstOrDefault();
                         // Check states are stored as bool.ToString ("True" or "False"), so they
                         // are read back with bool.Parse. A missing value means unchecked.
-                        control.IsChecked = currentValue != null ? bool.Parse(currentValue) : (bool?)false;
+                        control.IsChecked = currentValue != null ? bool.Parse(currentValue) : false;
                     }
                     else if (control1 is PasswordBox || controlAlt is PasswordBox)
                     {
@@ -527,7 +527,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
                     {
                         var control = (control1 ?? controlAlt) as RadioButton;
                         var currentValue = _formAssignment.FormDatas.Where(x => x.FieldName == control.Name).Select(x => x.FieldValue).FirstOrDefault();
-                        control.IsChecked = currentValue != null ? bool.Parse(currentValue) : (bool?)false;
+                        control.IsChecked = currentValue != null ? bool.Parse(currentValue) : false;
                     }
                     else if (control1 is RadComboBox || controlAlt is RadComboBox)
                     {

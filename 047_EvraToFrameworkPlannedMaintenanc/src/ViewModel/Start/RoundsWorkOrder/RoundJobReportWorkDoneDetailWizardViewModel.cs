@@ -39,8 +39,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
         /// The attached property records the grid in a static field. Every instance then exports
         /// from the grid that was attached most recently.
         /// </summary>
-        public static readonly DependencyProperty VGridViewPropertyVessel = DependencyProperty.RegisterAttached("DataGrid", typeof(VGridView), typeof(RoundJobReportWorkDoneDetailWizardViewModel), (PropertyMetadata)new FrameworkPropertyMetadata((PropertyChangedCallback)OnDataGridChanged));
-        private static VGridView dataGrid = (VGridView)null;
+        public static readonly DependencyProperty VGridViewPropertyVessel = DependencyProperty.RegisterAttached("DataGrid", typeof(VGridView), typeof(RoundJobReportWorkDoneDetailWizardViewModel), new FrameworkPropertyMetadata(OnDataGridChanged));
+        private static VGridView dataGrid = null;
         public Action ExternalChanges;
         private PMSNavigationParameter _parameters;
         private CultureInfo cultureToRestore;
@@ -171,7 +171,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
 
         public static void SetDataGrid(DependencyObject element, VGridView value)
         {
-            element.SetValue(RoundJobReportWorkDoneDetailWizardViewModel.VGridViewPropertyVessel, (object)value);
+            element.SetValue(RoundJobReportWorkDoneDetailWizardViewModel.VGridViewPropertyVessel, value);
         }
 
         public static VGridView GetDataGrid(DependencyObject element)
@@ -217,13 +217,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
         new Lookup() {Description = "Maker", Identifier = "Maker"},
         new Lookup() {Description = "Model", Identifier = "Model"}
       };
-            this.AdditionalColumns = new SpecialisedObservableCollection<MultiSelectDropdownItemViewModel<Lookup>>(this.NavigationContext, (IEnumerable<MultiSelectDropdownItemViewModel<Lookup>>)((IEnumerable<MultiSelectDropdownItemViewModel<Lookup>>)columnLookups.Select<Lookup, MultiSelectDropdownItemViewModel<Lookup>>((Func<Lookup, MultiSelectDropdownItemViewModel<Lookup>>)(x =>
+            this.AdditionalColumns = new SpecialisedObservableCollection<MultiSelectDropdownItemViewModel<Lookup>>(this.NavigationContext, columnLookups.Select<Lookup, MultiSelectDropdownItemViewModel<Lookup>>(x =>
             {
                 return new MultiSelectDropdownItemViewModel<Lookup>() { Entity = x };
-            }))).ToList<MultiSelectDropdownItemViewModel<Lookup>>());
+            }).ToList<MultiSelectDropdownItemViewModel<Lookup>>());
             // Position is preselected by default. The call below then sets IsPositionColumnVisible
             // to match.
-            this.AdditionalColumns.FirstOrDefault<MultiSelectDropdownItemViewModel<Lookup>>((Func<MultiSelectDropdownItemViewModel<Lookup>, bool>)(x => x.Entity.Identifier == "Position")).IsSelected = true;
+            this.AdditionalColumns.FirstOrDefault<MultiSelectDropdownItemViewModel<Lookup>>(x => x.Entity.Identifier == "Position").IsSelected = true;
             this.SetSelectedColumnsNumber();
         }
 
@@ -232,7 +232,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
         /// base call, leaving SharedData and RoundsScheduleTask unset.
         /// </summary>
         public RoundJobReportWorkDoneDetailWizardViewModel()
-          : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "Component Task", (Action)null, (RoundsReportWorkOrderViewModel)null, 3)
+          : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "Component Task", null, null, 3)
         {
             if (!this.IsInDesignMode)
                 return;
@@ -261,14 +261,14 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
             // When every item counts as selected, each task is marked IsSelected explicitly so the
             // checks below see them all.
             if (this.RoundsScheduleTask.ItemsCount == this.RoundsScheduleTask.SelectedItemCount)
-                this.RoundsScheduleTask.ToList<RoundsScheduleTaskViewModel>().ForEach((Action<RoundsScheduleTaskViewModel>)(st => st.IsSelected = true));
-            if (this.RoundsScheduleTask == null || !this.RoundsScheduleTask.Any<RoundsScheduleTaskViewModel>((Func<RoundsScheduleTaskViewModel, bool>)(st => st.IsSelected)))
+                this.RoundsScheduleTask.ToList<RoundsScheduleTaskViewModel>().ForEach(st => st.IsSelected = true);
+            if (this.RoundsScheduleTask == null || !this.RoundsScheduleTask.Any<RoundsScheduleTaskViewModel>(st => st.IsSelected))
             {
                 isValid = false;
                 this.VMService.DialogService.AlertOnUI(MessageType.Error, "Atleast one work order should be selected with remark and findings.");
             }
             else
-                this.RoundsScheduleTask.ToList<RoundsScheduleTaskViewModel>().ForEach((Action<RoundsScheduleTaskViewModel>)(st => isValid = st.Validate() & isValid));
+                this.RoundsScheduleTask.ToList<RoundsScheduleTaskViewModel>().ForEach(st => isValid = st.Validate() & isValid);
             return isValid;
         }
 
@@ -277,7 +277,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
             // A dirty shared work order lets the wizard move on even with no task selected.
             if (this.SharedData != null && this.SharedData.IsDirty)
                 return true;
-            return this.RoundsScheduleTask != null && this.RoundsScheduleTask.Any<RoundsScheduleTaskViewModel>((Func<RoundsScheduleTaskViewModel, bool>)(scheduleTask => scheduleTask.IsSelected));
+            return this.RoundsScheduleTask != null && this.RoundsScheduleTask.Any<RoundsScheduleTaskViewModel>(scheduleTask => scheduleTask.IsSelected);
         }
 
         /// <summary>
@@ -323,8 +323,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
                     }
                     // Only tasks that are selected, edited and have a non-blank remark are
                     // reported. A selected task without a remark is left out.
-                    if (this.RoundsScheduleTask.Any<RoundsScheduleTaskViewModel>((Func<RoundsScheduleTaskViewModel, bool>)(x => x.IsDirty && x.IsSelected && !string.IsNullOrWhiteSpace(x.Remarks))))
-                        this.SharedData.SelectedWorkOrdersToReport.AddRange((IEnumerable<RoundsScheduleTaskViewModel>)this.RoundsScheduleTask.Where<RoundsScheduleTaskViewModel>((Func<RoundsScheduleTaskViewModel, bool>)(x => x.IsDirty && x.IsSelected && !string.IsNullOrWhiteSpace(x.Remarks))));
+                    if (this.RoundsScheduleTask.Any<RoundsScheduleTaskViewModel>(x => x.IsDirty && x.IsSelected && !string.IsNullOrWhiteSpace(x.Remarks)))
+                        this.SharedData.SelectedWorkOrdersToReport.AddRange(this.RoundsScheduleTask.Where<RoundsScheduleTaskViewModel>(x => x.IsDirty && x.IsSelected && !string.IsNullOrWhiteSpace(x.Remarks)));
                 }
             }
             base.GoNext();
@@ -372,7 +372,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
         {
             if (this.AdditionalColumns == null)
                 return;
-            this.AdditionalColumns.SelectedItemCount = this.AdditionalColumns.Where<MultiSelectDropdownItemViewModel<Lookup>>((Func<MultiSelectDropdownItemViewModel<Lookup>, bool>)(x => x.IsSelected)).Count<MultiSelectDropdownItemViewModel<Lookup>>();
+            this.AdditionalColumns.SelectedItemCount = this.AdditionalColumns.Where<MultiSelectDropdownItemViewModel<Lookup>>(x => x.IsSelected).Count<MultiSelectDropdownItemViewModel<Lookup>>();
             foreach (MultiSelectDropdownItemViewModel<Lookup> multiSelectDropdownItemViewModel in this.AdditionalColumns.ToList<MultiSelectDropdownItemViewModel<Lookup>>())
             {
                 switch (multiSelectDropdownItemViewModel.Entity.Identifier)
@@ -400,17 +400,17 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
         {
             // Nothing is copied unless copying is on, the text is not blank, and at least one task
             // is selected.
-            if (!this.CopyAllRemarksAndFindings || string.IsNullOrWhiteSpace(this.CopyAllRemarksAndFindingsText) || this.RoundsScheduleTask == null || !this.RoundsScheduleTask.Any<RoundsScheduleTaskViewModel>((Func<RoundsScheduleTaskViewModel, bool>)(x => x.IsSelected)))
+            if (!this.CopyAllRemarksAndFindings || string.IsNullOrWhiteSpace(this.CopyAllRemarksAndFindingsText) || this.RoundsScheduleTask == null || !this.RoundsScheduleTask.Any<RoundsScheduleTaskViewModel>(x => x.IsSelected))
                 return;
 
-            this.RoundsScheduleTask.Where<RoundsScheduleTaskViewModel>((Func<RoundsScheduleTaskViewModel, bool>)(x =>
+            this.RoundsScheduleTask.Where<RoundsScheduleTaskViewModel>(x =>
             {
                 if (!x.IsSelected)
                     return false;
                 if (!(x.Remarks == this._prevRemarksAndFindings))
                     return x.Remarks == null;
                 return true;
-            })).ToList<RoundsScheduleTaskViewModel>().ForEach((Action<RoundsScheduleTaskViewModel>)(rm => rm.SetRemark(this.CopyAllRemarksAndFindingsText)));
+            }).ToList<RoundsScheduleTaskViewModel>().ForEach(rm => rm.SetRemark(this.CopyAllRemarksAndFindingsText));
         }
 
         /// <summary>
@@ -418,7 +418,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
         /// </summary>
         private void ClearRemarksAndFindings()
         {
-            this.CopyAllRemarksAndFindingsText = (string)null;
+            this.CopyAllRemarksAndFindingsText = null;
         }
 
         /// <summary>
@@ -434,19 +434,19 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
             // The thread culture is switched for the export and put back afterwards, so dates and
             // numbers follow the grid language. Nothing here restores it if the export throws.
             this.SetCulture();
-            IWorkbookFormatProvider workbookFormatProvider = (IWorkbookFormatProvider)new XlsxFormatProvider();
+            IWorkbookFormatProvider workbookFormatProvider = new XlsxFormatProvider();
             System.Windows.Forms.SaveFileDialog saveFileDialog = new System.Windows.Forms.SaveFileDialog();
             // The file name carries the current short date and the hour, minute and second, so
             // repeated exports in one session get distinct default names.
-            saveFileDialog.FileName = string.Format("Vessel_RoundJobs_ScheduleTasks_{0} {1}-{2}-{3}", (object)DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), (object)DateTime.Now.Hour, (object)DateTime.Now.Minute, (object)DateTime.Now.Second);
-            saveFileDialog.Filter = string.Format("{0} Excel Files|*{1}", (object)null, (object)Enumerable.First<string>(workbookFormatProvider.SupportedExtensions));
+            saveFileDialog.FileName = string.Format("Vessel_RoundJobs_ScheduleTasks_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+            saveFileDialog.Filter = string.Format("{0} Excel Files|*{1}", null, workbookFormatProvider.SupportedExtensions.First<string>());
             // On cancel, FileName is cleared so the success message and opening the file further
             // down are skipped.
             if (saveFileDialog.ShowDialog() != System.Windows.Forms.DialogResult.Cancel)
             {
-                using (Stream output = (Stream)saveFileDialog.OpenFile())
+                using (Stream output = saveFileDialog.OpenFile())
                 {
-                    Workbook wb = this.CreateWorkbook((RadGridView)dataGrid);
+                    Workbook wb = this.CreateWorkbook(dataGrid);
                     workbookFormatProvider.Export(wb, output);
                 }
             }
@@ -469,8 +469,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
             workbook.History.IsEnabled = false;
             // Bound columns are taken in on-screen order. Hidden columns and the actions column
             // are removed so the sheet mirrors what the user sees.
-            IList<GridViewBoundColumnBase> exportColumns = (IList<GridViewBoundColumnBase>)grid.Columns.OfType<GridViewBoundColumnBase>().OrderBy<GridViewBoundColumnBase, int>((Func<GridViewBoundColumnBase, int>)(c => ((GridViewColumn)c).DisplayIndex)).ToList<GridViewBoundColumnBase>();
-            Telerik.Windows.Controls.CollectionExtensions.RemoveAll<GridViewBoundColumnBase>(exportColumns, (Predicate<GridViewBoundColumnBase>)(x => !((GridViewColumn)x).IsVisible || ((FrameworkContentElement)x).Name == "GridViewColumnActions"));
+            IList<GridViewBoundColumnBase> exportColumns = grid.Columns.OfType<GridViewBoundColumnBase>().OrderBy<GridViewBoundColumnBase, int>(c => c.DisplayIndex).ToList<GridViewBoundColumnBase>();
+            Telerik.Windows.Controls.CollectionExtensions.RemoveAll<GridViewBoundColumnBase>(exportColumns, x => !x.IsVisible || x.Name == "GridViewColumnActions");
             // The image header goes in first, and the detail rows, group row, header row and data
             // rows are placed below it at fixed row numbers.
             Worksheet summaryWorksheet = SpreadsheetHelper.AddImageHeader(worksheet1, exportColumns.Count);
@@ -499,7 +499,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
             List<string> stringList = new List<string>();
             // Distinct keeps the order in which groups first appear, which is display order
             // because the columns are sorted by DisplayIndex.
-            stringList.AddRange(Enumerable.Distinct<string>(Enumerable.Select<GridViewBoundColumnBase, string>((IEnumerable<GridViewBoundColumnBase>)columns, (Func<GridViewBoundColumnBase, string>)(x => ((GridViewColumn)x).ColumnGroupName))));
+            stringList.AddRange(Enumerable.Distinct<string>(Enumerable.Select<GridViewBoundColumnBase, string>(columns, x => x.ColumnGroupName)));
             CellStyle style = workbook.Styles.Add("GridGroupHeaderRowStyle", CellStyleCategory.Custom, true);
             style.BeginUpdate();
             style = SpreadsheetHelper.SetGridHeaderRowStyle(style);
@@ -510,13 +510,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
             {
                 // Span of the merged group header cell: the number of columns in this group minus
                 // one, so a group of 3 columns starting at column 2 merges columns 2 to 4.
-                int lastColumnOffset = Enumerable.Count<GridViewBoundColumnBase>(Enumerable.Where<GridViewBoundColumnBase>((IEnumerable<GridViewBoundColumnBase>)columns, (Func<GridViewBoundColumnBase, bool>)(x => ((GridViewColumn)x).ColumnGroupName == groupName))) - 1;
+                int lastColumnOffset = Enumerable.Count<GridViewBoundColumnBase>(Enumerable.Where<GridViewBoundColumnBase>(columns, x => x.ColumnGroupName == groupName)) - 1;
                 if (groupName == null)
                     --lastColumnOffset;
                 worksheet.Cells[new CellIndex(9, groupColumnIndex), new CellIndex(9, groupColumnIndex + lastColumnOffset)].Merge();
                 // The "Date" group is merged and styled but left without a caption.
                 worksheet.Cells[new CellIndex(9, groupColumnIndex), new CellIndex(9, groupColumnIndex + lastColumnOffset)].SetValue(groupName == "Date" ? "" : groupName);
-                ((SelectionBase)worksheet.Cells[new CellIndex(9, groupColumnIndex), new CellIndex(9, groupColumnIndex + lastColumnOffset)]).SetStyleName("GridGroupHeaderRowStyle");
+                worksheet.Cells[new CellIndex(9, groupColumnIndex), new CellIndex(9, groupColumnIndex + lastColumnOffset)].SetStyleName("GridGroupHeaderRowStyle");
                 // Move to the first column after this group. The columns must already be grouped
                 // contiguously by ColumnGroupName for the merged cells to match the header row
                 // beneath.
@@ -532,69 +532,69 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
             summaryWorksheet.Rows[7].SetHeight(new RowHeight(this.PointToPixelConverter(15.75), true));
             summaryWorksheet.Rows[8].SetHeight(new RowHeight(this.PointToPixelConverter(20.75), true));
             summaryWorksheet.Cells[new CellIndex(4, 0), new CellIndex(4, 2)].Merge();
-            ((SelectionBase)summaryWorksheet.Cells[new CellIndex(4, 0), new CellIndex(4, 2)]).SetIsBold(true);
-            ((SelectionBase)summaryWorksheet.Cells[new CellIndex(4, 0), new CellIndex(4, 2)]).SetFontSize(this.PointToPixelConverter(11.0));
+            summaryWorksheet.Cells[new CellIndex(4, 0), new CellIndex(4, 2)].SetIsBold(true);
+            summaryWorksheet.Cells[new CellIndex(4, 0), new CellIndex(4, 2)].SetFontSize(this.PointToPixelConverter(11.0));
             summaryWorksheet.Cells[new CellIndex(4, 0), new CellIndex(4, 2)].SetValue("Rounds Work Order - Report Work Done");
-            ((SelectionBase)summaryWorksheet.Cells[new CellIndex(4, 0), new CellIndex(4, 2)]).SetVerticalAlignment(RadVerticalAlignment.Center);
-            ((SelectionBase)summaryWorksheet.Cells[new CellIndex(4, 0), new CellIndex(4, 2)]).SetHorizontalAlignment(RadHorizontalAlignment.Left);
-            ((SelectionBase)summaryWorksheet.Cells[new CellIndex(4, 3)]).SetIsBold(true);
-            ((SelectionBase)summaryWorksheet.Cells[new CellIndex(4, 3)]).SetFontSize(this.PointToPixelConverter(10.0));
+            summaryWorksheet.Cells[new CellIndex(4, 0), new CellIndex(4, 2)].SetVerticalAlignment(RadVerticalAlignment.Center);
+            summaryWorksheet.Cells[new CellIndex(4, 0), new CellIndex(4, 2)].SetHorizontalAlignment(RadHorizontalAlignment.Left);
+            summaryWorksheet.Cells[new CellIndex(4, 3)].SetIsBold(true);
+            summaryWorksheet.Cells[new CellIndex(4, 3)].SetFontSize(this.PointToPixelConverter(10.0));
             // Labels are written only when the vessel details are there, so a sheet with no vessel
             // keeps blank cells in the same layout.
             summaryWorksheet.Cells[new CellIndex(4, 3)].SetValue(this.VesselHeaderDetail != null && this.VesselHeaderDetail.VesselDetail != null ? "Vessel Name" : "");
-            ((SelectionBase)summaryWorksheet.Cells[new CellIndex(4, 3)]).SetVerticalAlignment(RadVerticalAlignment.Center);
-            ((SelectionBase)summaryWorksheet.Cells[new CellIndex(4, 3)]).SetHorizontalAlignment(RadHorizontalAlignment.Left);
+            summaryWorksheet.Cells[new CellIndex(4, 3)].SetVerticalAlignment(RadVerticalAlignment.Center);
+            summaryWorksheet.Cells[new CellIndex(4, 3)].SetHorizontalAlignment(RadHorizontalAlignment.Left);
             summaryWorksheet.Cells[new CellIndex(4, 4), new CellIndex(4, 10)].Merge();
-            ((SelectionBase)summaryWorksheet.Cells[new CellIndex(4, 4), new CellIndex(4, 10)]).SetFontSize(this.PointToPixelConverter(10.0));
+            summaryWorksheet.Cells[new CellIndex(4, 4), new CellIndex(4, 10)].SetFontSize(this.PointToPixelConverter(10.0));
             summaryWorksheet.Cells[new CellIndex(4, 4), new CellIndex(4, 10)].SetValue(this.VesselHeaderDetail != null && this.VesselHeaderDetail.VesselDetail != null ? this.VesselHeaderDetail.VesselDetail.Name : "");
-            ((SelectionBase)summaryWorksheet.Cells[new CellIndex(4, 4), new CellIndex(4, 10)]).SetVerticalAlignment(RadVerticalAlignment.Center);
-            ((SelectionBase)summaryWorksheet.Cells[new CellIndex(4, 4), new CellIndex(4, 10)]).SetHorizontalAlignment(RadHorizontalAlignment.Left);
-            ((SelectionBase)summaryWorksheet.Cells[5, 0]).SetIsBold(true);
-            ((SelectionBase)summaryWorksheet.Cells[5, 0]).SetFontSize(this.PointToPixelConverter(10.0));
+            summaryWorksheet.Cells[new CellIndex(4, 4), new CellIndex(4, 10)].SetVerticalAlignment(RadVerticalAlignment.Center);
+            summaryWorksheet.Cells[new CellIndex(4, 4), new CellIndex(4, 10)].SetHorizontalAlignment(RadHorizontalAlignment.Left);
+            summaryWorksheet.Cells[5, 0].SetIsBold(true);
+            summaryWorksheet.Cells[5, 0].SetFontSize(this.PointToPixelConverter(10.0));
             summaryWorksheet.Cells[5, 0].SetValue(this.VesselHeaderDetail != null && this.VesselHeaderDetail.VesselDetail != null ? "IMO Number" : "");
-            ((SelectionBase)summaryWorksheet.Cells[5, 0]).SetVerticalAlignment(RadVerticalAlignment.Center);
-            ((SelectionBase)summaryWorksheet.Cells[5, 0]).SetHorizontalAlignment(RadHorizontalAlignment.Left);
-            ((SelectionBase)summaryWorksheet.Cells[5, 1]).SetFontSize(this.PointToPixelConverter(10.0));
+            summaryWorksheet.Cells[5, 0].SetVerticalAlignment(RadVerticalAlignment.Center);
+            summaryWorksheet.Cells[5, 0].SetHorizontalAlignment(RadHorizontalAlignment.Left);
+            summaryWorksheet.Cells[5, 1].SetFontSize(this.PointToPixelConverter(10.0));
             summaryWorksheet.Cells[5, 1].SetValue(this.VesselHeaderDetail != null && this.VesselHeaderDetail.VesselDetail != null ? this.VesselHeaderDetail.VesselDetail.Imo : "");
-            ((SelectionBase)summaryWorksheet.Cells[5, 1]).SetFormat(new CellValueFormat("0"));
-            ((SelectionBase)summaryWorksheet.Cells[5, 1]).SetVerticalAlignment(RadVerticalAlignment.Center);
-            ((SelectionBase)summaryWorksheet.Cells[5, 1]).SetHorizontalAlignment(RadHorizontalAlignment.Left);
-            ((SelectionBase)summaryWorksheet.Cells[5, 3]).SetIsBold(true);
-            ((SelectionBase)summaryWorksheet.Cells[5, 3]).SetFontSize(this.PointToPixelConverter(10.0));
+            summaryWorksheet.Cells[5, 1].SetFormat(new CellValueFormat("0"));
+            summaryWorksheet.Cells[5, 1].SetVerticalAlignment(RadVerticalAlignment.Center);
+            summaryWorksheet.Cells[5, 1].SetHorizontalAlignment(RadHorizontalAlignment.Left);
+            summaryWorksheet.Cells[5, 3].SetIsBold(true);
+            summaryWorksheet.Cells[5, 3].SetFontSize(this.PointToPixelConverter(10.0));
             summaryWorksheet.Cells[5, 3].SetValue(this.VesselHeaderDetail != null && this.VesselHeaderDetail.VesselDetail != null ? "Vessel Type" : "");
-            ((SelectionBase)summaryWorksheet.Cells[5, 3]).SetVerticalAlignment(RadVerticalAlignment.Center);
-            ((SelectionBase)summaryWorksheet.Cells[5, 3]).SetHorizontalAlignment(RadHorizontalAlignment.Left);
+            summaryWorksheet.Cells[5, 3].SetVerticalAlignment(RadVerticalAlignment.Center);
+            summaryWorksheet.Cells[5, 3].SetHorizontalAlignment(RadHorizontalAlignment.Left);
             summaryWorksheet.Cells[new CellIndex(5, 4), new CellIndex(5, 10)].Merge();
-            ((SelectionBase)summaryWorksheet.Cells[new CellIndex(5, 4), new CellIndex(5, 10)]).SetFontSize(this.PointToPixelConverter(10.0));
+            summaryWorksheet.Cells[new CellIndex(5, 4), new CellIndex(5, 10)].SetFontSize(this.PointToPixelConverter(10.0));
             summaryWorksheet.Cells[new CellIndex(5, 4), new CellIndex(5, 10)].SetValue(this.VesselHeaderDetail != null && this.VesselHeaderDetail.VesselDetail != null ? this.VesselHeaderDetail.VesselDetail.Type : "");
-            ((SelectionBase)summaryWorksheet.Cells[new CellIndex(5, 4), new CellIndex(5, 10)]).SetVerticalAlignment(RadVerticalAlignment.Center);
-            ((SelectionBase)summaryWorksheet.Cells[new CellIndex(5, 4), new CellIndex(5, 10)]).SetHorizontalAlignment(RadHorizontalAlignment.Left);
+            summaryWorksheet.Cells[new CellIndex(5, 4), new CellIndex(5, 10)].SetVerticalAlignment(RadVerticalAlignment.Center);
+            summaryWorksheet.Cells[new CellIndex(5, 4), new CellIndex(5, 10)].SetHorizontalAlignment(RadHorizontalAlignment.Left);
             summaryWorksheet.Cells[new CellIndex(6, 0), new CellIndex(6, 2)].Merge();
-            ((SelectionBase)summaryWorksheet.Cells[new CellIndex(6, 0), new CellIndex(6, 2)]).SetIsBold(true);
-            ((SelectionBase)summaryWorksheet.Cells[new CellIndex(6, 0), new CellIndex(6, 2)]).SetFontSize(this.PointToPixelConverter(10.0));
+            summaryWorksheet.Cells[new CellIndex(6, 0), new CellIndex(6, 2)].SetIsBold(true);
+            summaryWorksheet.Cells[new CellIndex(6, 0), new CellIndex(6, 2)].SetFontSize(this.PointToPixelConverter(10.0));
             summaryWorksheet.Cells[new CellIndex(6, 0), new CellIndex(6, 2)].SetValue(this.SharedData != null ? this.SharedData.JobName : "");
-            ((SelectionBase)summaryWorksheet.Cells[new CellIndex(6, 0), new CellIndex(6, 2)]).SetVerticalAlignment(RadVerticalAlignment.Center);
-            ((SelectionBase)summaryWorksheet.Cells[new CellIndex(6, 0), new CellIndex(6, 2)]).SetHorizontalAlignment(RadHorizontalAlignment.Left);
-            ((SelectionBase)summaryWorksheet.Cells[6, 3]).SetIsBold(true);
-            ((SelectionBase)summaryWorksheet.Cells[6, 3]).SetFontSize(this.PointToPixelConverter(10.0));
+            summaryWorksheet.Cells[new CellIndex(6, 0), new CellIndex(6, 2)].SetVerticalAlignment(RadVerticalAlignment.Center);
+            summaryWorksheet.Cells[new CellIndex(6, 0), new CellIndex(6, 2)].SetHorizontalAlignment(RadHorizontalAlignment.Left);
+            summaryWorksheet.Cells[6, 3].SetIsBold(true);
+            summaryWorksheet.Cells[6, 3].SetFontSize(this.PointToPixelConverter(10.0));
             summaryWorksheet.Cells[6, 3].SetValue(this.SharedData != null ? "Job Type" : "");
-            ((SelectionBase)summaryWorksheet.Cells[6, 3]).SetVerticalAlignment(RadVerticalAlignment.Center);
-            ((SelectionBase)summaryWorksheet.Cells[6, 3]).SetHorizontalAlignment(RadHorizontalAlignment.Left);
-            ((SelectionBase)summaryWorksheet.Cells[new CellIndex(6, 4)]).SetFontSize(this.PointToPixelConverter(10.0));
+            summaryWorksheet.Cells[6, 3].SetVerticalAlignment(RadVerticalAlignment.Center);
+            summaryWorksheet.Cells[6, 3].SetHorizontalAlignment(RadHorizontalAlignment.Left);
+            summaryWorksheet.Cells[new CellIndex(6, 4)].SetFontSize(this.PointToPixelConverter(10.0));
             summaryWorksheet.Cells[new CellIndex(6, 4)].SetValue(this.SharedData != null ? this.SharedData.JobType : "");
-            ((SelectionBase)summaryWorksheet.Cells[new CellIndex(6, 4)]).SetVerticalAlignment(RadVerticalAlignment.Center);
-            ((SelectionBase)summaryWorksheet.Cells[new CellIndex(6, 4)]).SetHorizontalAlignment(RadHorizontalAlignment.Left);
-            ((SelectionBase)summaryWorksheet.Cells[6, 5]).SetIsBold(true);
-            ((SelectionBase)summaryWorksheet.Cells[6, 5]).SetFontSize(this.PointToPixelConverter(10.0));
+            summaryWorksheet.Cells[new CellIndex(6, 4)].SetVerticalAlignment(RadVerticalAlignment.Center);
+            summaryWorksheet.Cells[new CellIndex(6, 4)].SetHorizontalAlignment(RadHorizontalAlignment.Left);
+            summaryWorksheet.Cells[6, 5].SetIsBold(true);
+            summaryWorksheet.Cells[6, 5].SetFontSize(this.PointToPixelConverter(10.0));
             summaryWorksheet.Cells[6, 5].SetValue(this.SharedData != null ? "Interval" : "");
-            ((SelectionBase)summaryWorksheet.Cells[6, 5]).SetVerticalAlignment(RadVerticalAlignment.Center);
-            ((SelectionBase)summaryWorksheet.Cells[6, 5]).SetHorizontalAlignment(RadHorizontalAlignment.Left);
+            summaryWorksheet.Cells[6, 5].SetVerticalAlignment(RadVerticalAlignment.Center);
+            summaryWorksheet.Cells[6, 5].SetHorizontalAlignment(RadHorizontalAlignment.Left);
             summaryWorksheet.Cells[new CellIndex(6, 6)].Merge();
-            ((SelectionBase)summaryWorksheet.Cells[new CellIndex(6, 6)]).SetFontSize(this.PointToPixelConverter(10.0));
+            summaryWorksheet.Cells[new CellIndex(6, 6)].SetFontSize(this.PointToPixelConverter(10.0));
             // Shows the interval as count and unit, for example "1 Months".
             summaryWorksheet.Cells[new CellIndex(6, 6)].SetValue(this.SharedData != null ? this.SharedData.DueInterval.ToString() + " " + this.SharedData.DueDateIntervalType : "");
-            ((SelectionBase)summaryWorksheet.Cells[new CellIndex(6, 6)]).SetVerticalAlignment(RadVerticalAlignment.Center);
-            ((SelectionBase)summaryWorksheet.Cells[new CellIndex(6, 6)]).SetHorizontalAlignment(RadHorizontalAlignment.Left);
+            summaryWorksheet.Cells[new CellIndex(6, 6)].SetVerticalAlignment(RadVerticalAlignment.Center);
+            summaryWorksheet.Cells[new CellIndex(6, 6)].SetHorizontalAlignment(RadHorizontalAlignment.Left);
         }
 
         /// <summary>
@@ -605,7 +605,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
             if (this.cultureToRestore == null)
                 return;
             Thread.CurrentThread.CurrentCulture = this.cultureToRestore;
-            this.cultureToRestore = (CultureInfo)null;
+            this.cultureToRestore = null;
         }
 
         private void AddHeaderRow(Workbook workbook, Worksheet worksheet, int numberOfGroupDescriptors, IList<GridViewBoundColumnBase> columns)
@@ -620,18 +620,18 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
             {
                 // A header can be a TextBlock, a Grid that contains a TextBlock, or any other
                 // object whose ToString is used. All headers are upper-cased.
-                if (((GridViewColumn)columns[index1]).Header is TextBlock)
+                if (columns[index1].Header is TextBlock)
                 {
-                    worksheet.Cells[10, index + index1].SetValue((((GridViewColumn)columns[index1]).Header as TextBlock).Text.ToUpper());
+                    worksheet.Cells[10, index + index1].SetValue((columns[index1].Header as TextBlock).Text.ToUpper());
                 }
-                else if (((GridViewColumn)columns[index1]).Header is Grid)
+                else if (columns[index1].Header is Grid)
                 {
-                    Grid header = ((GridViewColumn)columns[index1]).Header as Grid;
-                    worksheet.Cells[10, index + index1].SetValue(((DependencyObject)header).FindChildByType<TextBlock>().Text.ToUpper());
+                    Grid header = columns[index1].Header as Grid;
+                    worksheet.Cells[10, index + index1].SetValue(header.FindChildByType<TextBlock>().Text.ToUpper());
                 }
                 else
-                    worksheet.Cells[10, index + index1].SetValue(((GridViewColumn)columns[index1]).Header.ToString().ToUpper());
-                ((SelectionBase)worksheet.Cells[10, index + index1]).SetStyleName("GridHeaderRowStyle");
+                    worksheet.Cells[10, index + index1].SetValue(columns[index1].Header.ToString().ToUpper());
+                worksheet.Cells[10, index + index1].SetStyleName("GridHeaderRowStyle");
             }
         }
 
@@ -661,10 +661,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
                     else if (double.TryParse(Convert.ToString(valueForItem), out result))
                         worksheet.Cells[rowIndex, columnIndex].SetValue(result);
                     else if (valueForItem is ParameterGenericColumn)
-                        worksheet.Cells[rowIndex, columnIndex].SetValue(((GenericColumn)(ParameterGenericColumn)valueForItem).DataMemberBinding);
+                        worksheet.Cells[rowIndex, columnIndex].SetValue(((ParameterGenericColumn)valueForItem).DataMemberBinding);
                     else
                         worksheet.Cells[rowIndex, columnIndex].SetValue(Convert.ToString(valueForItem) ?? string.Empty);
-                    ((SelectionBase)worksheet.Cells[rowIndex, columnIndex]).SetStyleName("GridDataRowStyle");
+                    worksheet.Cells[rowIndex, columnIndex].SetStyleName("GridDataRowStyle");
                 }
             }
         }
@@ -680,10 +680,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
 
         private void SetCulture()
         {
-            if (!((GridViewDataControl)dataGrid).IsLocalizationLanguageRespected)
+            if (!dataGrid.IsLocalizationLanguageRespected)
                 return;
             // The grid Language gives the specific culture to export with.
-            CultureInfo cultureInfo = ((FrameworkElement)dataGrid).Language.GetSpecificCulture();
+            CultureInfo cultureInfo = dataGrid.Language.GetSpecificCulture();
             // When the culture already matches, cultureToRestore stays null and RestoreCulture
             // does nothing.
             if (string.Equals(Thread.CurrentThread.CurrentCulture.Name, cultureInfo.Name, StringComparison.OrdinalIgnoreCase))
@@ -701,7 +701,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
             if (this._vesselHeaderDetail != null)
             {
                 this._vesselHeaderDetail.Cleanup();
-                this._vesselHeaderDetail = (VesselHeaderDetailViewModel)null;
+                this._vesselHeaderDetail = null;
             }
             base.Cleanup();
         }

@@ -395,7 +395,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
         async Task GetVesselSpecificAttributes(CancellationToken token)
         {
             AddIsBusy();
-            List<VesselAttributeSpecificValue> attributes = null as List<VesselAttributeSpecificValue>;
+            List<VesselAttributeSpecificValue> attributes = null;
             var vlkIds = new List<string> {
                 EnumsHelper.GetKeyValue(VesselSpecificAttributeType.ApplicableToUpdateRoundWorkOrder)
             };
@@ -530,7 +530,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
 
                             // Progress counts batches, not jobs. With 3 batches it steps through
                             // 33, 66 and 100, and empty batches still advance it.
-                            ProgressBarValue = (int)(((double)counter / (double)batches) * 100);
+                            ProgressBarValue = (int)((counter / (double)batches) * 100);
 
                             // The response is reset so that a skipped, empty batch does not mark
                             // jobs reported by reusing the previous batch's result.

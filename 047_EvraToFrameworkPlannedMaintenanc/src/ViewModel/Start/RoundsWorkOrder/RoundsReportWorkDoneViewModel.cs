@@ -802,7 +802,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
                     }
                     else if (cellValue is ParameterGenericColumn)
                     {
-                        worksheet.Cells[rowIdx, columnIdx].SetValue(((GenericColumn)((ParameterGenericColumn)cellValue)).DataMemberBinding);
+                        worksheet.Cells[rowIdx, columnIdx].SetValue(((ParameterGenericColumn)cellValue).DataMemberBinding);
                     }
                     else
                     {
@@ -1072,7 +1072,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder
                             }
 
                             //Get's percentage progress
-                            ProgressBarValue = (int)((((double)counter) / ((double)batches)) * 100.0);
+                            ProgressBarValue = (int)((counter / ((double)batches)) * 100.0);
 
                             // The response is reset so a success from an earlier batch is not
                             // applied to a later batch that made no call.

@@ -273,7 +273,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.SpareForecast
                         ComponentName = selectedSpare.ComponentName,
                         IsCritical = selectedSpare.IsCritical,
                         ParentPtrId = selectedSpare.PtrParentId,
-                        PendingSparesCount = (int)Convert.ToInt16(selectedSpare.PendingOrdersQuantity),
+                        PendingSparesCount = Convert.ToInt16(selectedSpare.PendingOrdersQuantity),
                         PtrId = selectedSpare.PtrId,
                         RemainingOnBoard = selectedSpare.ROB,
                         VesId = _selectedVessel.Identifier,

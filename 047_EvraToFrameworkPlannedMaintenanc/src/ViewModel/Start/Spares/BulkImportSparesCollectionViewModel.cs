@@ -503,7 +503,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
                         // The progress value is whole percent per finished batch. Example: batch 2
                         // of 3 gives (int)(0.666 * 100) = 66, and the final batch gives exactly
                         // 100.
-                        ProgressBarValue = (int)(((double)counter / (double)_numberOfBatches) * 100);
+                        ProgressBarValue = (int)((counter / (double)_numberOfBatches) * 100);
                         counter++;
                     }
                 }
@@ -665,7 +665,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
             {
                 if (MappedComponents.Any())
                     MappedComponents.ForEach(x => x.Cleanup());
-                ((System.Collections.ObjectModel.Collection<VesselInventoryEquipViewModel>)MappedComponents).Clear();
+                MappedComponents.Clear();
                 MappedComponents = null;
             }
             if (_addMultipleLocationsCommand != null)

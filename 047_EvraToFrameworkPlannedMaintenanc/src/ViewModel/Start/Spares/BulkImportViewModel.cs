@@ -555,7 +555,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
                 VMService.ModuleNavigationService.PlannedMaintenance.NavigateBulkImportSummaryView(NavigationContext, new PMSNavigationParameter()
                 {
                     SaveAction = () => _ = SaveBulkSparesAfterConfirmation(),
-                    SharedObject = (object)SparesList
+                    SharedObject = SparesList
                 });
             }
         }

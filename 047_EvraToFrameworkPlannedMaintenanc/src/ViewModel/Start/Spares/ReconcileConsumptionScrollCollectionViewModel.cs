@@ -183,7 +183,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
             // selects the Refresh member of SpecialisedObservableCollection.
             if(this.CanSearch())
             { 
-                ((SpecialisedObservableCollection<SpareReconcileConsumptionHistoryViewModel>)this).Refresh();
+                this.Refresh();
             }
         }
 

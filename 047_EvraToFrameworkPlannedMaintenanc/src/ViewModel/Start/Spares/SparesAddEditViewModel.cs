@@ -1093,7 +1093,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
             VesselPosition nextPosition = null;
             if (VesselNextPosition != null)
             {
-                (VesselNextPosition as VesselPostionViewModel).Cleanup();
+                VesselNextPosition.Cleanup();
                 VesselNextPosition = null;
             }
             try
@@ -2326,7 +2326,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
             }
             if (VesselNextPosition != null)
             {
-                (VesselNextPosition as VesselPostionViewModel).Cleanup();
+                VesselNextPosition.Cleanup();
                 VesselNextPosition = null;
             }
             if (Items != null)

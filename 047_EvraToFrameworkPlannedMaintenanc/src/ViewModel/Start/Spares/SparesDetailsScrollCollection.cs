@@ -795,7 +795,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
                 SparePartRequest.PlateSheetNumber = null;
                 SparePartRequest.DrawingPosition = null;
                 // Zero is the first criticality value, used here as the reset state.
-                SelectedCriticality = (SpareCriticality)0;
+                SelectedCriticality = 0;
 
                 if (RobStatus != null && RobStatus.Any())
                 {
@@ -853,7 +853,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
                 SparePartRequest.MakerReferenceNumber = null;
                 SparePartRequest.PlateSheetNumber = null;
                 SparePartRequest.DrawingPosition = null;
-                SelectedCriticality = (SpareCriticality)0;
+                SelectedCriticality = 0;
                 SparePartRequest.RobBelowAllocatedQuantity = null;
 
                 if (IsAdvancedFilterApplied)
@@ -935,7 +935,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
         {
             _vesselId = vesselId;
             _vesselInventoryId = vesselInventoryId;
-            SelectedCriticality = (criticality == 1 ? (SpareCriticality)1 : (SpareCriticality)0);
+            SelectedCriticality = (criticality == 1 ? (SpareCriticality)1 : 0);
             if (selectedStatus == null)
             {
                 RobBelowTechnicalMin = false;

@@ -717,7 +717,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
                 GetSpareOperationTypes(cancelToken)
                });
             // A missing setting or a value of 0 falls back to 51200 as the largest image size.
-            _imageMaxSize = VMService.ModuleService != null && VMService.ModuleService.GlobalSettings != null && VMService.ModuleService.GlobalSettings.VesselImageMaxSize !=0 ? (long)VMService.ModuleService.GlobalSettings.VesselImageMaxSize : 51200;
+            _imageMaxSize = VMService.ModuleService != null && VMService.ModuleService.GlobalSettings != null && VMService.ModuleService.GlobalSettings.VesselImageMaxSize !=0 ? VMService.ModuleService.GlobalSettings.VesselImageMaxSize : 51200;
 			GetImageCollection();
 		}
 
@@ -1468,7 +1468,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
 			List<CloudEntityExtensionDetail> cloudEntityExtension = null;
 			if (ImageCollection != null && ImageCollection.Parameters != null)
 			{
-				fileMaxSizeInKb = (double?)ImageCollection.Parameters.MaxAttachmentSizeInKb;
+				fileMaxSizeInKb = ImageCollection.Parameters.MaxAttachmentSizeInKb;
 				cloudEntityExtension = ImageCollection.Parameters.CloudEntityExtensionDetails;
 			}
 			var message = "";

@@ -80,7 +80,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
         {
             if (_sharedObject != null)
             {
-                ((EvraTo.Framework.Common.ViewModel.BaseViewModel)_sharedObject).Cleanup();
+                _sharedObject.Cleanup();
                 _sharedObject = null;
             }
             if (Items != null)

@@ -57,7 +57,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.UnplannedWorkOrder
                     Parameter.Attachments.Parameters.Category = DocumentCategory.WorkOrder;
                     Parameter.Attachments.Parameters.EtxId = "GLAS00000227";
                 }
-                ((SpecialisedObservableCollection<DocumentDetailViewModel>)Parameter.Attachments).Refresh();
+                Parameter.Attachments.Refresh();
             }
         }
 

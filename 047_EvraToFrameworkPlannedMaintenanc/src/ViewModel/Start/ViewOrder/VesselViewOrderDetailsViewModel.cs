@@ -1312,9 +1312,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewOrder
                 EllipseSize = 18
             };
 
-            ((MenuItem)OtherActions).Items.Add(printMenuItem);
+            OtherActions.Items.Add(printMenuItem);
 
-            ((MenuItem)OtherActions).Items.Add(new MenuItem
+            OtherActions.Items.Add(new MenuItem
             {
                 Command = EditOrderDetailCommand,
                 Label = "Edit",

@@ -79,7 +79,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
 
                 // The message asks listeners registered under this token to reload their pending
                 // reviews after the close.
-                Messenger.Default.Send<bool>(true, (object)"RefreshPendingReviews");
+                Messenger.Default.Send<bool>(true, "RefreshPendingReviews");
 
                 // The refresh is started and not awaited, so this method returns before the list
                 // reloads.

@@ -46,7 +46,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
             {
                 statusFilter = WorkBasketFilterView
                                .Department
-                               .Where(x => x is MenuItemMultiSelection && ((MenuItem)((MenuItemMultiSelection)x)).Label == Constant.StatusFilterName)
+                               .Where(x => x is MenuItemMultiSelection && ((MenuItemMultiSelection)x).Label == Constant.StatusFilterName)
                                .FirstOrDefault() as MenuItemMultiSelection;
                 if (statusFilter != null)
                 {
@@ -63,7 +63,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
 
                 var rescheduleFilter = WorkBasketFilterView
                                        .Department
-                                       .Where(x => x is MenuItemMultiSelection && ((MenuItem)((MenuItemMultiSelection)x)).Label == Constant.RescheduleFilterName)
+                                       .Where(x => x is MenuItemMultiSelection && ((MenuItemMultiSelection)x).Label == Constant.RescheduleFilterName)
                                        .FirstOrDefault() as MenuItemMultiSelection;
                 if (rescheduleFilter != null)
                 {
@@ -77,7 +77,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
 
                 var typeFilter = WorkBasketFilterView
                                  .Department
-                                 .Where(x => x is MenuItemMultiSelection && ((MenuItem)((MenuItemMultiSelection)x)).Label == Constant.TypeFilterName)
+                                 .Where(x => x is MenuItemMultiSelection && ((MenuItemMultiSelection)x).Label == Constant.TypeFilterName)
                                  .FirstOrDefault() as MenuItemMultiSelection;
                 // Unlike status and reschedule, the type filter may exist with no items, so an
                 // empty menu leaves the type list null.
@@ -111,7 +111,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
                 {
                     var typeFilter = WorkBasketFilterView
                                     .Department
-                                    .Where(x => x is MenuItemMultiSelection && ((MenuItem)((MenuItemMultiSelection)x)).Label == Constant.TypeFilterName)
+                                    .Where(x => x is MenuItemMultiSelection && ((MenuItemMultiSelection)x).Label == Constant.TypeFilterName)
                                     .FirstOrDefault() as MenuItemMultiSelection;
                     if (typeFilter != null && typeFilter.Items != null && typeFilter.Items.Any())
                     {
@@ -130,7 +130,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
             // Get Critical and NonCritical
             var priorityFilter = WorkBasketFilterView
                                  .Department
-                                 .Where(x => x is MenuItemMultiSelection && ((MenuItem)((MenuItemMultiSelection)x)).Label == Constant.PriorityFilterName)
+                                 .Where(x => x is MenuItemMultiSelection && ((MenuItemMultiSelection)x).Label == Constant.PriorityFilterName)
                                  .FirstOrDefault() as MenuItemMultiSelection;
             // Critical and non-critical flags follow the checkbox state directly and are kept
             // apart from the lists above; when the priority filter is missing, both flags keep

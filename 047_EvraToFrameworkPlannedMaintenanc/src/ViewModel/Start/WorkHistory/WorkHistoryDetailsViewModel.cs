@@ -45,7 +45,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkHistory
             PMSNavigationParameter navigationParam = parameter as PMSNavigationParameter;
             if (navigationParam == null && parameter is string)
             {
-                navigationParam = await ViewModelLocator.ParameterTransform.Transform(parameter) as PMSNavigationParameter;
+                navigationParam = await ViewModelLocator.ParameterTransform.Transform(parameter);
             }
             // Rejecting reported work done opens the work order's last report, which has no history id yet.
             if (navigationParam == null || (string.IsNullOrWhiteSpace(navigationParam.WorkOrderHistoryId) && !navigationParam.IsRejectRWDView))

@@ -501,7 +501,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkHistory
             Dictionary<string, object> param = null;
             if (parameter is string)
             {
-                var navigationParam = await ViewModelLocator.ParameterTransform.Transform(parameter) as PMSNavigationParameter;
+                var navigationParam = await ViewModelLocator.ParameterTransform.Transform(parameter);
                 if (navigationParam != null && !string.IsNullOrWhiteSpace(navigationParam.VesselId))
                     userMenuItem = new UserMenuItem() { Identifier = navigationParam.VesselId, UserMenuItemType = UserMenuItemType.Vessel };
             } 

@@ -318,12 +318,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning
                     // Dates are sent as plain calendar values with Unspecified kind, so no local
                     // or UTC offset is attached. Only the date part of the start is kept, and the
                     // time of day is dropped.
-                    _request.StartDate = _request.StartDate.HasValue ? DateTime.SpecifyKind(_request.StartDate.Value.Date, DateTimeKind.Unspecified) : (DateTime?)null;
+                    _request.StartDate = _request.StartDate.HasValue ? DateTime.SpecifyKind(_request.StartDate.Value.Date, DateTimeKind.Unspecified) : null;
                     // The end date is kept only when a start date is also set. It is pushed to
                     // 23:59:59 so the whole last day is included. For example, an end date of the
                     // 10th becomes the 10th at 23:59:59.
                     _request.EndDate = _request.StartDate.HasValue && _request.EndDate.HasValue ? DateTime.SpecifyKind(_request.EndDate.Value.Date.
-                        AddHours(23).AddMinutes(59).AddSeconds(59), DateTimeKind.Unspecified) : (DateTime?)null;
+                        AddHours(23).AddMinutes(59).AddSeconds(59), DateTimeKind.Unspecified) : null;
                     _request.JobNumber = JobNumber;
                 }
                 int? totalPages = null;

@@ -822,7 +822,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning
             // Handler for the "All" or group entry. Checking it unchecks the other group entries
             // and then checks exactly the items whose Entity is in this entry's list. Unchecking
             // it clears every item.
-            var result = new MenuItemCheckbox<List<WorkBasketPriority>>(name, (MenuItem) null, (menuItem, isChecked) =>
+            var result = new MenuItemCheckbox<List<WorkBasketPriority>>(name, null, (menuItem, isChecked) =>
             {
                 var currentMenuItemCheckboxList = _priorityList.Items.OfType<MenuItemCheckbox<WorkBasketPriority>>().ToList();
                 var menuItemCheckboxRemoveCurrentItem = _priorityList.MultiSelectItems.Where(x => !Equals(x, menuItem)).ToList();

@@ -48,61 +48,61 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob.CBM
     public bool IsJobCodeVisible
     {
       get => this._isJobCodeVisible;
-      set => this.Set<bool>((System.Linq.Expressions.Expression<Func<bool>>) (() => this.IsJobCodeVisible), ref this._isJobCodeVisible, value);
+      set => this.Set<bool>(() => this.IsJobCodeVisible, ref this._isJobCodeVisible, value);
     }
 
     public ScheduleTaskViewModel SelectedScheduleTask
     {
       get => this._selectedScheduleTask;
-      set => this.Set<ScheduleTaskViewModel>((System.Linq.Expressions.Expression<Func<ScheduleTaskViewModel>>) (() => this.SelectedScheduleTask), ref this._selectedScheduleTask, value);
+      set => this.Set<ScheduleTaskViewModel>(() => this.SelectedScheduleTask, ref this._selectedScheduleTask, value);
     }
 
     public SpecialisedObservableCollection<MaintenanceAttributeLookupViewModel> OilSourceList
     {
       get => this._oilSourceList;
-      set => this.Set<SpecialisedObservableCollection<MaintenanceAttributeLookupViewModel>>((System.Linq.Expressions.Expression<Func<SpecialisedObservableCollection<MaintenanceAttributeLookupViewModel>>>) (() => this.OilSourceList), ref this._oilSourceList, value);
+      set => this.Set<SpecialisedObservableCollection<MaintenanceAttributeLookupViewModel>>(() => this.OilSourceList, ref this._oilSourceList, value);
     }
 
     public OilGradeTypeLookupControlViewModel OilGradeTypeLookup
     {
       get => this._oilGradeTypeLookup;
-      set => this.Set<OilGradeTypeLookupControlViewModel>((System.Linq.Expressions.Expression<Func<OilGradeTypeLookupControlViewModel>>) (() => this.OilGradeTypeLookup), ref this._oilGradeTypeLookup, value);
+      set => this.Set<OilGradeTypeLookupControlViewModel>(() => this.OilGradeTypeLookup, ref this._oilGradeTypeLookup, value);
     }
 
     public SpecialisedObservableCollection<Lookup> AnalyseByCompanyList
     {
       get => this._analyseByCompanyList;
-      set => this.Set<SpecialisedObservableCollection<Lookup>>((System.Linq.Expressions.Expression<Func<SpecialisedObservableCollection<Lookup>>>) (() => this.AnalyseByCompanyList), ref this._analyseByCompanyList, value);
+      set => this.Set<SpecialisedObservableCollection<Lookup>>(() => this.AnalyseByCompanyList, ref this._analyseByCompanyList, value);
     }
 
     public List<Lookup> DepartmentList
     {
       get => this._departmentList;
-      set => this.Set<List<Lookup>>((System.Linq.Expressions.Expression<Func<List<Lookup>>>) (() => this.DepartmentList), ref this._departmentList, value);
+      set => this.Set<List<Lookup>>(() => this.DepartmentList, ref this._departmentList, value);
     }
 
     public SpecialisedObservableCollection<CBMTaskConditionViewModel> CBMStandardList
     {
       get => this._cBMStandardList;
-      set => this.Set<SpecialisedObservableCollection<CBMTaskConditionViewModel>>((System.Linq.Expressions.Expression<Func<SpecialisedObservableCollection<CBMTaskConditionViewModel>>>) (() => this.CBMStandardList), ref this._cBMStandardList, value);
+      set => this.Set<SpecialisedObservableCollection<CBMTaskConditionViewModel>>(() => this.CBMStandardList, ref this._cBMStandardList, value);
     }
 
     public List<Lookup> CalendarBasedList
     {
       get => this._calendarBasedList;
-      set => this.Set<List<Lookup>>((System.Linq.Expressions.Expression<Func<List<Lookup>>>) (() => this.CalendarBasedList), ref this._calendarBasedList, value);
+      set => this.Set<List<Lookup>>(() => this.CalendarBasedList, ref this._calendarBasedList, value);
     }
 
     public List<Lookup> CounterBasedList
     {
       get => this._counterBasedList;
-      set => this.Set<List<Lookup>>((System.Linq.Expressions.Expression<Func<List<Lookup>>>) (() => this.CounterBasedList), ref this._counterBasedList, value);
+      set => this.Set<List<Lookup>>(() => this.CounterBasedList, ref this._counterBasedList, value);
     }
 
     public SpecialisedObservableCollection<MaintenanceAttributeLookup> JobIntervalTypeList
     {
       get => this._jobIntervalTypeList;
-      set => this.Set<SpecialisedObservableCollection<MaintenanceAttributeLookup>>((System.Linq.Expressions.Expression<Func<SpecialisedObservableCollection<MaintenanceAttributeLookup>>>) (() => this.JobIntervalTypeList), ref this._jobIntervalTypeList, value);
+      set => this.Set<SpecialisedObservableCollection<MaintenanceAttributeLookup>>(() => this.JobIntervalTypeList, ref this._jobIntervalTypeList, value);
     }
 
     public RelayCommand GetParamtersCommand
@@ -159,10 +159,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob.CBM
       this.SelectedScheduleTask.SetIntervalTypeDropDowns(this.CalendarBasedList, this.CounterBasedList, this.JobIntervalTypeList);
       // Looks up the interval type in JobIntervalTypeList. This class never assigns that list, so
       // it has to be set before this method is called.
-      this.SelectedScheduleTask.SelectedJobInterval = System.Linq.Enumerable.FirstOrDefault<MaintenanceAttributeLookup>((IEnumerable<MaintenanceAttributeLookup>) this.JobIntervalTypeList, (Func<MaintenanceAttributeLookup, bool>) (x => x.AttributeId == this.SelectedScheduleTask.JobIntervalTypeId));
+      this.SelectedScheduleTask.SelectedJobInterval = System.Linq.Enumerable.FirstOrDefault<MaintenanceAttributeLookup>(JobIntervalTypeList, x => x.AttributeId == this.SelectedScheduleTask.JobIntervalTypeId);
       // Existing interval values are only applied when the entity already holds at least one of
       // them. A new task, or one with no values, keeps the defaults set above.
-      if (this.SelectedScheduleTask.Entity == null || this.SelectedScheduleTask.Entity.TaskIntervalValues == null || !System.Linq.Enumerable.Any<TaskIntervalValue>((IEnumerable<TaskIntervalValue>) this.SelectedScheduleTask.Entity.TaskIntervalValues))
+      if (this.SelectedScheduleTask.Entity == null || this.SelectedScheduleTask.Entity.TaskIntervalValues == null || !System.Linq.Enumerable.Any<TaskIntervalValue>(SelectedScheduleTask.Entity.TaskIntervalValues))
         return;
       this.SelectedScheduleTask.SetScheduleTaskIntervalValues();
     }
@@ -189,7 +189,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob.CBM
       {
         OillGradeTypeSpecification.LubeOil
       };
-      this.OilGradeTypeLookup = new OilGradeTypeLookupControlViewModel(this.NavigationContext, oilGradeTypes, (Action<BaseScrollItem<Lookup>>) null);
+      this.OilGradeTypeLookup = new OilGradeTypeLookupControlViewModel(this.NavigationContext, oilGradeTypes, null);
       // These collections are created only if they do not exist, so the view always has a non-null
       // list to bind to while the loads are in progress.
       if (this.AnalyseByCompanyList == null)
@@ -219,8 +219,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob.CBM
       List<CBMTaskCondition> conditionList = await this.GetConditionList();
       // A null or empty result leaves the collection as it was, and nothing is cleared. Calling
       // this again appends further entries.
-      if (conditionList != null && System.Linq.Enumerable.Any<CBMTaskCondition>((IEnumerable<CBMTaskCondition>) conditionList))
-        this.CBMStandardList.AddRange(System.Linq.Enumerable.Select<CBMTaskCondition, CBMTaskConditionViewModel>((IEnumerable<CBMTaskCondition>) conditionList, (Func<CBMTaskCondition, CBMTaskConditionViewModel>) (x => new CBMTaskConditionViewModel(x, this.NavigationContext))));
+      if (conditionList != null && System.Linq.Enumerable.Any<CBMTaskCondition>(conditionList))
+        this.CBMStandardList.AddRange(System.Linq.Enumerable.Select<CBMTaskCondition, CBMTaskConditionViewModel>(conditionList, x => new CBMTaskConditionViewModel(x, this.NavigationContext)));
       // The task gets the same collection instance rather than a copy. Items added to it later
       // show up on the task as well.
       this.SelectedScheduleTask.CBMStandardList = this.CBMStandardList;
@@ -228,7 +228,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob.CBM
 
     private async Task<List<CBMTaskCondition>> GetConditionList()
     {
-      List<CBMTaskCondition> conditionList = (List<CBMTaskCondition>) null;
+      List<CBMTaskCondition> conditionList = null;
       this.AddIsBusy();
       try
       {
@@ -251,16 +251,16 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob.CBM
 
     private void FillOilSourceList(List<MaintenanceAttributeLookup> oilSourceList)
     {
-      ((System.Collections.ObjectModel.Collection<MaintenanceAttributeLookupViewModel>) this.OilSourceList).Clear();
-      if (oilSourceList == null || !System.Linq.Enumerable.Any<MaintenanceAttributeLookup>((IEnumerable<MaintenanceAttributeLookup>) oilSourceList))
+      OilSourceList.Clear();
+      if (oilSourceList == null || !System.Linq.Enumerable.Any<MaintenanceAttributeLookup>(oilSourceList))
         return;
-      this.OilSourceList.AddRange((IEnumerable<MaintenanceAttributeLookupViewModel>) System.Linq.Enumerable.ToList<MaintenanceAttributeLookupViewModel>(System.Linq.Enumerable.Select<MaintenanceAttributeLookup, MaintenanceAttributeLookupViewModel>((IEnumerable<MaintenanceAttributeLookup>) oilSourceList, (Func<MaintenanceAttributeLookup, MaintenanceAttributeLookupViewModel>) (x => new MaintenanceAttributeLookupViewModel(x, this.NavigationContext)))));
+      this.OilSourceList.AddRange(System.Linq.Enumerable.ToList<MaintenanceAttributeLookupViewModel>(System.Linq.Enumerable.Select<MaintenanceAttributeLookup, MaintenanceAttributeLookupViewModel>(oilSourceList, x => new MaintenanceAttributeLookupViewModel(x, this.NavigationContext))));
     }
 
     private async Task<List<MaintenanceAttributeLookup>> GetOilSourceListEntity(
       CancellationToken token)
     {
-      List<MaintenanceAttributeLookup> oilSourceList = (List<MaintenanceAttributeLookup>) null;
+      List<MaintenanceAttributeLookup> oilSourceList = null;
       this.AddIsBusy();
       try
       {
@@ -300,7 +300,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob.CBM
             // non-null list.
             if(companyList != null)
             {
-                this.AnalyseByCompanyList = new SpecialisedObservableCollection<Lookup>(this.NavigationContext, (IEnumerable<Lookup>)companyList);
+                this.AnalyseByCompanyList = new SpecialisedObservableCollection<Lookup>(this.NavigationContext, companyList);
             }
             else
             {
@@ -312,7 +312,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob.CBM
     private async Task<List<Lookup>> GetEntityOfAnaliseByCompanyList(
       CancellationToken token)
     {
-      List<Lookup> companyList = (List<Lookup>) null;
+      List<Lookup> companyList = null;
       this.AddIsBusy();
       try
       {
@@ -365,28 +365,28 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob.CBM
     {
       if (this._selectedScheduleTask != null)
       {
-        ((BaseViewModel) this._selectedScheduleTask).Cleanup();
-        this._selectedScheduleTask = (ScheduleTaskViewModel) null;
+        _selectedScheduleTask.Cleanup();
+        this._selectedScheduleTask = null;
       }
       if (this._oilSourceList != null)
       {
         this._oilSourceList.Cleanup();
-        this._oilSourceList = (SpecialisedObservableCollection<MaintenanceAttributeLookupViewModel>) null;
+        this._oilSourceList = null;
       }
       if (this._oilGradeTypeLookup != null)
       {
-        ((SpecialisedObservableCollection<BaseScrollItem<Lookup>>) this._oilGradeTypeLookup).Cleanup();
-        this._oilGradeTypeLookup = (OilGradeTypeLookupControlViewModel) null;
+        _oilGradeTypeLookup.Cleanup();
+        this._oilGradeTypeLookup = null;
       }
       if (this._analyseByCompanyList != null)
       {
         this._analyseByCompanyList.Cleanup();
-        this._analyseByCompanyList = (SpecialisedObservableCollection<Lookup>) null;
+        this._analyseByCompanyList = null;
       }
       if (this._cBMStandardList != null)
       {
         this._cBMStandardList.Cleanup();
-        this._cBMStandardList = (SpecialisedObservableCollection<CBMTaskConditionViewModel>) null;
+        this._cBMStandardList = null;
       }
       base.Cleanup();
     }

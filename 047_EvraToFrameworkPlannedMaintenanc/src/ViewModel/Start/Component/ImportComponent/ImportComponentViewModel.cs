@@ -567,7 +567,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Component.ImportCo
             UpdateResponse<List<ImportComponentDetail>> response = null;
             // Only dirty rows are imported. The cast to BaseWrapper gets the underlying entity
             // that is sent to the service.
-            var components = Components.Where(y => y.IsDirty).Select(x => ((EvraTo.Framework.Common.ViewModel.BaseWrapper<ImportComponentDetail>)x).Entity).ToList();
+            var components = Components.Where(y => y.IsDirty).Select(x => x.Entity).ToList();
             try
             {
                 response = await VMService.DataService.VesselPMSService.ImportComponentDetails(components, cancelToken);

@@ -102,7 +102,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PendingRequests.Co
         {
             if (this._items != null)
             {
-                ((SpecialisedObservableCollection<TabItemViewModel>)this._items).Cleanup();
+                _items.Cleanup();
                 // Clearing the field lets a later Refresh build fresh tabs.
                 this._items = null;
             }

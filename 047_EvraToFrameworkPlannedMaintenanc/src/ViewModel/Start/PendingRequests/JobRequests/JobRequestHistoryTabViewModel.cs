@@ -820,7 +820,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PendingRequests.Jo
 
             if (_selectedRequest != null)
             {
-                (_selectedRequest as BaseViewModel).Cleanup();
+                _selectedRequest.Cleanup();
                 _selectedRequest = null;
             }
 

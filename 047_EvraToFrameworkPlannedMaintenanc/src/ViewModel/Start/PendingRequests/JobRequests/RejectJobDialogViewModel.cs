@@ -98,7 +98,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PendingRequests.Jo
             {
                 // The parent id is sent as the message token, so only a recipient registered with
                 // that same id receives the rejection comment.
-                Messenger.Default.Send(Comment, (object)_parentId);
+                Messenger.Default.Send(Comment, _parentId);
                 CloseAfterSave();
             }
         }

@@ -400,8 +400,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RescheduleWorkOrde
 			return new SupportingJobHistoryRequest
 			{
 				VesselId = _vesselId,
-				FromDate = FromDate != null ? (DateTime?)FromDate : null,
-				ToDate = ToDate != null ? (DateTime?)ToDate : null,
+				FromDate = FromDate != null ? FromDate : null,
+				ToDate = ToDate != null ? ToDate : null,
 				JobName = _linkJobList != null ? _linkJobList.JobName : null,
 				IsCritical = GetSelectedCriticality(),
 				JobTypeId = _linkJobList != null && !String.IsNullOrWhiteSpace(_linkJobList.JobTypeId) ? _linkJobList.JobTypeId : null,

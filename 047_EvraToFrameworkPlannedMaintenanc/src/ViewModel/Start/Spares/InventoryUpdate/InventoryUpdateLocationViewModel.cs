@@ -1103,7 +1103,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares.InventoryUp
                     response = null;
 
                     //Update progress badge
-                    ProgressBarValue = (int)(((double)completedBatches / (double)_numberOfBatches) * 100);
+                    ProgressBarValue = (int)((completedBatches / (double)_numberOfBatches) * 100);
                 }
 
                 // Every batch counts as complete only when the number of rows flagged

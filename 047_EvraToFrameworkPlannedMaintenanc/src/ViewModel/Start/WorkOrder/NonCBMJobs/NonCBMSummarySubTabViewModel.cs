@@ -1696,8 +1696,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder.NonCBMJo
                         OrderNumber = x.OrderNumber,
                         OrderDate = x.OrderDate,
                         RequestedDate = x.RequestedDate,
-                        PurchaseOrderPriority = (EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderPriority?)x.PurchaseOrderPriority,
-                        Status = (EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderStatus?)x.PurchaseOrderStatus,
+                        PurchaseOrderPriority = x.PurchaseOrderPriority,
+                        Status = x.PurchaseOrderStatus,
                         OrderType = x.PurchaseOrderType.Value,
                         OrderTitle = x.PurchaseOrderTypeDescription,
                         CoyId = x.CoyId

@@ -557,7 +557,7 @@ public class OrderLinesDialogViewModel : BaseNavigationViewModel
                 _workOrderId = _pmsNavigationParameter.WorkOrderId;
                 // The order status arrives in another type and is cast to the nullable
                 // purchase-order status used by all status checks here.
-                _status = (PurchaseOrderStatus?)_pmsNavigationParameter.OrderStatus;
+                _status = _pmsNavigationParameter.OrderStatus;
                 _orderType = _pmsNavigationParameter.OrderType.Value;
                 _orderNumber = _pmsNavigationParameter.OrderNumber;
                 _accountingCompanyId = _pmsNavigationParameter.AccountingCompanyId;

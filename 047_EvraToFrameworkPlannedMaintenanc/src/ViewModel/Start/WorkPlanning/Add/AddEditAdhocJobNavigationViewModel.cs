@@ -2277,10 +2277,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
         /// </summary>
         private void ShowErrors()
         {
-            if (SharedObject.ErrorList != null && ((List<string>)SharedObject.ErrorList).Any())
+            if (SharedObject.ErrorList != null && SharedObject.ErrorList.Any())
             {
                 var newline = "\n● ";
-                string message = "Update following details before proceeding further :\n" + newline + string.Join(newline, (List<string>)SharedObject.ErrorList);
+                string message = "Update following details before proceeding further :\n" + newline + string.Join(newline, SharedObject.ErrorList);
                 VMService.DialogService.Alert(message);
             }
         }

@@ -276,8 +276,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
             }
 
             // Only the calendar day is compared, so times of day never fail a check.
-            DateTime? planDate = SharedObject.PlanDate == null ? null : (DateTime?)(SharedObject.PlanDate.Value.Date);
-            DateTime? estCompletionDate = SharedObject.EstimatedCompletionDate == null ? null : (DateTime?)(SharedObject.EstimatedCompletionDate.Value.Date);
+            DateTime? planDate = SharedObject.PlanDate == null ? null : SharedObject.PlanDate.Value.Date;
+            DateTime? estCompletionDate = SharedObject.EstimatedCompletionDate == null ? null : SharedObject.EstimatedCompletionDate.Value.Date;
             
             if (LinkedPermits != null && LinkedPermits.Any())
             {
@@ -391,8 +391,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                 isValid = false;
             }
 
-            DateTime? planDate = SharedObject.PlanDate == null ? null : (DateTime?)(SharedObject.PlanDate.Value.Date);
-            DateTime? estCompletionDate = SharedObject.EstimatedCompletionDate == null ? null : (DateTime?)(SharedObject.EstimatedCompletionDate.Value.Date);
+            DateTime? planDate = SharedObject.PlanDate == null ? null : SharedObject.PlanDate.Value.Date;
+            DateTime? estCompletionDate = SharedObject.EstimatedCompletionDate == null ? null : SharedObject.EstimatedCompletionDate.Value.Date;
 
             if (LinkedPermits != null && LinkedPermits.Any())
             {
@@ -1073,8 +1073,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                 OnJsaCreatedOrLinked = RefreshJSALinking,
                 SourceName = EnumsHelper.GetKeyValue(VesselModuleAssociationTable.WorkPlanning),
                 StatusIds = statusIds,
-                FromDate = SharedObject.PlanDate == null ? null : (DateTime?)SharedObject.PlanDate.Value,
-                ToDate = SharedObject.PlanDate == null ? null : (DateTime?)SharedObject.PlanDate.Value.AddMonths(1).AddDays(-1),
+                FromDate = SharedObject.PlanDate == null ? null : SharedObject.PlanDate.Value,
+                ToDate = SharedObject.PlanDate == null ? null : SharedObject.PlanDate.Value.AddMonths(1).AddDays(-1),
                 IsCheckModuleAssociationAlreadyExists = false,//If JSA is already linked to a different PPW, In this case dont restrict user from modifying JSA in flyout.
                 IsDisableUnSelectedStatus = true
             };
@@ -1277,14 +1277,14 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                         {
                             // Only hazards that are not deleted and are flagged active count
                             // towards the maximum.
-                            riskAsd.HazardList.Where(hazard => (bool)(hazard.IsDeleted != true) && (hazard.IsActive == true)).ForEach(hazard => SetRiskAssessmentProperties(hazard.RiskFactorDescription));
+                            riskAsd.HazardList.Where(hazard => hazard.IsDeleted != true && (hazard.IsActive == true)).ForEach(hazard => SetRiskAssessmentProperties(hazard.RiskFactorDescription));
                         }
                     }
                 }
 
                 if (RiskAssessment.AdditionalHazardDetailList != null && RiskAssessment.AdditionalHazardDetailList.Any(x => x.IsDeleted != true))
                 {
-                    RiskAssessment.AdditionalHazardDetailList.Where(hazard => (bool)(hazard.IsDeleted != true) && (hazard.IsActive == true)).ForEach(hazard => SetRiskAssessmentProperties(hazard.RiskFactorDescription));
+                    RiskAssessment.AdditionalHazardDetailList.Where(hazard => hazard.IsDeleted != true && (hazard.IsActive == true)).ForEach(hazard => SetRiskAssessmentProperties(hazard.RiskFactorDescription));
                 }
             }
         }
@@ -1395,8 +1395,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                         VesselId = _vesselId,
                         ModuleAssociationDetail = moduleAssociationDetail,
                         SaveModuleAssociation = !string.IsNullOrWhiteSpace(SharedObject.PpwId),
-                        OnPermitCreatedOrLinked = !string.IsNullOrWhiteSpace(SharedObject.PpwId) ? RefreshPermitLinking : (Action<bool>)null,
-                        AddLinkedEPermitItemAction = !string.IsNullOrWhiteSpace(SharedObject.PpwId) ? null : (Action<LinkedEPermitDetails>)AddEPermitItem,
+                        OnPermitCreatedOrLinked = !string.IsNullOrWhiteSpace(SharedObject.PpwId) ? RefreshPermitLinking : null,
+                        AddLinkedEPermitItemAction = !string.IsNullOrWhiteSpace(SharedObject.PpwId) ? null : AddEPermitItem,
                         SsmId = _isEnablePermitWithCOWSections ? EnumsHelper.GetKeyValue(SubModule.JSAPermitType) : null
                     };
 
@@ -1492,8 +1492,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                     ParentId = ID,
                     IsCheckModuleAssociationAlreadyExists = false,
                     SourceName = EnumsHelper.GetKeyValue(VesselModuleAssociationTable.WorkPlanning),
-                    FromDate = SharedObject.PlanDate == null ? null : (DateTime?)SharedObject.PlanDate.Value,
-                    ToDate = SharedObject.PlanDate == null ? null : (DateTime?)SharedObject.PlanDate.Value.AddMonths(1).AddDays(-1),
+                    FromDate = SharedObject.PlanDate == null ? null : SharedObject.PlanDate.Value,
+                    ToDate = SharedObject.PlanDate == null ? null : SharedObject.PlanDate.Value.AddMonths(1).AddDays(-1),
                     SsmId = _isEnablePermitWithCOWSections ? EnumsHelper.GetKeyValue(SubModule.JSAPermitType) : null,
                     DefaultStatusIdsToBeSelected = new List<string>
                     {

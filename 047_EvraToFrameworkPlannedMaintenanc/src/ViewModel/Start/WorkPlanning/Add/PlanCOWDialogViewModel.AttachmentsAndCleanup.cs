@@ -102,7 +102,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                         VesselId = _vesselId,
                         ApprovalDetails = new List<WorkPlanningApprovalDetailResponse>(),
                         IsDraftMode = isDraftMode,
-                        LinkedJsaId = (_requirementLinksView != null && _requirementLinksView.LinkedJsaDetails != null) ? _requirementLinksView.LinkedJsaDetails.JobId : (string)null
+                        LinkedJsaId = (_requirementLinksView != null && _requirementLinksView.LinkedJsaDetails != null) ? _requirementLinksView.LinkedJsaDetails.JobId : null
                     };
                     request.ApprovalDetails.AddRange(_permitApprovalView.PermitAuthorityApprovalDetails.Select(x => x.Entity));
 

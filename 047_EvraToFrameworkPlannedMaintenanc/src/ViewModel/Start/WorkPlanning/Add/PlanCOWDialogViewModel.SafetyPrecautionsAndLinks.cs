@@ -61,7 +61,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                 GuidanceAttachments.Parameters.SourceId = _jobId;
             }
 
-            ((SpecialisedObservableCollection<DocumentDetailViewModel>)GuidanceAttachments).Refresh();
+            GuidanceAttachments.Refresh();
             RemoveIsBusy();
         }
 

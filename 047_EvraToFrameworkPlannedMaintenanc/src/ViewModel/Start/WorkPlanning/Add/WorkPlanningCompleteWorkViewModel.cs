@@ -147,7 +147,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                         this.CompleteWorkDetail.ApproverUsrId = _userDetail.UserId;
                         this.CompleteWorkDetail.ApproverUsrRoleId = _userDetail.PrimaryRole != null ? _userDetail.PrimaryRole.RoleId : null;
                         this.CompleteWorkDetail.ApproverUserName = _userDetail.UserDisplayName;
-                        this.CompleteWorkDetail.ApproverUsrRole = _userDetail.PrimaryRole != null ? _userDetail.PrimaryRole.RoleDescription : (string)null;
+                        this.CompleteWorkDetail.ApproverUsrRole = _userDetail.PrimaryRole != null ? _userDetail.PrimaryRole.RoleDescription : null;
                     }
                 }
 
