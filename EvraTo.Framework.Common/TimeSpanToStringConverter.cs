@@ -39,7 +39,7 @@ namespace EvraTo.Framework.Common
             }
 
             TimeSpan span;
-            return TimeSpan.TryParse(text, culture, out span) ? (object)span : Binding.DoNothing;
+            return TimeSpan.TryParse(text, culture, out span) ? span : Binding.DoNothing;
         }
     }
 }

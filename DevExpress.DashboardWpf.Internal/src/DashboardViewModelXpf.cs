@@ -362,7 +362,7 @@ namespace DevExpress.DashboardWpf.Internal {
         }
 
         public DashboardPane GetDashboardLayout() {
-            return DashboardControl.Return(x => GetDashboardLayout(((DockLayoutManager)x.GetLayoutManager()).LayoutRoot), () => (DashboardPane)null);
+            return DashboardControl.Return(x => GetDashboardLayout(x.GetLayoutManager().LayoutRoot), () => null);
         }
 
         /// <summary>
@@ -540,7 +540,7 @@ namespace DevExpress.DashboardWpf.Internal {
                     BaseDashboardItemViewModelXpf model = models[pair.Key];
                     BaseDashboardItemViewModelXpf assigningModel = pair.Value;
                     model.AssignClientState(assigningModel);
-                    IDashboardInteractivityItem interactivityItem = model as IDashboardInteractivityItem;
+                    IDashboardInteractivityItem interactivityItem = model;
                     if(interactivityItem != null) {
                         bool isDirty = interactivityItem.Assign(assigningModel);
                         if(isDirty) {
@@ -892,7 +892,7 @@ namespace DevExpress.DashboardWpf.Internal {
                 BaseDashboardItemViewModelXpf itemModel = dashboardViewModel.GetItemModel(model.DashboardItemName);
                 if (itemModel == null)
                     continue;
-                var controller = itemModel.InteractivityController as VisualInteractivityController;
+                var controller = itemModel.InteractivityController;
                 model.AssignVisualInteractivity(controller);
             }
         }

@@ -299,7 +299,7 @@ namespace DevExpress.DashboardWpf.Internal {
         }
 
         protected override string GetSaveDialogFilters() {
-            return FileFiltersBase.GetFileFilters(DashboardExportFormat.PDF, (DashboardImageExportOptions)null, GetOptions(), (DashboardExcelExportOptions)null);
+            return FileFiltersBase.GetFileFilters(DashboardExportFormat.PDF, null, GetOptions(), null);
         }
 
        protected override IList<string> GetProperties() {

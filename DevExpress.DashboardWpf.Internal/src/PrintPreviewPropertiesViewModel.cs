@@ -62,7 +62,7 @@ namespace DevExpress.DashboardWpf.Internal {
         /// again.
         /// </summary>
         PropertyDescriptorCollection ICustomTypeDescriptor.GetProperties(Attribute[] attributes) {
-            var originalProperties = TypeDescriptor.GetProperties((object)this, true);
+            var originalProperties = TypeDescriptor.GetProperties(this, true);
             IList<string> properties = GetProperties();
             return new PropertyDescriptorCollection(properties.Select(name =>
                 new PropertyDescriptorWrapperAttribute() {
@@ -84,7 +84,7 @@ namespace DevExpress.DashboardWpf.Internal {
         /// </summary>
         public bool CanReset() {
             ICustomTypeDescriptor defaultProperties = this.Create(this.PrintPreviewOptions);
-            ICustomTypeDescriptor thisProperties = (ICustomTypeDescriptor)this;
+            ICustomTypeDescriptor thisProperties = this;
             PropertyDescriptorCollection pdc1 = thisProperties.GetProperties(new Attribute[] { });
             PropertyDescriptorCollection pdc2 = defaultProperties.GetProperties(new Attribute[] { });
             foreach(PropertyDescriptor pd1 in pdc1) {

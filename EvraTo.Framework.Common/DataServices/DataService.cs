@@ -50,7 +50,7 @@ namespace EvraTo.Framework.Common.DataServices
                 {
                     client = typeof(TClient) == typeof(EntityServiceClient)
                         ? new EntityServiceClient(_container.Resolve<LogMonitoring>(), token)
-                        : (object)_container.Resolve<TClient>();
+                        : _container.Resolve<TClient>();
                     _clients[typeof(TClient)] = client;
                 }
 

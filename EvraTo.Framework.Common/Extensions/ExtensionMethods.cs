@@ -51,7 +51,7 @@ namespace EvraTo.Framework.Common.Extensions
         /// </summary>
         public static int? ToIntSafe(this string value)
         {
-            return int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out var result) ? result : (int?)null;
+            return int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out var result) ? result : null;
         }
 
         /// <summary>
@@ -67,7 +67,7 @@ namespace EvraTo.Framework.Common.Extensions
         /// </summary>
         public static decimal? ToDecimal(this string value)
         {
-            return decimal.TryParse(value, NumberStyles.Number, CultureInfo.InvariantCulture, out var result) ? result : (decimal?)null;
+            return decimal.TryParse(value, NumberStyles.Number, CultureInfo.InvariantCulture, out var result) ? result : null;
         }
 
         /// <summary>
@@ -75,7 +75,7 @@ namespace EvraTo.Framework.Common.Extensions
         /// </summary>
         public static DateTime? ToDateTime(this string value)
         {
-            return DateTime.TryParse(value, CultureInfo.CurrentCulture, DateTimeStyles.None, out var result) ? result : (DateTime?)null;
+            return DateTime.TryParse(value, CultureInfo.CurrentCulture, DateTimeStyles.None, out var result) ? result : null;
         }
 
         /// <summary>
@@ -304,7 +304,7 @@ namespace EvraTo.Framework.Common.Extensions
         /// </summary>
         public static void FireAndForgetSafeAsync(this Task task, EvraTo.Framework.Common.Services.IErrorHandlingService errorHandler)
         {
-            task.FireAndForgetSafeAsync(errorHandler == null ? (Action<Exception>)null : errorHandler.HandleError);
+            task.FireAndForgetSafeAsync(errorHandler == null ? null : errorHandler.HandleError);
         }
     }
 }

@@ -133,7 +133,7 @@ namespace EvraTo.Framework.Common.Helpers
         /// </summary>
         public decimal ConvertAmountInToCurrency(string fromCurrencyId, string toCurrencyId, DateTime date, decimal amount)
         {
-            return ConvertAmountInToCurrency(fromCurrencyId, toCurrencyId, date, (decimal?)amount, 2) ?? 0m;
+            return ConvertAmountInToCurrency(fromCurrencyId, toCurrencyId, date, amount, 2) ?? 0m;
         }
 
         /// <summary>

@@ -51,7 +51,7 @@ namespace EvraTo.Framework.Common.ViewModel
         /// <param name="files">The chosen files.</param>
         /// <param name="parameter">What the documents are attached to.</param>
         protected BaseAttachmentViewModel(INavigationContext navigationContext, Action closeAction, List<string> files, object parameter)
-            : this(navigationContext, closeAction, null, files, parameter, (string)null)
+            : this(navigationContext, closeAction, null, files, parameter, null)
         {
         }
 
@@ -67,7 +67,7 @@ namespace EvraTo.Framework.Common.ViewModel
         /// Creates the view model for files, with a limit on the number (and size in bytes) of the documents.
         /// </summary>
         protected BaseAttachmentViewModel(INavigationContext navigationContext, Action closeAction, List<string> files, object parameter, int maxUploadFileCount, int uploadedFileCount, int? maxUploadFileSize = null)
-            : this(navigationContext, closeAction, null, files, parameter, (string)null)
+            : this(navigationContext, closeAction, null, files, parameter, null)
         {
             MaxUploadFileCount = maxUploadFileCount;
             UploadedFileCount = uploadedFileCount;
@@ -78,7 +78,7 @@ namespace EvraTo.Framework.Common.ViewModel
         /// Creates the view model for files, with what runs after a save and a limit on the number of documents.
         /// </summary>
         protected BaseAttachmentViewModel(INavigationContext navigationContext, Action closeAction, Action closeAfterSaveAction, List<string> files, object parameter, int maxUploadFileCount, int uploadedFileCount)
-            : this(navigationContext, closeAction, closeAfterSaveAction, files, parameter, (string)null)
+            : this(navigationContext, closeAction, closeAfterSaveAction, files, parameter, null)
         {
             MaxUploadFileCount = maxUploadFileCount;
             UploadedFileCount = uploadedFileCount;
@@ -88,7 +88,7 @@ namespace EvraTo.Framework.Common.ViewModel
         /// Creates the view model for files of a kind, attached to a record.
         /// </summary>
         protected BaseAttachmentViewModel(INavigationContext navigationContext, Action closeAction, Action closeAfterSaveAction, List<string> files, object parameter, DocumentFileType fileType, string recordId)
-            : this(navigationContext, closeAction, closeAfterSaveAction, files, parameter, (string)null)
+            : this(navigationContext, closeAction, closeAfterSaveAction, files, parameter, null)
         {
             FileType = fileType;
             RecordId = recordId;

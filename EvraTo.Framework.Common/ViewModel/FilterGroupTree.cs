@@ -147,7 +147,7 @@ namespace EvraTo.Framework.Common.ViewModel
             }
             else if (ReferenceEquals(_selectedItem, item))
             {
-                SetSelectedWithoutRaise((FilterItemTree<T>)null);
+                SetSelectedWithoutRaise(null);
                 ValueChanged?.Invoke(this, new EventArgs<IFilterItem>(null));
             }
         }

@@ -158,7 +158,7 @@ namespace EvraTo.Framework.Common.ViewModel
                 return;
             }
 
-            bool? state = _childItems.All(c => c.IsChecked == true) ? true : _childItems.All(c => c.IsChecked == false) ? (bool?)false : null;
+            bool? state = _childItems.All(c => c.IsChecked == true) ? true : _childItems.All(c => c.IsChecked == false) ? false : null;
             if (_isChecked != state)
             {
                 _isChecked = state;

@@ -68,7 +68,7 @@ namespace EvraTo.Framework.Common.ViewModel
         public IReadOnlyList<string> GetDependents(string propertyName)
         {
             List<string> dependents;
-            return propertyName != null && _dependents.TryGetValue(propertyName, out dependents) ? (IReadOnlyList<string>)dependents : NoDependents;
+            return propertyName != null && _dependents.TryGetValue(propertyName, out dependents) ? dependents : NoDependents;
         }
 
         /// <summary>

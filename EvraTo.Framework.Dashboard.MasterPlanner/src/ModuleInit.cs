@@ -19,7 +19,7 @@ namespace EvraTo.Framework.Dashboard.MasterPlanner
         {
             // The module name must match the group name used in RegisterViews, or the views would
             // sit under a different module.
-            return new ModuleInfo("MasterPlannerDashboard", (BaseIconViewModel)null, false);
+            return new ModuleInfo("MasterPlannerDashboard", null, false);
         }
 
         /// <summary>

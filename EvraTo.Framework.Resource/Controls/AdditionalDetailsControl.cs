@@ -24,7 +24,7 @@ namespace EvraTo.Framework.Resource.Controls
         /// </summary>
         public object AdditionalViewModel
         {
-            get { return (object)GetValue(AdditionalViewModelProperty); }
+            get { return GetValue(AdditionalViewModelProperty); }
             set { SetValue(AdditionalViewModelProperty, value); }
         }
 

@@ -24,7 +24,7 @@ namespace EvraTo.Framework.Resource.Controls
         /// </summary>
         public object DropDownContent
         {
-            get { return (object)GetValue(DropDownContentProperty); }
+            get { return GetValue(DropDownContentProperty); }
             set { SetValue(DropDownContentProperty, value); }
         }
 

@@ -39,7 +39,7 @@ namespace EvraTo.Framework.Resource.Controls
         /// </summary>
         public object ComponentDetailsContent
         {
-            get { return (object)GetValue(ComponentDetailsContentProperty); }
+            get { return GetValue(ComponentDetailsContentProperty); }
             set { SetValue(ComponentDetailsContentProperty, value); }
         }
     }

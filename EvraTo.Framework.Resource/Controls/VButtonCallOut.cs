@@ -26,7 +26,7 @@ namespace EvraTo.Framework.Resource.Controls
         /// </summary>
         public object PopupContent
         {
-            get { return (object)GetValue(PopupContentProperty); }
+            get { return GetValue(PopupContentProperty); }
             set { SetValue(PopupContentProperty, value); }
         }
 

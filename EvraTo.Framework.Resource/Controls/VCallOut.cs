@@ -27,7 +27,7 @@ namespace EvraTo.Framework.Resource.Controls
         /// </summary>
         public object OpenCompanent
         {
-            get { return (object)GetValue(OpenCompanentProperty); }
+            get { return GetValue(OpenCompanentProperty); }
             set { SetValue(OpenCompanentProperty, value); }
         }
 
@@ -42,7 +42,7 @@ namespace EvraTo.Framework.Resource.Controls
         /// </summary>
         public object VCallOutContent
         {
-            get { return (object)GetValue(VCallOutContentProperty); }
+            get { return GetValue(VCallOutContentProperty); }
             set { SetValue(VCallOutContentProperty, value); }
         }
 
@@ -57,7 +57,7 @@ namespace EvraTo.Framework.Resource.Controls
         /// </summary>
         public object PopupContent
         {
-            get { return (object)GetValue(PopupContentProperty); }
+            get { return GetValue(PopupContentProperty); }
             set { SetValue(PopupContentProperty, value); }
         }
 
@@ -72,7 +72,7 @@ namespace EvraTo.Framework.Resource.Controls
         /// </summary>
         public object DropDownContent
         {
-            get { return (object)GetValue(DropDownContentProperty); }
+            get { return GetValue(DropDownContentProperty); }
             set { SetValue(DropDownContentProperty, value); }
         }
 
@@ -87,7 +87,7 @@ namespace EvraTo.Framework.Resource.Controls
         /// </summary>
         public object Contents
         {
-            get { return (object)GetValue(ContentsProperty); }
+            get { return GetValue(ContentsProperty); }
             set { SetValue(ContentsProperty, value); }
         }
 
@@ -102,7 +102,7 @@ namespace EvraTo.Framework.Resource.Controls
         /// </summary>
         public object BubbleContent
         {
-            get { return (object)GetValue(BubbleContentProperty); }
+            get { return GetValue(BubbleContentProperty); }
             set { SetValue(BubbleContentProperty, value); }
         }
 

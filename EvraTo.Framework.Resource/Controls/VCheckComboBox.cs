@@ -34,7 +34,7 @@ namespace EvraTo.Framework.Resource.Controls
         /// </summary>
         public object Header
         {
-            get { return (object)GetValue(HeaderProperty); }
+            get { return GetValue(HeaderProperty); }
             set { SetValue(HeaderProperty, value); }
         }
     }

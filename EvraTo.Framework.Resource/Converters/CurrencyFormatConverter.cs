@@ -42,7 +42,7 @@ namespace EvraTo.Framework.Resource.Converters
 
             decimal amount;
             return decimal.TryParse(text, NumberStyles.Number, culture ?? CultureInfo.CurrentCulture, out amount)
-                ? (object)amount
+                ? amount
                 : Binding.DoNothing;
         }
 

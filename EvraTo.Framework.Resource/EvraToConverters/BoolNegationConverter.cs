@@ -11,12 +11,12 @@ namespace EvraTo.Framework.Resource.EvraToConverters
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return value is bool flag ? (object)!flag : null;
+            return value is bool flag ? !flag : null;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return value is bool flag ? (object)!flag : null;
+            return value is bool flag ? !flag : null;
         }
     }
 }

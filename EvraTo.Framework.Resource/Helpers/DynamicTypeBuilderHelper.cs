@@ -139,7 +139,7 @@ namespace EvraTo.Framework.Resource.Helpers
             }
 
             int result;
-            return int.TryParse(Convert.ToString(value, CultureInfo.InvariantCulture), NumberStyles.Integer, CultureInfo.InvariantCulture, out result) ? result : (int?)null;
+            return int.TryParse(Convert.ToString(value, CultureInfo.InvariantCulture), NumberStyles.Integer, CultureInfo.InvariantCulture, out result) ? result : null;
         }
 
         private static object ConvertValue(object value, Type type)

@@ -162,7 +162,7 @@ namespace EvraTo.DataServices.Shared.Enumerations
         public static T? TryGetEnumById<T>(this string id) where T : struct
         {
             var name = GetEnumItemFromKeyValue(typeof(T), id);
-            return name == null ? (T?)null : (T)Enum.Parse(typeof(T), name);
+            return name == null ? null : (T)Enum.Parse(typeof(T), name);
         }
 
         private static string GetKey(Type enumType, string name)

@@ -22,7 +22,7 @@ namespace EvraTo.Framework.Common.Controls.Converters
             var format = parameter as string;
             return targetType == typeof(string) || !string.IsNullOrEmpty(format)
                 ? local.ToString(string.IsNullOrEmpty(format) ? "g" : format, culture)
-                : (object)local;
+                : local;
         }
 
         /// <inheritdoc />

@@ -31,7 +31,7 @@ namespace EvraTo.Framework.Common.Controls.Converters
                 return null;
             }
 
-            return decimal.TryParse(text, NumberStyles.Number, culture, out result) ? (object)result : Binding.DoNothing;
+            return decimal.TryParse(text, NumberStyles.Number, culture, out result) ? result : Binding.DoNothing;
         }
     }
 }

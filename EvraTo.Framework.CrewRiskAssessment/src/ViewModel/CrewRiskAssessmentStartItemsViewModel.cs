@@ -540,7 +540,7 @@ namespace EvraTo.Framework.CrewRiskAssessment.ViewModel
                     }
                     // RiskAssessment.None means "no risk filter", so it is sent as null rather
                     // than as a value the server would match.
-                    req.RiskType = (SideFilter.RiskAssesmentType == RiskAssessment.None) ? null : (RiskAssessment?)SideFilter.RiskAssesmentType;
+                    req.RiskType = (SideFilter.RiskAssesmentType == RiskAssessment.None) ? null : SideFilter.RiskAssesmentType;
                 }
                 try
                 {

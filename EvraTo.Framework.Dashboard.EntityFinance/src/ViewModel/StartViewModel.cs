@@ -877,7 +877,7 @@ namespace EvraTo.Framework.Dashboard.EntityFinance.ViewModel
             // Identifier "7" is the "All" entry added in Initialise and maps to no priority filter
             // (null). Every other identifier must parse as an int or Convert.ToInt32 throws.
             // SelectedCompanyType must be non-null here; Initialise ensures that.
-            _invoiceRequestParameters.CompanyPriorityType = SelectedCompanyType.Identifier != "7" ? (int?)Convert.ToInt32(SelectedCompanyType.Identifier) : null;
+            _invoiceRequestParameters.CompanyPriorityType = SelectedCompanyType.Identifier != "7" ? Convert.ToInt32(SelectedCompanyType.Identifier) : null;
 
             _pendingActivitiesRequestParameter = new PendingActivitiesRequestParameter();
             _pendingActivitiesRequestParameter.UserIdentifier = _userId;

@@ -1071,7 +1071,7 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel
                   new ReplicationDetail
                   {
                       LastReplicatedDate = x.LastReplicatedDate ?? DateTime.MinValue,
-                      OverdueReplicationDays = (int)(x.OverdueReplicationDays ?? 0),
+                      OverdueReplicationDays = x.OverdueReplicationDays ?? 0,
                       TransportDesc = x.TransportDesc,
                       VesId = x.Ves_Id,
                       VesName = x.Ves_Name

@@ -1117,7 +1117,7 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel
                 // 1852) = 203720. Alerts far enough apart keep their TrackDistance unchanged.
                 if (warning.Distance < previousDistance + numberOfAlerts)
                 {
-                    warning.TrackDistance = (long)((previousDistance + numberOfAlerts) * 1852);
+                    warning.TrackDistance = (previousDistance + numberOfAlerts) * 1852;
                 }
 
                 // The next comparison uses this alert's own Distance, not the pushed-out
@@ -1129,9 +1129,9 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel
             // distance already travelled, plus one spacing step. For example, last alert at 400,
             // travelled 120 and step 10 means any total below 530 is raised to 530. A null
             // DistanceTravelled counts as 0 when the new total is written.
-            if (voyageReporting.TotalDistance < ((decimal)routeForecastAlerts.Last().Distance + voyageReporting.DistanceTravelled) + numberOfAlerts)
+            if (voyageReporting.TotalDistance < (routeForecastAlerts.Last().Distance + voyageReporting.DistanceTravelled) + numberOfAlerts)
             {
-                voyageReporting.Entity.TotalDistance = (decimal)routeForecastAlerts.Last().Distance + voyageReporting.DistanceTravelled.GetValueOrDefault() + numberOfAlerts;
+                voyageReporting.Entity.TotalDistance = routeForecastAlerts.Last().Distance + voyageReporting.DistanceTravelled.GetValueOrDefault() + numberOfAlerts;
             }
         }
 
@@ -1313,7 +1313,7 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel
                 this.ReplicationInfo.AddRange(result.Select(x => new EvraTo.Framework.Common.Model.Dashboards.Superintendent.ReplicationDetail
                 {
                     LastReplicatedDate = x.LastReplicatedDate.GetValueOrDefault(),
-                    OverdueReplicationDays = (int)(x.OverdueReplicationDays ?? default(short)),
+                    OverdueReplicationDays = x.OverdueReplicationDays ?? default(short),
                     TransportDesc = x.TransportDesc,
                     VesId = x.Ves_Id,
                     VesName = x.Ves_Name

@@ -176,7 +176,7 @@ namespace EvraTo.Framework.Dashboard.OfficeAnalytics.ViewModel
 
             if (_selectedCertificate != null)
             {
-                ((BaseViewModel)_selectedCertificate).Cleanup();
+                _selectedCertificate.Cleanup();
                 _selectedCertificate = null;
             }
 

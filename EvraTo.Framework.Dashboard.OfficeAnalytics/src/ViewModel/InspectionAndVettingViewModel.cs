@@ -273,7 +273,7 @@ namespace EvraTo.Framework.Dashboard.OfficeAnalytics.ViewModel
 
             if (_selectedInspection != null)
             {
-                ((BaseViewModel)_selectedInspection).Cleanup();
+                _selectedInspection.Cleanup();
                 _selectedInspection = null;
             }          
             _onVesselClickCommand = null;

@@ -206,7 +206,7 @@ namespace EvraTo.Framework.Dashboard.OfficeAnalytics.ViewModel
                 VoyageListParameter parameter = new VoyageListParameter()
                 {
                     FilterStartDate = item.PositionFromDate?.Date,
-                    FilterEndDate = item.PositionToDate != null ? item.PositionToDate?.Date :  item.PositionFromDate.HasValue ? item.PositionFromDate.Value.Date.AddMonths(1) : (DateTime?)null,
+                    FilterEndDate = item.PositionToDate != null ? item.PositionToDate?.Date :  item.PositionFromDate.HasValue ? item.PositionFromDate.Value.Date.AddMonths(1) : null,
                     VesselDetail = new DataServices.Shared.Contracts.Vessel.VesselPreview()
                     {
                         Id = item.VesId,
@@ -229,7 +229,7 @@ namespace EvraTo.Framework.Dashboard.OfficeAnalytics.ViewModel
 
             if(_selectedOffHireDetails != null)
             {
-                ((BaseViewModel)_selectedOffHireDetails).Cleanup();
+                _selectedOffHireDetails.Cleanup();
                 _selectedOffHireDetails = null;
             }
 

@@ -230,7 +230,7 @@ namespace EvraTo.Framework.Dashboard.OfficeAnalytics.ViewModel
             }
             if (_selectedDefect != null)
             {
-                ((BaseViewModel)_selectedDefect).Cleanup();
+                _selectedDefect.Cleanup();
                 _selectedDefect = null;
             }
             _navigateDefectsCommand = null;

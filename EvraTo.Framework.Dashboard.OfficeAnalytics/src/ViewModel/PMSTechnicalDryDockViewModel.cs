@@ -186,7 +186,7 @@ namespace EvraTo.Framework.Dashboard.OfficeAnalytics.ViewModel
             }
             if (_selectDryDock != null)
             {
-                ((BaseViewModel)_selectDryDock).Cleanup();
+                _selectDryDock.Cleanup();
                 _selectDryDock = null;
             }
             _navigateDryDockCommand = null;

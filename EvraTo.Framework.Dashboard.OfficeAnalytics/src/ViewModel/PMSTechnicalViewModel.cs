@@ -251,7 +251,7 @@ namespace EvraTo.Framework.Dashboard.OfficeAnalytics.ViewModel
             }
             if (_selectedMaintainanceDetail != null)
             {
-                ((BaseViewModel)_selectedMaintainanceDetail).Cleanup();
+                _selectedMaintainanceDetail.Cleanup();
                 _selectedMaintainanceDetail = null;
             }
             _navigateMaintainanceCommand = null;

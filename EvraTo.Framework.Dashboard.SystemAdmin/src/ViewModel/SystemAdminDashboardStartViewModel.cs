@@ -627,22 +627,22 @@ namespace EvraTo.Framework.Dashboard.SystemAdmin.ViewModel
             var reportDropDown = new MenuItemDropDownButton("Reports", "ManifestGeometry")
             { DisplaySize = DisplaySize.Large };
 
-            ((MenuItem)reportDropDown).Items.Add(new MenuItem("Trial balance", "Trial balance", "ReportGeometry",
+            reportDropDown.Items.Add(new MenuItem("Trial balance", "Trial balance", "ReportGeometry",
                  new RelayCommand(NavigateTrialBalance)));
 
-            ((MenuItem)reportDropDown).Items.Add(new MenuItem("General Ledger", "General Ledger", "ReportGeometry",
+            reportDropDown.Items.Add(new MenuItem("General Ledger", "General Ledger", "ReportGeometry",
                  new RelayCommand(NavigateGeneralLedgerBC1)));
 
-            ((MenuItem)reportDropDown).Items.Add(new MenuItem("Balance Sheet", "Balance Sheet", "ReportGeometry",
+            reportDropDown.Items.Add(new MenuItem("Balance Sheet", "Balance Sheet", "ReportGeometry",
                  new RelayCommand(NavigateBalanceSheet)));
 
-            ((MenuItem)reportDropDown).Items.Add(new MenuItem("Running Cost Report", "Running Cost Report", "ReportGeometry",
+            reportDropDown.Items.Add(new MenuItem("Running Cost Report", "Running Cost Report", "ReportGeometry",
                  new RelayCommand(NavigateRunningCost)));
 
             // The drop-down is added to the menu only when it has entries.
-            if (((MenuItem)reportDropDown).Items != null && ((MenuItem)reportDropDown).Items.Any())
+            if (reportDropDown.Items != null && reportDropDown.Items.Any())
             {
-                reports.Items.Add((MenuItem)reportDropDown);
+                reports.Items.Add(reportDropDown);
             }
 
             return reports;
@@ -898,7 +898,7 @@ namespace EvraTo.Framework.Dashboard.SystemAdmin.ViewModel
                 // entries, and the value is read from its "CoyId" key. For all other item types it
                 // stays null.
                 _pendingActivitiesRequestParameter.CoyId = _menuItem.UserMenuItemType == UserMenuItemType.Vessel
-                    && _menuItem.OtherIdentifiers != null && (_menuItem.OtherIdentifiers as Dictionary<string, object>).Any() ? Convert.ToString(((Dictionary<string, object>)_menuItem.OtherIdentifiers)["CoyId"]) : null;
+                    && _menuItem.OtherIdentifiers != null && _menuItem.OtherIdentifiers.Any() ? Convert.ToString(_menuItem.OtherIdentifiers["CoyId"]) : null;
             }
         }
 

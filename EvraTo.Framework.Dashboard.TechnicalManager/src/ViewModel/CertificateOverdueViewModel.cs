@@ -206,7 +206,7 @@ namespace EvraTo.Framework.Dashboard.TechnicalManager.ViewModel
 
             if (_selectedCertificate != null)
             {
-                ((BaseViewModel)_selectedCertificate).Cleanup();
+                _selectedCertificate.Cleanup();
                 _selectedCertificate = null;
             }
 

@@ -26,9 +26,9 @@ namespace EvraTo.Framework.DatabaseReplication.Data
         {
             ValidationRules.Add(GetPropertyName(() => VesselProfileName), () => string.IsNullOrWhiteSpace(VesselProfileName) ? Messages.ProfilerNameIsMandatory : null);
             // Null, zero or negative fails; the limit must be at least 1 KB.
-            ValidationRules.Add(GetPropertyName(() => UpperLimitSizeInKB), () => UpperLimitSizeInKB == null || UpperLimitSizeInKB < 1 ? Messages.UpperLimitSizeShouldBeGreaterThanZero : (string)null);
+            ValidationRules.Add(GetPropertyName(() => UpperLimitSizeInKB), () => UpperLimitSizeInKB == null || UpperLimitSizeInKB < 1 ? Messages.UpperLimitSizeShouldBeGreaterThanZero : null);
             // Same rule as the upper limit: the value must be non-null and at least 1 KB.
-            ValidationRules.Add(GetPropertyName(() => AutoSyncAttachmentLimitInKB), () => AutoSyncAttachmentLimitInKB == null || AutoSyncAttachmentLimitInKB < 1 ? Messages.AutoSyncAttachmentLimitSizeShouldBeGreaterThanZero : (string)null);
+            ValidationRules.Add(GetPropertyName(() => AutoSyncAttachmentLimitInKB), () => AutoSyncAttachmentLimitInKB == null || AutoSyncAttachmentLimitInKB < 1 ? Messages.AutoSyncAttachmentLimitSizeShouldBeGreaterThanZero : null);
         }
     }
 }

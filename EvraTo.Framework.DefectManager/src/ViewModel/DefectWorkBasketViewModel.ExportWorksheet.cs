@@ -337,7 +337,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel
             if (dataGrid.IsLocalizationLanguageRespected)
             {
                 System.Globalization.CultureInfo culture = null;
-                culture = (dataGrid as System.Windows.FrameworkElement).Language.GetSpecificCulture();
+                culture = dataGrid.Language.GetSpecificCulture();
                 // The switch happens only when the culture names differ, ignoring case, and
                 // cultureToRestore is set only in that case.
                 if (!String.Equals(Thread.CurrentThread.CurrentCulture.Name, culture.Name, StringComparison.OrdinalIgnoreCase))
@@ -381,7 +381,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel
 
                 Task[] tasks =
                 {
-                    GetDefectWorkOrderStatistics(SelectedVessel.Identifier as string, token)
+                    GetDefectWorkOrderStatistics(SelectedVessel.Identifier, token)
                 };
 
                 // The returned task is not awaited, so this method returns without waiting for the

@@ -261,8 +261,8 @@ namespace EvraTo.Framework.DefectManager.ViewModel
 
             // The borders are static but reassigned by every constructor call; every instance
             // shares the last-created pair.
-            borderWhite = new CellBorder(CellBorderStyle.Thin, new Telerik.Windows.Documents.Spreadsheet.Model.ThemableColor(System.Windows.Media.Color.FromArgb((byte)255, (byte)255, (byte)255, (byte)255)));
-            borderBlack = new CellBorder(CellBorderStyle.Thin, new Telerik.Windows.Documents.Spreadsheet.Model.ThemableColor(System.Windows.Media.Color.FromArgb((byte)255, (byte)0, (byte)0, (byte)0)));
+            borderWhite = new CellBorder(CellBorderStyle.Thin, new Telerik.Windows.Documents.Spreadsheet.Model.ThemableColor(System.Windows.Media.Color.FromArgb(255, 255, 255, 255)));
+            borderBlack = new CellBorder(CellBorderStyle.Thin, new Telerik.Windows.Documents.Spreadsheet.Model.ThemableColor(System.Windows.Media.Color.FromArgb(255, 0, 0, 0)));
             // Design-time data only; at run time the constructor leaves the child view models
             // unset until later initialisation.
             if (IsInDesignMode)

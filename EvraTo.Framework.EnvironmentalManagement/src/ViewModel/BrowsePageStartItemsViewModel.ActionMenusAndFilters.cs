@@ -20,7 +20,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel
         {
             var processActions = new Common.ViewModel.Menu.MenuItemGroup("Process Actions");
 
-            processActions.Items.Add(new Common.ViewModel.Menu.MenuItem("Delete Event", "Delete Event", (string)ResourceImages.IconResourceKeys.DeactivateRiskAssessmentGeometry.ToString(), DeActivateDischargeCommand)
+            processActions.Items.Add(new Common.ViewModel.Menu.MenuItem("Delete Event", "Delete Event", ResourceImages.IconResourceKeys.DeactivateRiskAssessmentGeometry.ToString(), DeActivateDischargeCommand)
             {
                 DisplaySize = DisplaySize.Medium
             });
@@ -37,9 +37,9 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel
             if (EalId == EnumsHelper.GetKeyValue(EnvironmentalManagerLogbookType.ODSRecordBookAnnexurePart) && _annexureTypeList != null && _annexureTypeList.Any())
             {
                 //Define Drop Down Items
-                var approveDrop = new MenuItemDropDownButton("Approve", (string)ResourceImages.IconResourceKeys.AuthorisedGeometry.ToString()) { DisplaySize = DisplaySize.Medium };
-                var logSignOffDrop = new MenuItemDropDownButton("Logbook Sign Off", (string)ResourceImages.IconResourceKeys.Tec01FormGeometry.ToString()) { DisplaySize = DisplaySize.Medium };
-                var reopenDrop = new MenuItemDropDownButton("Reopen", (string)ResourceImages.IconResourceKeys.AsyncCrewGeometry.ToString()) { DisplaySize = DisplaySize.Medium };
+                var approveDrop = new MenuItemDropDownButton("Approve", ResourceImages.IconResourceKeys.AuthorisedGeometry.ToString()) { DisplaySize = DisplaySize.Medium };
+                var logSignOffDrop = new MenuItemDropDownButton("Logbook Sign Off", ResourceImages.IconResourceKeys.Tec01FormGeometry.ToString()) { DisplaySize = DisplaySize.Medium };
+                var reopenDrop = new MenuItemDropDownButton("Reopen", ResourceImages.IconResourceKeys.AsyncCrewGeometry.ToString()) { DisplaySize = DisplaySize.Medium };
 
                 // add approval, sign off and reopen commands for each annexure type
                 _annexureTypeList.ForEach(x =>
@@ -64,15 +64,15 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel
             }
             else
             {
-                var approveButton = new Common.ViewModel.Menu.MenuItem(base.NavigationContext, "Approve", "Approve", (string)ResourceImages.IconResourceKeys.AuthorisedGeometry.ToString(), null)
+                var approveButton = new Common.ViewModel.Menu.MenuItem(base.NavigationContext, "Approve", "Approve", ResourceImages.IconResourceKeys.AuthorisedGeometry.ToString(), null)
                 {
                     DisplaySize = DisplaySize.Medium
                 };
-                var logSignOffButton = new Common.ViewModel.Menu.MenuItem(base.NavigationContext, "Logbook Sign Off", "Logbook Sign Off", (string)ResourceImages.IconResourceKeys.Tec01FormGeometry.ToString(), null)
+                var logSignOffButton = new Common.ViewModel.Menu.MenuItem(base.NavigationContext, "Logbook Sign Off", "Logbook Sign Off", ResourceImages.IconResourceKeys.Tec01FormGeometry.ToString(), null)
                 {
                     DisplaySize = DisplaySize.Medium
                 };
-                var reopenButton = new Common.ViewModel.Menu.MenuItem(base.NavigationContext, "Reopen", "Reopen", (string)ResourceImages.IconResourceKeys.AsyncCrewGeometry.ToString(), null)
+                var reopenButton = new Common.ViewModel.Menu.MenuItem(base.NavigationContext, "Reopen", "Reopen", ResourceImages.IconResourceKeys.AsyncCrewGeometry.ToString(), null)
                 {
                     DisplaySize = DisplaySize.Medium
                 };
@@ -211,29 +211,29 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel
         {
             var otherActions = new Common.ViewModel.Menu.MenuItemGroup("Other Actions");
 
-            otherActions.Items.Add(new Common.ViewModel.Menu.MenuItem("Adv. Notification", "Advance Notification", (string)ResourceImages.IconResourceKeys.AdvNotificationGeometry.ToString(), AdvNotificationCommand)
+            otherActions.Items.Add(new Common.ViewModel.Menu.MenuItem("Adv. Notification", "Advance Notification", ResourceImages.IconResourceKeys.AdvNotificationGeometry.ToString(), AdvNotificationCommand)
             {
                 DisplaySize = DisplaySize.Large
             });
 
             otherActions.Items.Add(new Common.ViewModel.Menu.MenuItemDropDownButton(
                     "Inadequacy",
-                    (string)ResourceImages.IconResourceKeys.InadequacyGeometry.ToString(),
+                    ResourceImages.IconResourceKeys.InadequacyGeometry.ToString(),
                 new Common.ViewModel.Menu.MenuItem[]
                 {
-                        new Common.ViewModel.Menu.MenuItem("Add","Add", (string)ResourceImages.IconResourceKeys.PlusGeometry.ToString(), InadequacyAddCommand),
-                        new Common.ViewModel.Menu.MenuItem("View Details","View Details", (string)ResourceImages.IconResourceKeys.ViewGeometry.ToString(), InadequacySearchCommand)
+                        new Common.ViewModel.Menu.MenuItem("Add","Add", ResourceImages.IconResourceKeys.PlusGeometry.ToString(), InadequacyAddCommand),
+                        new Common.ViewModel.Menu.MenuItem("View Details","View Details", ResourceImages.IconResourceKeys.ViewGeometry.ToString(), InadequacySearchCommand)
                 })
             {
                 DisplaySize = DisplaySize.Large
             });
 
-            otherActions.Items.Add(new Common.ViewModel.Menu.MenuItem("RENTEVIA", "Emission Control Area", (string)ResourceImages.IconResourceKeys.SECAGeometry.ToString(), SECACommand)
+            otherActions.Items.Add(new Common.ViewModel.Menu.MenuItem("RENTEVIA", "Emission Control Area", ResourceImages.IconResourceKeys.SECAGeometry.ToString(), SECACommand)
             {
                 DisplaySize = DisplaySize.Large
             });
 
-            otherActions.Items.Add(new Common.ViewModel.Menu.MenuItem("Refresh", "Refresh", (string)ResourceImages.IconResourceKeys.RefreshGeometry.ToString(), RefreshCommand)
+            otherActions.Items.Add(new Common.ViewModel.Menu.MenuItem("Refresh", "Refresh", ResourceImages.IconResourceKeys.RefreshGeometry.ToString(), RefreshCommand)
             {
                 DisplaySize = DisplaySize.Large
             });
@@ -311,7 +311,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel
                 // Both sea and port start checked, so by default discharges of both kinds are
                 // shown.
                 IsChecked = true,
-                Icon = (string)ResourceImages.IconResourceKeys.AtSeaGeometry.ToString()
+                Icon = ResourceImages.IconResourceKeys.AtSeaGeometry.ToString()
             };
 
             atPortToggle = new MenuItemToggleButton(
@@ -324,7 +324,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel
                 })
             {
                 IsChecked = true,
-                Icon = (string)ResourceImages.IconResourceKeys.AtPortGeometry.ToString()
+                Icon = ResourceImages.IconResourceKeys.AtPortGeometry.ToString()
             };
 
             unauthorsizedToggle = new MenuItemToggleButton(
@@ -340,7 +340,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel
             {
                 // The initial state comes from the nullable field, and null counts as unchecked.
                 IsChecked = _isAttachmentRequired ?? false,
-                Icon = (string)ResourceImages.IconResourceKeys.AttachmentGeometry.ToString(),
+                Icon = ResourceImages.IconResourceKeys.AttachmentGeometry.ToString(),
                 DisplaySize = DisplaySize.Large
             };
 
@@ -377,7 +377,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel
                     OnFilterChange();
                 })
             {
-                Icon = (string)ResourceImages.IconResourceKeys.ActivateRiskAssessmentGeometry.ToString(),
+                Icon = ResourceImages.IconResourceKeys.ActivateRiskAssessmentGeometry.ToString(),
                 IsChecked = true
             };
 
@@ -392,7 +392,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel
                 })
             {
                 // Inactive starts unchecked, which leaves Active as the only state shown at first.
-                Icon = (string)ResourceImages.IconResourceKeys.DeactivateRiskAssessmentGeometry.ToString(),
+                Icon = ResourceImages.IconResourceKeys.DeactivateRiskAssessmentGeometry.ToString(),
             };
 
             SpecialisedObservableCollection<object> otherFilters = new SpecialisedObservableCollection<object>();

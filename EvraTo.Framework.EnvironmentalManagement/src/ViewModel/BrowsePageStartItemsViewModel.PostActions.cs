@@ -78,7 +78,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel
 
                 // Only a set flag forces the attachment filter on; null leaves the current
                 // AttachmentRequired value untouched below.
-                _isAttachmentRequired = _command.IsOutstandingAttachmentFlag ? (bool?)true : null;
+                _isAttachmentRequired = _command.IsOutstandingAttachmentFlag ? true : null;
 
                 ProcessActions = GetProcessActions();
 

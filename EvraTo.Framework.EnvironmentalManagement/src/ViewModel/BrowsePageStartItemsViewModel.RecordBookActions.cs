@@ -548,7 +548,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel
         {
             // Opens the summary report for the current vessel. It passes a null string argument
             // and the two boolean flags true and false.
-            VMService.ModuleNavigationService.EnvironmentalManagement.NavigateVesselWasteEmissionSummaryReport(NavigationContext, _vesselId, _vesselName, (string)null, true, false, UserMenuItemType.VesselEmissionSummaryExcel, "Environmental Discharge Summary Report");
+            VMService.ModuleNavigationService.EnvironmentalManagement.NavigateVesselWasteEmissionSummaryReport(NavigationContext, _vesselId, _vesselName, null, true, false, UserMenuItemType.VesselEmissionSummaryExcel, "Environmental Discharge Summary Report");
         }
         /// <summary>
         /// Approve for ORB Part A discharges. Unlike the other approve actions, it navigates
@@ -669,7 +669,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel
                 _startParameter.DischargedTypeId = selectedItem.DischargeEventId;
                 // Clearing WasteDischargeId marks the popup as a new entry. Otherwise the
                 // previously edited discharge id would remain on the shared parameter.
-                _startParameter.WasteDischargeId = (string)null;
+                _startParameter.WasteDischargeId = null;
                 _startParameter.SharedObject = selectedItem;
                 // Converts the numeric event code to a DischargeType through the enum's key value.
                 // Enum.Parse throws if no DischargeType has that key.

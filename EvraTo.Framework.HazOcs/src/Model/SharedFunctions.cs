@@ -179,14 +179,14 @@ namespace EvraTo.Framework.HazOcs.Model
         public static bool? HazOccYesNoConverter(string value)
         {
             // Any string other than exactly "Y" or "N", including case variants, gives null.
-            return value == "Y" ? true : (value == "N" ? false : (bool?)null);
+            return value == "Y" ? true : (value == "N" ? false : null);
         }
 
         public static bool? HazOccPosNegConverter(string value)
         {
             // This compares the value with the full enum names, while HazOccPosNeglookupConverter
             // produces only their first letter, so the two do not round-trip.
-            return value == HazOccPosNeg.Positive.ToString() ? true : (value == HazOccPosNeg.Negative.ToString() ? false : (bool?)null);
+            return value == HazOccPosNeg.Positive.ToString() ? true : (value == HazOccPosNeg.Negative.ToString() ? false : null);
 
         }
 

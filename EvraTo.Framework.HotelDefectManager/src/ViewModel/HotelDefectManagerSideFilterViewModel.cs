@@ -631,7 +631,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel
 
         private static DateTime? ToOptionalDate(DateTime date)
         {
-            return date == default(DateTime) ? (DateTime?)null : date;
+            return date == default(DateTime) ? null : date;
         }
 
         private void ShowDateFilter()

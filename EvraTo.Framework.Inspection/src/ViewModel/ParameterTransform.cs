@@ -67,7 +67,7 @@ namespace EvraTo.Framework.Inspection.ViewModel
                     // Vessel Id.
                     if (param.ContainsKey("VesselId"))
                     {
-                        inspectionsStartParameters.VesselId = (string)param["VesselId"].ToString();
+                        inspectionsStartParameters.VesselId = param["VesselId"].ToString();
                         // A VesselId here also resets the filter to that vessel, overriding the
                         // vessel from the inspection lookup.
                         inspectionsStartParameters.Filter = new UserMenuItem { Identifier = inspectionsStartParameters.VesselId, UserMenuItemType = UserMenuItemType.Vessel };

@@ -574,12 +574,12 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel
             // keeps the flag the cell had when it was clicked. ParametersData must be a
             // Dictionary<string, object> holding "VesselId" and "VesselName", or the cast and
             // lookups below throw.
-            SelectedLandingPageDetail = new LandingPageDetails() { ArrowFlag = details.ArrowFlag, Description = details.Description, ValueData = details.ValueData, Type = details.Type, ParametersData = (Dictionary<string, object>)details.ParametersData };
+            SelectedLandingPageDetail = new LandingPageDetails() { ArrowFlag = details.ArrowFlag, Description = details.Description, ValueData = details.ValueData, Type = details.Type, ParametersData = details.ParametersData };
             IsCompletedColumnVisible = ((SelectedLandingPageDetail.Type != null && SelectedLandingPageDetail.Type.Equals(JSAStatus.Closed)));
             IsShowJsaNumberColumn = ((SelectedLandingPageDetail.Type != null && SelectedLandingPageDetail.Type.Equals(JSAWorkOrderDetails.LinkedWorkOrder)));
             AddIsBusy();
-            _vesselId = ((Dictionary<string, object>)details.ParametersData)["VesselId"].ToString();
-            _selectedVesselName = ((Dictionary<string, object>)details.ParametersData)["VesselName"].ToString();
+            _vesselId = details.ParametersData["VesselId"].ToString();
+            _selectedVesselName = details.ParametersData["VesselName"].ToString();
             if (VesselJobSafetyAnalysis != null && VesselJobSafetyAnalysis.Any())
             {
                 // Only one cell across all vessels may show its arrow, so every cell on every row

@@ -745,7 +745,7 @@ namespace EvraTo.Framework.PortPlanning.ViewModel
                 // An empty attribute value leaves the date null. A non-empty value is parsed with
                 // Convert.ToDateTime under the current culture, and a format it cannot parse
                 // throws.
-                _alertAcknowledgementStartDate = mapping == null || mapping.AttributeDetail == null || string.IsNullOrWhiteSpace(mapping.AttributeDetail.AttributeValue) ? (DateTime?)null : Convert.ToDateTime(mapping.AttributeDetail.AttributeValue);
+                _alertAcknowledgementStartDate = mapping == null || mapping.AttributeDetail == null || string.IsNullOrWhiteSpace(mapping.AttributeDetail.AttributeValue) ? null : Convert.ToDateTime(mapping.AttributeDetail.AttributeValue);
             }
             // When the vessel has no usable attribute of its own, the global lookup value is used
             // as the alert-acknowledgement start date.
@@ -771,7 +771,7 @@ namespace EvraTo.Framework.PortPlanning.ViewModel
                 {
 
                     var item = vesGlobalAttributes.FirstOrDefault();
-                    _alertAcknowledgementStartDate = item == null || string.IsNullOrWhiteSpace(item.VlkName) ? (DateTime?)null : Convert.ToDateTime(item.VlkName);
+                    _alertAcknowledgementStartDate = item == null || string.IsNullOrWhiteSpace(item.VlkName) ? null : Convert.ToDateTime(item.VlkName);
                 }
             }
             catch (OperationCanceledException)
@@ -1384,7 +1384,7 @@ namespace EvraTo.Framework.PortPlanning.ViewModel
             parameters.Add("IsFromPortPlanningHeader", true);
             // PosIdList and StartDate become null when no port is selected.
             parameters.Add("PosIdList", _selectedPort == null ? null : new List<string> { _selectedPort.PosId });
-            parameters.Add("StartDate", _selectedPort == null ? (DateTime?)null : _selectedPort.EospDate);
+            parameters.Add("StartDate", _selectedPort == null ? null : _selectedPort.EospDate);
             return parameters;
         }
 

@@ -304,7 +304,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel
                 CurrencyHistoryDetail LcurRate = RateEntityList.Where(x => x.CurId == LocalCurrency).FirstOrDefault();
                 // The total is rounded to 2 places before any conversion, so every converted
                 // amount starts from the rounded value.
-                Entity.LineItemTotal = LineItemTotal == null ? (decimal?)null : Math.Round(LineItemTotal.Value, 2);
+                Entity.LineItemTotal = LineItemTotal == null ? null : Math.Round(LineItemTotal.Value, 2);
                 // Same currency copies the total as is. Without both rates, the previous converted
                 // value is left in place.
                 if (CurrencyId == CurrencyConstants.USD.GetKeyValue())
@@ -750,7 +750,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel
                 }
             }
             // The subtotal is rounded to 2 places here, but not in the amount-driven path below.
-            SubTotal = SubTotal == null ? (decimal?)(SubTotal - discAmt) : (decimal?)(decimal)Math.Round((decimal)(SubTotal.Value - (decimal)discAmt), 2);
+            SubTotal = SubTotal == null ? SubTotal - discAmt : Math.Round(SubTotal.Value - discAmt, 2);
             CalculateLineItemTotal();
         }
 
@@ -775,7 +775,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel
             {
                 DiscountPercentage = null;
             }
-            SubTotal = (decimal?)(decimal)(SubTotal - (DiscountAmount == null ? decimal.Zero : DiscountAmount.Value));
+            SubTotal = (decimal)(SubTotal - (DiscountAmount == null ? decimal.Zero : DiscountAmount.Value));
             CalculateLineItemTotal();
         }
 
@@ -800,7 +800,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel
                 }
                 else
                 {
-                    taxPercentage = (decimal)(TaxAmount.Value * 100) / (decimal)LineItemHcur.Value; ;
+                    taxPercentage = TaxAmount.Value * 100 / LineItemHcur.Value; ;
                 }
                 if (taxPercentage != TaxPercentage)
                 {
@@ -822,7 +822,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel
             decimal taxAmount = 0;
             if (TaxPercentage != null && LineItemHcur != null)
             {
-                taxAmount = Decimal.Round((decimal)TaxPercentage.Value * (decimal)LineItemHcur.Value / 100, 2);
+                taxAmount = Decimal.Round(TaxPercentage.Value * LineItemHcur.Value / 100, 2);
                 if (taxAmount != TaxAmount)
                 {
                     TaxAmount = taxAmount;

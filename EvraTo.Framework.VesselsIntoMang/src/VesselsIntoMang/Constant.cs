@@ -470,12 +470,12 @@ namespace EvraTo.Framework.VesselsIntoMang
         /// <summary>
         /// The threshold value for maximum pressure
         /// </summary>
-        public static readonly decimal ThresholdValueForMaxPressure = (decimal)5;
+        public static readonly decimal ThresholdValueForMaxPressure = 5;
 
         /// <summary>
         /// The threshold value for exhaust temperature
         /// </summary>
-        public static readonly decimal ThresholdValueForExhaustTemperature = (decimal)20;
+        public static readonly decimal ThresholdValueForExhaustTemperature = 20;
 
         /// <summary>
         /// The minimum date value

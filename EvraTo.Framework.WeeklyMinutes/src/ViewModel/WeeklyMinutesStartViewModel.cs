@@ -264,7 +264,7 @@ namespace EvraTo.Framework.WeeklyMinutes.ViewModel
             {
                 // Only outside the vessel view is the navigation parameter used, to preselect the
                 // vessel passed in by another module.
-                WeeklyMinutesDetailsViewModel param = ViewModelLocator.ParameterTransform.Transform(parameter) as WeeklyMinutesDetailsViewModel;
+                WeeklyMinutesDetailsViewModel param = ViewModelLocator.ParameterTransform.Transform(parameter);
 
                 //Initialise if is navigating from another module.
                 if (VesselsTree != null && VesselsTree.VesselLookup != null && param != null)

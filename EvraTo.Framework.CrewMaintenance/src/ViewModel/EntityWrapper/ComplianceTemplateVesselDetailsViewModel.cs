@@ -120,7 +120,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
         {
             // Reads 0 when no entity is wrapped, which looks the same as a vessel with no crew
             // recorded.
-            get { return this.Entity == null ? (int)0 : this.Entity.NumberOfCrewOnBoard; }
+            get { return this.Entity == null ? 0 : this.Entity.NumberOfCrewOnBoard; }
             set
             {
                 if (this.Entity != null)

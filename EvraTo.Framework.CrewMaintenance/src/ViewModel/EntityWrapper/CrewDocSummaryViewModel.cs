@@ -74,11 +74,11 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
       {
         // With no entity every getter returns null or false, and every setter does nothing, not
         // even raise a change notification.
-        return this.Entity != (CrewDocSummary) null ? this.Entity.DocumentId : (string) null;
+        return this.Entity != null ? this.Entity.DocumentId : null;
       }
       set
       {
-        if (this.Entity != (CrewDocSummary) null)
+        if (this.Entity != null)
         {
           if (!object.Equals(this.Entity.DocumentId, value))
           {
@@ -96,11 +96,11 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
     {
       get
       {
-        return this.Entity != (CrewDocSummary) null ? this.Entity.DocumentName : (string) null;
+        return this.Entity != null ? this.Entity.DocumentName : null;
       }
       set
       {
-        if (this.Entity != (CrewDocSummary) null)
+        if (this.Entity != null)
         {
           if (!object.Equals(this.Entity.DocumentName, value))
           {
@@ -116,11 +116,11 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
     {
       get
       {
-        return this.Entity != (CrewDocSummary) null && this.Entity.IsActive;
+        return this.Entity != null && this.Entity.IsActive;
       }
       set
       {
-        if (this.Entity != (CrewDocSummary) null)
+        if (this.Entity != null)
         {
           if (!object.Equals(this.Entity.IsActive, value))
           {
@@ -136,11 +136,11 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
     {
       get
       {
-        return this.Entity != (CrewDocSummary) null ? this.Entity.EquivalentId : (string) null;
+        return this.Entity != null ? this.Entity.EquivalentId : null;
       }
       set
       {
-        if (this.Entity != (CrewDocSummary) null)
+        if (this.Entity != null)
         {
           if (!object.Equals(this.Entity.EquivalentId, value))
           {
@@ -156,11 +156,11 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
     {
       get
       {
-        return this.Entity != (CrewDocSummary) null ? this.Entity.CoverageId : (string) null;
+        return this.Entity != null ? this.Entity.CoverageId : null;
       }
       set
       {
-        if (this.Entity != (CrewDocSummary) null)
+        if (this.Entity != null)
         {
           if (!object.Equals(this.Entity.CoverageId, value))
           {

@@ -20,19 +20,19 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
       private void CreateValidationRules()
       {
         // A null or empty description is rejected; returning an empty string means no error.
-        this.AddPropertyValidation<string>(() => this.Description, (Func<string>) (() =>
+        this.AddPropertyValidation<string>(() => this.Description, () =>
         {
           if (string.IsNullOrEmpty(this.Description))
             return "Description cannot be blank.";
           return string.Empty;
-        }));
+        });
         // FttId holds the chosen template type, which is why its message speaks of "Type".
-        this.AddPropertyValidation<string>(() => this.FttId, (Func<string>) (() =>
+        this.AddPropertyValidation<string>(() => this.FttId, () =>
         {
           if (this.FttId == null)
             return "Type cannot be blank.";
           return string.Empty;
-        }));
+        });
       }
         #endregion
 
@@ -88,11 +88,11 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
     {
       get
       {
-        return this.Entity != (CrewFormTemplateDetail) null ? this.Entity.CftId : (string) null;
+        return this.Entity != null ? this.Entity.CftId : null;
       }
       set
       {
-        if (this.Entity != (CrewFormTemplateDetail) null)
+        if (this.Entity != null)
         {
           // object.Equals treats two nulls as equal, so clearing an already empty field does not
           // mark the record dirty.
@@ -110,11 +110,11 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
     {
       get
       {
-        return this.Entity != (CrewFormTemplateDetail) null ? this.Entity.EmtId : (string) null;
+        return this.Entity != null ? this.Entity.EmtId : null;
       }
       set
       {
-        if (this.Entity != (CrewFormTemplateDetail) null)
+        if (this.Entity != null)
         {
           if (!object.Equals(this.Entity.EmtId, value))
           {
@@ -130,11 +130,11 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
     {
       get
       {
-        return this.Entity != (CrewFormTemplateDetail) null ? this.Entity.FttId : (string) null;
+        return this.Entity != null ? this.Entity.FttId : null;
       }
       set
       {
-        if (this.Entity != (CrewFormTemplateDetail) null)
+        if (this.Entity != null)
         {
           if (!object.Equals(this.Entity.FttId, value))
           {
@@ -150,11 +150,11 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
     {
       get
       {
-        return this.Entity != (CrewFormTemplateDetail) null ? this.Entity.Description : (string) null;
+        return this.Entity != null ? this.Entity.Description : null;
       }
       set
       {
-        if (this.Entity != (CrewFormTemplateDetail) null)
+        if (this.Entity != null)
         {
           if (!object.Equals(this.Entity.Description, value))
           {
@@ -170,11 +170,11 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
     {
       get
       {
-        return this.Entity != (CrewFormTemplateDetail) null ? this.Entity.FileName : (string) null;
+        return this.Entity != null ? this.Entity.FileName : null;
       }
       set
       {
-        if (this.Entity != (CrewFormTemplateDetail) null)
+        if (this.Entity != null)
         {
           if (!object.Equals(this.Entity.FileName, value))
           {
@@ -190,11 +190,11 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
     {
       get
       {
-        return this.Entity != (CrewFormTemplateDetail) null && this.Entity.IsActive;
+        return this.Entity != null && this.Entity.IsActive;
       }
       set
       {
-        if (this.Entity != (CrewFormTemplateDetail) null)
+        if (this.Entity != null)
         {
           if (!object.Equals(this.Entity.IsActive, value))
           {
@@ -214,11 +214,11 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
     {
       get
       {
-        return this.Entity != (CrewFormTemplateDetail) null && this.Entity.ModifyOnlyIsActive;
+        return this.Entity != null && this.Entity.ModifyOnlyIsActive;
       }
       set
       {
-        if (this.Entity != (CrewFormTemplateDetail) null)
+        if (this.Entity != null)
         {
           if (!object.Equals(this.Entity.ModifyOnlyIsActive, value))
           {

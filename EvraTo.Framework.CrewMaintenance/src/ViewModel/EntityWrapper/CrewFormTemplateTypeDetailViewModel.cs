@@ -19,25 +19,25 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
       private void CreateValidationRules()
       {
         // Each rule returns an empty string when satisfied; a null or empty value fails.
-        this.AddPropertyValidation<string>(() => this.ShortCode, (Func<string>) (() =>
+        this.AddPropertyValidation<string>(() => this.ShortCode, () =>
         {
           if (string.IsNullOrEmpty(this.ShortCode))
             return "Short Code cannot be blank.";
           return string.Empty;
-        }));
-        this.AddPropertyValidation<string>(() => this.Description, (Func<string>) (() =>
+        });
+        this.AddPropertyValidation<string>(() => this.Description, () =>
         {
           if (string.IsNullOrEmpty(this.Description))
             return "Description cannot be blank.";
           return string.Empty;
-        }));
+        });
         // DsgId is shown to the user as the document group, hence the wording of this message.
-        this.AddPropertyValidation<string>(() => this.DsgId, (Func<string>) (() =>
+        this.AddPropertyValidation<string>(() => this.DsgId, () =>
         {
           if (string.IsNullOrEmpty(this.DsgId))
             return "Document Group cannot be blank.";
           return string.Empty;
-        }));
+        });
       }
         #endregion
 
@@ -94,11 +94,11 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
     {
       get
       {
-        return this.Entity != (CrewFormTemplateTypeDetail) null ? this.Entity.FttId : (string) null;
+        return this.Entity != null ? this.Entity.FttId : null;
       }
       set
       {
-        if (this.Entity != (CrewFormTemplateTypeDetail) null)
+        if (this.Entity != null)
         {
           // Changes go straight to the wrapped entity, so anything else holding that same entity
           // sees them before any save.
@@ -116,11 +116,11 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
     {
       get
       {
-        return this.Entity != (CrewFormTemplateTypeDetail) null ? this.Entity.DsgId : (string) null;
+        return this.Entity != null ? this.Entity.DsgId : null;
       }
       set
       {
-        if (this.Entity != (CrewFormTemplateTypeDetail) null)
+        if (this.Entity != null)
         {
           if (!object.Equals(this.Entity.DsgId, value))
           {
@@ -136,11 +136,11 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
     {
       get
       {
-        return this.Entity != (CrewFormTemplateTypeDetail) null ? this.Entity.Description : (string) null;
+        return this.Entity != null ? this.Entity.Description : null;
       }
       set
       {
-        if (this.Entity != (CrewFormTemplateTypeDetail) null)
+        if (this.Entity != null)
         {
           if (!object.Equals(this.Entity.Description, value))
           {
@@ -156,11 +156,11 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
     {
       get
       {
-        return this.Entity != (CrewFormTemplateTypeDetail) null ? this.Entity.ShortCode : (string) null;
+        return this.Entity != null ? this.Entity.ShortCode : null;
       }
       set
       {
-        if (this.Entity != (CrewFormTemplateTypeDetail) null)
+        if (this.Entity != null)
         {
           if (!object.Equals(this.Entity.ShortCode, value))
           {
@@ -179,11 +179,11 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
     {
       get
       {
-        return this.Entity != (CrewFormTemplateTypeDetail) null ? this.Entity.SPName : (string) null;
+        return this.Entity != null ? this.Entity.SPName : null;
       }
       set
       {
-        if (this.Entity != (CrewFormTemplateTypeDetail) null)
+        if (this.Entity != null)
         {
           if (!object.Equals(this.Entity.SPName, value))
           {
@@ -202,11 +202,11 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
     {
       get
       {
-        return this.Entity != (CrewFormTemplateTypeDetail) null && this.Entity.IsActive;
+        return this.Entity != null && this.Entity.IsActive;
       }
       set
       {
-        if (this.Entity != (CrewFormTemplateTypeDetail) null)
+        if (this.Entity != null)
         {
           if (!object.Equals(this.Entity.IsActive, value))
           {
@@ -222,11 +222,11 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
     {
       get
       {
-        return this.Entity != (CrewFormTemplateTypeDetail) null && this.Entity.ModifyOnlyIsActive;
+        return this.Entity != null && this.Entity.ModifyOnlyIsActive;
       }
       set
       {
-        if (this.Entity != (CrewFormTemplateTypeDetail) null)
+        if (this.Entity != null)
         {
           if (!object.Equals(this.Entity.ModifyOnlyIsActive, value))
           {

@@ -177,7 +177,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Helper
         {
             if (string.IsNullOrWhiteSpace(extension))
             {
-                return (DocumentFileType?)null;
+                return null;
             }
 
             //File type validation
@@ -191,7 +191,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Helper
                 if (object.Equals(type.GetCachedKey().ToLower(), extension.ToString().ToLower()))
                     return type;
             }
-            return (DocumentFileType?)null;
+            return null;
         }
 
         public static bool IsPdf(this DocumentFileType fileType)

@@ -123,7 +123,7 @@ namespace EvraTo.Framework.CrewRiskAssessment.ViewModel.Helper
                 {
                     // The first item in ItemsSource order whose lookup value starts with the digit
                     // wins. Items whose value is null are skipped.
-                    foreach (var item in (IEnumerable)comboBox.ItemsSource)
+                    foreach (var item in comboBox.ItemsSource)
                     {
                         var currentValue = item.GetPropValue<string>(lookupPropertyPath);
                         if (currentValue != null)

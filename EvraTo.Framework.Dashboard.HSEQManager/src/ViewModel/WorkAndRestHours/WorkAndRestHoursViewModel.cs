@@ -190,7 +190,7 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.WorkAndRestHours
                 // details tile's Refresh then reads the date.
                 Messenger.Default.Send(new OverviewWorkAndRestViewModel("TargetsContentKey", "WorkAndRestDetailsView", 0)
                 {
-                    SelectedDateTime = violation != null && violation.DateMonth.HasValue ? violation.DateMonth.Value.DateTime : (DateTime?)null,
+                    SelectedDateTime = violation != null && violation.DateMonth.HasValue ? violation.DateMonth.Value.DateTime : null,
                     SelectedMonth = violation?.MonthLabel
                 }
                 );

@@ -100,7 +100,7 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.HazOcc
                 {
                     // Only open items across the four categories are summed here. Missing counts
                     // are treated as 0.
-                    Total = (int)result.ObservationOpen.GetValueOrDefault() + (int)result.NearMissOpen.GetValueOrDefault() + (int)result.AccidentOpen.GetValueOrDefault() + (int)result.IncidentOpen.GetValueOrDefault();
+                    Total = result.ObservationOpen.GetValueOrDefault() + result.NearMissOpen.GetValueOrDefault() + result.AccidentOpen.GetValueOrDefault() + result.IncidentOpen.GetValueOrDefault();
 
                     var summaries = new List<HazOcsCategoryDetail>();
 

@@ -583,8 +583,8 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.Performance
                 VesselOffHireDetails offHireData = ((Infragistics.Windows.DataPresenter.DataRecord)item).DataItem as VesselOffHireDetails;
                 _voyageParameter = new EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter()
                 {
-                    FilterStartDate = offHireData.PositionFromDate != null ? offHireData.PositionFromDate.Value.Date : (DateTime?)null,
-                    FilterEndDate = offHireData.PositionToDate != null ? offHireData.PositionToDate.Value.Date : offHireData.PositionFromDate != null ?  offHireData.PositionFromDate.Value.Date.AddMonths(1): (DateTime?)null,
+                    FilterStartDate = offHireData.PositionFromDate != null ? offHireData.PositionFromDate.Value.Date : null,
+                    FilterEndDate = offHireData.PositionToDate != null ? offHireData.PositionToDate.Value.Date : offHireData.PositionFromDate != null ?  offHireData.PositionFromDate.Value.Date.AddMonths(1): null,
                     VesselDetail = new VesselPreview { Id = offHireData.VesId, Name = offHireData.VesselName },
                     VesselId = offHireData.VesId,
                     PosId = offHireData.PositionId
@@ -644,8 +644,8 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.Performance
                 VesselOffHireDetails offHireData = ((Infragistics.Windows.DataPresenter.DataPresenterBase)item).ActiveDataItem as VesselOffHireDetails;
                 _voyageParameter = new EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter()
                 {
-                    FilterStartDate = offHireData.PositionFromDate != null ? offHireData.PositionFromDate.Value.Date : (DateTime?)null,
-                    FilterEndDate = offHireData.PositionToDate != null ? offHireData.PositionToDate.Value.Date : offHireData.PositionFromDate != null ? offHireData.PositionFromDate.Value.Date.AddMonths(1) : (DateTime?)null,
+                    FilterStartDate = offHireData.PositionFromDate != null ? offHireData.PositionFromDate.Value.Date : null,
+                    FilterEndDate = offHireData.PositionToDate != null ? offHireData.PositionToDate.Value.Date : offHireData.PositionFromDate != null ? offHireData.PositionFromDate.Value.Date.AddMonths(1) : null,
                     VesselDetail = new VesselPreview { Id = offHireData.VesId, Name = offHireData.VesselName },
                     VesselId = offHireData.VesId,
                     PosId = offHireData.PositionId

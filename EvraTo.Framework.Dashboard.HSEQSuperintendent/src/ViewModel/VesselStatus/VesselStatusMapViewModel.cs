@@ -274,7 +274,7 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.VesselStatus
                                                   selectedInspection.LastOccured,
                                                   selectedInspection.VesselId,
                                                   selectedInspection.LastOccurranceInspectionId,
-                                                  (InspectionsFilter?)null,
+                                                  null,
                                                   searchedVessel, "", "");
             VMService.ModuleNavigationService.SuperintendentDashboardNavigation.NavigateInspections(startParameters);
         }

@@ -90,7 +90,7 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.WorkAndRest
                 {
                     TypeId = typeId,
                     Identifier = parameter.SelectedFilterId,
-                    SelectedDate = string.IsNullOrWhiteSpace(parameter.AdditionalProperty) ? (DateTime?)(null) : Convert.ToDateTime(parameter.AdditionalProperty).Date,
+                    SelectedDate = string.IsNullOrWhiteSpace(parameter.AdditionalProperty) ? null : Convert.ToDateTime(parameter.AdditionalProperty).Date,
                     IsEnteringMgmt = _isEnteringMgmt,
                     IsLeftMgmt = _isLeftMgmt,
                     IsLeavingMgmt = _isLeavingMgmt,

@@ -192,7 +192,7 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.WorkAndRest
                     // missing.
                     Messenger.Default.Send<OverviewWorkAndRestViewModel>(new OverviewWorkAndRestViewModel("TargetsContentKey", "HSEQWorkAndRestDetailsView", 0)
                     {
-                        SelectedDateTime = data == null || data.DateMonth == null ? (DateTime?)null : data.DateMonth.Value.DateTime,
+                        SelectedDateTime = data == null || data.DateMonth == null ? null : data.DateMonth.Value.DateTime,
                         SelectedMonth = data?.MonthLabel
                     });
                 }

@@ -325,7 +325,7 @@ namespace EvraTo.Framework.Dashboard.TechnicalManager.ViewModel.VesselStatus
             {
                 if (item.SetEndDate.HasValue)
                 {
-                    item.DaysLeft = ((DateTime)item.SetEndDate.Value.Date - DateTime.Today.Date).Days;
+                    item.DaysLeft = (item.SetEndDate.Value.Date - DateTime.Today.Date).Days;
                 }
             }
         }

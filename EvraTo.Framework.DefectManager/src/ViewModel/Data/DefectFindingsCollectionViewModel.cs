@@ -321,7 +321,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Data
             // deleted so the deletion can be saved with the rest.
             if (finding != null && finding.IsAddButton)
             {
-                ((Collection<LinkedDefectFindingsResponseViewModel>)this).Remove(finding);
+                this.Remove(finding);
             }
             else
             {

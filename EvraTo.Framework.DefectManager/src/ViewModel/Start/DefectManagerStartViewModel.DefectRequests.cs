@@ -277,13 +277,13 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start
         {
             // This reads the parameters before the null check below, so a null details object or a
             // missing VesselId key throws here. ParametersData must be a string-keyed dictionary.
-            _vesselId = ((Dictionary<string, object>)details.ParametersData)["VesselId"].ToString();
+            _vesselId = details.ParametersData["VesselId"].ToString();
             if (details != null)
             {
                 _selectedVessel = new UserMenuItem
                 {
-                    DisplayText = Convert.ToString(((Dictionary<string, object>)details?.ParametersData)?["VesselName"]),
-                    Identifier = Convert.ToString(((Dictionary<string, object>)details?.ParametersData)?["VesselId"]),
+                    DisplayText = Convert.ToString((details?.ParametersData)?["VesselName"]),
+                    Identifier = Convert.ToString((details?.ParametersData)?["VesselId"]),
                     UserMenuItemType = UserMenuItemType.Vessel,
                 };
             }

@@ -55,7 +55,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start
                 {
                     // Unlike the other branches, this path does not check SelectedVessel for null
                     // before reading its DisplayText.
-                    this.VMService.ModuleNavigationService.DefectManager.NavigateAddEditDefect(this.NavigationContext, this.ID, null, null, this._vesselId, this.SelectedVessel.DisplayText, selectedItem.DwoId, this.DamageFormLabel, null, selectedItem.GuaranteeClaimRequired.GetValueOrDefault(), true, null, (VesModuleAssociationDetail)null, false, false, false);
+                    this.VMService.ModuleNavigationService.DefectManager.NavigateAddEditDefect(this.NavigationContext, this.ID, null, null, this._vesselId, this.SelectedVessel.DisplayText, selectedItem.DwoId, this.DamageFormLabel, null, selectedItem.GuaranteeClaimRequired.GetValueOrDefault(), true, null, null, false, false, false);
                 }
                 else
                 {

@@ -183,7 +183,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Data
                 // then equals the whole cumulative total. If yesterday's row exists but holds no
                 // value, this stays null, and the calculation also treats it as zero.
                 TotalRunningTimePrevious = totalRunningTimeParamPrevious == null
-                                                                    ? (Decimal?)0
+                                                                    ? 0
                                                                     : totalRunningTimeParamPrevious.ParameterValue;
 
                 // When today's row is missing, the editable reading is seeded from yesterday's
@@ -230,7 +230,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Data
                                                                                       .FirstOrDefault();
 
                 TotalTotalRevolutionsPrevious = totalTotalRevolutionsParamPrevious == null
-                                                                                ? (Decimal?)0
+                                                                                ? 0
                                                                                 : totalTotalRevolutionsParamPrevious.ParameterValue;
 
                 TotalTotalRevolutions = totalTotalRevolutionsParam == null
@@ -274,7 +274,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Data
                                                                                  .FirstOrDefault();
 
                 TotalEngineMilesPrevious = totalEngineMilesParamPrevious == null
-                                                                        ? (Decimal?)0
+                                                                        ? 0
                                                                         : totalEngineMilesParamPrevious.ParameterValue;
 
                 TotalEngineMiles = totalEngineMilesParam == null
@@ -318,7 +318,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Data
                                                                                   .FirstOrDefault();
 
                 TotalObservedMilesPrevious = totalObservedMilesParamPrevious == null
-                                                                        ? (Decimal?)0
+                                                                        ? 0
                                                                         : totalObservedMilesParamPrevious.ParameterValue;
 
                 TotalObservedMiles = totalObservedMilesParam == null

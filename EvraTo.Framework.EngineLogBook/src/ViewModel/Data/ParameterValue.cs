@@ -483,8 +483,8 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Data
                             LogBookId = LogBookId,
                             VesselParameterId = VesselParameterId,
                             ParameterValue = String.IsNullOrWhiteSpace(RemarksId) ?
-                                Decimal.TryParse(CurrentValue, out decimal tempDecimal) == true ? tempDecimal as decimal? : null as decimal?
-                                : null as decimal?,
+                                Decimal.TryParse(CurrentValue, out decimal tempDecimal) == true ? tempDecimal : null
+                                : null,
                             RemarksId = RemarksId
                         }
                     };

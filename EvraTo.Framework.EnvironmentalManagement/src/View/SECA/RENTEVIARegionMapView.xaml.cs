@@ -79,7 +79,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.View.SECA
         {
             foreach (PathData pathData in this.flightsLayer.Items)
             {
-                PathGeometryData geometryData = pathData.Data as PathGeometryData;
+                PathGeometryData geometryData = pathData.Data;
                 PathFigureData figure = geometryData.Figures[0];
                 QuadraticBezierSegmentData segmentData = figure.Segments[0] as QuadraticBezierSegmentData;
                 figure.StartPoint = new Location(figure.StartPoint.Latitude, figure.StartPoint.Longitude + offset);

@@ -214,7 +214,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
                 // Null when there are no categories or none has a volume, so the view can show an
                 // empty total rather than zero; otherwise the sum of entered volumes only, e.g. 25
                 // + 25 with a blank third category gives 50.
-                return (CategoryList == null || !CategoryList.Any(obj => obj.Volume.HasValue)) ? (decimal?)null : CategoryList.Where(obj => obj.Volume.HasValue).Sum(obj => obj.Volume);
+                return (CategoryList == null || !CategoryList.Any(obj => obj.Volume.HasValue)) ? null : CategoryList.Where(obj => obj.Volume.HasValue).Sum(obj => obj.Volume);
             }
         }
 

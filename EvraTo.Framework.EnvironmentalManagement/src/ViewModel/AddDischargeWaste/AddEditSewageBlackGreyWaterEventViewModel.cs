@@ -341,7 +341,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
         {
             if (SewageDetail != null)
             {
-                SewageDetail.DischargeQuantity = WasteTankDetails != null && WasteTankDetails.Any(x => !x.IsDeleted) ? WasteTankDetails.Where(x => !x.IsDeleted).Sum(y => y.DischargeQuantity.GetValueOrDefault()) : (decimal?)null;
+                SewageDetail.DischargeQuantity = WasteTankDetails != null && WasteTankDetails.Any(x => !x.IsDeleted) ? WasteTankDetails.Where(x => !x.IsDeleted).Sum(y => y.DischargeQuantity.GetValueOrDefault()) : null;
             }
         }
 
@@ -862,7 +862,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
 
             var request = new LogbookDistanceRuleRequest
             {
-                DistanceFromNearestLand = SewageDetail != null ? SewageDetail.DistanceFromNearestCoast : (decimal?)null,
+                DistanceFromNearestLand = SewageDetail != null ? SewageDetail.DistanceFromNearestCoast : null,
                 EntId = EnumsHelper.GetKeyValue(dischargeType),
                 RuleId = GetDistanceRuleId(),
                 VgtId = VesselHeaderDetail != null && VesselHeaderDetail.VesselDetail != null && !string.IsNullOrWhiteSpace(VesselHeaderDetail.VesselDetail.VgtId) ? VesselHeaderDetail.VesselDetail.VgtId : null // VesselVgtId

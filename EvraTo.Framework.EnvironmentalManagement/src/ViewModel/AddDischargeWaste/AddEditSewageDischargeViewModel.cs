@@ -682,7 +682,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
                     SewageDischarge.DischargeQuantity = null;
                     // The OWS method sets the overboard flag to true. Any other method leaves it
                     // unset (null).
-                    SewageDischarge.OverBoardMethod = SewageDischarge.WasteDischarge.DischargeMethod == DischargeMethod.OWS ? true : (bool?)null;
+                    SewageDischarge.OverBoardMethod = SewageDischarge.WasteDischarge.DischargeMethod == DischargeMethod.OWS ? true : null;
                     break;
             }
         }

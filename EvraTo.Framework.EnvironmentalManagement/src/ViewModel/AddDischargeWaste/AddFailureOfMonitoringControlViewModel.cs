@@ -1055,7 +1055,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
             // label was supplied.
             if (!string.IsNullOrWhiteSpace(DropDownLabel) && FailureMonitoringDetail != null && FailureMonitoringDetail.WasteDischarge != null)
             {
-                (FailureMonitoringDetail.WasteDischarge as WasteDischargeDetailViewModel).AddEalIdOprationCarriedOutValidation(DropDownLabel);
+                FailureMonitoringDetail.WasteDischarge.AddEalIdOprationCarriedOutValidation(DropDownLabel);
             }
         }
 
@@ -1111,7 +1111,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
 
             if (!string.IsNullOrWhiteSpace(DropDownLabel) && FailureMonitoringDetail != null && FailureMonitoringDetail.WasteDischarge != null)
             {
-                (FailureMonitoringDetail.WasteDischarge as WasteDischargeDetailViewModel).AddEalIdOprationCarriedOutValidation(DropDownLabel);
+                FailureMonitoringDetail.WasteDischarge.AddEalIdOprationCarriedOutValidation(DropDownLabel);
             }
         }
 
@@ -2037,7 +2037,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
                 // attribute's options are fetched.
                 List<EnvironmentAttributeLookup> request = new List<EnvironmentAttributeLookup>
                     {
-                        (_dropDownLookupCode as string).GetEnumById<EvraTo.DataServices.Shared.Enumerations.Vessel.EnvironmentAttributeLookup>()
+                        _dropDownLookupCode.GetEnumById<EvraTo.DataServices.Shared.Enumerations.Vessel.EnvironmentAttributeLookup>()
                     };
 
                 if (request != null && request.Any())

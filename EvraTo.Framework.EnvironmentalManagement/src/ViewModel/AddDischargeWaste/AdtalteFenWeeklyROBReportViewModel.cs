@@ -1212,11 +1212,11 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
                 // Only rows not flagged deleted are summed, and null values are skipped. A total
                 // of 0 is shown as empty. Example: rows with 0, 0 and null give null; rows with 5
                 // and null give 5.
-                TotalCurrentRob = Convert.ToDecimal(WasteTankDetails.Where(x => !x.IsDeleted).Sum(y => (decimal?)y.CurrentROB));
+                TotalCurrentRob = Convert.ToDecimal(WasteTankDetails.Where(x => !x.IsDeleted).Sum(y => y.CurrentROB));
                 TotalCurrentRob = TotalCurrentRob > 0 ? TotalCurrentRob : null;
-                TotalPrevRob = Convert.ToDecimal(WasteTankDetails.Where(x => !x.IsDeleted).Sum(y => (decimal?)y.PreviousROB));
+                TotalPrevRob = Convert.ToDecimal(WasteTankDetails.Where(x => !x.IsDeleted).Sum(y => y.PreviousROB));
                 TotalPrevRob = TotalPrevRob > 0 ? TotalPrevRob : null;
-                TotalTankCapacity = Convert.ToDecimal(WasteTankDetails.Where(x => !x.IsDeleted).Sum(y => (decimal?)y.TankCapacity));
+                TotalTankCapacity = Convert.ToDecimal(WasteTankDetails.Where(x => !x.IsDeleted).Sum(y => y.TankCapacity));
                 TotalTankCapacity = TotalTankCapacity > 0 ? TotalTankCapacity : null;
             }
             else

@@ -151,7 +151,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
             VMService.ModuleNavigationService.DefectManager.NavigateAddEditDefect(NavigationContext, base.ID,
             null, null, _vesselId, _vesselName, selectedFailure.DwoId,
             VMService.ModuleService.GlobalSettings != null && !string.IsNullOrWhiteSpace(VMService.ModuleService.GlobalSettings.DefectFormName) ? VMService.ModuleService.GlobalSettings.DefectFormName : "Technical Defect",
-            null, false, true, null, (VesModuleAssociationDetail)null, false, false, false);
+            null, false, true, null, null, false, false, false);
         }
 
         private void SelectFailure()

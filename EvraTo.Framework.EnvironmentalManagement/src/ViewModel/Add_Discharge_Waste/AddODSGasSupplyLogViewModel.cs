@@ -401,7 +401,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Add_Discharge_Waste
                 // The supply list is rebuilt after the order lookup so it receives the order
                 // linked to this entry, and it needs the vessel name again because it is a new
                 // instance.
-                SupplyList = new SupplyDetailsCollectionViewModel(NavigationContext, _vesselId, _dischargeId, OrderDetails != null ? OrderDetails.Entity as VesselOrderSearchResponse : null, IsRequisitionMode, RaiseCommandChanges);
+                SupplyList = new SupplyDetailsCollectionViewModel(NavigationContext, _vesselId, _dischargeId, OrderDetails != null ? OrderDetails.Entity : null, IsRequisitionMode, RaiseCommandChanges);
                 SupplyList.VesselName = VesselHeaderDetail != null && VesselHeaderDetail.VesselDetail != null ? VesselHeaderDetail.VesselDetail.Name : null;
                 if (SupplyList != null && entity.SupplyToShipDetail != null)
                 {

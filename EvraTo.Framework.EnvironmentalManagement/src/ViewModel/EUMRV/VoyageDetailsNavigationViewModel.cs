@@ -236,8 +236,8 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV
                 // there is no start date.
                 voyageNavigation.NavigateStart(new VoyageListParameter()
                 {
-                    FilterStartDate = voyageDetail.EvdArrivalDate != null ? voyageDetail.EvdArrivalDate.Value.Date.AddMonths(-1) : (DateTime?)null,
-                    FilterEndDate = voyageDetail.EvdDepartureDate != null ? voyageDetail.EvdDepartureDate.Value.Date.AddMonths(1) : voyageDetail.EvdArrivalDate == null ? (DateTime?)null : voyageDetail.EvdArrivalDate.Value.Date.AddMonths(1),
+                    FilterStartDate = voyageDetail.EvdArrivalDate != null ? voyageDetail.EvdArrivalDate.Value.Date.AddMonths(-1) : null,
+                    FilterEndDate = voyageDetail.EvdDepartureDate != null ? voyageDetail.EvdDepartureDate.Value.Date.AddMonths(1) : voyageDetail.EvdArrivalDate == null ? null : voyageDetail.EvdArrivalDate.Value.Date.AddMonths(1),
                     VesselDetail = new VesselPreview { Id = voyageDetail.VesId },
                     VesselId = voyageDetail.VesId,
                     PosId = voyageDetail.PosId
@@ -290,12 +290,12 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV
             // Undo history is off because the workbook is built once and never edited
             // interactively.
             workbook.History.IsEnabled = false;
-            IList<GridViewBoundColumnBase> columns = ((GridViewDataControl)grid).Columns.OfType<GridViewBoundColumnBase>().OrderBy(c => c.DisplayIndex).ToList();            
+            IList<GridViewBoundColumnBase> columns = grid.Columns.OfType<GridViewBoundColumnBase>().OrderBy(c => c.DisplayIndex).ToList();
             // Hidden columns are dropped, except GROUP ID. That column is always exported even
             // when it is hidden in the grid.
             columns.RemoveAll(x => !x.IsVisible && !x.Header.Equals("GROUP ID"));
             worksheet = SpreadsheetHelper.AddImageHeader(worksheet, columns.Count);
-            worksheet = SpreadsheetHelper.SetWidthOfColumns(worksheet, ((GridViewDataControl)grid).GroupDescriptors.Count, columns);
+            worksheet = SpreadsheetHelper.SetWidthOfColumns(worksheet, grid.GroupDescriptors.Count, columns);
             worksheet = SetFormatForColumn(worksheet, columns);
 
             // Sheet layout: rows 0-3 are left to the image header, rows 4-5 hold the vessel
@@ -378,7 +378,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV
                 // CreateWorkbook.
                 if (!columns[i].Header.Equals("GROUP ID"))
                 {
-                    worksheet.Columns[i].SetHidden(!((GridViewColumn)columns[i]).IsVisible);
+                    worksheet.Columns[i].SetHidden(!columns[i].IsVisible);
                 }
                 var t = columns[i].TextAlignment;
                 if (t == System.Windows.TextAlignment.Left)

@@ -154,7 +154,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EnviromentalManagem
         /// </summary>
         public DateTime? StartOnlyDate
         {
-            get { return StartDateTime == null ? (DateTime?)null : StartDateTime.Value.Date; }
+            get { return StartDateTime == null ? null : StartDateTime.Value.Date; }
             set { StartDateTime = value; }
         }
         /// <summary>

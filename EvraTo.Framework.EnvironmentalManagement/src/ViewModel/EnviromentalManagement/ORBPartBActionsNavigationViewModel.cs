@@ -190,7 +190,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EnviromentalManagem
         {
             // Strips the time for the date picker. Both split setters write the whole value back
             // to StartDateTime.
-            get { return StartDateTime == null ? null : (DateTime?)StartDateTime.Value.Date; }
+            get { return StartDateTime == null ? null : StartDateTime.Value.Date; }
             set { StartDateTime = value; }
         }
 

@@ -179,7 +179,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EnviromentalManagem
         {
             get
             {
-                return StartDateTime == null ? (DateTime?)null : StartDateTime.Value.Date;
+                return StartDateTime == null ? null : StartDateTime.Value.Date;
             }
             set
             {

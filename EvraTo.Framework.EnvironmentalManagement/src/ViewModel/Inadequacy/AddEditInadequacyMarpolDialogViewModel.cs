@@ -149,7 +149,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Inadequacy
                 if (!string.IsNullOrWhiteSpace(_vesselId) && entity is PortInadequacyRecords)
                 {
                     Title = string.Format("Edit {0}", "Discharge Details");
-                    SetPortInadequacyRecords(entity as PortInadequacyRecords);
+                    SetPortInadequacyRecords(entity);
                 }
                 else
                 {

@@ -362,8 +362,8 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SECA
             {
                 // If the spec is null or no capacity row has a matching GrdType, the capacity is
                 // null. When several rows match, the first one is used.
-                TankDetail.TankHSFOCapacity = TankDetail.FromGrdSpec == null || !tempList.Any(x => x.GrdType == TankDetail.FromGrdSpec) ? (decimal?)null : tempList.Where(x => x.GrdType == TankDetail.FromGrdSpec).FirstOrDefault().Capacity;
-                TankDetail.TankLSFOCapacity = TankDetail.ToGrdSpec == null || !tempList.Any(x => x.GrdType == TankDetail.ToGrdSpec) ? (decimal?)null : tempList.Where(x => x.GrdType == TankDetail.ToGrdSpec).FirstOrDefault().Capacity;
+                TankDetail.TankHSFOCapacity = TankDetail.FromGrdSpec == null || !tempList.Any(x => x.GrdType == TankDetail.FromGrdSpec) ? null : tempList.Where(x => x.GrdType == TankDetail.FromGrdSpec).FirstOrDefault().Capacity;
+                TankDetail.TankLSFOCapacity = TankDetail.ToGrdSpec == null || !tempList.Any(x => x.GrdType == TankDetail.ToGrdSpec) ? null : tempList.Where(x => x.GrdType == TankDetail.ToGrdSpec).FirstOrDefault().Capacity;
             }
         }
         /// <summary>

@@ -1046,7 +1046,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SECA
                 VesselId = this._vesselId,
                 RENTEVIADetailId = this._parameter.Entity.RENTEVIADetailId,
                 ListOfStageIds = new List<string> { EnumsHelper.GetKeyValue(RENTEVIAChangeOverStage.StartFuelChangeOver) },
-                DateToValidateOn = _parameter == null ? (DateTime?)null : _parameter.EntryDate,
+                DateToValidateOn = _parameter == null ? null : _parameter.EntryDate,
                 sharedObject = tankCapacityList
             };
             this.VMService.ModuleNavigationService.EnvironmentalManagement.NavigateToStartFuelOverChangeDetails(base.NavigationContext, renteviaParameter);
@@ -1081,7 +1081,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SECA
                 RENTEVIADetailId = this._parameter.Entity.RENTEVIADetailId,
                 IsFromChangeOver = this._parameter.IsFromChangeOverHour,
                 ListOfStageIds = new List<string> { EnumsHelper.GetKeyValue(RENTEVIAChangeOverStage.RENTEVIAEntry) },
-                DateToValidateOn = RENTEVIACompleteFuelChangeOver == null ? (DateTime?)null : _parameter.IsFromChangeOverHour == false ? (DateTime?)null : RENTEVIACompleteFuelChangeOver.EndDate,
+                DateToValidateOn = RENTEVIACompleteFuelChangeOver == null ? null : _parameter.IsFromChangeOverHour == false ? null : RENTEVIACompleteFuelChangeOver.EndDate,
                 FromCapacityToValidate = this.RENTEVIACompleteFuelChangeOver.FromQuantity,
                 ToCapacityToValidate = this.RENTEVIACompleteFuelChangeOver.ToQuantity
             };
@@ -1096,7 +1096,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SECA
                 RENTEVIADetailId = this._parameter.Entity.RENTEVIADetailId,
                 ListOfStageIds = new List<string> { EnumsHelper.GetKeyValue(RENTEVIAChangeOverStage.RENTEVIAExit), EnumsHelper.GetKeyValue(RENTEVIAChangeOverStage.ExitChangeOver) },
                 IsFromChangeOver = this._parameter.IsFromChangeOverHour,
-                DateToValidateOn = _parameter == null ? (DateTime?)null : _parameter.IsFromChangeOverHour != false && this.RENTEVIAEntry != null ? RENTEVIAEntry.StartDate : _parameter.EntryDate,
+                DateToValidateOn = _parameter == null ? null : _parameter.IsFromChangeOverHour != false && this.RENTEVIAEntry != null ? RENTEVIAEntry.StartDate : _parameter.EntryDate,
                 FromCapacityToValidate = this.RENTEVIAEntry.FromQuantity,
                 ToCapacityToValidate = this.RENTEVIAEntry.ToQuantity
             };
@@ -1121,7 +1121,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SECA
                 VesselId = this._vesselId,
                 RENTEVIADetailId = this._parameter.Entity.RENTEVIADetailId,
                 ListOfStageIds = new List<string> { EnumsHelper.GetKeyValue(RENTEVIAChangeOverStage.CompleteChangeOver) },
-                DateToValidateOn = this.ExitChangeOver != null ? this.ExitChangeOver.StartDate : (this.RENTEVIAExit != null ? this.RENTEVIAExit.EndDate : (DateTime?)null),
+                DateToValidateOn = this.ExitChangeOver != null ? this.ExitChangeOver.StartDate : (this.RENTEVIAExit != null ? this.RENTEVIAExit.EndDate : null),
                 FromCapacityToValidate = this.ExitChangeOver.FromQuantity,
                 ToCapacityToValidate = this.ExitChangeOver.ToQuantity
             };

@@ -657,7 +657,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SECA
             if (!string.IsNullOrWhiteSpace(renteviaDetail.CharterVessel))
                 lstVoyageDetails.Add(renteviaDetail.CharterVessel);
             if (renteviaDetail.CharterType != null)
-                lstVoyageDetails.Add(EnumsHelper.GetKeyValue<VoyageCharterType>((VoyageCharterType)renteviaDetail.CharterType));
+                lstVoyageDetails.Add(EnumsHelper.GetKeyValue<VoyageCharterType>(renteviaDetail.CharterType));
             if (!string.IsNullOrWhiteSpace(renteviaDetail.CharterNumber))
                 lstVoyageDetails.Add(renteviaDetail.CharterNumber);
             if (!string.IsNullOrWhiteSpace(renteviaDetail.CharterVoyage) && renteviaDetail.CharterVoyage != "0")

@@ -844,9 +844,9 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SECA
             {
                 // The capacity stays null when the grade specification is unset or missing from
                 // the vessel's list. If a type appears twice, the first entry's capacity is used.
-                TankDetail.TankHSFOCapacity = TankDetail.FromGrdSpec == null || !tempList.Any(x => x.GrdType == TankDetail.FromGrdSpec) ? (decimal?)null :
+                TankDetail.TankHSFOCapacity = TankDetail.FromGrdSpec == null || !tempList.Any(x => x.GrdType == TankDetail.FromGrdSpec) ? null :
                                               tempList.Where(x => x.GrdType == TankDetail.FromGrdSpec).FirstOrDefault().Capacity;
-                TankDetail.TankLSFOCapacity = TankDetail.ToGrdSpec == null || !tempList.Any(x => x.GrdType == TankDetail.ToGrdSpec) ? (decimal?)null :
+                TankDetail.TankLSFOCapacity = TankDetail.ToGrdSpec == null || !tempList.Any(x => x.GrdType == TankDetail.ToGrdSpec) ? null :
                                               tempList.Where(x => x.GrdType == TankDetail.ToGrdSpec).FirstOrDefault().Capacity;
             }
         }

@@ -110,7 +110,7 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 		}
 		set
 		{
-			Set((System.Linq.Expressions.Expression<Func<ProgressIndicator>>)(() => Progress), ref _progress, value);
+			Set(() => Progress, ref _progress, value);
 		}
 	}
 
@@ -122,7 +122,7 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 		}
 		set
 		{
-			Set((System.Linq.Expressions.Expression<Func<bool>>)(() => IsVesselSelected), ref _isVesselSelected, value);
+			Set(() => IsVesselSelected, ref _isVesselSelected, value);
 		}
 	}
 
@@ -134,7 +134,7 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 		}
 		set
 		{
-			Set((System.Linq.Expressions.Expression<Func<string>>)(() => VesselId), ref _vesselId, value);
+			Set(() => VesselId, ref _vesselId, value);
 		}
 	}
 
@@ -146,7 +146,7 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 		}
 		set
 		{
-			Set((System.Linq.Expressions.Expression<Func<MenuItemGroup>>)(() => ManageItems), ref _manageItems, value);
+			Set(() => ManageItems, ref _manageItems, value);
 		}
 	}
 
@@ -158,7 +158,7 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 		}
 		set
 		{
-			Set((System.Linq.Expressions.Expression<Func<MenuItemGroup>>)(() => AddItems), ref _addItems, value);
+			Set(() => AddItems, ref _addItems, value);
 		}
 	}
 
@@ -170,7 +170,7 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 		}
 		set
 		{
-			Set((System.Linq.Expressions.Expression<Func<MenuItemGroup>>)(() => OtherActions), ref _otherActions, value);
+			Set(() => OtherActions, ref _otherActions, value);
 		}
 	}
 
@@ -190,7 +190,7 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 		}
 		set
 		{
-			Set((System.Linq.Expressions.Expression<Func<MenuItemGroup>>)(() => StatusFilters), ref _statusFilters, value);
+			Set(() => StatusFilters, ref _statusFilters, value);
 		}
 	}
 
@@ -202,7 +202,7 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 		}
 		set
 		{
-			Set((System.Linq.Expressions.Expression<Func<SpecialisedObservableCollection<SeempAttributeLookup>>>)(() => StatusCodeList), ref _statusCodeList, value);
+			Set(() => StatusCodeList, ref _statusCodeList, value);
 		}
 	}
 
@@ -214,7 +214,7 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 		}
 		set
 		{
-			Set((System.Linq.Expressions.Expression<Func<SideFilterViewModel>>)(() => SideFilter), ref _sideFilter, value);
+			Set(() => SideFilter, ref _sideFilter, value);
 		}
 	}
 
@@ -226,7 +226,7 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 		}
 		set
 		{
-			Set((System.Linq.Expressions.Expression<Func<string>>)(() => VesselName), ref _vesselName, value);
+			Set(() => VesselName, ref _vesselName, value);
 		}
 	}
 
@@ -243,7 +243,7 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 		get
 		{
 			RelayCommand relayCommand = _addCommand;
-			if ((object)relayCommand == null)
+			if (relayCommand == null)
 			{
 				relayCommand = (_addCommand = new RelayCommand(AddSEEMP, CanAddSEEMP));
 			}
@@ -256,7 +256,7 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 		get
 		{
 			RelayCommand relayCommand = _closeCommand;
-			if ((object)relayCommand == null)
+			if (relayCommand == null)
 			{
 				relayCommand = (_closeCommand = new RelayCommand(Close, CanClose));
 			}
@@ -269,7 +269,7 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 		get
 		{
 			RelayCommand relayCommand = _editCommand;
-			if ((object)relayCommand == null)
+			if (relayCommand == null)
 			{
 				relayCommand = (_editCommand = new RelayCommand(Edit, CanEdit));
 			}
@@ -282,7 +282,7 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 		get
 		{
 			RelayCommand relayCommand = _deleteCommand;
-			if ((object)relayCommand == null)
+			if (relayCommand == null)
 			{
 				relayCommand = (_deleteCommand = new RelayCommand(Delete, CanDelete));
 			}
@@ -295,7 +295,7 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 		get
 		{
 			RelayCommand relayCommand = _submitForApprovalCommand;
-			if ((object)relayCommand == null)
+			if (relayCommand == null)
 			{
 				relayCommand = (_submitForApprovalCommand = new RelayCommand(SubmitForApproval, CanSubmitForApproval));
 			}
@@ -308,7 +308,7 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 		get
 		{
 			RelayCommand relayCommand = _reopenCommand;
-			if ((object)relayCommand == null)
+			if (relayCommand == null)
 			{
 				relayCommand = (_reopenCommand = new RelayCommand(Reopen, CanReopen));
 			}
@@ -321,7 +321,7 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 		get
 		{
 			RelayCommand relayCommand = _rejectCommand;
-			if ((object)relayCommand == null)
+			if (relayCommand == null)
 			{
 				relayCommand = (_rejectCommand = new RelayCommand(Reject, CanReject));
 			}
@@ -334,7 +334,7 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 		get
 		{
 			RelayCommand relayCommand = _vesselParameterCommand;
-			if ((object)relayCommand == null)
+			if (relayCommand == null)
 			{
 				relayCommand = (_vesselParameterCommand = new RelayCommand(VesselParameterSetup, CanVesselParameterSetup));
 			}
@@ -347,7 +347,7 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 		get
 		{
 			RelayCommand relayCommand = _vesselDocumentCommand;
-			if ((object)relayCommand == null)
+			if (relayCommand == null)
 			{
 				relayCommand = (_vesselDocumentCommand = new RelayCommand(VesselDocumentSetup, CanVesselDocumentSetup));
 			}
@@ -360,7 +360,7 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 		get
 		{
 			RelayCommand relayCommand = _printSeempReportCommand;
-			if ((object)relayCommand == null)
+			if (relayCommand == null)
 			{
 				relayCommand = (_printSeempReportCommand = new RelayCommand(PrintSeempReport, CanPrintSeempReport));
 			}
@@ -373,7 +373,7 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 		get
 		{
 			RelayCommand relayCommand = _navigateSeempPlanningCommand;
-			if ((object)relayCommand == null)
+			if (relayCommand == null)
 			{
 				relayCommand = (_navigateSeempPlanningCommand = new RelayCommand(NavigateSeempPlanning, CanNavigateSeempPlanning));
 			}
@@ -451,7 +451,7 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 	/// </summary>
 	protected override async void OnSelectedItemChanged()
 	{
-		if (((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem != null)
+		if (this.SelectedItem != null)
 		{
 			// Rights are cleared before the request, so a cancelled or failed fetch leaves no
 			// rights rather than the previous plan's rights.
@@ -459,7 +459,7 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 			AddIsBusy();
 			try
 			{
-				_availableActionRights = await base.VMService.DataService.VesselSEEMPService.GetSEEMPControlRights(((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem.SphId, GetCurrentCancellationToken());
+				_availableActionRights = await base.VMService.DataService.VesselSEEMPService.GetSEEMPControlRights(this.SelectedItem.SphId, GetCurrentCancellationToken());
 			}
 			catch (OperationCanceledException)
 			{
@@ -481,17 +481,17 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 	private void SetUrl()
 	{
 		Dictionary<string, object> dictionary = new Dictionary<string, object>();
-		dictionary.Add("ActivityId", ((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem.SphId);
-		dictionary.Add("VesselId", ((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem.VesId);
-		dictionary.Add("FromDate", ((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem.FromDate);
-		dictionary.Add("ToDate", ((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem.ToDate);
+		dictionary.Add("ActivityId", this.SelectedItem.SphId);
+		dictionary.Add("VesselId", this.SelectedItem.VesId);
+		dictionary.Add("FromDate", this.SelectedItem.FromDate);
+		dictionary.Add("ToDate", this.SelectedItem.ToDate);
 		dictionary.Add("IsStatusAllFilter", "True");
 		base.SetURL(new PageSourceParameters
 		{
 			PageTags = ContextDataHelper.GenerateSourceTags(new
 			{
-				SeempId = ((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem.VesId,
-				ModuleId = ((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem.SphId
+				SeempId = this.SelectedItem.VesId,
+				ModuleId = this.SelectedItem.SphId
 			}),
 			NavigationDetails = new PageSourceNavigationDetails
 			{
@@ -542,19 +542,19 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 					// first item is selected instead.
 					if (_startParameter != null && !string.IsNullOrWhiteSpace(_startParameter.ActivityId))
 					{
-						((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem = ((base.Items != null && base.Items.Any()) ? base.Items.FirstOrDefault((SeempHeaderResponseViewModel entity) => entity.SphId == _startParameter.ActivityId) : data.FirstOrDefault((SeempHeaderResponseViewModel entity) => entity.SphId == _startParameter.ActivityId));
+						this.SelectedItem = ((base.Items != null && base.Items.Any()) ? base.Items.FirstOrDefault((SeempHeaderResponseViewModel entity) => entity.SphId == _startParameter.ActivityId) : data.FirstOrDefault((SeempHeaderResponseViewModel entity) => entity.SphId == _startParameter.ActivityId));
 						// _sphId remembers the requested plan so that OnRefreshCompleted can
 						// select it again after the base refresh has rebuilt the items.
-						_sphId = ((((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem != null) ? ((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem.SphId : null);
-						if (((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem == null)
+						_sphId = ((this.SelectedItem != null) ? this.SelectedItem.SphId : null);
+						if (this.SelectedItem == null)
 						{
-							((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem = ((base.Items != null && base.Items.Any()) ? base.Items.FirstOrDefault() : data.FirstOrDefault());
+							this.SelectedItem = ((base.Items != null && base.Items.Any()) ? base.Items.FirstOrDefault() : data.FirstOrDefault());
 						}
 						_startParameter.ActivityId = null;
 					}
 					else
 					{
-						((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem = ((base.Items != null && base.Items.Any()) ? base.Items.FirstOrDefault() : data.FirstOrDefault());
+						this.SelectedItem = ((base.Items != null && base.Items.Any()) ? base.Items.FirstOrDefault() : data.FirstOrDefault());
 					}
 				}
 				return new ScrollResult<List<SeempHeaderResponseViewModel>>(data, pagedResponse.TotalPages, pagedResponse.TotalRecords, pagedResponse.PageSize, pagedResponse.PageNumber);
@@ -575,12 +575,12 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 		if (Enumerable.Any(this) && !string.IsNullOrWhiteSpace(_sphId))
 		{
 			SeempHeaderResponseViewModel seempHeaderResponseViewModel = Enumerable.FirstOrDefault(this, (SeempHeaderResponseViewModel obj) => obj.SphId == _sphId);
-			((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem = ((seempHeaderResponseViewModel != null) ? seempHeaderResponseViewModel : Enumerable.FirstOrDefault(this));
+			this.SelectedItem = ((seempHeaderResponseViewModel != null) ? seempHeaderResponseViewModel : Enumerable.FirstOrDefault(this));
 			_sphId = null;
 		}
 		else if (Enumerable.Any(this))
 		{
-			((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem = Enumerable.FirstOrDefault(this);
+			this.SelectedItem = Enumerable.FirstOrDefault(this);
 		}
 	}
 
@@ -643,7 +643,7 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 								VesId = _vesselId
 							};
 							Insert(index, seempHeaderResponseViewModel2);
-							((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem = seempHeaderResponseViewModel2;
+							this.SelectedItem = seempHeaderResponseViewModel2;
 						}
 						ClearIsDirty();
 					}
@@ -654,7 +654,7 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 					if (seempHeaderResponseViewModel3 != null)
 					{
 						Remove(seempHeaderResponseViewModel3);
-						((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem = ((base.Items != null && base.Items.Any()) ? Enumerable.FirstOrDefault(this) : null);
+						this.SelectedItem = ((base.Items != null && base.Items.Any()) ? Enumerable.FirstOrDefault(this) : null);
 						ClearIsDirty();
 						base.Refresh();
 					}
@@ -699,9 +699,9 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 	private List<string> GetSelectedStatusIds()
 	{
 		List<string> selectedStatusIds = new List<string>();
-		if (_statusFilters != null && ((MenuItem)_statusFilters).Items.Any())
+		if (_statusFilters != null && _statusFilters.Items.Any())
 		{
-			MenuItem menuItem = ((MenuItem)_statusFilters).Items.FirstOrDefault((MenuItem obj) => obj.Label == "Status");
+			MenuItem menuItem = _statusFilters.Items.FirstOrDefault((MenuItem obj) => obj.Label == "Status");
 			if (menuItem != null && menuItem.Items.Any())
 			{
 				// The cast assumes that every child of the "Status" group is a
@@ -759,26 +759,26 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 				_startParameter = new EnvironmentalManagementParameter();
 				_startParameter.MenuItem = new UserMenuItem();
 			}
-			if (SideFilter.Vessels != null && ((FilterGroupTree<UserMenuItem>)SideFilter.Vessels).SelectedItem != null && ((BaseFilterItem<UserMenuItem>)((FilterGroupTree<UserMenuItem>)SideFilter.Vessels).SelectedItem).Entity != null && !((BaseFilterItem<UserMenuItem>)((FilterGroupTree<UserMenuItem>)SideFilter.Vessels).SelectedItem).Entity.UserMenuItemType.Equals(UserMenuItemType.CompanyId) && !((BaseFilterItem<UserMenuItem>)((FilterGroupTree<UserMenuItem>)SideFilter.Vessels).SelectedItem).Entity.UserMenuItemType.Equals(UserMenuItemType.AccountingGroup) && !((BaseFilterItem<UserMenuItem>)((FilterGroupTree<UserMenuItem>)SideFilter.Vessels).SelectedItem).Entity.UserMenuItemType.Equals(UserMenuItemType.AccountingPool) && !((BaseFilterItem<UserMenuItem>)((FilterGroupTree<UserMenuItem>)SideFilter.Vessels).SelectedItem).Entity.UserMenuItemType.Equals(UserMenuItemType.Branch))
+			if (SideFilter.Vessels != null && SideFilter.Vessels.SelectedItem != null && SideFilter.Vessels.SelectedItem.Entity != null && !SideFilter.Vessels.SelectedItem.Entity.UserMenuItemType.Equals(UserMenuItemType.CompanyId) && !SideFilter.Vessels.SelectedItem.Entity.UserMenuItemType.Equals(UserMenuItemType.AccountingGroup) && !SideFilter.Vessels.SelectedItem.Entity.UserMenuItemType.Equals(UserMenuItemType.AccountingPool) && !SideFilter.Vessels.SelectedItem.Entity.UserMenuItemType.Equals(UserMenuItemType.Branch))
 			{
 				SideFilter.IsVesselsOpen = false;
-				if (((BaseScrollCollection<BaseScrollItem<VesselLookupWrapper>>)SideFilter.VesselLookup).SelectedItem != null)
+				if (SideFilter.VesselLookup.SelectedItem != null)
 				{
 					// The display text is built as "<vessel name> - <accounting company id>".
 					_startParameter.MenuItem = new UserMenuItem
 					{
-						DisplayText = ((BaseWrapper<VesselLookupWrapper>)((BaseScrollCollection<BaseScrollItem<VesselLookupWrapper>>)SideFilter.VesselLookup).SelectedItem).Entity.VesselName + " - " + ((BaseWrapper<VesselLookupWrapper>)((BaseScrollCollection<BaseScrollItem<VesselLookupWrapper>>)SideFilter.VesselLookup).SelectedItem).Entity.AccountingCompanyId,
-						Identifier = ((BaseWrapper<VesselLookupWrapper>)((BaseScrollCollection<BaseScrollItem<VesselLookupWrapper>>)SideFilter.VesselLookup).SelectedItem).Entity.VesselId,
+						DisplayText = SideFilter.VesselLookup.SelectedItem.Entity.VesselName + " - " + SideFilter.VesselLookup.SelectedItem.Entity.AccountingCompanyId,
+						Identifier = SideFilter.VesselLookup.SelectedItem.Entity.VesselId,
 						UserMenuItemType = UserMenuItemType.VesselId
 					};
 					IsVesselSelected = true;
-					_vesselId = ((BaseWrapper<VesselLookupWrapper>)((BaseScrollCollection<BaseScrollItem<VesselLookupWrapper>>)SideFilter.VesselLookup).SelectedItem).Entity.VesselId;
+					_vesselId = SideFilter.VesselLookup.SelectedItem.Entity.VesselId;
 				}
 				else
 				{
-					if (!string.IsNullOrWhiteSpace(((BaseFilterItem<UserMenuItem>)((FilterGroupTree<UserMenuItem>)SideFilter.Vessels).SelectedItem).Entity.Identifier))
+					if (!string.IsNullOrWhiteSpace(SideFilter.Vessels.SelectedItem.Entity.Identifier))
 					{
-						_startParameter.MenuItem = ((BaseFilterItem<UserMenuItem>)((FilterGroupTree<UserMenuItem>)SideFilter.Vessels).SelectedItem).Entity;
+						_startParameter.MenuItem = SideFilter.Vessels.SelectedItem.Entity;
 						_vesselId = _startParameter.MenuItem.Identifier;
 						IsVesselSelected = true;
 					}
@@ -825,9 +825,9 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 	/// </summary>
 	private List<SeempStatus> GetSelectedStatus()
 	{
-		if (_statusFilters != null && ((MenuItem)_statusFilters).Items.Any())
+		if (_statusFilters != null && _statusFilters.Items.Any())
 		{
-			MenuItem menuItem = ((MenuItem)_statusFilters).Items.FirstOrDefault((MenuItem obj) => obj.Label == "Status");
+			MenuItem menuItem = _statusFilters.Items.FirstOrDefault((MenuItem obj) => obj.Label == "Status");
 			if (menuItem != null && menuItem.Items.Any())
 			{
 				return menuItem.Items.Where((MenuItem obj) => obj.IsChecked).Select((MenuItem obj) => (MenuItemCheckbox<SeempStatus>)obj).Select((MenuItemCheckbox<SeempStatus> obj) => obj.Entity)
@@ -859,7 +859,7 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 		{
 			foreach (SeempAttributeLookup item in StatusCodeList)
 			{
-				((MenuItem)_statusList).Items.Add(new MenuItemCheckbox<SeempAttributeLookup>(item.SalDescription, null, OnStatusItemCheckChanged)
+				_statusList.Items.Add(new MenuItemCheckbox<SeempAttributeLookup>(item.SalDescription, null, OnStatusItemCheckChanged)
 				{
 					Entity = item,
 					IsChecked = true
@@ -868,13 +868,13 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 		}
 		if (_statusList != null)
 		{
-			((MenuItem)otherFilters).Items.Add(_statusList);
+			otherFilters.Items.Add(_statusList);
 		}
 		// When the link asks for all statuses and some filter item is unchecked, the "All" entry
 		// is checked again.
 		if (_startParameter != null && _startParameter.IsStatusAllFilter == true && _statusList != null && _statusList.MultiSelectItems != null)
 		{
-			if (otherFilters != null && ((MenuItem)otherFilters).Items.Any() && ((MenuItem)otherFilters).Items.Count() != ((MenuItem)otherFilters).Items.Count((MenuItem x) => x.IsChecked))
+			if (otherFilters != null && otherFilters.Items.Any() && otherFilters.Items.Count() != otherFilters.Items.Count((MenuItem x) => x.IsChecked))
 			{
 				MenuItem menuItem = _statusList.MultiSelectItems.FirstOrDefault();
 				if (menuItem != null)
@@ -904,8 +904,8 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 	{
 		MenuItemCheckbox<List<SeempAttributeLookup>> menuItemCheckbox = new MenuItemCheckbox<List<SeempAttributeLookup>>(name, null, delegate(MenuItem menuItem, bool isChecked)
 		{
-			List<MenuItemCheckbox<SeempAttributeLookup>> list = Enumerable.ToList(Enumerable.OfType<MenuItemCheckbox<SeempAttributeLookup>>(((MenuItem)_statusList).Items));
-			List<MenuItem> otherItems = ((IEnumerable<MenuItem>)_statusList.MultiSelectItems).Where((MenuItem x) => !object.Equals(x, menuItem)).ToList();
+			List<MenuItemCheckbox<SeempAttributeLookup>> list = Enumerable.ToList(Enumerable.OfType<MenuItemCheckbox<SeempAttributeLookup>>(_statusList.Items));
+			List<MenuItem> otherItems = _statusList.MultiSelectItems.Where((MenuItem x) => !object.Equals(x, menuItem)).ToList();
 			List<SeempAttributeLookup> selectedStatuses = ((MenuItemCheckbox<List<SeempAttributeLookup>>)menuItem).Entity;
 			if (isChecked)
 			{
@@ -917,11 +917,11 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 				{
 					if (selectedStatuses.Contains(statusItem.Entity))
 					{
-						((MenuItem)statusItem).Check();
+						statusItem.Check();
 					}
 					else
 					{
-						((MenuItem)statusItem).UnCheck();
+						statusItem.UnCheck();
 					}
 				}
 			}
@@ -929,7 +929,7 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 			{
 				foreach (MenuItemCheckbox<SeempAttributeLookup> statusItem in list)
 				{
-					((MenuItem)statusItem).UnCheck();
+					statusItem.UnCheck();
 				}
 			}
 		})
@@ -973,7 +973,7 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 			{
 				if (b)
 				{
-					if (Enumerable.All(((MenuItem)multiSelction).Items, (MenuItem x) => x.IsChecked))
+					if (Enumerable.All(multiSelction.Items, (MenuItem x) => x.IsChecked))
 					{
 						MenuItem menuItem = Enumerable.FirstOrDefault(multiSelction.MultiSelectItems, (MenuItem obj) => obj.Label == label);
 						if (menuItem != null)
@@ -982,7 +982,7 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 						}
 					}
 				}
-				else if (Enumerable.Any(((MenuItem)multiSelction).Items, (MenuItem x) => !x.IsChecked))
+				else if (Enumerable.Any(multiSelction.Items, (MenuItem x) => !x.IsChecked))
 				{
 					MenuItem menuItem2 = Enumerable.FirstOrDefault(multiSelction.MultiSelectItems, (MenuItem obj) => obj.Label == label);
 					if (menuItem2 != null)
@@ -1004,12 +1004,12 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 		if (SideFilter != null && SideFilter.SelectedMenuItem != null)
 		{
 			VesselId = SideFilter.SelectedMenuItem.Identifier;
-			if (SideFilter != null && SideFilter.Vessels != null && ((FilterGroupTree<UserMenuItem>)SideFilter.Vessels).SelectedItem != null && ((BaseFilterItem<UserMenuItem>)((FilterGroupTree<UserMenuItem>)SideFilter.Vessels).SelectedItem).Entity != null)
+			if (SideFilter != null && SideFilter.Vessels != null && SideFilter.Vessels.SelectedItem != null && SideFilter.Vessels.SelectedItem.Entity != null)
 			{
 				SideFilter.IsVesselsOpen = false;
-				if (((BaseScrollCollection<BaseScrollItem<VesselLookupWrapper>>)SideFilter.VesselLookup).SelectedItem != null)
+				if (SideFilter.VesselLookup.SelectedItem != null)
 				{
-					_vesselId = ((BaseWrapper<VesselLookupWrapper>)((BaseScrollCollection<BaseScrollItem<VesselLookupWrapper>>)SideFilter.VesselLookup).SelectedItem).Entity.VesselId;
+					_vesselId = SideFilter.VesselLookup.SelectedItem.Entity.VesselId;
 				}
 			}
 			Refresh();
@@ -1071,7 +1071,7 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 	private void CreateAddItems()
 	{
 		_addItems = new MenuItemGroup("Add");
-		((MenuItem)_addItems).Items.Add(new MenuItem("SEEMP", "SEEMP", "PlusGeometry", AddCommand)
+		_addItems.Items.Add(new MenuItem("SEEMP", "SEEMP", "PlusGeometry", AddCommand)
 		{
 			DisplaySize = DisplaySize.Medium
 		});
@@ -1080,11 +1080,11 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 	private void CreateOtherActions()
 	{
 		_otherActions = new MenuItemGroup("Other Actions");
-		((MenuItem)_otherActions).Items.Add(new MenuItem("Vessel Parameter", "Vessel Parameter", "SEEMPVesselParameterGeometry", VesselParameterCommand)
+		_otherActions.Items.Add(new MenuItem("Vessel Parameter", "Vessel Parameter", "SEEMPVesselParameterGeometry", VesselParameterCommand)
 		{
 			DisplaySize = DisplaySize.Medium
 		});
-		((MenuItem)_otherActions).Items.Add(new MenuItem("Vessel Document", "Vessel Document", "VesselGeometry", VesselDocumentCommand)
+		_otherActions.Items.Add(new MenuItem("Vessel Document", "Vessel Document", "VesselGeometry", VesselDocumentCommand)
 		{
 			DisplaySize = DisplaySize.Medium
 		});
@@ -1103,27 +1103,27 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 	private void CreateManageItems()
 	{
 		_manageItems = new MenuItemGroup("Manage");
-		((MenuItem)_manageItems).Items.Add(new MenuItem("Edit", "Edit SEEMP", "EditGeometry", EditCommand)
+		_manageItems.Items.Add(new MenuItem("Edit", "Edit SEEMP", "EditGeometry", EditCommand)
 		{
 			DisplaySize = DisplaySize.Medium
 		});
-		((MenuItem)_manageItems).Items.Add(new MenuItem("Send to Office", "Send to Office", "SubmitForApprovalJobGeometry", SubmitForApprovalCommand)
+		_manageItems.Items.Add(new MenuItem("Send to Office", "Send to Office", "SubmitForApprovalJobGeometry", SubmitForApprovalCommand)
 		{
 			DisplaySize = DisplaySize.Medium
 		});
-		((MenuItem)_manageItems).Items.Add(new MenuItem("Close", "Close", "CloseJobGeometry", CloseCommand)
+		_manageItems.Items.Add(new MenuItem("Close", "Close", "CloseJobGeometry", CloseCommand)
 		{
 			DisplaySize = DisplaySize.Medium
 		});
-		((MenuItem)_manageItems).Items.Add(new MenuItem("Re-open", "Re-open", "ReopenJobGeometry", ReopenCommand)
+		_manageItems.Items.Add(new MenuItem("Re-open", "Re-open", "ReopenJobGeometry", ReopenCommand)
 		{
 			DisplaySize = DisplaySize.Medium
 		});
-		((MenuItem)_manageItems).Items.Add(new MenuItem("Reject", "Reject", "RejectJobGeometry", RejectCommand)
+		_manageItems.Items.Add(new MenuItem("Reject", "Reject", "RejectJobGeometry", RejectCommand)
 		{
 			DisplaySize = DisplaySize.Medium
 		});
-		((MenuItem)_manageItems).Items.Add(new MenuItem("Delete", "Delete", "DeleteGeometry", DeleteCommand)
+		_manageItems.Items.Add(new MenuItem("Delete", "Delete", "DeleteGeometry", DeleteCommand)
 		{
 			DisplaySize = DisplaySize.Medium
 		});
@@ -1202,10 +1202,10 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 	/// </summary>
 	private bool CanDelete()
 	{
-		bool canDelete = ((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem != null && ((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem.SeempStatus.HasValue && ((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem.SeempStatus != SeempStatus.Closed && ((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem.SeempStatus != SeempStatus.Rejected;
+		bool canDelete = this.SelectedItem != null && this.SelectedItem.SeempStatus.HasValue && this.SelectedItem.SeempStatus != SeempStatus.Closed && this.SelectedItem.SeempStatus != SeempStatus.Rejected;
 		if (canDelete)
 		{
-			canDelete = (base.IsVesselView ? (((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem.Originator == "V" && (((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem.SeempStatus == SeempStatus.UpcomingOrOngoingVoyage || ((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem.SeempStatus == SeempStatus.CreatedAndRejectedByOffice)) : ((((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem.Originator == "V" && ((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem.SeempStatus == SeempStatus.SentToOfficeOrCompletetalteFen) || (((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem.Originator == "O" && (((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem.SeempStatus == SeempStatus.UpcomingOrOngoingVoyage || ((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem.SeempStatus == SeempStatus.CreatedAndRejectedByOffice || ((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem.SeempStatus == SeempStatus.SentToOfficeOrCompletetalteFen))));
+			canDelete = (base.IsVesselView ? (this.SelectedItem.Originator == "V" && (this.SelectedItem.SeempStatus == SeempStatus.UpcomingOrOngoingVoyage || this.SelectedItem.SeempStatus == SeempStatus.CreatedAndRejectedByOffice)) : ((this.SelectedItem.Originator == "V" && this.SelectedItem.SeempStatus == SeempStatus.SentToOfficeOrCompletetalteFen) || (this.SelectedItem.Originator == "O" && (this.SelectedItem.SeempStatus == SeempStatus.UpcomingOrOngoingVoyage || this.SelectedItem.SeempStatus == SeempStatus.CreatedAndRejectedByOffice || this.SelectedItem.SeempStatus == SeempStatus.SentToOfficeOrCompletetalteFen))));
 		}
 		if (canDelete)
 		{
@@ -1256,11 +1256,11 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 			{
 				base.VMService.DialogService.AlertOnUI(MessageType.Information, "SEEMP sent to office successfully.");
 			}
-			Task task = RefreshUpdatedSeempDetailsAsync(((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem.SphId, token, delegate(SeempHeaderResponse response)
+			Task task = RefreshUpdatedSeempDetailsAsync(this.SelectedItem.SphId, token, delegate(SeempHeaderResponse response)
 			{
 				if (response != null && GetSelectedStatusIds().Contains(response.SalIdStatus))
 				{
-					SeempHeaderResponseViewModel seempHeaderResponseViewModel = Enumerable.FirstOrDefault(this, (SeempHeaderResponseViewModel obj) => obj.SphId == ((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem.SphId);
+					SeempHeaderResponseViewModel seempHeaderResponseViewModel = Enumerable.FirstOrDefault(this, (SeempHeaderResponseViewModel obj) => obj.SphId == this.SelectedItem.SphId);
 					if (seempHeaderResponseViewModel != null)
 					{
 						int index = IndexOf(seempHeaderResponseViewModel);
@@ -1272,14 +1272,14 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 								VesId = _vesselId
 							};
 							Insert(index, seempHeaderResponseViewModel2);
-							((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem = seempHeaderResponseViewModel2;
+							this.SelectedItem = seempHeaderResponseViewModel2;
 						}
 						ClearIsDirty();
 					}
 				}
 				else if (response != null)
 				{
-					SeempHeaderResponseViewModel seempHeaderResponseViewModel3 = Enumerable.FirstOrDefault(this, (SeempHeaderResponseViewModel obj) => obj.SphId == ((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem.SphId);
+					SeempHeaderResponseViewModel seempHeaderResponseViewModel3 = Enumerable.FirstOrDefault(this, (SeempHeaderResponseViewModel obj) => obj.SphId == this.SelectedItem.SphId);
 					if (seempHeaderResponseViewModel3 != null)
 					{
 						Remove(seempHeaderResponseViewModel3);
@@ -1297,7 +1297,7 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 		UpdateResponse<bool> result = null;
 		try
 		{
-			result = await base.VMService.DataService.VesselSEEMPService.DeleteSeemp(((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem.SphId, token);
+			result = await base.VMService.DataService.VesselSEEMPService.DeleteSeemp(this.SelectedItem.SphId, token);
 		}
 		catch (OperationCanceledException)
 		{
@@ -1320,7 +1320,7 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 	/// </summary>
 	private bool CanReject()
 	{
-		if (((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem != null && ((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem.SeempStatus == SeempStatus.SentToOfficeOrCompletetalteFen && _availableActionRights != null)
+		if (this.SelectedItem != null && this.SelectedItem.SeempStatus == SeempStatus.SentToOfficeOrCompletetalteFen && _availableActionRights != null)
 		{
 			return _availableActionRights.Any((string x) => x == EnumsHelper.GetKeyValue(SeempStatus.Closed));
 		}
@@ -1331,7 +1331,7 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 	{
 		SeempNavParameter parameter = new SeempNavParameter
 		{
-			SphId = ((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem.SphId,
+			SphId = this.SelectedItem.SphId,
 			Status = SeempStatus.Rejected,
 			CanEditView = true
 		};
@@ -1340,7 +1340,7 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 
 	private bool CanReopen()
 	{
-		if (((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem != null && ((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem.SeempStatus == SeempStatus.SentToOfficeOrCompletetalteFen && _availableActionRights != null)
+		if (this.SelectedItem != null && this.SelectedItem.SeempStatus == SeempStatus.SentToOfficeOrCompletetalteFen && _availableActionRights != null)
 		{
 			return _availableActionRights.Any((string x) => x == EnumsHelper.GetKeyValue(SeempStatus.Closed));
 		}
@@ -1351,7 +1351,7 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 	{
 		SeempNavParameter parameter = new SeempNavParameter
 		{
-			SphId = ((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem.SphId,
+			SphId = this.SelectedItem.SphId,
 			Status = SeempStatus.CreatedOrReopenedByFleet,
 			CanEditView = true
 		};
@@ -1360,7 +1360,7 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 
 	private bool CanClose()
 	{
-		if (((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem != null && (((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem.SeempStatus == SeempStatus.SentToOfficeOrCompletetalteFen || ((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem.SeempStatus == SeempStatus.CreatedAndRejectedByOffice) && _availableActionRights != null)
+		if (this.SelectedItem != null && (this.SelectedItem.SeempStatus == SeempStatus.SentToOfficeOrCompletetalteFen || this.SelectedItem.SeempStatus == SeempStatus.CreatedAndRejectedByOffice) && _availableActionRights != null)
 		{
 			return _availableActionRights.Any((string x) => x == EnumsHelper.GetKeyValue(SeempStatus.Closed));
 		}
@@ -1373,7 +1373,7 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 	/// </summary>
 	private void Close()
 	{
-		if (((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem.SeempStatus == SeempStatus.CreatedAndRejectedByOffice)
+		if (this.SelectedItem.SeempStatus == SeempStatus.CreatedAndRejectedByOffice)
 		{
 			Task task = CheckCloseApplicableAsync();
 		}
@@ -1391,7 +1391,7 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 			{
 				SeempStatusRequest request = new SeempStatusRequest
 				{
-					SphId = ((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem.SphId,
+					SphId = this.SelectedItem.SphId,
 					Status = SeempStatus.Closed
 				};
 				ReleaseCurrentCancelationToken();
@@ -1408,17 +1408,17 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 	/// </summary>
 	private bool CanEdit()
 	{
-		if (((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem != null)
+		if (this.SelectedItem != null)
 		{
 			if (_availableActionRights != null && _availableActionRights.Any())
 			{
 				return true;
 			}
-			if (((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem.SeempStatus == SeempStatus.UpcomingOrOngoingVoyage || ((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem.SeempStatus == SeempStatus.CreatedAndRejectedByOffice || ((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem.SeempStatus == SeempStatus.CreatedOrReopenedByFleet)
+			if (this.SelectedItem.SeempStatus == SeempStatus.UpcomingOrOngoingVoyage || this.SelectedItem.SeempStatus == SeempStatus.CreatedAndRejectedByOffice || this.SelectedItem.SeempStatus == SeempStatus.CreatedOrReopenedByFleet)
 			{
 				if (_loginUserDetail != null && _loginUserDetail.PrimaryRole != null)
 				{
-					return ((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem.CreatorRoleIdentifier == _loginUserDetail.PrimaryRole.RoleId;
+					return this.SelectedItem.CreatorRoleIdentifier == _loginUserDetail.PrimaryRole.RoleId;
 				}
 			}
 			return false;
@@ -1431,19 +1431,19 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 		SeempNavParameter seempNavParameter = new SeempNavParameter
 		{
 			VesselId = _vesselId,
-			FromDate = ((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem.FromDate,
-			ToDate = ((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem.ToDate,
-			SphId = ((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem.SphId,
-			SeempNumber = ((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem.SeempNumber,
-			StatusCode = ((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem.StatusShortCode,
-			StatusColor = ((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem.SEEMPStatusColor,
-			StatusDescription = ((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem.StatusDescription,
-			Status = ((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem.SeempStatus,
+			FromDate = this.SelectedItem.FromDate,
+			ToDate = this.SelectedItem.ToDate,
+			SphId = this.SelectedItem.SphId,
+			SeempNumber = this.SelectedItem.SeempNumber,
+			StatusCode = this.SelectedItem.StatusShortCode,
+			StatusColor = this.SelectedItem.SEEMPStatusColor,
+			StatusDescription = this.SelectedItem.StatusDescription,
+			Status = this.SelectedItem.SeempStatus,
 			CanEditView = true
 		};
 		// Upcoming or ongoing plans open the voyage view. Every other status opens the add/approve
 		// view.
-		if (((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem.SeempStatus == SeempStatus.UpcomingOrOngoingVoyage)
+		if (this.SelectedItem.SeempStatus == SeempStatus.UpcomingOrOngoingVoyage)
 		{
 			base.VMService.ModuleNavigationService.EnvironmentalManagement.NavigateToGetVoyageNavigationView(base.NavigationContext, seempNavParameter);
 		}
@@ -1455,7 +1455,7 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 
 	private bool CanSubmitForApproval()
 	{
-		if (((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem != null && (((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem.SeempStatus == SeempStatus.CreatedAndRejectedByOffice || ((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem.SeempStatus == SeempStatus.CreatedOrReopenedByFleet) && _availableActionRights != null)
+		if (this.SelectedItem != null && (this.SelectedItem.SeempStatus == SeempStatus.CreatedAndRejectedByOffice || this.SelectedItem.SeempStatus == SeempStatus.CreatedOrReopenedByFleet) && _availableActionRights != null)
 		{
 			return _availableActionRights.Any((string x) => x == EnumsHelper.GetKeyValue(SeempStatus.SentToOfficeOrCompletetalteFen));
 		}
@@ -1478,7 +1478,7 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 		AddIsBusy();
 		try
 		{
-			isApplicable = await base.VMService.DataService.VesselSEEMPService.CheckSeempCommentExists(((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem.SphId, token);
+			isApplicable = await base.VMService.DataService.VesselSEEMPService.CheckSeempCommentExists(this.SelectedItem.SphId, token);
 		}
 		catch (OperationCanceledException)
 		{
@@ -1505,7 +1505,7 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 		AddIsBusy();
 		try
 		{
-			isApplicable = await base.VMService.DataService.VesselSEEMPService.CheckSeempCommentExists(((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem.SphId, token);
+			isApplicable = await base.VMService.DataService.VesselSEEMPService.CheckSeempCommentExists(this.SelectedItem.SphId, token);
 		}
 		catch (OperationCanceledException)
 		{
@@ -1524,7 +1524,7 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 				{
 					SeempStatusRequest request = new SeempStatusRequest
 					{
-						SphId = ((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem.SphId,
+						SphId = this.SelectedItem.SphId,
 						Status = SeempStatus.SentToOfficeOrCompletetalteFen
 					};
 					Task task = UpdateSeempStatusSync(request, token);
@@ -1585,7 +1585,7 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 	private MenuItemGroup CreateSeempPlanningGroup()
 	{
 		MenuItemGroup seempPlanningGroup = new MenuItemGroup("Add");
-		((MenuItem)seempPlanningGroup).Items.Add(new MenuItem("SEEMP Planning", "SEEMP Planning", "PlusGeometry", NavigateSeempPlanningCommand)
+		seempPlanningGroup.Items.Add(new MenuItem("SEEMP Planning", "SEEMP Planning", "PlusGeometry", NavigateSeempPlanningCommand)
 		{
 			DisplaySize = DisplaySize.Medium
 		});
@@ -1626,9 +1626,9 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 
 	private bool CanPrintSeempReport()
 	{
-		if (((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem != null)
+		if (this.SelectedItem != null)
 		{
-			return ((BaseWrapper<SeempHeaderResponse>)((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem).Entity != null;
+			return SelectedItem.Entity != null;
 		}
 		return false;
 	}
@@ -1653,7 +1653,7 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 				{
 					if (reportParameter.ParameterName.Contains("@SPH_ID"))
 					{
-						reportParameter.ValueToSet = new List<object> { ((BaseWrapper<SeempHeaderResponse>)((BaseScrollCollection<SeempHeaderResponseViewModel>)this).SelectedItem).Entity.SphId };
+						reportParameter.ValueToSet = new List<object> { SelectedItem.Entity.SphId };
 					}
 					if (reportParameter.ParameterName.Contains("@sVES_ID"))
 					{
@@ -1759,7 +1759,7 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 		{
 			if (b)
 			{
-				if (!((MenuItem)_statusList).Items.Any((MenuItem x) => !x.IsChecked))
+				if (!_statusList.Items.Any((MenuItem x) => !x.IsChecked))
 				{
 					MenuItem menuItem = _statusList.MultiSelectItems.FirstOrDefault();
 					if (menuItem != null)

@@ -193,8 +193,8 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Summary
             VMService.ModuleNavigationService.PlannedMaintenance.NavigateAddOrEditSpares(NavigationContext,
                 Parameter.SelectedVessel,
                 selectedItem.VivId,
-                (string)null,
-                (object)null,
+                null,
+                null,
                 true);
         }
 

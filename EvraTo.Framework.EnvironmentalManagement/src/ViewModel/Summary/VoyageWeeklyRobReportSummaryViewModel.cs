@@ -368,13 +368,13 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Summary
             {
                 var totalCurrentRob = Convert.ToDecimal(WasteTankDetails.Where(x => !x.IsDeleted).Select(y => y.CurrentROB.HasValue ? Math.Round(y.CurrentROB.Value, 2) : decimal.Zero).Sum());
                 // A total of zero or less shows as null, i.e. blank, not as 0.
-                TotalCurrentRob = totalCurrentRob > decimal.Zero ? totalCurrentRob : (decimal?)null;
+                TotalCurrentRob = totalCurrentRob > decimal.Zero ? totalCurrentRob : null;
 
                 var totalPrevRob = Convert.ToDecimal(WasteTankDetails.Where(x => !x.IsDeleted).Select(y => y.PreviousROB.HasValue ? Math.Round(y.PreviousROB.Value, 2) : decimal.Zero).Sum());
-                TotalPrevRob = totalPrevRob > decimal.Zero ? totalPrevRob : (decimal?)null;
+                TotalPrevRob = totalPrevRob > decimal.Zero ? totalPrevRob : null;
 
                 var capacity = Convert.ToDecimal(WasteTankDetails.Where(x => !x.IsDeleted).Select(y => y.TankCapacity.HasValue ? Math.Round(y.TankCapacity.Value, 2) : decimal.Zero).Sum());
-                TotalTankCapacity = capacity > decimal.Zero ? capacity : (decimal?)null;
+                TotalTankCapacity = capacity > decimal.Zero ? capacity : null;
             }
             else
             {

@@ -109,7 +109,7 @@ namespace EvraTo.Framework.GeneralMaintenance.ViewModel.OfficeStakeholdersSetup
 
                 // With only Unassigned checked this yields false; with nothing checked it yields
                 // null, so an empty selection lists everything rather than nothing.
-                return _officeStakeholderFilterList.Items?.Any(x => x.IsChecked) == true ? _officeStakeholderFilterList.Items.Any(x => x.IsChecked && x.Label == "Assigned") : (bool?)null;
+                return _officeStakeholderFilterList.Items?.Any(x => x.IsChecked) == true ? _officeStakeholderFilterList.Items.Any(x => x.IsChecked && x.Label == "Assigned") : null;
             }
 
             return null;

@@ -230,9 +230,9 @@ namespace EvraTo.Framework.GeneralMaintenance.ViewModel.ReportMaintainerViewMode
             // "All" becomes null, meaning no filter on that flag. "Yes" becomes true and any other
             // description becomes false. These flags are only assigned at the end of Initialise,
             // so a search before the lookups finish finds them null, which counts as "All".
-            IsActive = SelectedActiveFlag == null || SelectedActiveFlag.Description == "All" ? (bool?)null : (SelectedActiveFlag.Description == "Yes" ? true : false);
-            IsReportFileNotFound = SelectedReportFileNotFoundFlag == null || SelectedReportFileNotFoundFlag.Description == "All" ? (bool?)null : (SelectedReportFileNotFoundFlag.Description == "Yes" ? true : false);
-            IsParameterNotMapped = SelectedParameterNoMappedFlag == null || SelectedParameterNoMappedFlag.Description == "All" ? (bool?)null : (SelectedParameterNoMappedFlag.Description == "Yes" ? true : false);
+            IsActive = SelectedActiveFlag == null || SelectedActiveFlag.Description == "All" ? null : (SelectedActiveFlag.Description == "Yes" ? true : false);
+            IsReportFileNotFound = SelectedReportFileNotFoundFlag == null || SelectedReportFileNotFoundFlag.Description == "All" ? null : (SelectedReportFileNotFoundFlag.Description == "Yes" ? true : false);
+            IsParameterNotMapped = SelectedParameterNoMappedFlag == null || SelectedParameterNoMappedFlag.Description == "All" ? null : (SelectedParameterNoMappedFlag.Description == "Yes" ? true : false);
             var reportTypeId = SelectedReportType?.Identifier;
             // selectedGroups stays null when there are no groups at all. It becomes an empty list
             // when groups exist but none is selected.

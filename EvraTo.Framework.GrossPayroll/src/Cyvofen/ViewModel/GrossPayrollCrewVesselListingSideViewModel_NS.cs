@@ -88,7 +88,7 @@ namespace EvraTo.Framework.GrossPayroll.Cyvofen.ViewModel
             {
                 // Child nodes report loading through ManageBusyIndicator, so every true they send
                 // must be matched by a false or the tree stays busy.
-                AddRange(payrollFleetsMenuItems.Select(x => new PayrollHierarchyItemViewModel((INavigationContext)NavigationContext, (PayrollHierarchyItemViewModel)null, x, new Action<bool>(ManageBusyIndicator), _onMenuSelectionChanged, _showFleetChild, FleetId, true)).ToList());
+                AddRange(payrollFleetsMenuItems.Select(x => new PayrollHierarchyItemViewModel(NavigationContext, null, x, new Action<bool>(ManageBusyIndicator), _onMenuSelectionChanged, _showFleetChild, FleetId, true)).ToList());
             }
             // Selecting the first root straight away fires the selection callback once at startup.
             if (Items != null && Items.Any())

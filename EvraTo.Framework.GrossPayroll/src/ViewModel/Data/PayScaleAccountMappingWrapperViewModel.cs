@@ -146,7 +146,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Data
 
             if (!string.IsNullOrWhiteSpace(AccountCodeId))
             {
-               (AccountLookupControl as BaseScrollCollection<ChartDetailAccountResponseViewModel>).SelectedItem = new ChartDetailAccountResponseViewModel(new ChartDetailAccountResponse() { AccountId = AccountCode, AccountDescription = AccountDecription }, NavigationContext);  
+               AccountLookupControl.SelectedItem = new ChartDetailAccountResponseViewModel(new ChartDetailAccountResponse() { AccountId = AccountCode, AccountDescription = AccountDecription }, NavigationContext);
             }
             _isDataLoaded = true;
             // Runs after _isDataLoaded is true, so when the stored value differs from the null

@@ -145,8 +145,8 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Data
                                        {
                                            CrewFirstName = crw != null ? crw.SurName + "," + crw.ForeName : null,
                                            RankShortCode = rank != null ? rank.ShortCode : null,
-                                           RankStartDate = crw != null ? (DateTime?)crw.SeniorityDate : null,
-                                           CompanyStartDate = crw != null ? (DateTime?)crw.OwnerStartDate : null,
+                                           RankStartDate = crw != null ? crw.SeniorityDate : null,
+                                           CompanyStartDate = crw != null ? crw.OwnerStartDate : null,
                                            RankRate = seniority != null ? seniority.RankSeniorityRates.GetValueOrDefault() : 0M,
                                            CompanyRate = seniority != null ? seniority.CompanySeniorityRates.GetValueOrDefault() : 0M,
                                            MaxSeniority = seniority != null ? seniority.SeniorityMax : 0M,

@@ -60,7 +60,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Data
         public void RefreshAndSetSelectedItemById(string psnId)
         {
             _psnId = psnId;
-            (this as SpecialisedObservableCollection<PayScaleItemResponseViewModel>).Refresh();
+            this.Refresh();
         }
 
         #endregion

@@ -328,7 +328,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
 			data2.Add(new DeductionGenericColumn(NavigationContext) { Amount = cashAdvance2 });
 			// data3 is the same list object as data2, not a copy. This Add puts the third entry
 			// into data2, so data2 still ends up with eleven entries.
-			List<DeductionGenericColumn> data3 = data2 as List<DeductionGenericColumn>;
+			List<DeductionGenericColumn> data3 = data2;
 			data3.Add(new DeductionGenericColumn(NavigationContext) { Amount = 0 });
 			data2.Add(new DeductionGenericColumn(NavigationContext) { Amount = otherDeduction2 });
 			data2.Add(new DeductionGenericColumn(NavigationContext) { Amount = totalDeduction1 });

@@ -118,7 +118,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
             List<PayrollPeriodRequest> payrollRequest = new List<PayrollPeriodRequest>();
             // The chosen method is not run here. It is handed to the preview dialog as
             // GeneratePayslip, and the stage flag below says which one it is.
-            Action action = isRegenerate == true ? RegeneratePayPeriodPayslip : (Action)CreatePayslip;
+            Action action = isRegenerate == true ? RegeneratePayPeriodPayslip : CreatePayslip;
 
             // With nothing selected, the request list stays empty and the preview dialog still
             // opens.

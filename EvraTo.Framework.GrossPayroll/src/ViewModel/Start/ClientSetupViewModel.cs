@@ -437,7 +437,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
             // release, and calling Cleanup twice does no harm.
             if (VesselMappingList != null)
             {
-                ((SpecialisedObservableCollection<ClientVesselDetailViewModel>)VesselMappingList).Cleanup();
+                VesselMappingList.Cleanup();
                 // Clearing the property through its setter raises a change notification, so any
                 // view still bound to it sees an empty list rather than one that has been cleaned
                 // up. This method does not call the base Cleanup.

@@ -193,7 +193,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
                                 {
                                     // For offsigner imports only leavers are checked against the
                                     // exclusion list. The cast expects IsLeaver to hold a value.
-                                    listOfCrew = importFile.CrewsDetail.Where(x => (bool)x.IsLeaver).Select(x => x.PpcId).ToList();
+                                    listOfCrew = importFile.CrewsDetail.Where(x => x.IsLeaver).Select(x => x.PpcId).ToList();
                                 }
                                 if (importFile.CrewsDetail != null && includeExcludePayroll != null && listOfCrew != null && listOfCrew.Any() &&
                                 includeExcludePayroll.Any(x => x.IsExcluded == true && listOfCrew.Contains(x.PpcId)))

@@ -460,7 +460,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
                         SourceId = PPCId,
                         TableName = AuditLogTableName.PayrollCalculationChild.GetKeyValue(),
                         Status = EnumsHelper.GetEnumItemFromKeyValue(typeof(PayrollStatus), CrewStatus) is null
-                            ? (PayrollStatus?)null
+                            ? null
                             : (PayrollStatus)Enum.Parse(typeof(PayrollStatus), EnumsHelper.GetEnumItemFromKeyValue(typeof(PayrollStatus), CrewStatus))
                     }, GetCurrentCancellationToken());
                 }

@@ -1505,8 +1505,8 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start
         /// </summary>
         private void ExtractVesselDetails(LandingPageDetails details)
         {
-            _vesselId = ((Dictionary<string, object>)details.ParametersData)["VesselId"].ToString();
-            _selectedVesselName = ((Dictionary<string, object>)details.ParametersData)["VesselName"].ToString();
+            _vesselId = details.ParametersData["VesselId"].ToString();
+            _selectedVesselName = details.ParametersData["VesselName"].ToString();
         }
 
         /// <summary>
@@ -1521,7 +1521,7 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start
                 Description = details.ToolTip,
                 ValueData = details.ValueData,
                 Type = details.Type,
-                ParametersData = (Dictionary<string, object>)details.ParametersData
+                ParametersData = details.ParametersData
             };
 
         }
@@ -1751,11 +1751,11 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start
                     {
                         //Passing report code in incidentType
                         string reportDocumentId = null;
-                        if ((Dictionary<string, object>)details.ParametersData != null && ((Dictionary<string, object>)details.ParametersData).Any()
-                            && ((Dictionary<string, object>)details.ParametersData).ContainsKey("ReportId"))
+                        if (details.ParametersData != null && details.ParametersData.Any()
+                            && details.ParametersData.ContainsKey("ReportId"))
 
                         {
-                            reportDocumentId = (((Dictionary<string, object>)details.ParametersData)["ReportId"] as String);
+                            reportDocumentId = (details.ParametersData["ReportId"] as String);
                             _previewRequest.IncidentType = new List<string>() { reportDocumentId };
                         }
                         else

@@ -399,7 +399,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Data
         {
             if (SpareDetailsView != null)
             {
-                ((BaseViewModel)SpareDetailsView).Cleanup();
+                SpareDetailsView.Cleanup();
                 SpareDetailsView = null;
             }
 

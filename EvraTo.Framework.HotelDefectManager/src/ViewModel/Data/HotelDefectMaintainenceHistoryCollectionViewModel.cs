@@ -467,7 +467,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Data
             {
                 // An open defect opens the add/edit view read-only, with isEdit and isViewMode
                 // both true.
-                VMService.ModuleNavigationService.HotelDefectManager.NavigateAddEditHotelDefectNavigationView(NavigationContext, _vesselId, null as object, _parentId, new HotelDefectManagerStartParameter { HdwId = SelectedItem.HdwId, StatusId = SelectedItem.StatusId, }, isEdit: true, isViewMode: true);
+                VMService.ModuleNavigationService.HotelDefectManager.NavigateAddEditHotelDefectNavigationView(NavigationContext, _vesselId, null, _parentId, new HotelDefectManagerStartParameter { HdwId = SelectedItem.HdwId, StatusId = SelectedItem.StatusId, }, isEdit: true, isViewMode: true);
             }
         }
 

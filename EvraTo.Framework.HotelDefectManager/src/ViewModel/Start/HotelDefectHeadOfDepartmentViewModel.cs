@@ -1082,7 +1082,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start
             _priorities = null;
             _statuses = null;
 
-            MenuItemMultiSelection priority = (MenuItemMultiSelection)(DefectsFilterView.Filters.FirstOrDefault(x => (x is MenuItemMultiSelection) && ((MenuItem)((MenuItemMultiSelection)x)).Label == Constant.PriorityFilterName));
+            MenuItemMultiSelection priority = (MenuItemMultiSelection)(DefectsFilterView.Filters.FirstOrDefault(x => (x is MenuItemMultiSelection) && ((MenuItemMultiSelection)x).Label == Constant.PriorityFilterName));
             if (priority != null && priority.Items != null && priority.Items.Any())
             {
                 // A priority filter is sent only when some priorities are unchecked. With all
@@ -1094,7 +1094,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start
                 }
             }
 
-            MenuItemMultiSelection status = (MenuItemMultiSelection)(DefectsFilterView.Filters.FirstOrDefault(x => (x is MenuItemMultiSelection) && ((MenuItem)((MenuItemMultiSelection)x)).Label == Constant.StatusFilterName));
+            MenuItemMultiSelection status = (MenuItemMultiSelection)(DefectsFilterView.Filters.FirstOrDefault(x => (x is MenuItemMultiSelection) && ((MenuItemMultiSelection)x).Label == Constant.StatusFilterName));
             if (status != null && status.Items != null && status.Items.Any())
             {
                 // Unlike priorities, statuses are always sent as the checked ids. If nothing is

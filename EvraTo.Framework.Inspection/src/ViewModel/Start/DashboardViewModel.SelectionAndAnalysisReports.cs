@@ -548,8 +548,8 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
             // ParametersData must be a Dictionary<string, object> holding "VesselId" and
             // "VesselName". Otherwise the cast or the key lookup throws, and the busy counter
             // taken just above is not released.
-            _vesselId = ((Dictionary<string, object>)details.ParametersData)["VesselId"].ToString();
-            _vesselName = ((Dictionary<string, object>)details.ParametersData)["VesselName"].ToString();
+            _vesselId = details.ParametersData["VesselId"].ToString();
+            _vesselName = details.ParametersData["VesselName"].ToString();
             ResetFlagsVisibility();
             details.ArrowFlag = SelectedLandingPageDetail.ArrowFlag;
 

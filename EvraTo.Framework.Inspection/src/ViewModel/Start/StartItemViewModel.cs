@@ -499,9 +499,9 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
                 if (SelectedItem.IsFindingTabSelected.GetValueOrDefault())
                 {
                     if (_inspectionSummary != null && _inspectionSummary.VstVersionNo != null && _inspectionFindings != null)
-                        ((TabItemViewModel)_inspectionFindings).IsSelected = true;
+                        _inspectionFindings.IsSelected = true;
                     else if (_findingTab != null)
-                        ((TabItemViewModel)_findingTab).IsSelected = true;
+                        _findingTab.IsSelected = true;
                 }
             }
 
@@ -745,7 +745,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
         {
             if (_screeningTab != null)
             {
-                ((TabItemViewModel)_screeningTab).IsSelected = true;
+                _screeningTab.IsSelected = true;
             }
         }
         /// <summary>

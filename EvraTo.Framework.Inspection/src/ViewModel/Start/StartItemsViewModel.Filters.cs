@@ -39,7 +39,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
                     // the checked statuses are collected.
                     var mAll = _detentionStatusFilter.MultiSelectItems.FirstOrDefault(x => x.Label.Equals("All"));
                     _detentionStatusList = mAll != null && !mAll.IsChecked
-                        ? ((MenuItem)_detentionStatusFilter).Items.Where(x => x.IsChecked).Select(y => ((MenuItemCheckbox<InspectionMaintainerAttributeDetail>)y).Entity.IalId).ToList()
+                        ? _detentionStatusFilter.Items.Where(x => x.IsChecked).Select(y => ((MenuItemCheckbox<InspectionMaintainerAttributeDetail>)y).Entity.IalId).ToList()
                         : null;
                     // Detained vessels are shown if "All" is checked or at least one single status
                     // is checked. If there is no "All" entry, this is always false.
@@ -128,7 +128,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
             // IsZeroItemsSelected is true only when both lists have entries and nothing is checked
             // in either. An empty filter never counts as zero-selected.
             if (_detentionStatusFilter != null)
-                _detentionStatusFilter.IsZeroItemsSelected = ((MenuItem) _detentionStatusFilter).Items.Any() && !((MenuItem) _detentionStatusFilter).Items.Any(x => x.IsChecked) && _detentionStatusFilter.MultiSelectItems.Any() &&
+                _detentionStatusFilter.IsZeroItemsSelected = _detentionStatusFilter.Items.Any() && !_detentionStatusFilter.Items.Any(x => x.IsChecked) && _detentionStatusFilter.MultiSelectItems.Any() &&
                                                      !_detentionStatusFilter.MultiSelectItems.Any(x => x.IsChecked);
 
             return _detentionStatusFilter;
@@ -151,7 +151,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
             {
                 // allTypes holds the single status checkboxes. otherTypes holds the multi-select
                 // entries other than the one clicked.
-                var allTypes = ((MenuItem) _detentionStatusFilter).Items.OfType<MenuItemCheckbox<InspectionMaintainerAttributeDetail>>().ToList();
+                var allTypes = _detentionStatusFilter.Items.OfType<MenuItemCheckbox<InspectionMaintainerAttributeDetail>>().ToList();
                 
                 var otherTypes = _detentionStatusFilter.MultiSelectItems.Where(x => !Equals(x, menuItem)).ToList();
 
@@ -221,7 +221,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
                 // without a null check.
                 _detentionStatusFilter.MultiSelectItems.FirstOrDefault(x => x.Label.Equals("All")).IsChecked = false;
 
-                _detentionStatusFilter.IsZeroItemsSelected = ((MenuItem) _detentionStatusFilter).Items.Any() && !((MenuItem) _detentionStatusFilter).Items.Any(x => x.IsChecked) && _detentionStatusFilter.MultiSelectItems.Any() &&
+                _detentionStatusFilter.IsZeroItemsSelected = _detentionStatusFilter.Items.Any() && !_detentionStatusFilter.Items.Any(x => x.IsChecked) && _detentionStatusFilter.MultiSelectItems.Any() &&
                                                      !_detentionStatusFilter.MultiSelectItems.Any(x => x.IsChecked);
 
             }

@@ -186,7 +186,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
             _startParameters.InspectionId = inspectionId;
             _startParameters.FromDate = null;
             _startParameters.ToDate = null;
-            Refresh((object)_startParameters);
+            Refresh(_startParameters);
         }
 
         protected override INavigationChildCollection CreateSideList()

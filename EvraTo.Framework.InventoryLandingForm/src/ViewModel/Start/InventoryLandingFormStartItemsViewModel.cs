@@ -720,7 +720,7 @@ namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Start
                 // The flag is true only when "with port" is on and "without port" is off. When
                 // both are on or both are off, null is sent, so the port does not restrict the
                 // results.
-                return (SideView.LandingPageFilter.GetLandingFormsWithPort && !SideView.LandingPageFilter.GetLandingFormsWithoutPort ? (bool?)true : null);
+                return (SideView.LandingPageFilter.GetLandingFormsWithPort && !SideView.LandingPageFilter.GetLandingFormsWithoutPort ? true : null);
             }
             return null;
         }
@@ -730,7 +730,7 @@ namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Start
             {
                 // Mirrors the with-port flag: true only when "without port" alone is selected,
                 // otherwise null.
-                return (SideView.LandingPageFilter.GetLandingFormsWithoutPort && !SideView.LandingPageFilter.GetLandingFormsWithPort ? (bool?)true : null);
+                return (SideView.LandingPageFilter.GetLandingFormsWithoutPort && !SideView.LandingPageFilter.GetLandingFormsWithPort ? true : null);
             }
             return null;
         }

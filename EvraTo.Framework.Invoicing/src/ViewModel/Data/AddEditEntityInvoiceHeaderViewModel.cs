@@ -500,7 +500,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Data
                 decimal amount = this.InhTotalCurr.GetValueOrDefault() - this.Balance.GetValueOrDefault();
                 // The sum is rounded to 2 places so that float-based currency values do not leave
                 // a tiny residual in Balance.
-                this._newTotalDetailAfterChanges = decimal.Round(amount + ((decimal)currencyChanges.OldOriginalAmount.GetValueOrDefault() * -1) + (decimal)currencyChanges.NewOriginalAmount, 2);
+                this._newTotalDetailAfterChanges = decimal.Round(amount + (currencyChanges.OldOriginalAmount.GetValueOrDefault() * -1) + (decimal)currencyChanges.NewOriginalAmount, 2);
                 this.Balance = this.InhTotalCurr.GetValueOrDefault() - this._newTotalDetailAfterChanges;
                 this.RaisePropertyChanged(() => BalanceColor);
             }

@@ -220,7 +220,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Data
             // This returns null, meaning no sort, when no sort is selected or the selected sort
             // has no direction.
             return SortDefinitions == null || SortDefinitions.SelectedSort == null || SortDefinitions.SelectedSort.ListSortDirection == null ?
-                (List<SortInfo>)null :
+                null :
                 new List<SortInfo> { SortDefinitions.SelectedSort.GetSortInfo() };
         }
 

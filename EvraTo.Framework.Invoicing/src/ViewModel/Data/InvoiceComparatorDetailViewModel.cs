@@ -40,7 +40,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Data
             {
                 // The time part is cut off so that date filters match on the day alone. A null
                 // entity or a null CreatedDate gives null.
-                return Entity?.CreatedDate == null ? (DateTime?)null : Entity.CreatedDate.Value.Date;
+                return Entity?.CreatedDate == null ? null : Entity.CreatedDate.Value.Date;
             }
         }
 
@@ -48,7 +48,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Data
         {
             get
             {
-                return Entity == null ? (DateTime?) null : Entity.InvoiceDate.Date;
+                return Entity == null ? null : Entity.InvoiceDate.Date;
             }
         }
 
@@ -56,7 +56,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Data
         {
             get
             {
-                return Entity == null ? (DateTime?) null : Entity.DueDate.Date;
+                return Entity == null ? null : Entity.DueDate.Date;
             }
         }
 

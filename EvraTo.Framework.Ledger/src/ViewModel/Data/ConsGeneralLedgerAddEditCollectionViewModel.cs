@@ -634,7 +634,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                     // purchase start, each used only if it is not in the future. For example, with
                     // no company cut-off, a management start a month from now and a purchase start
                     // last year, the purchase start is used.
-                    _ledgerCutOffDate = _accountingCompany.CoyGeneralLedgerCutoffDate ?? (_minWelnerenManageStart.HasValue && _minWelnerenManageStart <= DateTime.Today ? _minWelnerenManageStart : (_minWelnerenPurchStart.HasValue && _minWelnerenPurchStart <= DateTime.Today ? _minWelnerenPurchStart : (DateTime?)null));
+                    _ledgerCutOffDate = _accountingCompany.CoyGeneralLedgerCutoffDate ?? (_minWelnerenManageStart.HasValue && _minWelnerenManageStart <= DateTime.Today ? _minWelnerenManageStart : (_minWelnerenPurchStart.HasValue && _minWelnerenPurchStart <= DateTime.Today ? _minWelnerenPurchStart : null));
                 }
                 else
                 {
@@ -2224,7 +2224,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                 _lastSuccessfullyAddedRecordNumber = (int)Items.Max(vm => vm.SortOrderNumber == null ? (decimal)0.0 : vm.SortOrderNumber.Value);
                 item.RecordNumber = ++_lastSuccessfullyAddedRecordNumber;
 
-                item.SortOrderNumber = (decimal)_lastSuccessfullyAddedRecordNumber;
+                item.SortOrderNumber = _lastSuccessfullyAddedRecordNumber;
                 // The duplicate flag is consumed by a single line, so LineDuplicateAction sets it
                 // again before each copy.
                 _isDuplicateRecord = false; // Guards execution in both UI entry and Tempelating Entry.
@@ -2237,7 +2237,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                     _lastSuccessfullyAddedRecordNumber = (int)Items.Max(vm => vm.SortOrderNumber == null ? (decimal)0.0 : vm.SortOrderNumber.Value);
                     item.RecordNumber = ++_lastSuccessfullyAddedRecordNumber;
 
-                    item.SortOrderNumber = (decimal)_lastSuccessfullyAddedRecordNumber;
+                    item.SortOrderNumber = _lastSuccessfullyAddedRecordNumber;
                 }
             }
 

@@ -1255,7 +1255,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
             }
             if (Items != null && Items.Any() && Summary != null)
             {
-                Summary.RechargeTotal = Items.Where(x => x.RechargeCode!=null).Sum(y => string.IsNullOrWhiteSpace(y.CreditAccountId) ? y.AmountBase : (y.AmountBase == null ? (decimal?)null : -y.AmountBase));
+                Summary.RechargeTotal = Items.Where(x => x.RechargeCode!=null).Sum(y => string.IsNullOrWhiteSpace(y.CreditAccountId) ? y.AmountBase : (y.AmountBase == null ? null : -y.AmountBase));
             }
             RaiseCommandChanges();
         }
@@ -1531,7 +1531,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                 // For recharge lines, debit-side lines add AmountBase and credit-side lines
                 // subtract it. A null AmountBase stays null and is skipped by Sum, so it does not
                 // count as zero.
-                Summary.RechargeTotal = Items.Where(x => x.RechargeCode != null).Sum(y => string.IsNullOrWhiteSpace(y.CreditAccountId) ? y.AmountBase : (y.AmountBase == null ? (decimal?)null : -y.AmountBase));
+                Summary.RechargeTotal = Items.Where(x => x.RechargeCode != null).Sum(y => string.IsNullOrWhiteSpace(y.CreditAccountId) ? y.AmountBase : (y.AmountBase == null ? null : -y.AmountBase));
             }
         }
 
@@ -2042,7 +2042,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                     }
                 }
 
-                item.DebitAccountLookup.SelectedItem = new ChartAccountDetailResponseViewModel(new ChartAccountDetailResponse { AccountId = debitAccountId, ChartHeaderId = _accountingCompany.ChhId, ChartCurrencyType = string.IsNullOrEmpty(item.DebitAccount.CurrencyType) ? ( ChartDetailCurrencyType?)null : (ChartDetailCurrencyType)Enum.Parse(typeof(ChartDetailCurrencyType), item.DebitAccount.CurrencyType) ,ChartCurrencyId = item.CurrencyId }, NavigationContext);
+                item.DebitAccountLookup.SelectedItem = new ChartAccountDetailResponseViewModel(new ChartAccountDetailResponse { AccountId = debitAccountId, ChartHeaderId = _accountingCompany.ChhId, ChartCurrencyType = string.IsNullOrEmpty(item.DebitAccount.CurrencyType) ? null : (ChartDetailCurrencyType)Enum.Parse(typeof(ChartDetailCurrencyType), item.DebitAccount.CurrencyType) ,ChartCurrencyId = item.CurrencyId }, NavigationContext);
             }
 
             string creditAccountId = (string)oldValues["CreditAccountId"];
@@ -2063,7 +2063,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                     }
                     // For the credit side, the lookup is reset only when auxiliary lookups exist.
                     // The debit side resets it in every case.
-                    item.CreditAccountLookup.SelectedItem = new ChartAccountDetailResponseViewModel(new ChartAccountDetailResponse { AccountId = creditAccountId, ChartHeaderId = _accountingCompany.ChhId, ChartCurrencyType = string.IsNullOrEmpty(item.CreditAccount.CurrencyType) ? (ChartDetailCurrencyType?)null : (ChartDetailCurrencyType)Enum.Parse(typeof(ChartDetailCurrencyType), item.CreditAccount.CurrencyType), ChartCurrencyId = item.CurrencyId  }, NavigationContext);
+                    item.CreditAccountLookup.SelectedItem = new ChartAccountDetailResponseViewModel(new ChartAccountDetailResponse { AccountId = creditAccountId, ChartHeaderId = _accountingCompany.ChhId, ChartCurrencyType = string.IsNullOrEmpty(item.CreditAccount.CurrencyType) ? null : (ChartDetailCurrencyType)Enum.Parse(typeof(ChartDetailCurrencyType), item.CreditAccount.CurrencyType), ChartCurrencyId = item.CurrencyId  }, NavigationContext);
                 }
             }
         }

@@ -1887,7 +1887,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                     await GetRechargeDetailsFromChartHeader(_accountingCompany.ChhId);
                 }
 
-                var input = recharge as Dictionary<string, object>;
+                var input = recharge;
 
                 if (input != null)
                 {

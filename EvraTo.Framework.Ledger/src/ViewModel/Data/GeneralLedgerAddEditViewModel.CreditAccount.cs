@@ -55,7 +55,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                     VMService.DialogService.Alert(string.Format(Model.Messages.AccountCodeNotInPermitableCurrencyMessage, CurrencyId));
                     // CurrencyType is stored as a key string and turned back into the enum here. A
                     // null CurrencyType gives a null currency type, not a parse error.
-                    var detailResponse = new ChartAccountDetailResponse { AccountId = Entity.CreditAccount.AccountId, ChartHeaderId = tempChhId, ChartCurrencyType = CreditAccount.CurrencyType == null ? (ChartDetailCurrencyType?)null : (ChartDetailCurrencyType)Enum.Parse(typeof(ChartDetailCurrencyType), EnumsHelper.GetEnumItemFromKeyValue(typeof(ChartDetailCurrencyType), CreditAccount.CurrencyType)) };
+                    var detailResponse = new ChartAccountDetailResponse { AccountId = Entity.CreditAccount.AccountId, ChartHeaderId = tempChhId, ChartCurrencyType = CreditAccount.CurrencyType == null ? null : (ChartDetailCurrencyType)Enum.Parse(typeof(ChartDetailCurrencyType), EnumsHelper.GetEnumItemFromKeyValue(typeof(ChartDetailCurrencyType), CreditAccount.CurrencyType)) };
                     chartDetail = new ChartAccountDetailResponseViewModel(detailResponse, NavigationContext);
                     // Currency type key "2" is left with no currency id forced. Every other type
                     // takes the line's CurrencyId, so the split line keeps one currency.

@@ -102,7 +102,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                 {
                     AccountId = this.DebitAccount.AccountId,
                     ChartHeaderId = this._accountingCompanyDetails.ChhId,
-                    ChartCurrencyType = this.DebitAccount.CurrencyType == null ? (ChartDetailCurrencyType?)null
+                    ChartCurrencyType = this.DebitAccount.CurrencyType == null ? null
                         : (ChartDetailCurrencyType)Enum.Parse(typeof(ChartDetailCurrencyType), EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetEnumItemFromKeyValue(typeof(ChartDetailCurrencyType), this.DebitAccount.CurrencyType)),
                     ChartCurrencyId = this.CurrencyId,
                     ChartDescription = this.DebitAccount.AccountDescription,
@@ -153,7 +153,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                 {
                     AccountId = this.CreditAccount.AccountId,
                     ChartHeaderId = this._accountingCompanyDetails.ChhId,
-                    ChartCurrencyType = this.CreditAccount.CurrencyType == null ? (ChartDetailCurrencyType?)null
+                    ChartCurrencyType = this.CreditAccount.CurrencyType == null ? null
                     : (ChartDetailCurrencyType)Enum.Parse(typeof(ChartDetailCurrencyType), EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetEnumItemFromKeyValue(typeof(ChartDetailCurrencyType), this.CreditAccount.CurrencyType)),
                     ChartCurrencyId = this.CurrencyId,
                     ChartDescription = this.CreditAccount.AccountDescription,
@@ -193,7 +193,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                     {
                         AccountId = this.DebitAccount.AccountId,
                         ChartHeaderId = tempChhId,
-                        ChartCurrencyType = this.DebitAccount.CurrencyType == null ? (ChartDetailCurrencyType?)null
+                        ChartCurrencyType = this.DebitAccount.CurrencyType == null ? null
                         : (ChartDetailCurrencyType)Enum.Parse(typeof(ChartDetailCurrencyType), EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetEnumItemFromKeyValue(typeof(ChartDetailCurrencyType), this.DebitAccount.CurrencyType))
                     };
                     chartDetail = new ChartAccountDetailResponseViewModel(defualtChart, this.NavigationContext);

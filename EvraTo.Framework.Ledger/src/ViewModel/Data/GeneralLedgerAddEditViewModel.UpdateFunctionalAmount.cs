@@ -71,7 +71,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                         {
                             // Unrounded USD value kept for the fallbacks below. Example: 1000 at a
                             // rate of 4 gives 250.
-                            decimal amount = (decimal)_amountCopy / (decimal)rate.Value;
+                            decimal amount = _amountCopy / rate.Value;
 
                             // Company-specific rates win for USD only when they exist for this
                             // currency pair and date and no alternate rate was given.
@@ -81,7 +81,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                             }
                             else
                             {
-                                AmountUSD = (decimal)_amountCopy / (decimal)rate.Value;
+                                AmountUSD = _amountCopy / rate.Value;
                             }
 
 
@@ -188,19 +188,19 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                                     }
                                     else if (dr.CurId == CurrencyId && _accountingCompanyDetails.CoyCurr == CurrencyId)
                                     {
-                                        AmountBase = decimal.Round(((decimal)_amountCopy), 2);
+                                        AmountBase = decimal.Round(_amountCopy, 2);
                                     }
                                     if (!isAmountLocalAdded && dr.CurId == _accountingCompanyDetails.CoyLocalCurr && _accountingCompanyDetails.CoyLocalCurr != CurrencyId)
                                     {
                                         // Recomputes the historical USD value instead of using
                                         // AmountUSD, so local amounts here ignore company-specific
                                         // USD rates.
-                                        AmountLocal = (((decimal)_amountCopy / (decimal)rate) * decimal.Parse(dr.CrhRate.Value.ToString(), System.Globalization.NumberStyles.Float));
+                                        AmountLocal = ((_amountCopy / (decimal)rate) * decimal.Parse(dr.CrhRate.Value.ToString(), System.Globalization.NumberStyles.Float));
                                         AmountLocal = decimal.Round((decimal)AmountLocal, 2);
                                     }
                                     else if (dr.CurId == CurrencyId && _accountingCompanyDetails.CoyLocalCurr == CurrencyId)
                                     {
-                                        AmountLocal = decimal.Round(((decimal)_amountCopy), 2);
+                                        AmountLocal = decimal.Round(_amountCopy, 2);
                                     }
                                 }
                             }
@@ -250,7 +250,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                         {
                             if (CurrencyId == EnumsHelper.GetKeyValue(CurrencyConstants.USD))
                             {
-                                AmountUSD = decimal.Round(((decimal)_amountCopy), 2);
+                                AmountUSD = decimal.Round(_amountCopy, 2);
                             }
                             else if (_currencyRates.FirstOrDefault(x => x.CurId == EnumsHelper.GetKeyValue(CurrencyConstants.USD))?.CrhRate != null)
                             {
@@ -259,25 +259,25 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                                 // currency's rate. Example: 1000 with a USD rate of 1.1 and an
                                 // entered rate of 4.4 gives 250.00. The float goes through
                                 // ToString and parse, so it keeps the float's printed digits.
-                                AmountUSD = decimal.Round((decimal)_amountCopy * (decimal.Parse(currencyHistoryDetailUSD.ToString(), System.Globalization.NumberStyles.Float) / decimal.Parse(rate.ToString(), System.Globalization.NumberStyles.Float)), 2);
+                                AmountUSD = decimal.Round(_amountCopy * (decimal.Parse(currencyHistoryDetailUSD.ToString(), System.Globalization.NumberStyles.Float) / decimal.Parse(rate.ToString(), System.Globalization.NumberStyles.Float)), 2);
                             }
 
                             if (CurrencyId == EnumsHelper.GetKeyValue(CurrencyConstants.EURO))
                             {
-                                AmountEuro = decimal.Round(((decimal)_amountCopy), 2);
+                                AmountEuro = decimal.Round(_amountCopy, 2);
                             }
                             else if (_currencyRates.FirstOrDefault(x => x.CurId == EnumsHelper.GetKeyValue(CurrencyConstants.EURO))?.CrhRate != null)
                             {
                                 var currencyHistoryDetailEuro = _currencyRates.FirstOrDefault(x => x.CurId == EnumsHelper.GetKeyValue(CurrencyConstants.EURO)).CrhRate;
                                 // Same cross rate for euro; with no euro rate loaded, AmountEuro
                                 // keeps its previous value.
-                                AmountEuro = decimal.Round((decimal)_amountCopy * (decimal.Parse(currencyHistoryDetailEuro.ToString(), System.Globalization.NumberStyles.Float) / decimal.Parse(rate.ToString(), System.Globalization.NumberStyles.Float)), 2);
+                                AmountEuro = decimal.Round(_amountCopy * (decimal.Parse(currencyHistoryDetailEuro.ToString(), System.Globalization.NumberStyles.Float) / decimal.Parse(rate.ToString(), System.Globalization.NumberStyles.Float)), 2);
                             }
 
                             //For Base Currency
                             if (_accountingCompanyDetails.CoyCurr == CurrencyId)
                             {
-                                AmountBase = decimal.Round(((decimal)_amountCopy), 2);
+                                AmountBase = decimal.Round(_amountCopy, 2);
                             }
                             else if (_accountingCompanyDetails.CoyCurr == EnumsHelper.GetKeyValue(CurrencyConstants.USD))
                             {
@@ -290,7 +290,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                             else if (_currencyRates.Any(x => x.CurId == _accountingCompanyDetails.CoyCurr))
                             {
                                 var currencyHistoryDetailEuro = _currencyRates.FirstOrDefault(x => x.CurId == _accountingCompanyDetails.CoyCurr).CrhRate;
-                                AmountBase = decimal.Round((decimal)_amountCopy * (decimal.Parse(currencyHistoryDetailEuro.ToString(), System.Globalization.NumberStyles.Float) / decimal.Parse(rate.ToString(), System.Globalization.NumberStyles.Float)), 2);
+                                AmountBase = decimal.Round(_amountCopy * (decimal.Parse(currencyHistoryDetailEuro.ToString(), System.Globalization.NumberStyles.Float) / decimal.Parse(rate.ToString(), System.Globalization.NumberStyles.Float)), 2);
                             }
 
                             //For Local Currency
@@ -298,7 +298,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                             {
                                 if (_accountingCompanyDetails.CoyLocalCurr == CurrencyId)
                                 {
-                                    AmountLocal = decimal.Round(((decimal)_amountCopy), 2);
+                                    AmountLocal = decimal.Round(_amountCopy, 2);
                                 }
                                 else if (_accountingCompanyDetails.CoyLocalCurr == EnumsHelper.GetKeyValue(CurrencyConstants.USD))
                                 {
@@ -315,7 +315,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                                 else if (_currencyRates.Any(x => x.CurId == _accountingCompanyDetails.CoyLocalCurr))
                                 {
                                     var currencyHistoryDetailEuro = _currencyRates.FirstOrDefault(x => x.CurId == _accountingCompanyDetails.CoyLocalCurr).CrhRate;
-                                    AmountLocal = decimal.Round((decimal)_amountCopy * (decimal.Parse(currencyHistoryDetailEuro.ToString(), System.Globalization.NumberStyles.Float) / decimal.Parse(rate.ToString(), System.Globalization.NumberStyles.Float)), 2);
+                                    AmountLocal = decimal.Round(_amountCopy * (decimal.Parse(currencyHistoryDetailEuro.ToString(), System.Globalization.NumberStyles.Float) / decimal.Parse(rate.ToString(), System.Globalization.NumberStyles.Float)), 2);
                                 }
                             }
                         }

@@ -174,7 +174,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
         {
             // Without an entity the enum cast of 0 is returned, so the view shows whatever value 0
             // names instead of nothing.
-            get { return (PurchaseOrderStatus)(Entity != null ? Entity.OrderStatus : 0); }
+            get { return Entity != null ? Entity.OrderStatus : 0; }
             set
             {
                 if (Entity != null)
@@ -223,7 +223,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
         public UserSecurityRole AllocatedUserRole
         {
             // Same rule as OrderStatus: a missing entity reads as the role with value 0.
-            get { return (UserSecurityRole)(Entity != null ? Entity.AllocatedUserRole : 0); }
+            get { return Entity != null ? Entity.AllocatedUserRole : 0; }
             set
             {
                 if (Entity != null)
@@ -240,7 +240,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
         public InvoiceComparatorStatus StatusInComparator
         {
             // A missing entity reads as the comparator status with value 0.
-            get { return (InvoiceComparatorStatus)(Entity != null ? Entity.StatusInComparator : 0); }
+            get { return Entity != null ? Entity.StatusInComparator : 0; }
             set
             {
                 if (Entity != null)

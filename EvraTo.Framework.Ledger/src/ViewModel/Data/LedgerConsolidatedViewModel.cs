@@ -863,7 +863,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
 			// turned off globally, because then no item carries this label.
 			if (DropdownMenuItem != null && DropdownMenuItem.Any(x => x.Label == updateForLabel))
             {
-				var menuItem = ((MenuItem)DropdownMenuItem.FirstOrDefault(x => x.Label == updateForLabel));
+				var menuItem = DropdownMenuItem.FirstOrDefault(x => x.Label == updateForLabel);
 
                 if (menuItem != null)
                 {

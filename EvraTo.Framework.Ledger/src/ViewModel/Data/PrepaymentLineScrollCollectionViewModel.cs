@@ -90,7 +90,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
             // on.
             if (SelectedItem != null)
             {
-                RaiseSelectedItemsChanged?.Invoke((EntityPrepaymentLineDetailResponseViewModel)SelectedItem);
+                RaiseSelectedItemsChanged?.Invoke(SelectedItem);
 
             }
           

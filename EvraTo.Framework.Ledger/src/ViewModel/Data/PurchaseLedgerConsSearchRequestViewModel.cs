@@ -127,7 +127,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                     }
                 }
                 else
-                    Entity.FromEffectiveDate = (DateTime?)value;
+                    Entity.FromEffectiveDate = value;
                 
                 // Here the callback fires before the property change is raised, which is the
                 // reverse of ToDate. Listeners that read FromDate inside the callback still see
@@ -147,7 +147,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                 // example, a stored 2020-03-31 00:00 is read back as 2020-03-31 23:59:59. Anything
                 // that reads Entity.ToEffectiveDate directly still sees midnight.
                 return (Entity.ToEffectiveDate != null)
-                    ? (DateTime?)Entity.ToEffectiveDate.Value.Add(new TimeSpan(23, 59, 59))
+                    ? Entity.ToEffectiveDate.Value.Add(new TimeSpan(23, 59, 59))
                     : Entity.ToEffectiveDate;
             }
             set
@@ -165,7 +165,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                         Entity.ToEffectiveDate = value.Value.Date;
                 }
                 else
-                    Entity.ToEffectiveDate = (DateTime?)value;
+                    Entity.ToEffectiveDate = value;
                 RaisePropertyChanged(() => ToDate);
                 if (SearchParameterChanged != null)
                     SearchParameterChanged();

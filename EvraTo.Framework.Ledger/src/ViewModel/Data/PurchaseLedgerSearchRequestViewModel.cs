@@ -426,7 +426,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                 // The getter adds 23:59:59 to the stored date, so a To date of 10 May reads back
                 // as 10 May 23:59:59. Later comparisons and range checks therefore include the
                 // whole last day. The setter strips the time again with .Date.
-                return Entity.ToEffectiveDate != null ? (DateTime?)Entity.ToEffectiveDate.Value.Add(new TimeSpan(23, 59, 59)) : Entity.ToEffectiveDate;
+                return Entity.ToEffectiveDate != null ? Entity.ToEffectiveDate.Value.Add(new TimeSpan(23, 59, 59)) : Entity.ToEffectiveDate;
             }
             set
             {

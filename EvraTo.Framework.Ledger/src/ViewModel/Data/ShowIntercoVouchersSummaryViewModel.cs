@@ -85,7 +85,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                 {
                     TransactionLines = new SpecialisedObservableCollection<GeneralLedgerIntercoVoucherDetailViewModel>();
 
-                    TransactionLines.AddRange(_transactionDetail.TransactionDetails.Select(x => new GeneralLedgerIntercoVoucherDetailViewModel(x, (INavigationContext)null)));
+                    TransactionLines.AddRange(_transactionDetail.TransactionDetails.Select(x => new GeneralLedgerIntercoVoucherDetailViewModel(x, null)));
 
                     // The currency comes from the first line only. The Excel amount header shows
                     // it for every company block.

@@ -28,7 +28,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.EntityWrapper
             // no-op, so bindings stay safe before an entity is attached.
             get
             {
-                return Entity != null ? Entity.BankFileId : (string) null;
+                return Entity != null ? Entity.BankFileId : null;
             }
             set
             {   
@@ -54,7 +54,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.EntityWrapper
         {
             get
             {
-                return Entity != null ? Entity.BankFileReferance : (string) null;
+                return Entity != null ? Entity.BankFileReferance : null;
             }
             set
             {   
@@ -104,7 +104,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.EntityWrapper
         {
             get
             {
-                return Entity != null ? Entity.VesselGroupId : (string) null;
+                return Entity != null ? Entity.VesselGroupId : null;
             }
             set
             {   
@@ -128,7 +128,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.EntityWrapper
         {
             get
             {
-                return Entity != null ? Entity.VesselGroupDescription : (string) null;
+                return Entity != null ? Entity.VesselGroupDescription : null;
             }
             set
             {   
@@ -152,7 +152,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.EntityWrapper
         {
             get
             {
-                return Entity != null ? Entity.BankTemplateId : (string) null;
+                return Entity != null ? Entity.BankTemplateId : null;
             }
             set
             {   
@@ -176,7 +176,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.EntityWrapper
         {
             get
             {
-                return Entity != null ? Entity.BankTemplateDescription : (string) null;
+                return Entity != null ? Entity.BankTemplateDescription : null;
             }
             set
             {   

@@ -120,7 +120,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start
         private AuditTabViewModel _auditTabViewModel;
 
         private bool _needInitialise = true;
-        private AccCompanyCurrencyRateHelper _accCompanyCurrencyRateHelper = new AccCompanyCurrencyRateHelper((string)null);
+        private AccCompanyCurrencyRateHelper _accCompanyCurrencyRateHelper = new AccCompanyCurrencyRateHelper(null);
 
         /// <summary>
         /// The tab set is built only once a parameter exists. The data-entry tab is chosen by

@@ -110,13 +110,13 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start
                                     // current thread culture; a text that does not parse throws
                                     // FormatException, which the outer catch reports as the
                                     // exception message.
-                                    item.Trans_Date = !string.IsNullOrWhiteSpace(dr["Trans Date"].ToString()) ? Convert.ToDateTime(dr["Trans Date"]) : (DateTime?)null;
+                                    item.Trans_Date = !string.IsNullOrWhiteSpace(dr["Trans Date"].ToString()) ? Convert.ToDateTime(dr["Trans Date"]) : null;
                                     item.DR_Account = dr["DR Account"].ToString();
                                     item.CR_Account = dr["CR Account"].ToString();
                                     // Amounts are parsed from the formatted text the same way, so
                                     // thousands separators and decimal marks follow the current
                                     // culture; a blank cell becomes null rather than zero.
-                                    item.Orig_Amount = !string.IsNullOrWhiteSpace(dr["Orig Amount"].ToString()) ? Convert.ToDecimal(dr["Orig Amount"]) : (decimal?)null;
+                                    item.Orig_Amount = !string.IsNullOrWhiteSpace(dr["Orig Amount"].ToString()) ? Convert.ToDecimal(dr["Orig Amount"]) : null;
                                     item.Curr = dr["Curr"].ToString();
                                     item.Ref = dr["Ref"].ToString();
                                     item.Text = dr["Text"].ToString();
@@ -276,10 +276,10 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start
                                 if (dr.ItemArray.Any(x => !string.IsNullOrWhiteSpace(x.ToString())))
                                 {
                                     VesselVoucherDetailLine item = new VesselVoucherDetailLine();
-                                    item.Trans_Date = !string.IsNullOrWhiteSpace(dr["Trans Date"].ToString()) ? Convert.ToDateTime(dr["Trans Date"]) : (DateTime?)null;
+                                    item.Trans_Date = !string.IsNullOrWhiteSpace(dr["Trans Date"].ToString()) ? Convert.ToDateTime(dr["Trans Date"]) : null;
                                     item.DR_Account = dr["DR Account"].ToString();
                                     item.CR_Account = dr["CR Account"].ToString();
-                                    item.Orig_Amount = !string.IsNullOrWhiteSpace(dr["Orig Amount"].ToString()) ? Convert.ToDecimal(dr["Orig Amount"]) : (decimal?)null;
+                                    item.Orig_Amount = !string.IsNullOrWhiteSpace(dr["Orig Amount"].ToString()) ? Convert.ToDecimal(dr["Orig Amount"]) : null;
                                     item.Curr = dr["Curr"].ToString();
                                     item.Ref = dr["Ref"].ToString();
                                     item.Text = dr["Text"].ToString();

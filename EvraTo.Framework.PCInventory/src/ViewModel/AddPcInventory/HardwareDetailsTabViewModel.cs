@@ -268,7 +268,7 @@ namespace EvraTo.Framework.PCInventory.ViewModel.AddPcInventory
         public double BytesToGb(long bytes)
         {
             // Uses binary units, so 1073741824 bytes gives 1.0.
-            return ((double)bytes) / 1024.0 / 1024.0 / 1024.0;
+            return bytes / 1024.0 / 1024.0 / 1024.0;
         }
         public void ClearTabDetails()
         {

@@ -98,7 +98,7 @@ namespace EvraTo.Framework.PCInventory.ViewModel.Data
         public override object Create()
         {
             AddIsDirty();
-           var newItem = new PcInventoryDriveDetailsViewModel((INavigationContext)NavigationContext);
+           var newItem = new PcInventoryDriveDetailsViewModel(NavigationContext);
 
             return newItem;
         }

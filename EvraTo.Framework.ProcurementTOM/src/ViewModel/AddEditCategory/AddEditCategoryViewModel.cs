@@ -40,7 +40,7 @@ namespace EvraTo.Framework.ProcurementTOM.ViewModel.AddEditCategory
             {
                 // Loading the category itself never marks the form dirty, and neither does a
                 // change made before data is loaded.
-                if (!(Set<CategoryDetailViewModel>((System.Linq.Expressions.Expression<Func<CategoryDetailViewModel>>) (() => this.CategoryDetails), ref this._categoryDetails, value)) || !this.IsDataLoaded || this._isInitialLoad)
+                if (!(Set<CategoryDetailViewModel>(() => this.CategoryDetails, ref this._categoryDetails, value)) || !this.IsDataLoaded || this._isInitialLoad)
                   return;
                 this.AddIsDirty();
             }
@@ -49,13 +49,13 @@ namespace EvraTo.Framework.ProcurementTOM.ViewModel.AddEditCategory
         public EvraTo.Framework.Common.ViewModel.SpecialisedObservableCollection<CategoryDetailViewModel> ParentCategoryList
         {
             get => this._parentCategoryList;
-            set => Set<EvraTo.Framework.Common.ViewModel.SpecialisedObservableCollection<CategoryDetailViewModel>>((System.Linq.Expressions.Expression<Func<EvraTo.Framework.Common.ViewModel.SpecialisedObservableCollection<CategoryDetailViewModel>>>) (() => this.ParentCategoryList), ref this._parentCategoryList, value);
+            set => Set<EvraTo.Framework.Common.ViewModel.SpecialisedObservableCollection<CategoryDetailViewModel>>(() => this.ParentCategoryList, ref this._parentCategoryList, value);
         }
 
         public EvraTo.Framework.Common.ViewModel.SpecialisedObservableCollection<CategoryDetailViewModel> SubParentCategoryList
         {
             get => this._subParentCategoryList;
-            set => Set<EvraTo.Framework.Common.ViewModel.SpecialisedObservableCollection<CategoryDetailViewModel>>((System.Linq.Expressions.Expression<Func<EvraTo.Framework.Common.ViewModel.SpecialisedObservableCollection<CategoryDetailViewModel>>>) (() => this.SubParentCategoryList), ref this._subParentCategoryList, value);
+            set => Set<EvraTo.Framework.Common.ViewModel.SpecialisedObservableCollection<CategoryDetailViewModel>>(() => this.SubParentCategoryList, ref this._subParentCategoryList, value);
         }
 
         public CategoryDetailViewModel SelectedParentCategory
@@ -63,7 +63,7 @@ namespace EvraTo.Framework.ProcurementTOM.ViewModel.AddEditCategory
             get => this._selectedParentCategory;
             set
             {
-                if (!(Set<CategoryDetailViewModel>((System.Linq.Expressions.Expression<Func<CategoryDetailViewModel>>) (() => this.SelectedParentCategory), ref this._selectedParentCategory, value)))
+                if (!(Set<CategoryDetailViewModel>(() => this.SelectedParentCategory, ref this._selectedParentCategory, value)))
                   return;
                 if (this.IsDataLoaded && !this._isInitialLoad)
                   this.AddIsDirty();
@@ -84,7 +84,7 @@ namespace EvraTo.Framework.ProcurementTOM.ViewModel.AddEditCategory
             get => this._selectedSubParentCategory;
             set
             {
-                if (!(Set<CategoryDetailViewModel>((System.Linq.Expressions.Expression<Func<CategoryDetailViewModel>>) (() => this.SelectedSubParentCategory), ref this._selectedSubParentCategory, value)))
+                if (!(Set<CategoryDetailViewModel>(() => this.SelectedSubParentCategory, ref this._selectedSubParentCategory, value)))
                   return;
                 if (this.IsDataLoaded && !this._isInitialLoad)
                   this.AddIsDirty();
@@ -119,7 +119,7 @@ namespace EvraTo.Framework.ProcurementTOM.ViewModel.AddEditCategory
           this.AddIsBusy();
           this.ReleaseCurrentCancelationToken();
           System.Threading.CancellationToken token = this.CreateCurrentCancelationToken();
-          List<CategoryDetail> categoryList = (List<CategoryDetail>) null;
+          List<CategoryDetail> categoryList = null;
           try
           {
             CategoryListFilter categoryFilter = new CategoryListFilter();
@@ -143,9 +143,9 @@ namespace EvraTo.Framework.ProcurementTOM.ViewModel.AddEditCategory
               // A level 3 category stores its level 1 ancestor as Level1ParentCategoryId. Any
               // other level matches its parent list on ParentCategoryId.
               if (this.ParentCategoryList != null && this.ParentCategoryList.Any<CategoryDetailViewModel>() && this.CategoryDetails != null)
-                this.SelectedParentCategory = ((IEnumerable<CategoryDetailViewModel>) this.ParentCategoryList).Where(x => x.CategoryId == (this.CategoryDetails.CategoryLevel == 3 ? this.CategoryDetails.Level1ParentCategoryId : this.CategoryDetails.ParentCategoryId)).FirstOrDefault();
+                this.SelectedParentCategory = ParentCategoryList.Where(x => x.CategoryId == (this.CategoryDetails.CategoryLevel == 3 ? this.CategoryDetails.Level1ParentCategoryId : this.CategoryDetails.ParentCategoryId)).FirstOrDefault();
               else
-                this.SelectedParentCategory = (CategoryDetailViewModel) null;
+                this.SelectedParentCategory = null;
             }
             else
             {
@@ -153,9 +153,9 @@ namespace EvraTo.Framework.ProcurementTOM.ViewModel.AddEditCategory
               // swaps in one change.
               this.SubParentCategoryList = new EvraTo.Framework.Common.ViewModel.SpecialisedObservableCollection<CategoryDetailViewModel>(categoryList.Select(x => new CategoryDetailViewModel(x, this.NavigationContext, false)));
               if (this.SubParentCategoryList != null && this.SubParentCategoryList.Any<CategoryDetailViewModel>() && this.CategoryDetails != null)
-                this.SelectedSubParentCategory = ((IEnumerable<CategoryDetailViewModel>) this.SubParentCategoryList).Where(x => x.CategoryId == this.CategoryDetails.ParentCategoryId).FirstOrDefault();
+                this.SelectedSubParentCategory = SubParentCategoryList.Where(x => x.CategoryId == this.CategoryDetails.ParentCategoryId).FirstOrDefault();
               else
-                this.SelectedSubParentCategory = (CategoryDetailViewModel) null;
+                this.SelectedSubParentCategory = null;
             }
           }
           this.RemoveIsBusy();
@@ -236,15 +236,15 @@ namespace EvraTo.Framework.ProcurementTOM.ViewModel.AddEditCategory
           this.ValidationRules.Add(GalaSoft.MvvmLight.ObservableObject.GetPropertyName<CategoryDetailViewModel>(() => this.SelectedParentCategory), () =>
           {
             if (this.CategoryDetails.CategoryLevel != 2 && this.CategoryDetails.CategoryLevel != 3)
-              return (string) null;
-            return this.SelectedParentCategory == null ? "Parent category is mandatory." : (string) null;
+              return null;
+            return this.SelectedParentCategory == null ? "Parent category is mandatory." : null;
           }
           );
           this.ValidationRules.Add(GalaSoft.MvvmLight.ObservableObject.GetPropertyName<CategoryDetailViewModel>(() => this.SelectedSubParentCategory), () =>
           {
             if (this.CategoryDetails.CategoryLevel != 3)
-              return (string) null;
-            return this.SelectedSubParentCategory == null ? "Sub-parent category is mandatory." : (string) null;
+              return null;
+            return this.SelectedSubParentCategory == null ? "Sub-parent category is mandatory." : null;
           }
           );
         }
@@ -272,7 +272,7 @@ namespace EvraTo.Framework.ProcurementTOM.ViewModel.AddEditCategory
             this.AddIsBusy();
             this.ReleaseCurrentCancelationToken();
             System.Threading.CancellationToken token = this.CreateCurrentCancelationToken();
-            CategoryDetail categoryDetails = (CategoryDetail) null;
+            CategoryDetail categoryDetails = null;
             try
             {
               categoryDetails = await this.VMService.DataService.PurchasingDataserviceAPI.GetCategoryDetailById(categoryId, token);
@@ -329,22 +329,22 @@ namespace EvraTo.Framework.ProcurementTOM.ViewModel.AddEditCategory
           if (this.ParentCategoryList != null)
           {
             this.ParentCategoryList.Cleanup();
-            this.ParentCategoryList = (EvraTo.Framework.Common.ViewModel.SpecialisedObservableCollection<CategoryDetailViewModel>) null;
+            this.ParentCategoryList = null;
           }
           if (this.SelectedParentCategory != null)
           {
             this.SelectedParentCategory.Cleanup();
-            this.SelectedParentCategory = (CategoryDetailViewModel) null;
+            this.SelectedParentCategory = null;
           }
           if (this.SubParentCategoryList != null)
           {
             this.SubParentCategoryList.Cleanup();
-            this.SubParentCategoryList = (EvraTo.Framework.Common.ViewModel.SpecialisedObservableCollection<CategoryDetailViewModel>) null;
+            this.SubParentCategoryList = null;
           }
           if (this.SelectedSubParentCategory != null)
           {
             this.SelectedSubParentCategory.Cleanup();
-            this.SelectedSubParentCategory = (CategoryDetailViewModel) null;
+            this.SelectedSubParentCategory = null;
           }
           if (this.CategoryDetails != null)
           {
@@ -352,10 +352,10 @@ namespace EvraTo.Framework.ProcurementTOM.ViewModel.AddEditCategory
             // form after cleanup.
             this.CategoryDetails.PropertyChanged -= new PropertyChangedEventHandler(this.CategoryDetailsOnPropertyChanged);
             this.CategoryDetails.Cleanup();
-            this.CategoryDetails = (CategoryDetailViewModel) null;
+            this.CategoryDetails = null;
           }
           if (this._saveCommand != null)
-            this._saveCommand = (RelayCommand) null;
+            this._saveCommand = null;
           base.Cleanup();
         }
     }

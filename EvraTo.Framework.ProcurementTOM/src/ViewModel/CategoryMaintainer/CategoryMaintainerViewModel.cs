@@ -13,15 +13,15 @@ namespace EvraTo.Framework.ProcurementTOM.ViewModel.CategoryMaintainer
     public class CategoryMaintainerViewModel : ListDetailViewModel<PtomcategoryDetailMainViewModel>
     {
         public CategoryMaintainerViewModel()
-          : base("Category Maintainer", "Category Maintainer", (BaseIconViewModel) new ResourceIcon("PurchasingGeometry"))
+          : base("Category Maintainer", "Category Maintainer", new ResourceIcon("PurchasingGeometry"))
         {
         }
 
         /// <summary>
         /// The side list and the detail share this screen's navigation context.
         /// </summary>
-        protected override INavigationChildCollection CreateSideList() => (INavigationChildCollection) new CategoryStartItemsViewModel(this.NavigationContext);
+        protected override INavigationChildCollection CreateSideList() => new CategoryStartItemsViewModel(this.NavigationContext);
 
-        protected override INavigationChild CreateDetail() => (INavigationChild) new CategoryStartItemViewModel(this.NavigationContext);
+        protected override INavigationChild CreateDetail() => new CategoryStartItemViewModel(this.NavigationContext);
     }
 }

@@ -63,7 +63,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
                     _entRechargeRecoveryLinesRequest.FilterRequest.SupplierCoy = _coyId;
                     // A blank recharge company id is sent as null rather than as an empty or
                     // whitespace string.
-                    _entRechargeRecoveryLinesRequest.FilterRequest.RechargeCoyId = !string.IsNullOrWhiteSpace(RechargeRecoveryCoyId) ? RechargeRecoveryCoyId : (string)null;
+                    _entRechargeRecoveryLinesRequest.FilterRequest.RechargeCoyId = !string.IsNullOrWhiteSpace(RechargeRecoveryCoyId) ? RechargeRecoveryCoyId : null;
                     _entRechargeRecoveryLinesRequest.FilterRequest.RechargeCompanyId = RechargeRecoveryCmpId;
 
                     data = await VMService.DataService.SSFinanceAPI.GetEntRechargeRecoveryLines(_entRechargeRecoveryLinesRequest, token);

@@ -632,7 +632,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
                             SparePartDetails sparePart = (sparePartDetails != null && sparePartDetails.Any()) ? sparePartDetails.FirstOrDefault(s => s.EpiId == line.EpiId) : null;
                             var invoiceLine = new InvoiceDetailTemporaryMainWrapperViewModel(NavigationContext, new InvoiceDetailTemporaryMain
                             {
-                                Quantity = line.SorQuantity != null ? (double?)line.SorQuantity : null,
+                                Quantity = line.SorQuantity != null ? line.SorQuantity : null,
                                 Rate = line.SorUnitPrice,
                                 CurrencyId = CurrencyId,
                                 Date = System.DateTime.SpecifyKind(InvoiceDate.Value, DateTimeKind.Unspecified),

@@ -118,7 +118,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
             var invoiceDetail = new InvoiceDetailTemporaryMain();
             // The attribute manager starts from the detail's current attribute value, and flags
             // are added on top of it.
-            AttributeManager<TemporaryInvoiceDetailAttribute> attributeManager = new AttributeManager<TemporaryInvoiceDetailAttribute>(AttributeDefinitionsForInvoiceDetail, (long)invoiceDetail.Attribute);
+            AttributeManager<TemporaryInvoiceDetailAttribute> attributeManager = new AttributeManager<TemporaryInvoiceDetailAttribute>(AttributeDefinitionsForInvoiceDetail, invoiceDetail.Attribute);
 
 
             if (rechargeRecoveryLine != null)

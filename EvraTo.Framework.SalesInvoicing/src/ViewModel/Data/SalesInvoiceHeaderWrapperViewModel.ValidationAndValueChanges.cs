@@ -400,7 +400,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
         {
             // An invoice with no detail lines is invalid, and every line must pass its own
             // validation.
-            var validDetails = InvoiceDetails != null && InvoiceDetails.Any() && InvoiceDetails.All(x => ((BaseViewModel)x).Validate());
+            var validDetails = InvoiceDetails != null && InvoiceDetails.Any() && InvoiceDetails.All(x => x.Validate());
             if (!validDetails)
             {
                 VMService.DialogService.AlertOnUI(MessageType.Info, "Mandatory details are missing.");

@@ -293,15 +293,15 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
 				// values stay null.
 				if (parameter.IsReverseInvoice)
 				{
-					base.Entity.LineItemRate = base.Entity.LineItemRate == null ? (decimal?)null : -base.Entity.LineItemRate;
-					base.Entity.LineItemBase = base.Entity.LineItemBase == null ? (decimal?)null : -base.Entity.LineItemBase;
-					base.Entity.LineItemEur = base.Entity.LineItemEur == null ? (decimal?)null : -base.Entity.LineItemEur;
-					base.Entity.LineItemHcur = base.Entity.LineItemHcur == null ? (decimal?)null : -base.Entity.LineItemHcur;
-					base.Entity.LineItemLocal = base.Entity.LineItemLocal == null ? (decimal?)null : -base.Entity.LineItemLocal;
-					base.Entity.LineItemTotal = base.Entity.LineItemTotal == null ? (decimal?)null : -base.Entity.LineItemTotal;
-					base.Entity.LineItemUsd = base.Entity.LineItemUsd == null ? (decimal?)null : -base.Entity.LineItemUsd;
-					base.Entity.DiscountAmount = base.Entity.DiscountAmount == null ? (decimal?)null : -base.Entity.DiscountAmount;
-					base.Entity.TaxAmount = base.Entity.TaxAmount == null ? (decimal?)null : -base.Entity.TaxAmount;
+					base.Entity.LineItemRate = base.Entity.LineItemRate == null ? null : -base.Entity.LineItemRate;
+					base.Entity.LineItemBase = base.Entity.LineItemBase == null ? null : -base.Entity.LineItemBase;
+					base.Entity.LineItemEur = base.Entity.LineItemEur == null ? null : -base.Entity.LineItemEur;
+					base.Entity.LineItemHcur = base.Entity.LineItemHcur == null ? null : -base.Entity.LineItemHcur;
+					base.Entity.LineItemLocal = base.Entity.LineItemLocal == null ? null : -base.Entity.LineItemLocal;
+					base.Entity.LineItemTotal = base.Entity.LineItemTotal == null ? null : -base.Entity.LineItemTotal;
+					base.Entity.LineItemUsd = base.Entity.LineItemUsd == null ? null : -base.Entity.LineItemUsd;
+					base.Entity.DiscountAmount = base.Entity.DiscountAmount == null ? null : -base.Entity.DiscountAmount;
+					base.Entity.TaxAmount = base.Entity.TaxAmount == null ? null : -base.Entity.TaxAmount;
 				}
 			}
 			InvoiceDetailAttributesList = parameter.InvoiceDetailAttributesList;
@@ -324,7 +324,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
 			decimal? rate = LineItemRate;
 			// The discount ceiling is qty × rate, before any discount. It is null when there is no
 			// rate.
-			MaxDiscountAmount = rate == null ? (decimal?)null : qty * (decimal)rate;
+			MaxDiscountAmount = rate == null ? null : qty * (decimal)rate;
 			IsLineTotalNeg = (LineItemTotal < 0);
 
 			// Runs once so the tax percentage matches any tax amount already stored on the line.
@@ -601,7 +601,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
 
 				// The line total is rounded to 2 places before any conversion, so all reporting
 				// currencies derive from the same rounded figure.
-				base.Entity.LineItemTotal = base.LineItemTotal == null ? (decimal?)null : Math.Round((decimal)base.LineItemTotal, 2);
+				base.Entity.LineItemTotal = base.LineItemTotal == null ? null : Math.Round((decimal)base.LineItemTotal, 2);
 
 				if (base.CurrencyId == EnumsHelper.GetKeyValue(CurrencyConstants.USD))
 				{
@@ -1136,7 +1136,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
 			Decimal qty = Convert.ToDecimal(LineItemQty);
 			decimal? rate = LineItemRate;
 
-			SubTotal = rate == null ? (decimal?)null : qty * (decimal)rate;
+			SubTotal = rate == null ? null : qty * (decimal)rate;
 
 			if (DiscountPercentage != null && SubTotal != null)
 			{
@@ -1152,7 +1152,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
 			}
 
 			// The subtotal is rounded here, but it is not rounded in the amount-driven path below.
-			SubTotal = SubTotal == null ? (decimal?)null : Math.Round((decimal)SubTotal - discAmt, 2);
+			SubTotal = SubTotal == null ? null : Math.Round((decimal)SubTotal - discAmt, 2);
 			CalculateLineItemTotal();
 		}
 
@@ -1163,7 +1163,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
 			Decimal qty = Convert.ToDecimal(LineItemQty);
 			decimal? rate = LineItemRate;
 
-			SubTotal = rate == null ? (decimal?)null : qty * (decimal)rate;
+			SubTotal = rate == null ? null : qty * (decimal)rate;
 
 			if (DiscountAmount != null && SubTotal != null && SubTotal != decimal.Zero)
 			{
@@ -1185,7 +1185,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
 				DiscountPercentage = null;
 			}
 
-			SubTotal = SubTotal == null ? (decimal?)null : SubTotal - (DiscountAmount == null ? decimal.Zero : (decimal)DiscountAmount);
+			SubTotal = SubTotal == null ? null : SubTotal - (DiscountAmount == null ? decimal.Zero : (decimal)DiscountAmount);
 			CalculateLineItemTotal();
 		}
 
@@ -1240,7 +1240,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
 			{
 				// The tax code rate is held as a fraction and shown as a percentage. Example: 0.2
 				// becomes 20.
-				TaxPercentage = SelectedTaxCode.TaxRate == null ? (decimal?)null : (decimal)SelectedTaxCode.TaxRate * 100;
+				TaxPercentage = SelectedTaxCode.TaxRate == null ? null : (decimal)SelectedTaxCode.TaxRate * 100;
 			}
 			else
 			{
@@ -1255,7 +1255,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
 			Decimal qty = Convert.ToDecimal(LineItemQty);
 			decimal? rate = LineItemRate;
 
-			MaxDiscountAmount = rate == null ? (decimal?)null : qty * (decimal)rate;
+			MaxDiscountAmount = rate == null ? null : qty * (decimal)rate;
 		}
 		#endregion
 

@@ -50,7 +50,7 @@ namespace EvraTo.Framework.Security.ViewModel.AddEditUser
                 AddRange(mappedRoles.Select(x => new UserRoleDetailViewModel(x, NavigationContext, ChangeIsPrimaryAction) {  IsAlreadyMapped = true }));
 
                 // Any property change on a mapped role asks the owner to re-evaluate its commands.
-                this.Items.ToList().ForEach(x => ((ObservableObject)x).PropertyChanged += Role_PropertyChanged);
+                this.Items.ToList().ForEach(x => x.PropertyChanged += Role_PropertyChanged);
             }
         }
 
@@ -99,7 +99,7 @@ namespace EvraTo.Framework.Security.ViewModel.AddEditUser
                         // kept.
                         role.IsPrimary = false;
                         role.AddIsDirty();
-                        ((ObservableObject)role).PropertyChanged += Role_PropertyChanged;
+                        role.PropertyChanged += Role_PropertyChanged;
                         Add(role);
                     }
                 }

@@ -113,7 +113,7 @@ namespace EvraTo.Framework.Security.ViewModel.ApplicationModule
             if (ApplicationModuleList != null)
             {
                 // "All" maps to null (no filter), "Available" to true, and anything else to false.
-                bool? isAvailable = SelectedModuleAvailableStatus.Identifier == "All" ? (bool?)null : SelectedModuleAvailableStatus.Identifier == "Available" ? true : false;
+                bool? isAvailable = SelectedModuleAvailableStatus.Identifier == "All" ? null : SelectedModuleAvailableStatus.Identifier == "Available" ? true : false;
                 ApplicationModuleList.SetFilters(ModuleName, isAvailable);
                 // Filters are pushed before Refresh, so the new query uses them.
                 ApplicationModuleList.Refresh();

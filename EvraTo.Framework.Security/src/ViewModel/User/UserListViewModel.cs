@@ -502,9 +502,9 @@ namespace EvraTo.Framework.Security.ViewModel.User
             // Maps the deleted choice to a tri-state filter: "All" gives null (no filter), "Yes"
             // gives true, "No" gives false, and any other identifier gives null.
             bool? deleted =
-                  SelectedDeletedFlag != null && SelectedDeletedFlag.Identifier == "All" ? (bool?)null :
+                  SelectedDeletedFlag != null && SelectedDeletedFlag.Identifier == "All" ? null :
                   SelectedDeletedFlag.Identifier == "Yes" ? true :
-                  SelectedDeletedFlag.Identifier == "No" ? false : (bool?)null;
+                  SelectedDeletedFlag.Identifier == "No" ? false : null;
 
             if (UserList != null)
             {

@@ -266,7 +266,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start
 
                     if (param != null)
                     {
-                        Dictionary<string, object> parameterDictionary = param as Dictionary<string, object>;
+                        Dictionary<string, object> parameterDictionary = param;
 
                         if (parameterDictionary.ContainsKey("VesselId"))
                         {

@@ -74,7 +74,7 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Data
             // A null item is treated as valid.
             if (item != null)
             {
-                return (item as BaseViewModel).Validate();
+                return item.Validate();
             }
             return true;
         }

@@ -23,7 +23,7 @@ namespace EvraTo.Framework.CrewHOB.ViewModel.Start.HOBReportManager
 
         public object DataSource
         {
-            get { return (object)GetValue(DataProperty); }
+            get { return GetValue(DataProperty); }
             set { SetValue(DataProperty, value); }
         }
     }

@@ -306,7 +306,7 @@ namespace EvraTo.Framework.CrewHOB.ViewModel.Start.HOBSystemMaintainer
 
 			if (_selectedRules != null)
 			{
-				((BaseViewModel)_selectedRules).Cleanup();
+				_selectedRules.Cleanup();
 				_selectedRules = null;
 			}
 

@@ -236,7 +236,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.AppraisalMaintainer
                     var crewMaintenanceParameters = new Common.ModuleNavigation.CrewMaintenance.CrewMaintenanceStartParameter
                     {
                         SharedEntity = new SharedData<AppraisalItemSectionsResponse>(SectionsQuestionsList.SelectedQuestionItem.Node.Entity, SectionsQuestionsList.SelectedQuestionItem.Node.ID),
-                        SectionLevel = (int)Convert.ToInt16(SectionsQuestionsList.SelectedQuestionItem.Node.SrNo),
+                        SectionLevel = Convert.ToInt16(SectionsQuestionsList.SelectedQuestionItem.Node.SrNo),
                         AppraisalTitle = FormDetails?.FormName,
                         Version = FormDetails?.Version,
                         Scale = Scale

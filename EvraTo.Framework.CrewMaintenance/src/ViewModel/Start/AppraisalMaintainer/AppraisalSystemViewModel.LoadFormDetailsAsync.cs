@@ -126,7 +126,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.AppraisalMaintainer
                                         if (model.Columns.FirstOrDefault(x => x.IscId == itemDetail.IscId) != null)
                                         {
                                             model.Columns.FirstOrDefault(x => x.IscId == itemDetail.IscId).AidId = itemDetail.AidId;
-                                            (model.Columns.FirstOrDefault(x => x.IscId == itemDetail.IscId) as GenericColumn).Value = itemDetail.ScaleDescription;
+                                            model.Columns.FirstOrDefault(x => x.IscId == itemDetail.IscId).Value = itemDetail.ScaleDescription;
                                             model.Columns.FirstOrDefault(x => x.IscId == itemDetail.IscId).IsTrainingRequired = itemDetail.IsTrainingRequired;
                                         }
                                     }

@@ -35,7 +35,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ComplianceTemplateMai
             var useNewView = await ComplianceApiRouter.UseNewApiAsync(CreateCurrentCancelationToken());
             // The cast gives both branches of the conditional one common type.
             CurrentViewModel = !useNewView ?
-                (ListDetailViewModel<ComplianceTemplateSummaryViewModel>)new OldComplianceTemplateMaintainerStartViewModel(NavigationContext) :
+                new OldComplianceTemplateMaintainerStartViewModel(NavigationContext) :
                 new NewComplianceTemplateMaintainerStartViewModel(NavigationContext);
             
             base.Initialise();

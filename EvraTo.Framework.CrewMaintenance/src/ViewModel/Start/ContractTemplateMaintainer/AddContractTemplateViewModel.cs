@@ -179,7 +179,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ContractTemplateMaint
                         {
                             ContractTemplateDetails.Entity.CrewFormFieldTemplateMappings.Add(new CrewContractTemplateMainTypes.CrewFormFieldTemplateMapping
                             {
-                                CffId = field.SelectedFormFieldMapping != null && field.SelectedFormFieldMapping.Entity != null ? (int?)field.SelectedFormFieldMapping.Entity.FormFieldId : null,
+                                CffId = field.SelectedFormFieldMapping != null && field.SelectedFormFieldMapping.Entity != null ? field.SelectedFormFieldMapping.Entity.FormFieldId : null,
                                 TemplateFormFieldName = field.FormFieldName,
                                 TmpId = ContractTemplateDetails.TemplateId,
                                 IsCancelled = false

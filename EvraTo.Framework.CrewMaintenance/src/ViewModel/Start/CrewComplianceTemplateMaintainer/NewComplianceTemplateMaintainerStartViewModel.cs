@@ -482,7 +482,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.CrewComplianceTemplat
             {
                 // The dialog result arrives as an object. Only an explicit true discards the
                 // changes; false or null keeps them.
-                if ((bool?)obj == true)
+                if (obj == true)
                 {
                     if (NavigationContext != null)
                     {

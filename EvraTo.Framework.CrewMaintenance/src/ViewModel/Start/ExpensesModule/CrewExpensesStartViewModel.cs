@@ -623,7 +623,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ExpensesModule
             // When present, the value is converted with Convert.ToInt32, so a non-numeric setting
             // throws a FormatException here. For example, "500" becomes 500.
             _crewExpenseMaximumUSDPayout = settings?.TryGetValueCustom("GBL_Crew_Expense_Maximum_USD_Payout") == null
-                ? (int?)null
+                ? null
                 : Convert.ToInt32(settings.TryGetValueCustom("GBL_Crew_Expense_Maximum_USD_Payout"));
             // Only CrewExpensesCollection is checked here, although LineDetailsCollection is also
             // written. Both are created in Initialise before this load starts.

@@ -21,7 +21,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.PlanningFleetMaintain
 
         #region Constructor
         public PlanningFleetMaintainerStartViewModel()
-            : base("Shared Planning Fleet", "Shared Planning Fleet", (BaseIconViewModel)null)
+            : base("Shared Planning Fleet", "Shared Planning Fleet", null)
         {
         }
         #endregion

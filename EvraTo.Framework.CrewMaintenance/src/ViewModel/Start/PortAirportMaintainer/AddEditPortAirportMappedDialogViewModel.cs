@@ -226,7 +226,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.PortAirportMaintainer
 
                 if (airportSavedSuccessfully)
                 {
-                    ((SpecialisedObservableCollection<PortAirportMappedFilterViewModel>)SelectedAirportList).RemoveIsDirty();
+                    SelectedAirportList.RemoveIsDirty();
 
                     CloseAfterSave();
 

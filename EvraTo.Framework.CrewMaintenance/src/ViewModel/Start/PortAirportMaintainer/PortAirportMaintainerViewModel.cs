@@ -87,7 +87,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.PortAirportMaintainer
             // The lookups report selection changes through callbacks, so clearing a lookup's
             // SelectedItem also clears the matching request id.
             AirportLookup = new AirportLookupControlViewModel(NavigationContext, null, AirportChanged) { ShowPreferredCountriesOnTop = true };
-            PortLookup = new PortLookupControlViewModel(NavigationContext, null, (string)null, SelectedPortChanged);
+            PortLookup = new PortLookupControlViewModel(NavigationContext, null, null, SelectedPortChanged);
             _portAirportRequest =new PortAirportRequest();
             PortAirportList = new SpecialisedObservableCollection<EvraTo.Framework.Common.Model.Crew.PortAirportDetails>();
             // Without this hook the edit command would keep its first CanExecute result.

@@ -578,8 +578,8 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.SalaryTransferLetterM
             var reports = new List<MenuItem>();
 
             // The report commands have empty handlers, so choosing these items does nothing yet.
-            reports.Add(new MenuItem("General", "General", (object)null, new RelayCommand(OpenGeneralReport)));
-            reports.Add(new MenuItem("Filipino seafarers specific.", "Filipino seafarers specific", (object)null, new RelayCommand(OpenSeafarerReport)));
+            reports.Add(new MenuItem("General", "General", null, new RelayCommand(OpenGeneralReport)));
+            reports.Add(new MenuItem("Filipino seafarers specific.", "Filipino seafarers specific", null, new RelayCommand(OpenSeafarerReport)));
             
             Reports.Items.Add(new MenuItemDropDownButton("Reports", "ManifestGeometry", reports.ToArray()) { DisplaySize = DisplaySize.Small });
         }

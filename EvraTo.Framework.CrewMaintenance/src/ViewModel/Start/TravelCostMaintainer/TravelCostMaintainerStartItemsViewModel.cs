@@ -116,7 +116,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.TravelCostMaintainer
             TravelCostFilter.ValueChanged += OnTravelCostFilterValueChanged;
             // Combined with any existing refresh handlers rather than replacing them. Cleanup
             // removes the same delegate.
-            OnRefreshComplete = (Action)Delegate.Combine(OnRefreshComplete, (Action)OnRefreshCompleted);
+            OnRefreshComplete = (Action)Delegate.Combine(OnRefreshComplete, OnRefreshCompleted);
         }
 
         /// <summary>
@@ -140,7 +140,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.TravelCostMaintainer
         {
             // Handlers are detached before the filter is cleaned up and nulled, so no filter event
             // reaches this list afterwards.
-            OnRefreshComplete = (Action)Delegate.Remove(OnRefreshComplete, (Action)OnRefreshCompleted);
+            OnRefreshComplete = (Action)Delegate.Remove(OnRefreshComplete, OnRefreshCompleted);
 
             if (TravelCostFilter != null)
             {

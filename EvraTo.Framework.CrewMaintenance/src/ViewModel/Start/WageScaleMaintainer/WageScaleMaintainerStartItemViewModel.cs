@@ -1425,7 +1425,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.WageScaleMaintainer
             }
             else if (isValidSeniorityBandingsRecords && SelectedSeniorityPayItem != null && (_previousSeniorityPayItem == null || SelectedSeniorityPayItem.PsnId == _previousSeniorityPayItem.PsnId) &&
                 SelectedWageScaleSeniorityType != null && SelectedWageScaleSeniorityType.BitValue.ToString() == EnumsHelper.GetKeyValue(WageScaleSeniorityType.Bands)
-                    && SeniorityBandingDetails.All(banding => ((BaseViewModel)banding).Validate()))
+                    && SeniorityBandingDetails.All(banding => banding.Validate()))
             {
                 isSaveSeniorityRatesRecords = false;
                 isSaveWageScaleHeaderAndPayItems = false;
@@ -1455,7 +1455,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.WageScaleMaintainer
             }
             else if (isValidContractBasedDetails && SelectedSeniorityPayItem != null && (_previousSeniorityPayItem == null || SelectedSeniorityPayItem.PsnId == _previousSeniorityPayItem.PsnId) &&
                 SelectedWageScaleSeniorityType != null && SelectedWageScaleSeniorityType.BitValue.ToString() == EnumsHelper.GetKeyValue(WageScaleSeniorityType.ContractBased)
-                    && ContractBasedSeniorityDetails.All(banding => ((BaseViewModel)banding).Validate()))
+                    && ContractBasedSeniorityDetails.All(banding => banding.Validate()))
             {
                 isSaveSeniorityRatesRecords = false;
                 isSaveWageScaleHeaderAndPayItems = false;

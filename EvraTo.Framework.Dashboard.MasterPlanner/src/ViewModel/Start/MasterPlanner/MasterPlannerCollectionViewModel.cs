@@ -197,9 +197,9 @@ namespace EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Start.MasterPlanner
                         .ToList());
                     // Compares the enum key value, turned to an int, against the nullable level,
                     // so a row with no level is counted in none of the three.
-                    UnplannedBerthRecentCount = RowDetailsList.Where(rowDetail => (int?)rowDetail.PlanningHorizonLevel == Convert.ToInt32(EnumsHelper.GetKeyValue(PlanningHorizonLevel.Unsubstantiated))).Count();
-                    UnplannedBerthWarningCount = RowDetailsList.Where(rowDetail => (int?)rowDetail.PlanningHorizonLevel == Convert.ToInt32(EnumsHelper.GetKeyValue(PlanningHorizonLevel.Warning))).Count();
-                    UnplannedBerthCriticalCount = RowDetailsList.Where(rowDetail => (int?)rowDetail.PlanningHorizonLevel == Convert.ToInt32(EnumsHelper.GetKeyValue(PlanningHorizonLevel.Urgent))).Count();
+                    UnplannedBerthRecentCount = RowDetailsList.Where(rowDetail => rowDetail.PlanningHorizonLevel == Convert.ToInt32(EnumsHelper.GetKeyValue(PlanningHorizonLevel.Unsubstantiated))).Count();
+                    UnplannedBerthWarningCount = RowDetailsList.Where(rowDetail => rowDetail.PlanningHorizonLevel == Convert.ToInt32(EnumsHelper.GetKeyValue(PlanningHorizonLevel.Warning))).Count();
+                    UnplannedBerthCriticalCount = RowDetailsList.Where(rowDetail => rowDetail.PlanningHorizonLevel == Convert.ToInt32(EnumsHelper.GetKeyValue(PlanningHorizonLevel.Urgent))).Count();
                 }
             }
         }

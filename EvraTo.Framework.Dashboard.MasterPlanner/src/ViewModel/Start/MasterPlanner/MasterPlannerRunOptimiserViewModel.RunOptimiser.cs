@@ -106,9 +106,9 @@ namespace EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Start.MasterPlanner
                             RunOptimiserRequestDetails.Entity.ReliefRuleOverrideType = SelectedReliefRuleOption != null ? Convert.ToInt32(SelectedReliefRuleOption.Identifier) : 0;
                             RunOptimiserRequestDetails.Entity.CombinedExperiencedOverrideType = SelectedCombineExperienceOption != null ? Convert.ToInt32(SelectedCombineExperienceOption.Identifier) : 0;
 
-                            RunOptimiserRequestDetails.Entity.ReliefRuleSelectedTemplateId = SelectedReliefRuleTemplate != null ? SelectedReliefRuleTemplate.TemplateId : (string)null;
-                            RunOptimiserRequestDetails.Entity.CombinedExperiencedSelectedTemplateId = SelectedCombineExperienceTemplate != null ? SelectedCombineExperienceTemplate.TemplateId : (string)null;
-                            RunOptimiserRequestDetails.Entity.CombinedExperienceSelectedMatrixTypeId = SelectedCombineExperienceOilMatrix != null ? SelectedCombineExperienceOilMatrix.Identifier : (string)null;
+                            RunOptimiserRequestDetails.Entity.ReliefRuleSelectedTemplateId = SelectedReliefRuleTemplate != null ? SelectedReliefRuleTemplate.TemplateId : null;
+                            RunOptimiserRequestDetails.Entity.CombinedExperiencedSelectedTemplateId = SelectedCombineExperienceTemplate != null ? SelectedCombineExperienceTemplate.TemplateId : null;
+                            RunOptimiserRequestDetails.Entity.CombinedExperienceSelectedMatrixTypeId = SelectedCombineExperienceOilMatrix != null ? SelectedCombineExperienceOilMatrix.Identifier : null;
 
                             // Compares the selected historical experience type by value with
                             // "ConsiderLastXMonths". Any other value or none sends false.

@@ -687,7 +687,7 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
 
             FileDialogParameters fileDialogParameters = new FileDialogParameters(false)
             {
-                FileName = (string)("Crew Approved Acceptance Report_" + System.DateTime.Now.ToString("yyyyMMddHHmmssfff")),
+                FileName = "Crew Approved Acceptance Report_" + System.DateTime.Now.ToString("yyyyMMddHHmmssfff"),
                 Filter = string.Format("{0} Excel Files|*{1}", null, provider.SupportedExtensions.First())
             };
 

@@ -566,7 +566,7 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
                     worksheet.Rows[rowgroup].SetHeight(new RowHeight(PointToPixelConverter(20), true));
                     // Each item is cast to CrewPlanningDetailsViewModel. An item of another type
                     // gives null and throws on the member access below.
-                    CrewPlanningDetailsViewModel crewlist = items[rowgroup] as CrewPlanningDetailsViewModel;
+                    CrewPlanningDetailsViewModel crewlist = items[rowgroup];
                     var currentRowIndex = startRowIndex + rowgroup;
                     worksheet.Cells[currentRowIndex, j].SetValue(crewlist.VesselName != null ? crewlist.VesselName.ToString() : string.Empty);
                     worksheet.Cells[currentRowIndex, j += 1].SetValue(crewlist.Rank != null ? crewlist.Rank.ToString() : string.Empty);

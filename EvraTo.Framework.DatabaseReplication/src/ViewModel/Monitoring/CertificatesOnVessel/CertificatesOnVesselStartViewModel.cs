@@ -767,7 +767,7 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.Certificates
             {
                 // ToDictionary throws on two column groups with the same name. A column whose
                 // group name has no matching ColumnGroup throws KeyNotFoundException below.
-                var headerByGroupName = grid.ColumnGroups.ToDictionary(obj => obj.Name, obj => (object)obj.Header);
+                var headerByGroupName = grid.ColumnGroups.ToDictionary(obj => obj.Name, obj => obj.Header);
                 // Columns with no group name are left out, so they get no group header cell.
                 groups = columns.GroupBy(obj => obj.ColumnGroupName)
                     .Where(obj => !string.IsNullOrWhiteSpace(obj.Key))

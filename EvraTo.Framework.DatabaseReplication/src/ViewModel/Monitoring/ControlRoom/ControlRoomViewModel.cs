@@ -652,7 +652,7 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.ControlRoom
             }
 
             // A null selection, or an item with no entity, removes the site filter.
-            CurrentFilter.SiteId = selectedSite == null || selectedSite.Entity == null ? (int?)null : selectedSite.Entity.SiteId;
+            CurrentFilter.SiteId = selectedSite == null || selectedSite.Entity == null ? null : selectedSite.Entity.SiteId;
             SiteListSearchText = null;
 
             RaiseCommandChanges();

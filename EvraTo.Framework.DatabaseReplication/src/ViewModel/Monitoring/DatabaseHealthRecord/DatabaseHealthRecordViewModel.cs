@@ -290,7 +290,7 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.DatabaseHeal
                         // The enum's key value is parsed as an integer and sent as ReportViewId;
                         // clearing the selection sends null, which CanSearch treats as no view
                         // filter.
-                        DatabaseHealthRecordSearchFilter.ReportViewId = SelectedReportView.HasValue ? int.Parse(EnumsHelper.GetKeyValue(SelectedReportView.Value)) : (int?)null;
+                        DatabaseHealthRecordSearchFilter.ReportViewId = SelectedReportView.HasValue ? int.Parse(EnumsHelper.GetKeyValue(SelectedReportView.Value)) : null;
                     }
                 }
             }
@@ -439,7 +439,7 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.DatabaseHeal
             }
             // A null selection or a selection without an entity removes the site criterion instead
             // of keeping the previous site.
-            DatabaseHealthRecordSearchFilter.SiteId = selectedItem == null || selectedItem.Entity == null ? (int?)null : selectedItem.Entity.SiteId;
+            DatabaseHealthRecordSearchFilter.SiteId = selectedItem == null || selectedItem.Entity == null ? null : selectedItem.Entity.SiteId;
 
             RaiseCommandChanges();
 

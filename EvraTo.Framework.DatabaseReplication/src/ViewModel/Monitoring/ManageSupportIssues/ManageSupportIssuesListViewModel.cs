@@ -390,11 +390,11 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.ManageSuppor
             if (SearchRequest != null && SupportIssueList != null)
             {
                 // Both identifiers must be integer strings, or Convert.ToInt32 throws.
-                SearchRequest.IssueCategoryId = SearchRequest.SelectedCategoryType != null ? Convert.ToInt32(SearchRequest.SelectedCategoryType.Identifier) : (int?)null;
-                SearchRequest.SupportIssueTypeId = SearchRequest.SelectedIssueType != null ? Convert.ToInt32(SearchRequest.SelectedIssueType.Identifier) : (int?)null;
+                SearchRequest.IssueCategoryId = SearchRequest.SelectedCategoryType != null ? Convert.ToInt32(SearchRequest.SelectedCategoryType.Identifier) : null;
+                SearchRequest.SupportIssueTypeId = SearchRequest.SelectedIssueType != null ? Convert.ToInt32(SearchRequest.SelectedIssueType.Identifier) : null;
                 // "All" or no selection gives null, which means no filter. "Yes" gives true and
                 // "No" gives false.
-                SearchRequest.IsResolved = (SearchRequest.SelectedResolveStatus != null && SearchRequest.SelectedResolveStatus.Identifier != "All") ? SearchRequest.SelectedResolveStatus.Identifier == "Yes" : (bool?)null;
+                SearchRequest.IsResolved = (SearchRequest.SelectedResolveStatus != null && SearchRequest.SelectedResolveStatus.Identifier != "All") ? SearchRequest.SelectedResolveStatus.Identifier == "Yes" : null;
                 SearchRequest.CompanyId = SelectedOfficeId;
 
                 // The list is cleared before the new parameters are applied, so rows from an

@@ -52,7 +52,7 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.RunningProce
                 // Copies the paging fields into the typed request by a JSON round trip; this
                 // relies on the two types sharing property names.
                 var pagedRequest = JsonConvert.DeserializeObject<CorePagedRequest<RunningProcessRequest>>(JsonConvert.SerializeObject(request));
-                pagedRequest.RequestEntity = runningProcessRequest as RunningProcessRequest;
+                pagedRequest.RequestEntity = runningProcessRequest;
  
                 data = await this.VMService.DataService.ReplicationCoreAPI.GetRunningProcessListPaged(pagedRequest, token);
             }

@@ -28,7 +28,7 @@ namespace EvraTo.Framework.DefectManager.View.Start.AddDefect
         {
             // OriginalSource is the item whose children are being loaded; any other source is
             // ignored and leaves the selection unchanged.
-            if (((RadRoutedEventArgs)eventArgs).OriginalSource is RadTreeViewItem item)
+            if (eventArgs.OriginalSource is RadTreeViewItem item)
             {
                 // Selecting the expanded node keeps the selection on the branch whose children are
                 // being loaded.

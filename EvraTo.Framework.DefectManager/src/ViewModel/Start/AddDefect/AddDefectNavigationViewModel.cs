@@ -429,7 +429,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.AddDefect
                 Items.OnDocumentCollectionChanged += RaiseCommandChanges;
                 Items.Refresh();
 
-                var defectWorkOrderViewModel = SharedObject as DefectWorkOrderViewModel;
+                var defectWorkOrderViewModel = SharedObject;
                 if (defectWorkOrderViewModel != null)
                 {
                     SharedObject.PropertyChanged += SharedObject_PropertyChanged;
@@ -940,14 +940,14 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.AddDefect
                 {
                     if (tab.GetType() == typeof(DefectReportWorkOrderTabViewModel))
                     {
-                        var workOrderTab = (DefectReportWorkOrderTabViewModel)tab as DefectReportWorkOrderTabViewModel;
+                        var workOrderTab = (DefectReportWorkOrderTabViewModel)tab;
                         if (workOrderTab != null && workOrderTab.Items != null && workOrderTab.Items.Any())
                         {
                             foreach (var defectReportTab in workOrderTab.Items)
                             {
                                 if (defectReportTab.GetType() == typeof(DefectReportDetailsSubTabViewModel))
                                 {
-                                    var defectReportTabItem = (DefectReportDetailsSubTabViewModel)defectReportTab as DefectReportDetailsSubTabViewModel;
+                                    var defectReportTabItem = (DefectReportDetailsSubTabViewModel)defectReportTab;
                                     if (defectReportTabItem != null && defectReportTabItem.PartsUsed != null && defectReportTabItem.PartsUsed.Any(x => x.IsMarkedForReorder == true))
                                     {
                                         defectReportTabItem.PartsUsed.Where(x => x.IsMarkedForReorder == true).ToList().ForEach(x =>
@@ -1842,14 +1842,14 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.AddDefect
                 {
                     if (tab.GetType() == typeof(DefectReportWorkOrderTabViewModel))
                     {
-                        var workOrderTab = (DefectReportWorkOrderTabViewModel)tab as DefectReportWorkOrderTabViewModel;
+                        var workOrderTab = (DefectReportWorkOrderTabViewModel)tab;
                         if (workOrderTab != null && workOrderTab.Items != null && workOrderTab.Items.Any())
                         {
                             foreach (var defectReportTab in workOrderTab.Items)
                             {
                                 if (defectReportTab.GetType() == typeof(DefectReportDetailsSubTabViewModel))
                                 {
-                                    var defectReportTabItem = (DefectReportDetailsSubTabViewModel)defectReportTab as DefectReportDetailsSubTabViewModel;
+                                    var defectReportTabItem = (DefectReportDetailsSubTabViewModel)defectReportTab;
                                     if (defectReportTabItem != null && defectReportTabItem.PartsUsed != null && defectReportTabItem.PartsUsed.Any(x => x.IsMarkedForReorder == true))
                                     {
                                         return true;
@@ -1872,14 +1872,14 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.AddDefect
                 {
                     if (tab.GetType() == typeof(DefectReportWorkOrderTabViewModel))
                     {
-                        var workOrderTab = (DefectReportWorkOrderTabViewModel)tab as DefectReportWorkOrderTabViewModel;
+                        var workOrderTab = (DefectReportWorkOrderTabViewModel)tab;
                         if (workOrderTab != null && workOrderTab.Items != null && workOrderTab.Items.Any())
                         {
                             foreach (var defectReportTab in workOrderTab.Items)
                             {
                                 if (defectReportTab.GetType() == typeof(DefectReportDetailsSubTabViewModel))
                                 {
-                                    var defectReportTabItem = (DefectReportDetailsSubTabViewModel)defectReportTab as DefectReportDetailsSubTabViewModel;
+                                    var defectReportTabItem = (DefectReportDetailsSubTabViewModel)defectReportTab;
                                     if (defectReportTabItem != null && defectReportTabItem.PartsUsed != null && defectReportTabItem.PartsUsed.Any(x => x.IsMarkedForReorder == true))
                                     {
                                         if (Validate())

@@ -829,8 +829,8 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.AddDefect
                                 OrderNumber = x.OrderNumber,
                                 OrderDate = x.OrderDate,
                                 RequestedDate = x.RequestedDate,
-                                PurchaseOrderPriority = (EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderPriority?)x.PurchaseOrderPriority,
-                                Status = (EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderStatus?)x.PurchaseOrderStatus,
+                                PurchaseOrderPriority = x.PurchaseOrderPriority,
+                                Status = x.PurchaseOrderStatus,
                                 OrderType = (PurchaseOrderType)x.PurchaseOrderType,
                                 OrderTitle = x.OrderName,
                                 CoyId = x.CoyId

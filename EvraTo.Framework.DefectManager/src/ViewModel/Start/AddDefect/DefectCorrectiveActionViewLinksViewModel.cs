@@ -149,7 +149,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.AddDefect
                 var localMarineCorrectiveAction = (param?.MarineCorrectiveAction as MarineCorrectiveActionDetailViewModel);
                 if (localMarineCorrectiveAction is MarineCorrectiveActionDetailViewModel)
                 {
-                    var actionDetail = (MarineCorrectiveActionDetailViewModel)localMarineCorrectiveAction;
+                    var actionDetail = localMarineCorrectiveAction;
                     if (actionDetail != null)
                     {
                         // A fresh entity and view model are built from the incoming action, so

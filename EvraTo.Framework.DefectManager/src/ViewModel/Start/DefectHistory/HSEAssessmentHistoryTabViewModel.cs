@@ -53,7 +53,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.DefectHistory
             {
                 // The cast picks the constructor overload that takes a list, and the list is then
                 // filled with one sample row.
-                this.HSEAssessmentList = new DefectHSECollectionViewModel(NavigationContext,(List<DefectReportWorkOrderHSE>) null);
+                this.HSEAssessmentList = new DefectHSECollectionViewModel(NavigationContext, null);
                 this.HSEAssessmentList.Add(new DefectReportWorkOrderHSEViewModel(new DefectReportWorkOrderHSE(), this.NavigationContext)
                 {
                     AssessmentDate = new DateTime(2015, 4, 28),

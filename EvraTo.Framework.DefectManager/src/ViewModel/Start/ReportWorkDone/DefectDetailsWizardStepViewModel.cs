@@ -487,7 +487,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.ReportWorkDone
                                 OrderDate = x.OrderDate,
                                 RequestedDate = x.RequestedDate,
                                 PurchaseOrderPriority = x.Priority,
-                                Status = (EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderStatus?)x.Status,
+                                Status = x.Status,
                                 OrderType = x.OrderType,
                                 OrderTitle = x.OrderName,
                                 CoyId = x.CoyId

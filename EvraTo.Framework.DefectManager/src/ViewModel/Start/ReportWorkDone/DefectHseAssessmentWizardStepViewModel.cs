@@ -272,11 +272,11 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.ReportWorkDone
             };
             if (_hseTab != null)
             {
-                ((TabItemViewModel<PMSNavigationParameter>)_hseTab).Refresh(parameter);
+                _hseTab.Refresh(parameter);
             }
             if (_safetyPrecautionsTab != null)
             {
-                ((TabItemViewModel<PMSNavigationParameter>)_safetyPrecautionsTab).Refresh(parameter);
+                _safetyPrecautionsTab.Refresh(parameter);
             }
         }
 

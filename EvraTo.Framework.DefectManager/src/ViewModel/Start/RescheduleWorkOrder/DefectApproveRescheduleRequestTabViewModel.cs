@@ -230,7 +230,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.RescheduleWorkOrder
             {
                 RemoveIsBusy();
             }
-            (RescheduleRequestDetail as BaseEntityWrapper<RescheduleDefectWorkOrder>).SetStartMarkDirty();
+            RescheduleRequestDetail.SetStartMarkDirty();
         }
 
         /// <summary>

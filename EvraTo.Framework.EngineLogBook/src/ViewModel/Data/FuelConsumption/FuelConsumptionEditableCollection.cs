@@ -372,7 +372,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Data.FuelConsumption
                 {
                     decimal? tempConsumption = tempTotalCon;
                     decimal? cvalue = cell.CellValue;
-                    tempTotalCon = (tempConsumption.HasValue ? new decimal?(tempConsumption.GetValueOrDefault() + cvalue.GetValueOrDefault()) : ((decimal?)null));
+                    tempTotalCon = (tempConsumption.HasValue ? new decimal?(tempConsumption.GetValueOrDefault() + cvalue.GetValueOrDefault()) : null);
                 }
             }
 

@@ -910,7 +910,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook
                                         {
                                             LogBookDetailId = i.LogBookDetailId,
                                             LogBookId = i.LogBookId,
-                                            ParameterValue = string.IsNullOrWhiteSpace(i.RemarksId) && decimal.TryParse(i.CurrentValue, out tempDecimal) ? (decimal?)tempDecimal : null,
+                                            ParameterValue = string.IsNullOrWhiteSpace(i.RemarksId) && decimal.TryParse(i.CurrentValue, out tempDecimal) ? tempDecimal : null,
                                             RemarksId = i.RemarksId,
                                             VesselParameterId = z.ComponentParameterId
                                         });
@@ -928,7 +928,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook
                                     {
                                         LogBookDetailId = z.LogBookDetailId,
                                         LogBookId = z.LogBookId,
-                                        ParameterValue = string.IsNullOrWhiteSpace(z.RemarksId) && decimal.TryParse(z.CurrentValue, out tempDecimal) ? (decimal?)tempDecimal : null,
+                                        ParameterValue = string.IsNullOrWhiteSpace(z.RemarksId) && decimal.TryParse(z.CurrentValue, out tempDecimal) ? tempDecimal : null,
                                         RemarksId = z.RemarksId,
                                         VesselParameterId = y.ComponentParameterId
                                     });
@@ -1086,8 +1086,8 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook
 
             if (parameterVesselVoyagePreview != null && !string.IsNullOrWhiteSpace(parameterVesselVoyagePreview.Entity.VesselId))
             {
-                this._vesselId = (((BaseWrapper<VesselVoyagePreview>)parameterVesselVoyagePreview).Entity).VesselId;
-                this._logDate = (((BaseWrapper<VesselVoyagePreview>)parameterVesselVoyagePreview).Entity).LogDate;
+                this._vesselId = (parameterVesselVoyagePreview.Entity).VesselId;
+                this._logDate = (parameterVesselVoyagePreview.Entity).LogDate;
 
                 // The load task is not awaited, so Refresh returns while the data is still
                 // loading. LoadAsyncData manages the busy indicator itself.
@@ -1146,13 +1146,13 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook
 
             if (this._engineLogBookParameterDetails != null)
             {
-                ((BaseViewModel)this._engineLogBookParameterDetails).Cleanup();
+                _engineLogBookParameterDetails.Cleanup();
                 this._engineLogBookParameterDetails = null;
             }
 
             if (this._logBookWatchDetails != null)
             {
-                this._logBookWatchDetails.ForEach(x => ((BaseViewModel)x).Cleanup());
+                this._logBookWatchDetails.ForEach(x => x.Cleanup());
                 this._logBookWatchDetails.Clear();
                 this._logBookWatchDetails = null;
             }       

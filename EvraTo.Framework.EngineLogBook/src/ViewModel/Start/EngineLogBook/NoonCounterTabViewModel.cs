@@ -260,35 +260,35 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook
                 {
                     var response = _groupBoxResponse.FirstOrDefault(x => x.GroupId == EnumsHelper.GetKeyValue(EngineLogBookParameterGroups.FuelConsumptionAccount));
                     // The cast to bool throws if the server sends a null IsActive for this group.
-                    FuelOilDieselOilAccount.SetData((bool)response.IsActive, response.GroupName);
+                    FuelOilDieselOilAccount.SetData(response.IsActive, response.GroupName);
                 }
 
                 // M/E Port Consumption
                 if (_groupBoxResponse.Any(x => x.GroupId == EnumsHelper.GetKeyValue(EngineLogBookParameterGroups.MEPortConsumption)))
                 {
                     var response = _groupBoxResponse.FirstOrDefault(x => x.GroupId == EnumsHelper.GetKeyValue(EngineLogBookParameterGroups.MEPortConsumption));
-                    MainEnginePortConsumption.SetData((bool)response.IsActive, response.GroupName);
+                    MainEnginePortConsumption.SetData(response.IsActive, response.GroupName);
                 }
 
                 // Noon Report
                 if (_groupBoxResponse.Any(x => x.GroupId == EnumsHelper.GetKeyValue(EngineLogBookParameterGroups.NoonReport)))
                 {
                     var response = _groupBoxResponse.FirstOrDefault(x => x.GroupId == EnumsHelper.GetKeyValue(EngineLogBookParameterGroups.NoonReport));
-                    NoonReport.SetData((bool)response.IsActive, response.GroupName);
+                    NoonReport.SetData(response.IsActive, response.GroupName);
                 }
 
                 // Cylinder Oil & F.W. Account
                 if (_groupBoxResponse.Any(x => x.GroupId == EnumsHelper.GetKeyValue(EngineLogBookParameterGroups.CylinderOilAccount)))
                 {
                     var response = _groupBoxResponse.FirstOrDefault(x => x.GroupId == EnumsHelper.GetKeyValue(EngineLogBookParameterGroups.CylinderOilAccount));
-                    CylinderOilFreshWaterAccountViewModel.SetData((bool)response.IsActive, response.GroupName);
+                    CylinderOilFreshWaterAccountViewModel.SetData(response.IsActive, response.GroupName);
                 }
 
                 // Operating Hours
                 if (_groupBoxResponse.Any(x => x.GroupId == EnumsHelper.GetKeyValue(EngineLogBookParameterGroups.OperatingHours)))
                 {
                     var response = _groupBoxResponse.FirstOrDefault(x => x.GroupId == EnumsHelper.GetKeyValue(EngineLogBookParameterGroups.OperatingHours));
-                    OperatingHours.SetData((bool)response.IsActive, response.GroupName);
+                    OperatingHours.SetData(response.IsActive, response.GroupName);
                 }
             }
             else

@@ -650,12 +650,12 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook
 
         public void AddOilyWaterSeparator()
         {
-            VMService.ModuleNavigationService.EngineLogBook.NavigateAddOilyWaterSeparator(((INavigationContext)NavigationContext));
+            VMService.ModuleNavigationService.EngineLogBook.NavigateAddOilyWaterSeparator(NavigationContext);
         }
 
         public void AddIncinerator()
         {
-            VMService.ModuleNavigationService.EngineLogBook.NavigateAddIncinerator(((INavigationContext)(this.NavigationContext)));
+            VMService.ModuleNavigationService.EngineLogBook.NavigateAddIncinerator(this.NavigationContext);
         }
 
         /// <summary>

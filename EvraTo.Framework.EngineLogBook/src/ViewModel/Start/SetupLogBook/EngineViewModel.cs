@@ -224,7 +224,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                     var propellerData = new List<PropellerDataViewModel>();
                     for (var i = 0; i < value; i++)
                     {
-                        propellerData.Add(new PropellerDataViewModel(NavigationContext, i + 1, (SearchComponentsResponseViewModel)null,
+                        propellerData.Add(new PropellerDataViewModel(NavigationContext, i + 1, null,
                             _propellerChangesRaised));
                     }
 

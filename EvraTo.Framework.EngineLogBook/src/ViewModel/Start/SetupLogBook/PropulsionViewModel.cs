@@ -564,7 +564,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
             SharedData.SelectedPropulsionViewModel.SelectedPropulsionType = SharedData.PropulsionType;
 
             //To get existing value
-            SharedData.SelectedPropulsionViewModel.SelectedTimeSlotType = SharedData.EntityCollection != null && SharedData.EntityCollection.Any(x => x.EngineLogBookSetupId == EngineLogBookSetup.TimeSlot.GetKeyValue()) ? SharedData.EntityCollection.FirstOrDefault(x => x.EngineLogBookSetupId == EngineLogBookSetup.TimeSlot.GetKeyValue()).SetupAnswer.GetEnumById<TimeSlotType>() : (TimeSlotType?)null;
+            SharedData.SelectedPropulsionViewModel.SelectedTimeSlotType = SharedData.EntityCollection != null && SharedData.EntityCollection.Any(x => x.EngineLogBookSetupId == EngineLogBookSetup.TimeSlot.GetKeyValue()) ? SharedData.EntityCollection.FirstOrDefault(x => x.EngineLogBookSetupId == EngineLogBookSetup.TimeSlot.GetKeyValue()).SetupAnswer.GetEnumById<TimeSlotType>() : null;
 
             //To reset the props changed event or Not-Dirty flag
             if (SharedData.SelectedPropulsionViewModel != null)

@@ -443,8 +443,8 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.AddEumrv
                 // For example, arrival 15 Mar and departure 20 Mar give 15 Feb to 20 Apr.
                 VoyageListParameter resultParameter = new VoyageListParameter
                 {
-                    FilterStartDate = voyageDetail.EvdArrivalDate != null ? (DateTime?)(voyageDetail.EvdArrivalDate.Value.Date.AddMonths(-1)) : null,
-                    FilterEndDate = voyageDetail.EvdDepartureDate != null ? (DateTime?)(voyageDetail.EvdDepartureDate.Value.Date.AddMonths(1)) : (voyageDetail.EvdArrivalDate != null ? (DateTime?)(voyageDetail.EvdArrivalDate.Value.Date.AddMonths(1)) : null),
+                    FilterStartDate = voyageDetail.EvdArrivalDate != null ? voyageDetail.EvdArrivalDate.Value.Date.AddMonths(-1) : null,
+                    FilterEndDate = voyageDetail.EvdDepartureDate != null ? voyageDetail.EvdDepartureDate.Value.Date.AddMonths(1) : (voyageDetail.EvdArrivalDate != null ? voyageDetail.EvdArrivalDate.Value.Date.AddMonths(1) : null),
                     VesselDetail = new VesselPreview() { Id = voyageDetail.VesId },
                     VesselId = voyageDetail.VesId,
                     PosId = voyageDetail.PosId

@@ -468,7 +468,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EnviromentalManagem
             SaveFileDialog dialog = new SaveFileDialog()
             {
                 FileName = string.Format("OfficeLogBookSetup_{0} {1}-{2}-{3}", DateTime.Now.ToShortDateString().Replace("/", "-").Replace("\\", "-"), DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second),
-                Filter = string.Format("{0} Excel Files|*{1}", (object)null, formatProvider.SupportedExtensions.First())
+                Filter = string.Format("{0} Excel Files|*{1}", null, formatProvider.SupportedExtensions.First())
             };
             // Any result other than Cancel writes the file.
             if (dialog.ShowDialog() != DialogResult.Cancel)

@@ -192,8 +192,8 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.AddSEEMP
                 // Navigate to voyage Reporting
                 voyageNavigation.NavigateStart(new VoyageListParameter()
                 {
-                    FilterStartDate = voyageDetail.SvdPosDate1 == null ? (DateTime?)null : voyageDetail.SvdPosDate1.Value.Date.AddMonths(-1),
-                    FilterEndDate = voyageDetail.SvdPosDate2 == null && voyageDetail.SvdPosDate1 == null ? (DateTime?)null : (voyageDetail.SvdPosDate2 == null ? voyageDetail.SvdPosDate1.Value.Date.AddMonths(1) : voyageDetail.SvdPosDate2.Value.Date.AddMonths(1)),
+                    FilterStartDate = voyageDetail.SvdPosDate1 == null ? null : voyageDetail.SvdPosDate1.Value.Date.AddMonths(-1),
+                    FilterEndDate = voyageDetail.SvdPosDate2 == null && voyageDetail.SvdPosDate1 == null ? null : (voyageDetail.SvdPosDate2 == null ? voyageDetail.SvdPosDate1.Value.Date.AddMonths(1) : voyageDetail.SvdPosDate2.Value.Date.AddMonths(1)),
                     VesselDetail = new VesselPreview { Id = voyageDetail.VesId },
                     VesselId = voyageDetail.VesId,
                     PosId = voyageDetail.PosId

@@ -689,7 +689,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.SubViews
             }
 
             // Rolling averages are cleared on all targets, including when the list is empty.
-            TargetList.ForEach(x => x.RollingAverage = (float?)null);
+            TargetList.ForEach(x => x.RollingAverage = null);
 
             if (CanEditView)
             {

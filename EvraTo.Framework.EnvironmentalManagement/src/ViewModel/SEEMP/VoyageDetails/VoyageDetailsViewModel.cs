@@ -263,7 +263,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.VoyageDetails
 
             Worksheet worksheet = result.Worksheets.Add();
             result.History.IsEnabled = false;
-            var columns = ((IEnumerable)grid.Columns)
+            var columns = grid.Columns
                 .OfType<GridViewBoundColumnBase>()
                 .OrderBy(c => c.DisplayIndex)
                 .ToList();
@@ -530,7 +530,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.VoyageDetails
                 {
                     FilterStartDate = voyageDetail.SvdPosDate1?.Date.AddMonths(-1),
 
-                    FilterEndDate = voyageDetail.SvdPosDate2 != null ? voyageDetail.SvdPosDate2.Value.Date.AddMonths(1) : (voyageDetail.SvdPosDate1 != null ? (DateTime?)voyageDetail.SvdPosDate1.Value.Date.AddMonths(1) : null),
+                    FilterEndDate = voyageDetail.SvdPosDate2 != null ? voyageDetail.SvdPosDate2.Value.Date.AddMonths(1) : (voyageDetail.SvdPosDate1 != null ? voyageDetail.SvdPosDate1.Value.Date.AddMonths(1) : null),
 
                     VesselDetail = new VesselPreview() { Id = voyageDetail.VesId },
                     VesselId = voyageDetail.VesId,

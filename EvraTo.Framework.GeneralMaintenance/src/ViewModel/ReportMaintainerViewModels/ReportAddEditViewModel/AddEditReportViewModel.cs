@@ -785,7 +785,7 @@ namespace EvraTo.Framework.GeneralMaintenance.ViewModel.ReportMaintainerViewMode
         {
             // Edits a clone, so cancelling the dialog leaves the row unchanged.
             // ParameterSavePerformed replaces the row when the user saves.
-            OpenAddEditParameterDialogView(((ReportParameterDetailsViewModel)ParameterList.SelectedItem).Entity.GetClone(), false);
+            OpenAddEditParameterDialogView(ParameterList.SelectedItem.Entity.GetClone(), false);
         }
 
         private bool CanEdit()

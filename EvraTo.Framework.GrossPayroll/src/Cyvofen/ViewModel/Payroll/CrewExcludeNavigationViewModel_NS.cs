@@ -103,7 +103,7 @@ namespace EvraTo.Framework.GrossPayroll.Cyvofen.ViewModel.Payroll
                     {
                         item.IsSelected = true;
                     }
-                    if ((object)CrewListExclude != null && CrewListExclude.Any((PayrollCrewIncludeExcludeDetailViewModel item) => item.SetPaidUpToDate.HasValue))
+                    if (CrewListExclude != null && CrewListExclude.Any((PayrollCrewIncludeExcludeDetailViewModel item) => item.SetPaidUpToDate.HasValue))
                     {
                         value = false;
                         _isAllSelected = false;
@@ -173,7 +173,7 @@ namespace EvraTo.Framework.GrossPayroll.Cyvofen.ViewModel.Payroll
         }
         public override void RaiseCommandChanges()
         {
-            if ((object)_excludeCommand != null)
+            if (_excludeCommand != null)
             {
                 _excludeCommand.RaiseCanExecuteChanged();
             }
@@ -261,7 +261,7 @@ namespace EvraTo.Framework.GrossPayroll.Cyvofen.ViewModel.Payroll
         /// </summary>
         private void OnSelectedItemChanged()
         {
-            if ((object)CrewListExclude != null && (object)CrewListExclude.SelectedItem != null)
+            if (CrewListExclude != null && CrewListExclude.SelectedItem != null)
             {
                 CrewListExclude.SelectedItem.UpdateIsSelectedInternally(!CrewListExclude.SelectedItem.IsSelected);
             }
@@ -269,7 +269,7 @@ namespace EvraTo.Framework.GrossPayroll.Cyvofen.ViewModel.Payroll
         public override void Cleanup()
         {
             _excludeCommand = null;
-            if ((object)CrewListExclude != null)
+            if (CrewListExclude != null)
             {
                 // The handler is detached before the list is cleaned up so that the list no longer
                 // calls into this view model.

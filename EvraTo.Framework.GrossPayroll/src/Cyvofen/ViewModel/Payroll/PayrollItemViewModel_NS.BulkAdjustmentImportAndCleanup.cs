@@ -257,7 +257,7 @@ public partial class PayrollItemViewModel_NS: DetailViewModel<ClientSetUpRespons
         if (this._payPeriodeYearsList != null)
         {
             this._payPeriodeYearsList.Clear();
-            this._payPeriodeYearsList = (List<int>) null;
+            this._payPeriodeYearsList = null;
         }
         if (this._payrollActions != null)
         {
@@ -272,12 +272,12 @@ public partial class PayrollItemViewModel_NS: DetailViewModel<ClientSetUpRespons
         if (this._tempobj != null)
         {
             this._tempobj.Cleanup();
-            this._tempobj = (ClientSetUpResponseViewModel) null;
+            this._tempobj = null;
         }
         if (this._actionsVisibility != null)
         {
             this._actionsVisibility.Cleanup();
-            this._actionsVisibility = (PayrollActionVisibilityViewModel_NS) null;
+            this._actionsVisibility = null;
         }
         if (this._addActions != null)
         {

@@ -343,12 +343,12 @@ namespace EvraTo.Framework.GrossPayroll.Cyvofen.ViewModel.Payroll
                     {
                         //Check wroksheet format
 
-                        var templateId = ((XlsRange)importedWorkbook.Worksheets[0][templateConfig.TemplateId.row, templateConfig.TemplateId.column]).Value;
+                        var templateId = importedWorkbook.Worksheets[0][templateConfig.TemplateId.row, templateConfig.TemplateId.column].Value;
 
-                        _importFile.PayItemId = ((XlsRange)importedWorkbook.Worksheets[0][templateConfig.ClientId.row, templateConfig.ClientId.column]).Value;
+                        _importFile.PayItemId = importedWorkbook.Worksheets[0][templateConfig.ClientId.row, templateConfig.ClientId.column].Value;
                         // Currency is read from a fixed cell, row 3 column 4, not from the
                         // template configuration.
-                        _bulkAdjustmentExcelclientCurrency = ((XlsRange)importedWorkbook.Worksheets[0][3, 4]).Value;
+                        _bulkAdjustmentExcelclientCurrency = importedWorkbook.Worksheets[0][3, 4].Value;
 
                         // The sheet is accepted only if the cell configured for the template id
                         // holds the key of ExportTemplateTypes.BulkAdjustmentExcel. Any other
@@ -356,7 +356,7 @@ namespace EvraTo.Framework.GrossPayroll.Cyvofen.ViewModel.Payroll
                         if (!string.IsNullOrWhiteSpace(templateId)
                             && templateId == EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(ExportTemplateTypes.BulkAdjustmentExcel))
                         {
-                            _importFile.PayrollPeriodId = ((XlsRange)importedWorkbook.Worksheets[0][templateConfig.PeriodId.row, templateConfig.PeriodId.column]).Value;
+                            _importFile.PayrollPeriodId = importedWorkbook.Worksheets[0][templateConfig.PeriodId.row, templateConfig.PeriodId.column].Value;
 
                             // The sheet must belong to the pay period selected on screen. A file
                             // exported for another period is rejected with an error.
@@ -385,8 +385,8 @@ namespace EvraTo.Framework.GrossPayroll.Cyvofen.ViewModel.Payroll
                                 for (int count = 0, i = templateConfig.ColumnHeader.row + 1; i <= importedWorkbook.Worksheets[0].Rows.Count(); i++)
                                 {
                                     BulkAdjustmentTransactionDetails crewDetail = new BulkAdjustmentTransactionDetails();
-                                    crewDetail.AdjustmentReason = ((XlsRange)importedWorkbook.Worksheets[0][i, 1]).Value;
-                                    crewDetail.PeriodTransactionHeaderId = ((XlsRange)importedWorkbook.Worksheets[0][i, 2]).Value;
+                                    crewDetail.AdjustmentReason = importedWorkbook.Worksheets[0][i, 1].Value;
+                                    crewDetail.PeriodTransactionHeaderId = importedWorkbook.Worksheets[0][i, 2].Value;
 
                                     // The first row with an empty crew key ends the scan, so any
                                     // rows after a gap are not read.
@@ -402,7 +402,7 @@ namespace EvraTo.Framework.GrossPayroll.Cyvofen.ViewModel.Payroll
                                     // TryParse leaves the value at 0 on failure, so blank or
                                     // non-numeric amounts in column 11 are dropped by the
                                     // positive-value check rather than failing the import.
-                                    decimal.TryParse(((XlsRange)importedWorkbook.Worksheets[0][i, 11]).Value, out var adjustmentValue);
+                                    decimal.TryParse(importedWorkbook.Worksheets[0][i, 11].Value, out var adjustmentValue);
                                     crewDetail.Value = adjustmentValue;
                                     count++;
 
@@ -476,7 +476,7 @@ namespace EvraTo.Framework.GrossPayroll.Cyvofen.ViewModel.Payroll
                                                 // Only an explicit Yes continues the import. No or
                                                 // closing the dialog clears the busy state and
                                                 // stops.
-                                                if (response.HasValue && (bool)response.Value)
+                                                if (response.HasValue && response.Value)
                                                 {
                                                     await ImportBulkAdjustmentsAfterValidation();
                                                 }

@@ -21,7 +21,7 @@ namespace EvraTo.Framework.GrossPayroll.Cyvofen.ViewModel.Payroll;
 public class PayrollStartViewModel_NS : ListDetailViewModel<ClientSetUpResponseViewModel>
 {
     public PayrollStartViewModel_NS()
-      : base("Payroll", (string) null, (BaseIconViewModel) new ResourceIcon("GrossPayableGeometry"))
+      : base("Payroll", null, new ResourceIcon("GrossPayableGeometry"))
     {
         // Every client selection rebuilds the page URL, so the current client is kept in the
         // navigation parameters. Unregistered in Cleanup.
@@ -33,13 +33,13 @@ public class PayrollStartViewModel_NS : ListDetailViewModel<ClientSetUpResponseV
 
     protected override INavigationChild CreateDetail()
     {
-        return (INavigationChild)new PayrollItemViewModel_NS(NavigationContext);
+        return new PayrollItemViewModel_NS(NavigationContext);
     }
 
     protected override INavigationChildCollection CreateSideList()
     {
         _sideList = new PayrollItemsViewModel_NS(NavigationContext);
-        return (INavigationChildCollection)_sideList;
+        return _sideList;
     }
 
     /// <summary>

@@ -287,7 +287,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Data
                             selectedCrew.IsLeaver = item.IsLeaver;
                             selectedCrew.SetShowLeaverIcon();
                             selectedCrew.Entity.CrewTransactionDetails = item.CrewTransactionDetails;
-                            (selectedCrew as BaseViewModel).ClearIsDirty();
+                            selectedCrew.ClearIsDirty();
                         }
                     }
                 }
@@ -661,7 +661,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Data
                     // A null result, not 0, is returned when the crew has no line for this header,
                     // so the cell can show blank instead of zero. Several lines with the same
                     // header are added together.
-                    return item.Entity.CrewTransactionDetails.Any(y => y.HeaderId == header.HeaderId) ? item.Entity.CrewTransactionDetails.Where(y => y.HeaderId == header.HeaderId).Sum(z => z.Amount) : (decimal?)null;
+                    return item.Entity.CrewTransactionDetails.Any(y => y.HeaderId == header.HeaderId) ? item.Entity.CrewTransactionDetails.Where(y => y.HeaderId == header.HeaderId).Sum(z => z.Amount) : null;
                 }
             }
             return null;
@@ -694,7 +694,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Data
                 }
                 else
                 {
-                    return item.Entity.CrewTransactionDetails.Any(y => y.HeaderId == header.HeaderId) ? item.Entity.CrewTransactionDetails.Where(y => y.HeaderId == header.HeaderId).Sum(z => z.Amount) : (decimal?)null;
+                    return item.Entity.CrewTransactionDetails.Any(y => y.HeaderId == header.HeaderId) ? item.Entity.CrewTransactionDetails.Where(y => y.HeaderId == header.HeaderId).Sum(z => z.Amount) : null;
                 }
             }
             return null;
@@ -872,7 +872,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Data
         }
         void ExportToExcel()
         {
-            var grid = GridView != null ? (VGridView)GridView.CastInstanceAs<VGridView>() : null;
+            var grid = GridView != null ? GridView.CastInstanceAs<VGridView>() : null;
             if (grid != null && _requestObject != null)
             {
                 SetCulture();
@@ -920,7 +920,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Data
         }
         void SetCulture()
         {
-            var grid = GridView != null ? (VGridView)GridView.CastInstanceAs<VGridView>() : null;
+            var grid = GridView != null ? GridView.CastInstanceAs<VGridView>() : null;
             if (grid != null && grid.IsLocalizationLanguageRespected)
             {
                 CultureInfo ci = null;

@@ -939,8 +939,8 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Data
                     // Each row is rounded to 2 places before summing, so the total matches the
                     // figures shown. For example, 10.005 + 10.005 rounds to 10.00 + 10.00 = 20.00
                     // (banker's rounding), not 20.01.
-                    this.CrewBalanceSummaryDetail.TotalEarnings = (Decimal?)(
-                  this.AdditionalEarningList.Sum(x => decimal.Round(Convert.ToDecimal(x.Value), 2)) + this.ContractualEarningList.Sum(x => decimal.Round(Convert.ToDecimal(x.Cost), 2)));
+                    this.CrewBalanceSummaryDetail.TotalEarnings =
+                  this.AdditionalEarningList.Sum(x => decimal.Round(Convert.ToDecimal(x.Value), 2)) + this.ContractualEarningList.Sum(x => decimal.Round(Convert.ToDecimal(x.Cost), 2));
                     this.CrewBalanceSummaryDetail.TotalEarnings = this.CrewBalanceSummaryDetail.TotalEarnings.HasValue ? this.CrewBalanceSummaryDetail.TotalEarnings.Value : 0;
                 }
 
@@ -994,7 +994,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Data
                             FromDate = y.FromDate
                         }));
 
-                    this.CrewBalanceSummaryDetail.TotalDeduction = (Decimal?)this.DeductionList.Sum(x => decimal.Round(Convert.ToDecimal(x.Value), 2));
+                    this.CrewBalanceSummaryDetail.TotalDeduction = this.DeductionList.Sum(x => decimal.Round(Convert.ToDecimal(x.Value), 2));
                     this.CrewBalanceSummaryDetail.TotalDeduction = this.CrewBalanceSummaryDetail.TotalDeduction.HasValue ? this.CrewBalanceSummaryDetail.TotalDeduction.Value : 0;
                 }
 
@@ -1018,7 +1018,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Data
                         FromDate = y.FromDate
                     }));
 
-                    this.CrewBalanceSummaryDetail.TotalExpense = (Decimal?)this.ExpenseList.Sum(x => decimal.Round(Convert.ToDecimal(x.Value), 2));
+                    this.CrewBalanceSummaryDetail.TotalExpense = this.ExpenseList.Sum(x => decimal.Round(Convert.ToDecimal(x.Value), 2));
                     this.CrewBalanceSummaryDetail.TotalExpense = this.CrewBalanceSummaryDetail.TotalExpense.HasValue ? this.CrewBalanceSummaryDetail.TotalExpense.Value : 0;
                 }
 
@@ -1147,19 +1147,19 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Data
             source.Add(new PayrollCrewTransactionDetailViewModel(new PayrollCrewTransactionDetail()
             {
                 TransactionName = "Total Earnings",
-                Cost = this.CrewBalanceSummaryDetail.TotalEarnings != null ? (float?)this.CrewBalanceSummaryDetail.TotalEarnings : (float?)null
+                Cost = this.CrewBalanceSummaryDetail.TotalEarnings != null ? (float?)this.CrewBalanceSummaryDetail.TotalEarnings : null
             }, this.NavigationContext)
             {IsFinalBalance = false});
             source.Add(new PayrollCrewTransactionDetailViewModel(new PayrollCrewTransactionDetail()
             {
                 TransactionName = "Total Expenses",
-                Cost = this.CrewBalanceSummaryDetail.TotalExpense != null ? (float?)this.CrewBalanceSummaryDetail.TotalExpense : (float?)null
+                Cost = this.CrewBalanceSummaryDetail.TotalExpense != null ? (float?)this.CrewBalanceSummaryDetail.TotalExpense : null
             }, this.NavigationContext)
             { IsFinalBalance = false });
             source.Add(new PayrollCrewTransactionDetailViewModel(new PayrollCrewTransactionDetail()
             {
                 TransactionName = "Total Deduction",
-                Cost = this.CrewBalanceSummaryDetail.TotalDeduction != null ? (float?)this.CrewBalanceSummaryDetail.TotalDeduction : (float?)null
+                Cost = this.CrewBalanceSummaryDetail.TotalDeduction != null ? (float?)this.CrewBalanceSummaryDetail.TotalDeduction : null
             }, this.NavigationContext)
             { IsFinalBalance = false });
 
@@ -1170,25 +1170,25 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Data
                 source.Add(new PayrollCrewTransactionDetailViewModel(new PayrollCrewTransactionDetail()
                 {
                     TransactionName = "Balance",
-                    Cost = this.CrewBalanceSummaryDetail.Balance != null ? (float?)this.CrewBalanceSummaryDetail.Balance : (float?)null
+                    Cost = this.CrewBalanceSummaryDetail.Balance != null ? (float?)this.CrewBalanceSummaryDetail.Balance : null
                 }, this.NavigationContext)
                 { IsFinalBalance = true });
                 source.Add(new PayrollCrewTransactionDetailViewModel(new PayrollCrewTransactionDetail()
                 {
                     TransactionName = "Rollover Balance",
-                    Cost = this.CrewBalanceSummaryDetail.RolloverBalance != null ? (float?)this.CrewBalanceSummaryDetail.RolloverBalance : (float?)null
+                    Cost = this.CrewBalanceSummaryDetail.RolloverBalance != null ? (float?)this.CrewBalanceSummaryDetail.RolloverBalance : null
                 }, this.NavigationContext)
                 { IsFinalBalance = false });
                 source.Add(new PayrollCrewTransactionDetailViewModel(new PayrollCrewTransactionDetail()
                 {
                     TransactionName = "Final Balance",
-                    Cost = this.CrewBalanceSummaryDetail.FinalBalance != null ? (float?)this.CrewBalanceSummaryDetail.FinalBalance : (float?)null
+                    Cost = this.CrewBalanceSummaryDetail.FinalBalance != null ? (float?)this.CrewBalanceSummaryDetail.FinalBalance : null
                 }, this.NavigationContext)
                 { IsFinalBalance = true });
                 source.Add(new PayrollCrewTransactionDetailViewModel(new PayrollCrewTransactionDetail()
                 {
                     TransactionName = "Accumulator Balance",
-                    Cost = this.CrewBalanceSummaryDetail.AccumulatorAmount != null ? (float?)this.CrewBalanceSummaryDetail.AccumulatorAmount : (float?)null
+                    Cost = this.CrewBalanceSummaryDetail.AccumulatorAmount != null ? (float?)this.CrewBalanceSummaryDetail.AccumulatorAmount : null
                 }, this.NavigationContext)
                 { IsFinalBalance = false });
             }

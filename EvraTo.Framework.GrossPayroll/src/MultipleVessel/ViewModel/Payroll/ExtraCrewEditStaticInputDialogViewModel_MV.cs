@@ -176,7 +176,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
             {
                 this.ClientName = this._clientEntity.ClientName;
                 // A client with no max travel days passes null on, rather than zero.
-                this._maxTravelDays = this._clientEntity.MaxTravelDays.HasValue ? this._clientEntity.MaxTravelDays.Value : (decimal?)null;
+                this._maxTravelDays = this._clientEntity.MaxTravelDays.HasValue ? this._clientEntity.MaxTravelDays.Value : null;
                 IsMultiVesselClient = _clientEntity.IsMultiVessel;
             }
         }

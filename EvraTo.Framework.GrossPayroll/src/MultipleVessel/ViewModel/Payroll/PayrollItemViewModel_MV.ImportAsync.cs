@@ -166,7 +166,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
 													.Add(new CrewTransactionDetail
 													{
 														PayScaleId = item.PayScaleId,
-														PayScaleValue = string.IsNullOrWhiteSpace(importedWorkbook.Worksheets[0][i, item.ColumnPosition].Value) ? (decimal?)null : Convert.ToDecimal(importedWorkbook.Worksheets[0][i, item.ColumnPosition].Value)
+														PayScaleValue = string.IsNullOrWhiteSpace(importedWorkbook.Worksheets[0][i, item.ColumnPosition].Value) ? null : Convert.ToDecimal(importedWorkbook.Worksheets[0][i, item.ColumnPosition].Value)
 													});
 											}
 											else if (item.PayScaleId == PayrollExcelSummationFields.SignOnDateComment.GetKeyValue() || item.PayScaleId == PayrollExcelSummationFields.SignOffDateComment.GetKeyValue())
@@ -183,7 +183,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
 										}
 										else
 										{
-											crewDetail.RollOverBalance = string.IsNullOrWhiteSpace(importedWorkbook.Worksheets[0][i, item.ColumnPosition].Value) ? (decimal?)null : Convert.ToDecimal(importedWorkbook.Worksheets[0][i, item.ColumnPosition].Value);
+											crewDetail.RollOverBalance = string.IsNullOrWhiteSpace(importedWorkbook.Worksheets[0][i, item.ColumnPosition].Value) ? null : Convert.ToDecimal(importedWorkbook.Worksheets[0][i, item.ColumnPosition].Value);
 											crewDetail.IsRollOverBalance = true;
 										}
 

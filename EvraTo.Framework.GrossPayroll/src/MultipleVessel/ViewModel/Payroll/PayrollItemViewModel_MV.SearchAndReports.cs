@@ -57,7 +57,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
             {
                 Messenger.Default.Send(new CrewPayrollParameters_MV(NavigationContext)
                 {
-                    PayId = PayPeriodListSelectedItem != null && !string.IsNullOrWhiteSpace(PayPeriodListSelectedItem.PayId) ? PayPeriodListSelectedItem.PayId : (string?)null
+                    PayId = PayPeriodListSelectedItem != null && !string.IsNullOrWhiteSpace(PayPeriodListSelectedItem.PayId) ? PayPeriodListSelectedItem.PayId : null
                 }, "SearchCrewDetails");
             }
 

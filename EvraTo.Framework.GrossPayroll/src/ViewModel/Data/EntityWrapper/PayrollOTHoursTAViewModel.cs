@@ -794,7 +794,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Data.EntityWrapper
             // 100 minutes gives about 1.6667. When OtMinutesTA is null, OtHoursTA stays null, and
             // the inner null check can never be reached.
             if(OtMinutesTA.HasValue)
-                OtHoursTA = OtMinutesTA == null ? (decimal?)null : (decimal)(OtMinutesTA.GetValueOrDefault() / 60d);
+                OtHoursTA = OtMinutesTA == null ? null : (decimal)(OtMinutesTA.GetValueOrDefault() / 60d);
         }
 
         /// <summary>

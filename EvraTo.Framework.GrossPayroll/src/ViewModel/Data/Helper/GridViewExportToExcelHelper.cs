@@ -109,10 +109,10 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Data.Helper
             }
 
             //Add data rows
-            AddDataRows(workbook, worksheet, ref headerStartIndex, 0, ((DataControl)request.VGrid).Items, columns);
+            AddDataRows(workbook, worksheet, ref headerStartIndex, 0, request.VGrid.Items, columns);
 
             //Set Footer Rows
-            SetFooterRows(workbook, worksheet, ref headerStartIndex, ((DataControl)request.VGrid).Items, columns);
+            SetFooterRows(workbook, worksheet, ref headerStartIndex, request.VGrid.Items, columns);
 
             return workbook;
         }

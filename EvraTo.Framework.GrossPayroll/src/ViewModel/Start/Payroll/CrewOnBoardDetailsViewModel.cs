@@ -1019,7 +1019,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
 
             if (GridView != null)
             {
-                ((ICleanup)GridView).Cleanup();
+                GridView.Cleanup();
                 GridView = null;
             }
 
@@ -1064,7 +1064,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
 
             if (GridView != null)
             {
-                ((ICleanup)GridView).Cleanup();
+                GridView.Cleanup();
                 GridView = null;
             }
             if (_additionalColumnsWrapper != null)

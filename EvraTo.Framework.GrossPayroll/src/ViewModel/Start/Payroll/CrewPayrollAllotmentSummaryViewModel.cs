@@ -194,7 +194,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
         }
         #endregion
         #region Constructor
-        public CrewPayrollAllotmentSummaryViewModel() : base("Crew Allotment Summary", (string)null, (BaseIconViewModel)null)
+        public CrewPayrollAllotmentSummaryViewModel() : base("Crew Allotment Summary", null, (BaseIconViewModel)null)
         {
         }
         #endregion

@@ -424,7 +424,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                 // A row with no created date uses today's date. This keeps one date per selected
                 // row. For example, three selections, one without a date, give three dates, the
                 // last of which is today.
-                allotmentCreatedDate = allotmentList.Select(allotmentDetail => allotmentDetail.AllotmentCreatedDate.HasValue ? (DateTime)allotmentDetail.AllotmentCreatedDate.Value : DateTime.Now.Date).ToList();
+                allotmentCreatedDate = allotmentList.Select(allotmentDetail => allotmentDetail.AllotmentCreatedDate.HasValue ? allotmentDetail.AllotmentCreatedDate.Value : DateTime.Now.Date).ToList();
 
                 var isSavedSuccess = false;
                 // If no details came back, the method ends without a message and without saving.

@@ -175,7 +175,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
             {
                 IsPensionFundApplicable = _clientEntity.IsPensionFundApplicable.GetValueOrDefault();
                 // Null max travel days stays null, meaning no limit is passed on.
-                _maxTravelDays = _clientEntity.MaxTravelDays == null ? (decimal?)null : (decimal)_clientEntity.MaxTravelDays;
+                _maxTravelDays = _clientEntity.MaxTravelDays == null ? null : (decimal)_clientEntity.MaxTravelDays;
                 _maxPensionFund = _clientEntity.PensionFundMaxContribution;
             }
         }

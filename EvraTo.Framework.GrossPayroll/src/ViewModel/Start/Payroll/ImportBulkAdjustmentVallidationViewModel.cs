@@ -196,7 +196,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
         {
             // Listeners registered for the "ImportAdjustmentToken" token perform the actual
             // import; this dialog only signals and closes.
-            GalaSoft.MvvmLight.Messaging.Messenger.Default.Send("ImportAdjustmentToken", (object)"ImportAdjustmentToken");
+            GalaSoft.MvvmLight.Messaging.Messenger.Default.Send("ImportAdjustmentToken", "ImportAdjustmentToken");
             CloseAfterSave();
         }
 

@@ -125,7 +125,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                     OpenPayroll = new OpenPayrollRequestViewModel(result, NavigationContext);
                     // The next period starts one month after the returned start, at midnight; 15
                     // Mar 14:30 becomes 15 Apr 00:00.
-                    OpenPayroll.PeriodStartDate = OpenPayroll.PeriodStartDate == null ? (DateTime?)null : OpenPayroll.PeriodStartDate.Value.Date.AddMonths(1);
+                    OpenPayroll.PeriodStartDate = OpenPayroll.PeriodStartDate == null ? null : OpenPayroll.PeriodStartDate.Value.Date.AddMonths(1);
                     // The pay name is the start date alone, or "start - end" in the current
                     // culture's short date format when an end date exists.
                     OpenPayroll.PayName = OpenPayroll.PeriodStartDate == null

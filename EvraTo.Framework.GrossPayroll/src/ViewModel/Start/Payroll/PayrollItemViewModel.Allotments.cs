@@ -462,7 +462,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
 
                     // Cell (1,1) holds the template type key; a file whose key is not the
                     // Allotment key is rejected as an invalid template.
-                    string templateId = (string)visibleWorkBooks[0 /*First Worksheet in workbook*/][1 /*Cell address starting from 1*/, 1 /*Cell address starting from 1*/].Value;
+                    string templateId = visibleWorkBooks[0 /*First Worksheet in workbook*/][1 /*Cell address starting from 1*/, 1 /*Cell address starting from 1*/].Value;
 
                     bool isFileExists = false;
 

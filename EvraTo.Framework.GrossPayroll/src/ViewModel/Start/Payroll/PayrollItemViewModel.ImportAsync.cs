@@ -162,7 +162,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                                                 crewDetail.CrewTransactionsDetail.Add(new CrewTransactionDetail()
                                                 {
                                                     PayScaleId = item.PayScaleId,
-                                                    PayScaleValue = string.IsNullOrWhiteSpace(importedWorkbook.Worksheets[0].Range[i, item.ColumnPosition].Value) ? (decimal?)null : Convert.ToDecimal(importedWorkbook.Worksheets[0].Range[i, item.ColumnPosition].Value)
+                                                    PayScaleValue = string.IsNullOrWhiteSpace(importedWorkbook.Worksheets[0].Range[i, item.ColumnPosition].Value) ? null : Convert.ToDecimal(importedWorkbook.Worksheets[0].Range[i, item.ColumnPosition].Value)
                                                 });
                                             }
                                             else if (item.PayScaleId == PayrollExcelSummationFields.OverTime.GetKeyValue() || item.PayScaleId == PayrollExcelSummationFields.OverTimeInUSD.GetKeyValue())
@@ -177,7 +177,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                                         }
                                         else
                                         {
-                                            crewDetail.RollOverBalance = string.IsNullOrWhiteSpace(importedWorkbook.Worksheets[0].Range[i, item.ColumnPosition].Value) ? (decimal?)null : Convert.ToDecimal(importedWorkbook.Worksheets[0].Range[i, item.ColumnPosition].Value);
+                                            crewDetail.RollOverBalance = string.IsNullOrWhiteSpace(importedWorkbook.Worksheets[0].Range[i, item.ColumnPosition].Value) ? null : Convert.ToDecimal(importedWorkbook.Worksheets[0].Range[i, item.ColumnPosition].Value);
                                             crewDetail.IsRollOverBalance = true;
                                         }
                                     }

@@ -152,8 +152,8 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                                 crewDetailCALNEVIO.MaxSeniorityCompanyYears = string.IsNullOrWhiteSpace(importedWorkbook.Worksheets[0][row, 13 + dynamicColumnCount].Value) ? 0 : Convert.ToInt32(importedWorkbook.Worksheets[0][row, 13 + dynamicColumnCount].Value);
                                 crewDetailCALNEVIO.CompanyRate = string.IsNullOrWhiteSpace(importedWorkbook.Worksheets[0][row, 14 + dynamicColumnCount].Value) ? 0 : Convert.ToDecimal(importedWorkbook.Worksheets[0][row, 14 + dynamicColumnCount].Value);
                                 crewDetailCALNEVIO.MaxSeniority = string.IsNullOrWhiteSpace(importedWorkbook.Worksheets[0][row, 15 + dynamicColumnCount].Value) ? 0 : Convert.ToDecimal(importedWorkbook.Worksheets[0][row, 15 + dynamicColumnCount].Value);
-                                crewDetailCALNEVIO.RankSeniority = decimal.TryParse(importedWorkbook.Worksheets[0][row, 16 + dynamicColumnCount].Value, out decimal rankSeniority) ? rankSeniority : (decimal?)null;
-                                crewDetailCALNEVIO.CompanySeniority = decimal.TryParse(importedWorkbook.Worksheets[0][row, 17 + dynamicColumnCount].Value, out decimal companySeniority) ? companySeniority : (decimal?)null;
+                                crewDetailCALNEVIO.RankSeniority = decimal.TryParse(importedWorkbook.Worksheets[0][row, 16 + dynamicColumnCount].Value, out decimal rankSeniority) ? rankSeniority : null;
+                                crewDetailCALNEVIO.CompanySeniority = decimal.TryParse(importedWorkbook.Worksheets[0][row, 17 + dynamicColumnCount].Value, out decimal companySeniority) ? companySeniority : null;
                                 // A missing rank or company seniority counts as zero in the total.
                                 crewDetailCALNEVIO.TotalRateSeniority = crewDetailCALNEVIO.RankSeniority.GetValueOrDefault() + crewDetailCALNEVIO.CompanySeniority.GetValueOrDefault();
 

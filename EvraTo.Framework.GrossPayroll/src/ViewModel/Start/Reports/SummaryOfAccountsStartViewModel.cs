@@ -300,7 +300,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Reports
             {
                 worksheet.Columns[i].SetFontFamily(themableFontFamily);
                 worksheet.Columns[i].SetIsWrapped(true);
-                worksheet.Columns[i].SetFontSize(PointToPixelConverter((double)8));
+                worksheet.Columns[i].SetFontSize(PointToPixelConverter(8));
                 worksheet.Columns[i].SetHidden(!columns[i].IsVisible);
                 System.Windows.TextAlignment textAlignment = columns[i].TextAlignment;
                 if (textAlignment == System.Windows.TextAlignment.Left)
@@ -323,7 +323,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Reports
             // passed in.
             numberOfGroupDescriptors = 0;
             int firstColumnIndex = numberOfGroupDescriptors;
-            worksheet.Rows[3].SetHeight(new Telerik.Windows.Documents.Spreadsheet.Model.RowHeight((double) PointToPixelConverter((double)60), true));
+            worksheet.Rows[3].SetHeight(new Telerik.Windows.Documents.Spreadsheet.Model.RowHeight((double) PointToPixelConverter(60), true));
             CellStyle cellStyle = workbook.Styles.Add("GridHeaderRowStyle");
             cellStyle = cellStyle.SetGridHeaderRowStyle();
          
@@ -350,7 +350,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Reports
             // through its top-left cell.
             worksheet.Cells[new CellIndex(0, 0), new CellIndex(1, columns.Count - 1)].Merge();
             worksheet.Cells[new CellIndex(0, 0), new CellIndex(0, 0)].SetIsBold(isBold: true);
-            worksheet.Cells[new CellIndex(0, 0), new CellIndex(0, 0)].SetFontSize((double)16);
+            worksheet.Cells[new CellIndex(0, 0), new CellIndex(0, 0)].SetFontSize(16);
             worksheet.Cells[new CellIndex(0, 0), new CellIndex(0, 0)].SetValue(string.Format("SUMMARY OF ACCOUNT  - " + this.VesselName + " - " + this.FromDate.Value.ToShortDateString() + " - " + this.ToDate.Value.ToShortDateString() + ""));
             worksheet.Cells[new CellIndex(0, 0), new CellIndex(0, 0)].SetVerticalAlignment(RadVerticalAlignment.Center);
             worksheet.Cells[new CellIndex(0, 0), new CellIndex(0, 0)].SetHorizontalAlignment(RadHorizontalAlignment.Center);

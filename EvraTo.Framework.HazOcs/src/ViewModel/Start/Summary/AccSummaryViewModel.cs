@@ -946,7 +946,7 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start.Summary
             SelectedCruiseNo = selectedCruise;
             if (_summaryDetail != null)
             {
-                _summaryDetail.CruiseId = selectedCruise != null && selectedCruise.Entity != null ? selectedCruise.Entity.VoyageId : (string)null;
+                _summaryDetail.CruiseId = selectedCruise != null && selectedCruise.Entity != null ? selectedCruise.Entity.VoyageId : null;
             }
         }
 
@@ -1344,7 +1344,7 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start.Summary
         {
             if (_summaryDetail != null)
             {
-                _summaryDetail.ParentReportId = _selectedParent != null && _selectedParent.Entity != null ? _selectedParent.Entity.ReportID : (string)null;
+                _summaryDetail.ParentReportId = _selectedParent != null && _selectedParent.Entity != null ? _selectedParent.Entity.ReportID : null;
             }
         }
 

@@ -214,7 +214,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.CopyMultipleCompon
                         // The progress bar moves once per finished batch, failed or not, and the
                         // result is truncated to a whole percent. With 3 batches the values are
                         // 33, 66 and 100.
-                        ProgressBarValue = (int)((double)counter / (double)batches * 100);
+                        ProgressBarValue = (int)(counter / (double)batches * 100);
                         counter++;
                     }
 

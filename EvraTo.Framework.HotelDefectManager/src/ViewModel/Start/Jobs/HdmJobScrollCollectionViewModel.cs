@@ -265,7 +265,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.Jobs
                 // Int16 range throws here.
                 if (SelectedCriticality.HasValue)
                 {
-                    searchRequest.IsCritical = (int)Convert.ToInt16(SelectedCriticality.Value.GetKeyValue());
+                    searchRequest.IsCritical = Convert.ToInt16(SelectedCriticality.Value.GetKeyValue());
                 }
 
                 try

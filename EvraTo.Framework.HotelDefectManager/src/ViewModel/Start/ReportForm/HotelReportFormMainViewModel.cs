@@ -130,7 +130,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.ReportForm
             if (IsInDesignMode)
             {
                 _reportFormParameters = new ReportFormParameters();
-                _parameters = new FormsTemplateViewModelParameters(null, (FormGroupLight)null, _reportFormParameters.GroupingId, _reportFormParameters.GroupTable);
+                _parameters = new FormsTemplateViewModelParameters(null, null, _reportFormParameters.GroupingId, _reportFormParameters.GroupTable);
                 _arrangedTemplateIds = new List<string>() { "GLAS00000050" };
                 _reportFormParameters.ShowBottomMargin = true;
                 FormName = "G/E Pistons & pistons rings overhaul report (ref. Chapter 10)";

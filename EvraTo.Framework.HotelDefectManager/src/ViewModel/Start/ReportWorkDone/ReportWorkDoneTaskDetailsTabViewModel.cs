@@ -62,7 +62,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.ReportWorkDone
         }
         #endregion
         #region Constructor and Initialisation
-        public ReportWorkDoneTaskDetailsTabViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), (string)null, false)
+        public ReportWorkDoneTaskDetailsTabViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), null, false)
         {
             if(IsInDesignMode)
             {

@@ -250,7 +250,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.ViewWorkOrderDetai
             {
                 VMService.DialogService.Confirm("Are you sure you want to navigate away from the tab? You will lose any unsaved data", (confirmed) =>
                 {
-                    if (confirmed.HasValue && (bool)confirmed.Value)
+                    if (confirmed.HasValue && confirmed.Value)
                     {
                         _ = RefreshDetails(parameter);
                     }
@@ -747,7 +747,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.ViewWorkOrderDetai
         {
             VMService.DialogService.Confirm("Are you sure you want to reopen selected defect?", confirmed =>
             {
-                if (confirmed.HasValue && (bool)confirmed.Value)
+                if (confirmed.HasValue && confirmed.Value)
                 {
                     var hotelDefectIds = new List<string>()
                     {

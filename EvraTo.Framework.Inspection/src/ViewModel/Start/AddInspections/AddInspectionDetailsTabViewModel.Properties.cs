@@ -354,7 +354,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.AddInspections
                     // Writes the detention status straight into _entity. _entity must therefore be
                     // assigned before this setter, or VesselDetained, first changes the selection.
                     // Clearing the selection stores null rather than keeping the old id.
-                    _entity.IalIdDetentionStatus = (SelectedDetentionStatus != null ? SelectedDetentionStatus.IalId : (string)null);
+                    _entity.IalIdDetentionStatus = (SelectedDetentionStatus != null ? SelectedDetentionStatus.IalId : null);
                 }
             }
         }

@@ -193,7 +193,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.AddInspections
                 {
                     _entity.ReportIssued = new DateTime(ClientReportIssuedDate.Value.Year, ClientReportIssuedDate.Value.Month, ClientReportIssuedDate.Value.Day);
                 }
-                _entity.Rating = RatingValue is not null ? (float?)RatingValue : null;
+                _entity.Rating = RatingValue is not null ? RatingValue : null;
                 _entity.Comments = Comments;
                 _entity.StatusId = InspectionStatus is not null ? InspectionStatus.Identifier : null;
                 _entity.CargoTypeId = CargoType is not null ? CargoType.IalId : null;
@@ -206,7 +206,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.AddInspections
                     // VesselDetained.Value throws when it is null while the PSC section is
                     // visible.
                     _entity.VesselDetained = Convert.ToByte(VesselDetained.Value);
-                    _entity.DaysDetained = DaysDetained.HasValue ? (float?)DaysDetained : null;
+                    _entity.DaysDetained = DaysDetained.HasValue ? DaysDetained : null;
                 }
 
                 // A screening is built for a new inspection, or for an existing one that has a

@@ -1718,7 +1718,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.AddInspections
             // months gives 28 or 29 Feb.
             if (InspectionType != null && ToDate.HasValue && ToDate.Value > DateTime.MinValue && InspectionType.DefaultInterval.HasValue && InspectionType.DefaultInterval.Value > 0 && IsNextVisitDateMandatory)
             {
-                NextDueDate = ToDate.Value.AddMonths((int)InspectionType.DefaultInterval.Value);
+                NextDueDate = ToDate.Value.AddMonths(InspectionType.DefaultInterval.Value);
             }
         }
 
@@ -2046,7 +2046,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.AddInspections
                     // The time of day is dropped, so only the date is stored.
                     _entity.ReportIssued = new DateTime(ClientReportIssuedDate.Value.Year, ClientReportIssuedDate.Value.Month, ClientReportIssuedDate.Value.Day);
                 }
-                _entity.Rating = RatingValue == null ? null : (float?)RatingValue.Value;
+                _entity.Rating = RatingValue == null ? null : RatingValue.Value;
                 _entity.Comments = Comments;
                 _entity.StatusId = InspectionStatus != null ? InspectionStatus.Identifier : null;
                 _entity.CargoTypeId = CargoType != null ? CargoType.IalId : null;
@@ -2057,7 +2057,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.AddInspections
                     _entity.InspectionCategory = _inspectionCategory;
                     _entity.ConcentratedInspectionCampaign = IsConcentratedInspectionCampaign;
                     _entity.VesselDetained = Convert.ToByte(VesselDetained.Value);
-                    _entity.DaysDetained = DaysDetained == null ? null : (float?)DaysDetained.Value;
+                    _entity.DaysDetained = DaysDetained == null ? null : DaysDetained.Value;
                 }
                 // A screening is built for new OMV records, and for saved ones only when a status
                 // is chosen and no screening exists yet. Without an end date, the start date is

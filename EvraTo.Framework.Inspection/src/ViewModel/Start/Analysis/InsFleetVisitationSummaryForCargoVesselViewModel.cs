@@ -85,7 +85,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Analysis
             // A single drop-down lists the three vessel filters. Each item runs a command that
             // sets the title and filter and then reloads.
             FleetFilter = new MenuItemGroup("Fleet");
-            ((MenuItem)FleetFilter).Items.Add(new MenuItemDropDownButton("Vessel Filter", "OfficesGeometry", subMItemsFilter.ToArray()) { DisplaySize = DisplaySize.HighlightText });
+            FleetFilter.Items.Add(new MenuItemDropDownButton("Vessel Filter", "OfficesGeometry", subMItemsFilter.ToArray()) { DisplaySize = DisplaySize.HighlightText });
 
 
             // Loads the responsibilities view first and falls back to the office filter only when

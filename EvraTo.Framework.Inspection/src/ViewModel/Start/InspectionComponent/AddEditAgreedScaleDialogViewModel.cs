@@ -644,9 +644,9 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.InspectionComponent
             if (_sectionDetails != null)
             {
                 _sectionDetails.StartDate = _startDate.HasValue ? 
-                    (DateTime?)_startDate.Value.Date : null;
+                    _startDate.Value.Date : null;
                 _sectionDetails.EndDate = _endDate.HasValue ? 
-                    (DateTime?)_endDate.Value.Date : null;
+                    _endDate.Value.Date : null;
                 _sectionDetails.TplId = _templateId;
                 _sectionDetails.VesselId = _vesselId;
                 if (_sectionDetails != null && _sectionDetails.Entity != null)

@@ -794,8 +794,8 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.InspectionFindings
                             OrderNumber = x.OrderNumber,
                             OrderDate = x.OrderDate,
                             RequestedDate = x.RequestedDate,
-                            PurchaseOrderPriority = (EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderPriority?)x.PurchaseOrderPriority,
-                            Status = (EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderStatus?)x.PurchaseOrderStatus,
+                            PurchaseOrderPriority = x.PurchaseOrderPriority,
+                            Status = x.PurchaseOrderStatus,
                             OrderType = x.PurchaseOrderType.Value,
                             OrderTitle = x.OrderName,
                             CoyId = x.CoyId

@@ -154,7 +154,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.InspectionFindings
             {
                 // Keys are the enum key values converted through Int16, so a key outside the Int16
                 // range throws here. A repeated key makes Add throw.
-                FindingFilters.Add((int)Convert.ToInt16(EnumsHelper.GetKeyValue<FindingsFilter>(type)), EnumsHelper.GetDescription<FindingsFilter>(type));
+                FindingFilters.Add(Convert.ToInt16(EnumsHelper.GetKeyValue<FindingsFilter>(type)), EnumsHelper.GetDescription<FindingsFilter>(type));
             }
             base.Initialise();
         }

@@ -289,7 +289,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Screenings
                new CompanyLookupParameters()
                {
                    CompanyTypes = companyType
-               }, ((Action<BaseScrollItem<CompanySearchResponse>>)this.SelectedCompanyChanged)
+               }, SelectedCompanyChanged
                , false);
             CreateValidations();
             base.Initialise();

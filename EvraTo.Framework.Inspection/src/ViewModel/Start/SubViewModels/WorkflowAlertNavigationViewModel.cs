@@ -135,19 +135,19 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.SubViewModels
             // The summary command sends false on the tab token, while the rating and finding
             // commands send true. The recipient registered for "SetSelectedTabToken" maps that
             // flag to a tab, so the summary goes to a different tab than ratings and findings.
-            Messenger.Default.Send(false, (object)"SetSelectedTabToken");
+            Messenger.Default.Send(false, "SetSelectedTabToken");
             // Each command closes the alert panel after sending, so the user lands on the target
             // tab.
             Close();
         }
         private void AddFinding()
         {
-            Messenger.Default.Send(true, (object)"SetSelectedTabToken");
+            Messenger.Default.Send(true, "SetSelectedTabToken");
             Close();
         }
         private void AddRating()
         {
-            Messenger.Default.Send(true, (object)"SetSelectedTabToken");
+            Messenger.Default.Send(true, "SetSelectedTabToken");
             Close();
         }
         public override void Cleanup()

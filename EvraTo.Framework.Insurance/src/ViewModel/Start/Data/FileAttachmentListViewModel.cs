@@ -187,7 +187,7 @@ namespace EvraTo.Framework.Insurance.ViewModel.Start.Data
         protected override bool ValidateItem(InsuranceDocumentAddEditViewModel item, IDictionary<string, object> oldValues)
         {
             // A null item fails validation.
-            return item != null && ((BaseViewModel)item).Validate();
+            return item != null && item.Validate();
         }
 
         protected override List<MenuItem> InitialiseContextMenu()

@@ -376,7 +376,7 @@ namespace EvraTo.Framework.Insurance.ViewModel.Start.InsuranceMaintainer
             {
                 CultureInfo culture = null;
 
-                culture = (_dataGrid as FrameworkElement).Language.GetSpecificCulture();
+                culture = _dataGrid.Language.GetSpecificCulture();
 
                 if (!string.Equals(Thread.CurrentThread.CurrentCulture.Name, culture.Name, StringComparison.OrdinalIgnoreCase))
                 {

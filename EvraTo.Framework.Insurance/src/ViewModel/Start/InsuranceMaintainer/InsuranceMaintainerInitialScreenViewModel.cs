@@ -81,7 +81,7 @@ namespace EvraTo.Framework.Insurance.ViewModel.Start.InsuranceMaintainer
         {
             // The cast to object selects this class's Refresh override; the message content itself
             // is not used to build the list.
-            Refresh((object)item);
+            Refresh(item);
         }
 
         #endregion

@@ -227,7 +227,7 @@ namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Start.LandSpares
                   {
                       ItemType = x.MlaIdSource == EnumsHelper.GetKeyValue(LandingItemSource.VesselStockStandard) ||
                       x.MlaIdSource == EnumsHelper.GetKeyValue(LandingItemSource.WithSerialNumber) ? "Spare" : x.MlaIdSource == EnumsHelper.GetKeyValue(LandingItemSource.Component) ? "Component" : null,
-                      ReturnBackToVessel = _landingFormTypeId == EnumsHelper.GetKeyValue(LandingFormType.LandingForCalibration) ? true : (bool?)null,
+                      ReturnBackToVessel = _landingFormTypeId == EnumsHelper.GetKeyValue(LandingFormType.LandingForCalibration) ? true : null,
                       IsReturnedToVesselDisabled = _landingFormTypeId == EnumsHelper.GetKeyValue(LandingFormType.LandingForCalibration),
                       SelectionChanged =RaiseCommandChanges
                   }));
@@ -477,7 +477,7 @@ namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Start.LandSpares
                   new LandingFormItemDetailViewModel(x, NavigationContext)
                   {
                       ItemType = "Spare",
-                      ReturnBackToVessel = _landingFormTypeId == EnumsHelper.GetKeyValue(LandingFormType.LandingForCalibration) ? true : (bool?)null,
+                      ReturnBackToVessel = _landingFormTypeId == EnumsHelper.GetKeyValue(LandingFormType.LandingForCalibration) ? true : null,
                       IsReturnedToVesselDisabled = _landingFormTypeId == EnumsHelper.GetKeyValue(LandingFormType.LandingForCalibration),
                       SelectionChanged = RaiseCommandChanges
                   }));
@@ -580,7 +580,7 @@ namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Start.LandSpares
                       new LandingFormItemDetailViewModel(x, NavigationContext)
                       {
                           ItemType = "Component",
-                          ReturnBackToVessel = _landingFormTypeId == EnumsHelper.GetKeyValue(LandingFormType.LandingForCalibration) ? true : (bool?)null,
+                          ReturnBackToVessel = _landingFormTypeId == EnumsHelper.GetKeyValue(LandingFormType.LandingForCalibration) ? true : null,
                           IsReturnedToVesselDisabled = _landingFormTypeId == EnumsHelper.GetKeyValue(LandingFormType.LandingForCalibration),
                           SelectionChanged = RaiseCommandChanges
                       }));

@@ -406,7 +406,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.EditEntityUnmatchedInvoices
                 // while order lines count only when selected. If nothing qualifies the total
                 // becomes null rather than zero. For example, selected order lines of 100 and 50
                 // plus a tax line of 15 give 165.
-                InvoiceDetails.TotalOrderLinesAmount = !OrderLines.Any(x => x.IsSelected || x.POAccType != EnumsHelper.GetKeyValue(InvoicePOAccountType.Order)) ? (decimal?)null :
+                InvoiceDetails.TotalOrderLinesAmount = !OrderLines.Any(x => x.IsSelected || x.POAccType != EnumsHelper.GetKeyValue(InvoicePOAccountType.Order)) ? null :
                     OrderLines.Where(x => x.IsSelected || x.POAccType != EnumsHelper.GetKeyValue(InvoicePOAccountType.Order)).Sum(x => x.TotalAmountInoviced);
             }
 
@@ -513,7 +513,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.EditEntityUnmatchedInvoices
                 // code. Any other location, or no terms at all, falls back to 15 days below.
                 PaymentTerms = companyPaymentTerm != null && (companyPaymentTerm.LocationCode == "GLAS" || companyPaymentTerm.LocationCode == null)
                     ? companyPaymentTerm.CreditDays
-                    : (int?)null;
+                    : null;
                 PaymentTerms = PaymentTerms == null ? PaymentTerms = 15 : PaymentTerms;
             }
             catch (OperationCanceledException)

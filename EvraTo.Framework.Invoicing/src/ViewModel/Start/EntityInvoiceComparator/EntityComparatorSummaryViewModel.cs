@@ -136,7 +136,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceComparator
             {
                 Initialise();
                 // Gives the designer a tree item so the link commands have something to select.
-                _selectedTreeItem = new EntityCompanyFilterItem(NavigationContext, (FilterItemTree<UserMenuItem>)null, new UserMenuItem { DisplayText = "Responsibilities" }, false);
+                _selectedTreeItem = new EntityCompanyFilterItem(NavigationContext, null, new UserMenuItem { DisplayText = "Responsibilities" }, false);
             }
         }
 

@@ -375,7 +375,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceComparator
             InvoiceComparatorList.ShowDisputedInvoiceOnly = this.ShowDisputedInvoiceOnly;
             // Only the authorisation-pending status is ever sent as a filter; when the box is
             // unchecked the status is null rather than a second enum value.
-            InvoiceComparatorList.InvoiceStatus = (ShowAuthorisationPendingInvoiceOnly ? EntityInvoiceComparatorStatus.AuthorisationPending : (EntityInvoiceComparatorStatus?)null);
+            InvoiceComparatorList.InvoiceStatus = (ShowAuthorisationPendingInvoiceOnly ? EntityInvoiceComparatorStatus.AuthorisationPending : null);
 
             InvoiceComparatorList.SelectedColumns = selectedColumns;
 

@@ -143,13 +143,13 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.Data
             }
             if (selectedCrew != null && selectedCrew.Entity != null)
             {
-                CrewId = ((BaseWrapper<OnboardCrewSearchResponseViewModel>)selectedCrew).Entity.CrewId;
-                ResponsiblePerson = ((BaseWrapper<OnboardCrewSearchResponseViewModel>)selectedCrew).Entity.FullName;
-                CrewForeName = ((BaseWrapper<OnboardCrewSearchResponseViewModel>)selectedCrew).Entity.FirstName;
-                CrewLastName = ((BaseWrapper<OnboardCrewSearchResponseViewModel>)selectedCrew).Entity.LastName;
-                Rank = ((BaseWrapper<OnboardCrewSearchResponseViewModel>)selectedCrew).Entity.RankShortCode;
-                RankId = ((BaseWrapper<OnboardCrewSearchResponseViewModel>)selectedCrew).Entity.RankId;
-                CrewIdTp = ((BaseWrapper<OnboardCrewSearchResponseViewModel>)selectedCrew).Entity.CrewTempId;
+                CrewId = selectedCrew.Entity.CrewId;
+                ResponsiblePerson = selectedCrew.Entity.FullName;
+                CrewForeName = selectedCrew.Entity.FirstName;
+                CrewLastName = selectedCrew.Entity.LastName;
+                Rank = selectedCrew.Entity.RankShortCode;
+                RankId = selectedCrew.Entity.RankId;
+                CrewIdTp = selectedCrew.Entity.CrewTempId;
 
                 // Must run after CrewId and CrewIdTp are assigned, since it derives NewCrewId from
                 // them.

@@ -238,7 +238,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.AccountBalance
                 }
             });
 
-            var workbook = ExportGridHelper.CreateWorkbook((RadGridView)dataGrid, header, columns);
+            var workbook = ExportGridHelper.CreateWorkbook(dataGrid, header, columns);
             formatProvider.Export(workbook, stream);
             // The stream is rewound after the export writes to it, so the download reads the
             // workbook from its first byte.

@@ -440,7 +440,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.AccountBalanceConsolidated
                 // company's base financial year start if no year or period has set it.
                 if (_financialCurrentYearStart == null)
                 {
-                    _financialCurrentYearStart = this.Parameter != null && this.Parameter.Entity != null && this.Parameter.Entity.AccoutingCompanyDetails != null && this.Parameter.Entity.AccoutingCompanyDetails.CoyFinYearStart.HasValue ? this.Parameter.Entity.AccoutingCompanyDetails.CoyFinYearStart.Value.Date : (DateTime?)null;
+                    _financialCurrentYearStart = this.Parameter != null && this.Parameter.Entity != null && this.Parameter.Entity.AccoutingCompanyDetails != null && this.Parameter.Entity.AccoutingCompanyDetails.CoyFinYearStart.HasValue ? this.Parameter.Entity.AccoutingCompanyDetails.CoyFinYearStart.Value.Date : null;
                 }
                 // The selected company id is used when one is picked, otherwise the login
                 // company's id. The last argument is true only when a selected company has a

@@ -465,7 +465,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.AttachmentsAndNotes
                     {
                         // Each invoice document is wrapped as a search response so it shares the
                         // cloud-document wrapper. UpdatedOn is cast to a non-nullable upload date.
-                        Add(new LedgerCloudDocumentWrapper(NavigationContext, new CloudDocumentSearchResponseViewModel(new CloudDocumentSearchResponse { CloudDocumentIdentifier = doc.InvoiceDocumentId, CoyId = doc.AccountingCompanyId, MatchedId = doc.VoucherNumber, UploadDate = (DateTime)doc.UpdatedOn, UploadBy = doc.UpdatedBy }, NavigationContext, showThumbnailImage: _loadThumbnail), _voucherHeader, false, accountingCompanyType: _accountingCompanyType, loadThumbnail: _loadThumbnail));
+                        Add(new LedgerCloudDocumentWrapper(NavigationContext, new CloudDocumentSearchResponseViewModel(new CloudDocumentSearchResponse { CloudDocumentIdentifier = doc.InvoiceDocumentId, CoyId = doc.AccountingCompanyId, MatchedId = doc.VoucherNumber, UploadDate = doc.UpdatedOn, UploadBy = doc.UpdatedBy }, NavigationContext, showThumbnailImage: _loadThumbnail), _voucherHeader, false, accountingCompanyType: _accountingCompanyType, loadThumbnail: _loadThumbnail));
                     }
                 }
 

@@ -482,7 +482,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
             {
                 // A cancelled request is ignored and leaves CloudEntityExtensionDetails unchanged.
                 // The busy counter is always released.
-                CloudEntityExtensionDetails = await base.VMService.DataService.SolmeLixDocumentServiceAPI.GetAllowedExtension("GLAS00000031", (string)null, token);
+                CloudEntityExtensionDetails = await base.VMService.DataService.SolmeLixDocumentServiceAPI.GetAllowedExtension("GLAS00000031", null, token);
             }
             catch (OperationCanceledException)
             {

@@ -71,7 +71,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
                     {
                         // Null when the company details are absent; the value is not read again in
                         // the lines shown.
-                        bool? isEntityAccountingCompany = Parameter?.Entity?.AccoutingCompanyDetails == null ? (bool?)null : Parameter.Entity.AccoutingCompanyDetails.CoyCoyType == AccountingCompanyType.Entity;
+                        bool? isEntityAccountingCompany = Parameter?.Entity?.AccoutingCompanyDetails == null ? null : Parameter.Entity.AccoutingCompanyDetails.CoyCoyType == AccountingCompanyType.Entity;
                         // Saving is refused while any line still has background work running.
                         if (this.DataEntry != null && this.DataEntry.Any() && this.DataEntry.Any(x => x.IsBusy))
                         {

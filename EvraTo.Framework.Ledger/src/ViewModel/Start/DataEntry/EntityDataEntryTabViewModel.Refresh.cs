@@ -142,7 +142,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
                         try
                         {
 
-                            ((BaseViewModel)this).AddIsBusy();
+                            this.AddIsBusy();
 
                             var accountList = new List<string>();
                             accountList.AddRange(parameter.ExcelRequest.Where(y => !string.IsNullOrEmpty(y.CR_Account)).Select(x => x.CR_Account).ToList());
@@ -315,14 +315,14 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
                         }
                         finally
                         {
-                            ((BaseViewModel)this).RemoveIsBusy();
+                            this.RemoveIsBusy();
                         }
                     }
 
                     // The collection is built even with no imported lines, so a new voucher always
                     // opens with an entry grid.
                     this.DataEntry = new EntityGeneralLedgerAddEditCollectionViewModel(NavigationContext, account, parameter.Entity.AccoutingCompanyDetails, _voucher, new Action(RaiseCommandChanges), new Action(SetRecoveryTotalAmount), true);
-                    ((SpecialisedObservableCollection<GeneralLedgerAddEditViewModel>)DataEntry).Reset();
+                    DataEntry.Reset();
                     // Items are refreshed before the voucher is marked clean, so loading them does
                     // not count as an edit.
                     await DataEntry.RefreshItems(cancelToken);

@@ -152,7 +152,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.EntityGeneralLedger
                         {
                             _accountToSearch = paramAP["AccountNumber"] as string;
                             _accountDescriptionToSearch = paramAP["Description"] as string;
-                            _postedDateToSearch = !paramAP.ContainsKey("PostedDate") ? (DateTime?)null : (DateTime?)paramAP["PostedDate"];
+                            _postedDateToSearch = !paramAP.ContainsKey("PostedDate") ? null : (DateTime?)paramAP["PostedDate"];
                             // Second busy count for the payables jump. SetSelectedAccountBalance
                             // releases it once the account list has loaded, and the finally block
                             // releases only the first.

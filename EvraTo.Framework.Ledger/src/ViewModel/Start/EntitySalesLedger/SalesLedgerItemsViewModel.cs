@@ -110,7 +110,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.EntitySalesLedger
             {
                 // The filter is built once and reused. Its callback goes straight to base.Refresh
                 // so a filter change reloads the list without re-entering this override.
-                SideListFilter = new StartItemsFilterViewModel(NavigationContext, navigationParameter as LedgerStartParameter, p => base.Refresh(p), true);
+                SideListFilter = new StartItemsFilterViewModel(NavigationContext, navigationParameter, p => base.Refresh(p), true);
             }
 
             SideListFilter.Refresh(navigationParameter);

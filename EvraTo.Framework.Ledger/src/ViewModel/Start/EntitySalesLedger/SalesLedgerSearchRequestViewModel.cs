@@ -231,7 +231,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.EntitySalesLedger
             // The end of the range is read as the last second of its day so that it includes the
             // whole day. For example, a stored value of today at 09:30 is returned as today at
             // 23:59:59. The stored value itself keeps whatever time it was given.
-            get { return Entity.ToEffectiveDate == null ? Entity.ToEffectiveDate : (DateTime?) Entity.ToEffectiveDate.Value.Date.Add(new TimeSpan(23, 59, 59)); }
+            get { return Entity.ToEffectiveDate == null ? Entity.ToEffectiveDate : Entity.ToEffectiveDate.Value.Date.Add(new TimeSpan(23, 59, 59)); }
             set
             {
                 if (value != null)

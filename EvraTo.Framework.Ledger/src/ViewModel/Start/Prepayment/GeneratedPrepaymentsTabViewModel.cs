@@ -214,7 +214,7 @@ public class GeneratedPrepaymentsTabViewModel : TabItemViewModel<AccountingCompa
 				RaiseSelectedItemsChanged = RaiseSelectedItemsChanged,
 				OnRefreshComplete = RaiseCommandChanges
 			};
-			((SpecialisedObservableCollection<EntityPrepaymentDocumentWrapperViewModel>)PrepaymentList).Refresh();
+			PrepaymentList.Refresh();
 		}
 	}
 
@@ -236,7 +236,7 @@ public class GeneratedPrepaymentsTabViewModel : TabItemViewModel<AccountingCompa
 	{
 		if (selectedItem != null && !string.IsNullOrEmpty(selectedItem.CoyId))
 		{
-			((BaseViewModel)this).AddIsBusy();
+			this.AddIsBusy();
 			try
 			{
 				// Any earlier request using the shared token is cancelled before a new one starts.
@@ -264,7 +264,7 @@ public class GeneratedPrepaymentsTabViewModel : TabItemViewModel<AccountingCompa
 			}
 			finally
 			{
-				((BaseViewModel)this).RemoveIsBusy();
+				this.RemoveIsBusy();
 			}
 		}
 	}
@@ -304,7 +304,7 @@ public class GeneratedPrepaymentsTabViewModel : TabItemViewModel<AccountingCompa
 		// steps run strictly one after another.
 		EntityPrepaymentDocumentWrapperViewModel selectedItem = PrepaymentList.SelectedItem;
 		List<string> voucherNumbers = await VoucherNumberList();
-		((BaseViewModel)this).AddIsBusy();
+		this.AddIsBusy();
 		if (voucherNumbers != null && voucherNumbers.Any())
 		{
 			PrepaymentGLVoucherDetailsRequest prepaymentGLVoucherDetailsRequest = new PrepaymentGLVoucherDetailsRequest();
@@ -324,7 +324,7 @@ public class GeneratedPrepaymentsTabViewModel : TabItemViewModel<AccountingCompa
 			}
 			finally
 			{
-				((BaseViewModel)this).RemoveIsBusy();
+				this.RemoveIsBusy();
 			}
 			// A null response means the check was cancelled, so the operation stops silently.
 			if (updateResponse == null)
@@ -344,7 +344,7 @@ public class GeneratedPrepaymentsTabViewModel : TabItemViewModel<AccountingCompa
 		}
 		else
 		{
-			((BaseViewModel)this).RemoveIsBusy();
+			this.RemoveIsBusy();
 			VMService.DialogService.AlertOnUI(MessageType.Warning, "No Prepaymnet voucher found.");
 		}
 	}
@@ -354,7 +354,7 @@ public class GeneratedPrepaymentsTabViewModel : TabItemViewModel<AccountingCompa
 	/// </summary>
 	private async Task<List<string>> VoucherNumberList()
 	{
-		((BaseViewModel)this).AddIsBusy();
+		this.AddIsBusy();
 		ReleaseCurrentCancelationToken();
 		CancellationToken cancelToken = CreateCurrentCancelationToken();
 		List<string> voucherList = new List<string>();
@@ -370,14 +370,14 @@ public class GeneratedPrepaymentsTabViewModel : TabItemViewModel<AccountingCompa
 		}
 		finally
 		{
-			((BaseViewModel)this).RemoveIsBusy();
+			this.RemoveIsBusy();
 		}
 		return voucherList;
 	}
 
 	private async Task ExecuteRollback(EntityPrepaymentDocumentWrapperViewModel selectedItem)
 	{
-		((BaseViewModel)this).AddIsBusy();
+		this.AddIsBusy();
 		// The request is captured before the awaits so the id sent in the broadcast matches the
 		// voucher that was rolled back.
 		RollbackPrepaymentVoucherRequest request = new RollbackPrepaymentVoucherRequest
@@ -398,7 +398,7 @@ public class GeneratedPrepaymentsTabViewModel : TabItemViewModel<AccountingCompa
 		}
 		finally
 		{
-			((BaseViewModel)this).RemoveIsBusy();
+			this.RemoveIsBusy();
 		}
 		// A cancelled call leaves res false, so cancellation is also reported as a failed
 		// rollback.
@@ -441,7 +441,7 @@ public class GeneratedPrepaymentsTabViewModel : TabItemViewModel<AccountingCompa
 				RaiseSelectedItemsChanged = RaiseSelectedItemsChanged,
 				OnRefreshComplete = RaiseCommandChanges
 			};
-			((SpecialisedObservableCollection<EntityPrepaymentDocumentWrapperViewModel>)PrepaymentList).Refresh();
+			PrepaymentList.Refresh();
 		}
 		base.Refresh(parameter);
 	}
@@ -520,7 +520,7 @@ public class GeneratedPrepaymentsTabViewModel : TabItemViewModel<AccountingCompa
 	{
 		if (PrepaymentList != null)
 		{
-			((SpecialisedObservableCollection<EntityPrepaymentDocumentWrapperViewModel>)PrepaymentList).Cleanup();
+			PrepaymentList.Cleanup();
 			PrepaymentList = null;
 		}
 	}

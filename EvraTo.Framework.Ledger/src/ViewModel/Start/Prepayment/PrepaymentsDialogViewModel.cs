@@ -136,7 +136,7 @@ public class PrepaymentsDialogViewModel : BaseNavigationViewModel
 		CancellationToken cancelToken = CreateCurrentCancelationToken();
 		try
 		{
-			((BaseViewModel)this).AddIsBusy();
+			this.AddIsBusy();
 			entity = await VMService.DataService.AccountsServiceCoreAPI.GetAccountingCompanyById(coyId, cancelToken);
 		}
 		catch (OperationCanceledException)
@@ -144,7 +144,7 @@ public class PrepaymentsDialogViewModel : BaseNavigationViewModel
 		}
 		finally
 		{
-			((BaseViewModel)this).RemoveIsBusy();
+			this.RemoveIsBusy();
 		}
 		if (entity != null)
 		{

@@ -685,7 +685,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PrepaymentConsolidated
 
                         if (extension != null)
                         {
-                            maxSize = ((double)extension.CteMaxUploadSize / (1024.0 * 1024.0));
+                            maxSize = (extension.CteMaxUploadSize / (1024.0 * 1024.0));
                         }
                     }
 
@@ -1095,7 +1095,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PrepaymentConsolidated
 
                         if (extension != null)
                         {
-                            maxSize = ((double)extension.CteMaxUploadSize / (1024.0 * 1024.0));
+                            maxSize = (extension.CteMaxUploadSize / (1024.0 * 1024.0));
                         }
                     }
 

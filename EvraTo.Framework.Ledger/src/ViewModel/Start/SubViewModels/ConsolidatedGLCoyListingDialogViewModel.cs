@@ -435,10 +435,10 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
                     var item = new VesselVoucherDetailLineRequest();
                     // A blank cell becomes null. Anything else is parsed with the current culture,
                     // and text that cannot be parsed throws, ending the import with that message.
-                    item.TransactionDate = string.IsNullOrWhiteSpace(dr["Trans Date"].ToString()) ? (DateTime?)null : Convert.ToDateTime(dr["Trans Date"]);
+                    item.TransactionDate = string.IsNullOrWhiteSpace(dr["Trans Date"].ToString()) ? null : Convert.ToDateTime(dr["Trans Date"]);
                     item.DrAccount = dr["DR Account"].ToString();
                     item.CrAccount = dr["CR Account"].ToString();
-                    item.OrigAmount = string.IsNullOrWhiteSpace(dr["Orig Amount"].ToString()) ? (decimal?)null : Convert.ToDecimal(dr["Orig Amount"]);
+                    item.OrigAmount = string.IsNullOrWhiteSpace(dr["Orig Amount"].ToString()) ? null : Convert.ToDecimal(dr["Orig Amount"]);
                     item.Curr = dr["Curr"].ToString();
                     // A blank Ref is sent as an empty string, while the other optional text
                     // columns below become null and are dropped from the JSON.
@@ -654,7 +654,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
                         continue;
 
                     var item = new GeneralLedgerIntercoVoucherDetail();
-                    item.TransactionDate = string.IsNullOrWhiteSpace(dr["Trans Date"].ToString()) ? (DateTime?)null : Convert.ToDateTime(dr["Trans Date"]);
+                    item.TransactionDate = string.IsNullOrWhiteSpace(dr["Trans Date"].ToString()) ? null : Convert.ToDateTime(dr["Trans Date"]);
                     // A blank account becomes a null account object rather than an account with an
                     // empty id. The error export turns null back into an empty cell.
                     item.DebitAccount = string.IsNullOrWhiteSpace(dr["DR Account"].ToString())
@@ -663,7 +663,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
                     item.CreditAccount = string.IsNullOrWhiteSpace(dr["CR Account"].ToString())
                         ? null
                         : new GeneralLedgerVoucherAccount { AccountId = dr["CR Account"].ToString() };
-                    item.Amount = string.IsNullOrWhiteSpace(dr["Orig Amount"].ToString()) ? (decimal?)null : Convert.ToDecimal(dr["Orig Amount"]);
+                    item.Amount = string.IsNullOrWhiteSpace(dr["Orig Amount"].ToString()) ? null : Convert.ToDecimal(dr["Orig Amount"]);
                     item.CurrencyId = dr["Curr"].ToString();
                     item.Reference = !string.IsNullOrWhiteSpace(dr["Ref"].ToString()) ? dr["Ref"].ToString() : string.Empty;
                     item.Remarks = dr["Text"].ToString();

@@ -950,9 +950,9 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
             // When a voucher number is given, type and dates are dropped so the number is searched
             // across the whole ledger.
             var voucherNumber = string.IsNullOrWhiteSpace(SearchVoucherNumber) ? null : SearchVoucherNumber.Trim();
-            JournalType? journalType = !string.IsNullOrWhiteSpace(voucherNumber) ? (JournalType?)null : SelectedJournalType;
-            DateTime? fromDate = !string.IsNullOrWhiteSpace(voucherNumber) ? (DateTime?)null : FromDate;
-            DateTime? toDate = !string.IsNullOrWhiteSpace(voucherNumber) ? (DateTime?)null : ToDate;
+            JournalType? journalType = !string.IsNullOrWhiteSpace(voucherNumber) ? null : SelectedJournalType;
+            DateTime? fromDate = !string.IsNullOrWhiteSpace(voucherNumber) ? null : FromDate;
+            DateTime? toDate = !string.IsNullOrWhiteSpace(voucherNumber) ? null : ToDate;
 
             VoucherList = GetVoucherList(journalType , voucherNumber,fromDate, toDate);
             if (IsGroupedByTransactionDate.HasValue && IsGroupedByTransactionDate.Value)
@@ -990,7 +990,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
                     // Other companies use the day before the latest management start, or else the
                     // latest purchase start, when those are not in the future; otherwise the value
                     // is null.
-                    var ledgerCutoffDate = AccoutingCompanyDetails.CoyGeneralLedgerCutoffDate ?? (AccoutingCompanyDetails.CoyCoyType == AccountingCompanyType.Entity ? DateTime.Parse("1976-01-01") : (AccoutingCompanyDetails.VesselManagementDetail.Max(x => x.WelnerenManageStart) <= DateTime.Today ? AccoutingCompanyDetails.VesselManagementDetail.Max(x => x.WelnerenManageStart).Value.AddDays(-1) : (AccoutingCompanyDetails.VesselManagementDetail.Max(x => x.WelnerenPurchStart) <= DateTime.Today ? AccoutingCompanyDetails.VesselManagementDetail.Max(x => x.WelnerenPurchStart).Value.AddDays(-1) : (DateTime?)null)));
+                    var ledgerCutoffDate = AccoutingCompanyDetails.CoyGeneralLedgerCutoffDate ?? (AccoutingCompanyDetails.CoyCoyType == AccountingCompanyType.Entity ? DateTime.Parse("1976-01-01") : (AccoutingCompanyDetails.VesselManagementDetail.Max(x => x.WelnerenManageStart) <= DateTime.Today ? AccoutingCompanyDetails.VesselManagementDetail.Max(x => x.WelnerenManageStart).Value.AddDays(-1) : (AccoutingCompanyDetails.VesselManagementDetail.Max(x => x.WelnerenPurchStart) <= DateTime.Today ? AccoutingCompanyDetails.VesselManagementDetail.Max(x => x.WelnerenPurchStart).Value.AddDays(-1) : null)));
                     var entity = VoucherList.SelectedItem.Entity;
                     if (AccoutingCompanyDetails.CoyCoyType == AccountingCompanyType.Entity)
                     {
@@ -1775,7 +1775,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
                 }, NavigationContext)
                 {
                     VoucherType = VoucherList.SelectedItem.Entity.JournalTypeDescription,
-                    VoucherStatus = _searchedVoucherStatus == null ? null : (GLVoucherStatus?)_searchedVoucherStatus.FirstOrDefault()
+                    VoucherStatus = _searchedVoucherStatus == null ? null : _searchedVoucherStatus.FirstOrDefault()
                 };
                 await ledgerView.GetAccountCompanyAdditionalInfo(IsBusy);
                 VMService.ModuleNavigationService.Ledger.NavigateCreateRecurringJournalsDialog(NavigationContext, ledgerView);

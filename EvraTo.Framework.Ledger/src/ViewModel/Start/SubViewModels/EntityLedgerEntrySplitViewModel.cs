@@ -531,13 +531,13 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
         protected void SaveNewSplit()
         {
             var originalIndex = _items.IndexOf(_originalTransaction);
-            if ((SplitDataItems as IEnumerable<SplitDataAddEditViewModel>).Any())
+            if (SplitDataItems.Any())
             {
                 // The new rows are numbered from the integer part of the original sort order,
                 // adding 0.01 for each row. Example: 5.00 gives 5.01, 5.02 and so on, so more than
                 // 99 split rows would reach the next integer.
                 int sortOrderBase = decimal.ToInt32(decimal.Floor(_originalTransaction.Entity.SortOrderNumber.GetValueOrDefault()));
-                decimal sortOrderNumber = (decimal)sortOrderBase;
+                decimal sortOrderNumber = sortOrderBase;
 
                 _originalTransaction.IsSplitType = true;
                 _items.ElementAt(originalIndex).IsSplitType = true;
@@ -594,7 +594,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
         protected void SaveEditedSplit()
         {
             var originalIndex = _items.IndexOf(_originalTransaction);
-            if ((SplitDataItems as IEnumerable<SplitDataAddEditViewModel>).Any())
+            if (SplitDataItems.Any())
             {
                 // Existing split rows are matched by position to the new rows: shared positions
                 // are updated, then extra new rows are inserted, or surplus old rows are deleted.

@@ -1272,7 +1272,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Transaction
                             : AccountLookup != null && AccountLookup.SelectedItem != null && AccountLookup.SelectedItem.ChartCurrencyType == ChartDetailCurrencyType.Local;
 
                         TransactionListControl.TransactionList = new EntityTransactionPreviewViewModel(
-                             NavigationContext, TransactionListControl.SearchFilters, AccountLookup.SelectedItem?.ChartType != null ? (ChartDetailAccountType)Enum.Parse(typeof(ChartDetailAccountType), AccountLookup.SelectedItem.ChartType) : (ChartDetailAccountType?)null, SelectedFinancialYear != null ? SelectedFinancialYear.AfyStartDate : Parameter.Entity.AccoutingCompanyDetails.CoyFinYearStart.Value,
+                             NavigationContext, TransactionListControl.SearchFilters, AccountLookup.SelectedItem?.ChartType != null ? (ChartDetailAccountType)Enum.Parse(typeof(ChartDetailAccountType), AccountLookup.SelectedItem.ChartType) : null, SelectedFinancialYear != null ? SelectedFinancialYear.AfyStartDate : Parameter.Entity.AccoutingCompanyDetails.CoyFinYearStart.Value,
                            Parameter.Entity.AccoutingCompanyDetails.ChhId, TransactionListControl.IsRunningBalanceOrigChecked, isLocalCall, RaiseCommandChanges, GetSelectedVoucherDocumentsCommand);
                             TransactionListControl.TransactionList.AutoPage = true;
                         TransactionListControl.TransactionList.OnRefreshComplete += OnCompleteTransactionList;
@@ -1543,9 +1543,9 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Transaction
 
                 if (columns[i] != null && columns[i].Header != null && !columns[i].Header.Equals("REC NO"))
                 {
-                    worksheet.Columns[i].SetHidden(!(columns[i] as GridViewColumn).IsVisible);
+                    worksheet.Columns[i].SetHidden(!columns[i].IsVisible);
                 }
-                var alignment = (columns[i] as GridViewColumn).TextAlignment;
+                var alignment = columns[i].TextAlignment;
                 switch (alignment)
                 {
                     case TextAlignment.Left: worksheet.Columns[i].SetHorizontalAlignment(RadHorizontalAlignment.Left);
@@ -1568,13 +1568,13 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Transaction
 
             for (int i = 0; i < columns.Count; i++)
             {
-                if (((GridViewColumn)columns[i]).Header is System.Windows.Controls.TextBlock)
+                if (columns[i].Header is System.Windows.Controls.TextBlock)
                 {
-                    worksheet.Cells[2, startColumnIndex + i].SetValue((((GridViewColumn)columns[i]).Header as System.Windows.Controls.TextBlock).Text);
+                    worksheet.Cells[2, startColumnIndex + i].SetValue((columns[i].Header as System.Windows.Controls.TextBlock).Text);
                 }
-                else if (((GridViewColumn)columns[i]).Header != null)
+                else if (columns[i].Header != null)
                 {
-                    worksheet.Cells[2, startColumnIndex + i].SetValue(((GridViewColumn)columns[i]).Header.ToString());
+                    worksheet.Cells[2, startColumnIndex + i].SetValue(columns[i].Header.ToString());
                 }
 
                 worksheet.Cells[2, startColumnIndex + i].SetStyleName("GridHeaderRowStyle");
@@ -1586,13 +1586,13 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Transaction
             CellStyle style = workbook.Styles.Add("GridDataRowStyle", CellStyleCategory.Custom);
             style = SpreadsheetHelper.SetGridDataRowStyle(style);
             worksheet.Cells[new CellIndex(0, 0), new CellIndex(1, columns.Count - 1)].Merge();
-            (worksheet.Cells[new CellIndex(0, 0), new CellIndex(0, 0)] as CellSelection).SetIsBold(true);
-            (worksheet.Cells[new CellIndex(0, 0), new CellIndex(0, 0)] as CellSelection).SetFontSize(16);
-            (worksheet.Cells[new CellIndex(0, 0), new CellIndex(0, 0)] as CellSelection).SetValue($"TRANSACTIONS  -  {_coyIdShortName} \n From Date  -  {(_fromDate.HasValue ? _fromDate.Value.Date.ToString("dd MMM yyyy") : "")}     To Date  -  {(_toDate.HasValue ? _toDate.Value.Date.ToString("dd MMM yyyy") : "")}     State  -  {TransactionListControl.SelectedTransactionStateFilter ?? TransactionState.TransactionsOpen}     Account Code  -  {(AccountLookup != null && AccountLookup.SelectedItem != null ? AccountLookup.SelectedItem.ChartAccountDisplay : "")}");
-            (worksheet.Cells[new CellIndex(0, 0), new CellIndex(0, 0)] as CellSelection).SetVerticalAlignment(RadVerticalAlignment.Center);
-            (worksheet.Cells[new CellIndex(0, 0), new CellIndex(0, 0)] as CellSelection).SetHorizontalAlignment(RadHorizontalAlignment.Center);
+            worksheet.Cells[new CellIndex(0, 0), new CellIndex(0, 0)].SetIsBold(true);
+            worksheet.Cells[new CellIndex(0, 0), new CellIndex(0, 0)].SetFontSize(16);
+            worksheet.Cells[new CellIndex(0, 0), new CellIndex(0, 0)].SetValue($"TRANSACTIONS  -  {_coyIdShortName} \n From Date  -  {(_fromDate.HasValue ? _fromDate.Value.Date.ToString("dd MMM yyyy") : "")}     To Date  -  {(_toDate.HasValue ? _toDate.Value.Date.ToString("dd MMM yyyy") : "")}     State  -  {TransactionListControl.SelectedTransactionStateFilter ?? TransactionState.TransactionsOpen}     Account Code  -  {(AccountLookup != null && AccountLookup.SelectedItem != null ? AccountLookup.SelectedItem.ChartAccountDisplay : "")}");
+            worksheet.Cells[new CellIndex(0, 0), new CellIndex(0, 0)].SetVerticalAlignment(RadVerticalAlignment.Center);
+            worksheet.Cells[new CellIndex(0, 0), new CellIndex(0, 0)].SetHorizontalAlignment(RadHorizontalAlignment.Center);
             var fill = new PatternFill(PatternType.Solid, System.Windows.Media.Colors.White, System.Windows.Media.Colors.Transparent);
-            (worksheet.Cells[new CellIndex(0, 0), new CellIndex(0, 0)] as CellSelection).SetFill(fill);
+            worksheet.Cells[new CellIndex(0, 0), new CellIndex(0, 0)].SetFill(fill);
             for (int i = 0; i < items.Count + 3; i++)
             {
                 if (i == 2)
@@ -1624,14 +1624,14 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Transaction
                         {
                             double dval = 0;
                             dval = Math.Round(Convert.ToDouble(cellValue.ToString()), 2);
-                            (worksheet.Cells[row, columnn] as CellSelection).SetFormat(new CellValueFormat("#,##0.00"));
+                            worksheet.Cells[row, columnn].SetFormat(new CellValueFormat("#,##0.00"));
                             worksheet.Cells[row, columnn].SetValue(dval);
                         }
                         else
                         {
                             String pattern = @"[^\w\.@-]";
-                            (worksheet.Cells[row, 4] as CellSelection).SetFormat(new CellValueFormat("@"));
-                            (worksheet.Cells[row, 5] as CellSelection).SetFormat(new CellValueFormat("@"));
+                            worksheet.Cells[row, 4].SetFormat(new CellValueFormat("@"));
+                            worksheet.Cells[row, 5].SetFormat(new CellValueFormat("@"));
                             worksheet.Cells[row, columnn].SetValue(cellValue != null ? System.Text.RegularExpressions.Regex.Replace(cellValue.ToString(), pattern, "", System.Text.RegularExpressions.RegexOptions.Compiled) : null);
                         }
                         worksheet.Cells[row, columnn].SetStyleName("GridDataRowStyle");

@@ -360,7 +360,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.TransactionConsolidated
                             ChartId = _accountingCompanyChhId,
                             CoyId = _filters.CoyId,
                             FinancialStartDate = _financialYearStartDate.HasValue ? _financialYearStartDate.Value : DateTime.Now,
-                            GLLineDateTran = vms != null && vms.Any() ? vms.First().GltDateTran : (DateTime?)null,
+                            GLLineDateTran = vms != null && vms.Any() ? vms.First().GltDateTran : null,
                             FromDate = _filters.FromDate,
                             ToDate = _filters.ToDate
 

@@ -175,7 +175,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselGeneralLedgerConsolidate
 
                 if (prepaymentCount.HasValue && prepaymentCount.HasValue)
                 {
-                    ledgerData.PrepaymentsCount = (int)prepaymentCount.Value;
+                    ledgerData.PrepaymentsCount = prepaymentCount.Value;
                 }
             }
         }
@@ -367,7 +367,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselGeneralLedgerConsolidate
                 // cutoff of 31 Mar, FromDate is 1 Apr.
                 DateTime fromDate = (_acccompanyEntity.CoyGeneralLedgerCutoffDate == null || _acccompanyEntity.CoyGeneralLedgerCutoffDate.Value.AddDays(1) <= result)
                     ? result
-                    : (DateTime)_acccompanyEntity.CoyGeneralLedgerCutoffDate.Value.AddDays(1);
+                    : _acccompanyEntity.CoyGeneralLedgerCutoffDate.Value.AddDays(1);
 
                 EvraTo.Framework.Common.Model.Finance.ConsolidatedGLVoucherCountRequest request = new ConsolidatedGLVoucherCountRequest
                 {

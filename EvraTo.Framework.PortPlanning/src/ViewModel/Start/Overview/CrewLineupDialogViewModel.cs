@@ -299,8 +299,8 @@ namespace EvraTo.Framework.PortPlanning.ViewModel.Start.Overview
                     _parentId = Convert.ToString(dictionary["ParentId"]);
                     _portId = Convert.ToString(dictionary["PortId"]);
                     _posId = Convert.ToString(dictionary["PosId"]);
-                    _startDate = dictionary["StartDate"] is null ? (DateTime?)null : Convert.ToDateTime(dictionary["StartDate"]);
-                    _endDate = dictionary["EndDate"] is null ? (DateTime?)null : Convert.ToDateTime(dictionary["EndDate"]);
+                    _startDate = dictionary["StartDate"] is null ? null : Convert.ToDateTime(dictionary["StartDate"]);
+                    _endDate = dictionary["EndDate"] is null ? null : Convert.ToDateTime(dictionary["EndDate"]);
                     _countryId = Convert.ToString(dictionary["CountryId"]);
                     _countryName = Convert.ToString(dictionary["CountryName"]);
                     _activityId = Convert.ToString(dictionary["ActivityId"]);

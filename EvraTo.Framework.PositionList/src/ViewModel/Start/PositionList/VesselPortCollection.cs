@@ -93,7 +93,7 @@ namespace EvraTo.Framework.PositionList.ViewModel.Start.PositionList
                     return new ScrollResult<List<VesselPortViewModel>>(items,
                     result.TotalPages,
                     result.TotalRecords,
-                    (int)result.PageSize,
+                    result.PageSize,
                     result.PageNumber);
                 }
             }

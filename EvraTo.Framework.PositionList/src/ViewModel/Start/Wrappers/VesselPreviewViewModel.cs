@@ -394,7 +394,7 @@ namespace EvraTo.Framework.PositionList.ViewModel.Start.Wrappers
                                 if (nextIndex < positions.Count)
                                 {
                                     locs.Add(new PositionViewModel(new Location(positions[x].location.latitude, positions[x].location.longitude),
-                                                              new Location(positions[nextIndex].location.latitude, positions[nextIndex].location.longitude), (double)100,
+                                                              new Location(positions[nextIndex].location.latitude, positions[nextIndex].location.longitude), 100,
                                                               (double)positions[x].cog, Entity
                                                               , positions[x]
                                                               ));
@@ -408,7 +408,7 @@ namespace EvraTo.Framework.PositionList.ViewModel.Start.Wrappers
                                     if ((nextIndex == positions.Count && LastReported == null) || (LastReported is DateTime && dateTo < LastReported))
                                     {
                                         locs.Add(new PositionViewModel(new Location(positions[x].location.latitude, positions[x].location.longitude),
-                                                          new Location(positions[x].location.latitude, positions[x].location.longitude), (double)100,
+                                                          new Location(positions[x].location.latitude, positions[x].location.longitude), 100,
                                                           (double)positions[x].cog, Entity
                                                           ,positions[x]
                                                           ));
@@ -423,7 +423,7 @@ namespace EvraTo.Framework.PositionList.ViewModel.Start.Wrappers
                                         // current reported location.
                                         nextIndex--;
                                         locs.Add(new PositionViewModel(new Location(positions[nextIndex].location.latitude, positions[nextIndex].location.longitude),
-                                                              new Location(info.Location.Latitude, info.Location.Longitude), (double)100,
+                                                              new Location(info.Location.Latitude, info.Location.Longitude), 100,
                                                               (double)positions[nextIndex].cog, Entity
                                                               ,positions[nextIndex]
                                                               ));

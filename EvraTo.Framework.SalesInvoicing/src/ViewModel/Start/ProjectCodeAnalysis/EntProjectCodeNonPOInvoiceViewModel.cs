@@ -168,7 +168,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.ProjectCodeAnalysis
             var formatProvider = new XlsxFormatProvider();
             Stream stream = new MemoryStream();
             // Only bound columns are exported; template and other unbound columns are left out.
-            var columns = dataGrid.Columns.OfType<GridViewBoundColumnBase>().Select(c => c as GridViewBoundColumnBase).ToList();
+            var columns = dataGrid.Columns.OfType<GridViewBoundColumnBase>().Select(c => c).ToList();
             var workbook = ExportGridHelper.CreateWorkbook(dataGrid, header, columns);
 
             formatProvider.Export(workbook, stream);

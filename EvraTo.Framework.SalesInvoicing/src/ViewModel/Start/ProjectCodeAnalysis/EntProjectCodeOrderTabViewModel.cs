@@ -179,7 +179,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.ProjectCodeAnalysis
             var formatProvider = new XlsxFormatProvider();
             Stream stream = new MemoryStream();
             // Only bound columns go into the workbook; unbound columns are skipped.
-            var columns = dataGrid.Columns.OfType<GridViewBoundColumnBase>().Select(c => c as GridViewBoundColumnBase).ToList();
+            var columns = dataGrid.Columns.OfType<GridViewBoundColumnBase>().Select(c => c).ToList();
             var workbook = ExportGridHelper.CreateWorkbook(dataGrid, header, columns);
 
             formatProvider.Export(workbook, stream);

@@ -784,7 +784,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.RateSchedules
 				var descriptionAttributes = await VMService.DataService.SSSharedAPI.GetTableAttributesByName(EvraTo.Framework.SalesInvoicing.Model.Constant.InvsrDetailDesc, token);
 				if (descriptionAttributes != null && descriptionAttributes.Any())
 				{
-					_attributeManager = new AttributeManager<InvoiceScheduleRateDetailDescriptionAttribute>(descriptionAttributes, (long)(RateDetails.FnlDescAttribute ?? 0));
+					_attributeManager = new AttributeManager<InvoiceScheduleRateDetailDescriptionAttribute>(descriptionAttributes, RateDetails.FnlDescAttribute ?? 0);
 					var columns = descriptionAttributes.Select(x => new TableAttributeViewModel(x, NavigationContext, false)
 					{
 						IsSelected = (_attributeManager.CurrentAttributeValue & x.BitValue) > 0,

@@ -95,7 +95,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.RateSchedules
                 {
                     // Edits in the detail re-query CanSave through RaiseCommandChanges, so the
                     // Save button follows the dirty state.
-                    ScheduleDetail.OnValuesChanged = (Action)RaiseCommandChanges;
+                    ScheduleDetail.OnValuesChanged = RaiseCommandChanges;
 
                     // A null IsrId means the schedule has not been stored yet, so the dialog is in
                     // add mode.

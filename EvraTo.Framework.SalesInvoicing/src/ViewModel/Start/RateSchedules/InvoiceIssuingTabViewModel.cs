@@ -1459,7 +1459,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.RateSchedules
                 return;
             }
 
-            _attributeManagerHob = new AttributeManager<InvoiceScheduleRateDetailDescriptionAttribute>(_salesInvoiceHeaderAttribute, (long)(rateDetail.FnlDescAttribute ?? 0));
+            _attributeManagerHob = new AttributeManager<InvoiceScheduleRateDetailDescriptionAttribute>(_salesInvoiceHeaderAttribute, rateDetail.FnlDescAttribute ?? 0);
             DescriptionList = string.Join(", ", _salesInvoiceHeaderAttribute.Where(x => (_attributeManagerHob.CurrentAttributeValue & x.BitValue) > 0).Select(x => x.AttributeDescription));
         }
 

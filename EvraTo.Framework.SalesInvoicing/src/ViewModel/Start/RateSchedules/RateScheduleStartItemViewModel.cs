@@ -174,7 +174,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.RateSchedules
             // leaves the last selected company in place, so an export still targets that one.
             if(parameter != null && parameter is AccountingCompanyPreviewWrapperViewModel)
             {
-                _selectedAccountingCompany = ((AccountingCompanyPreviewViewModel)((AccountingCompanyPreviewWrapperViewModel)parameter)).AccountingCompanyId;
+                _selectedAccountingCompany = ((AccountingCompanyPreviewWrapperViewModel)parameter).AccountingCompanyId;
             }
             base.Refresh(parameter);
         }

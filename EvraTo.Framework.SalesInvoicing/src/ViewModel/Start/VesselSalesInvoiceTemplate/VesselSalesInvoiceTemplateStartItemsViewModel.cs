@@ -102,7 +102,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoiceTemp
                 // True only when a status entry's first item is the checked "Active" one; any
                 // other combination, including nothing checked, yields false, which requests
                 // inactive templates.
-                this._isActiveStatus = SideListFilter.Status.Any(x => ((MenuItem)x).Items[0].Label == "Active" && ((MenuItem)x).Items[0].IsChecked);
+                this._isActiveStatus = SideListFilter.Status.Any(x => x.Items[0].Label == "Active" && x.Items[0].IsChecked);
                 // A checked "All" overrides the line above and sends null, so the service is asked
                 // for templates of either status.
                 if (SideListFilter.Status.Any(x => x.MultiSelectItems[0].Label == "All" && x.MultiSelectItems[0].IsChecked))

@@ -1834,7 +1834,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicingCo
                         downloader.DownloadDocumentsFromCloud(new DocumentDownloadParameters()
                         {
                             Parameters = this.SalesInvoiceList.SelectedItems.Where(x => !string.IsNullOrWhiteSpace(x.InvoiceDocumentId))
-                            .Select(y => new VoucherDocumentCount() { AccountingCompanyId = ((AccountingCompanyPreviewWrapperViewModel)this.NavParameter).AccountingCompanyId, InvoiceDocumentId = y.InvoiceDocumentId, VoucherNo = y.VoucherNumber, UserDefinedFileName = y.InvoiceNumber, InvoiceDocumentEttId = y.InvoiceDocumentId, DocumentEtxId = "SYST00000001" }).ToList(),
+                            .Select(y => new VoucherDocumentCount() { AccountingCompanyId = NavParameter.AccountingCompanyId, InvoiceDocumentId = y.InvoiceDocumentId, VoucherNo = y.VoucherNumber, UserDefinedFileName = y.InvoiceNumber, InvoiceDocumentEttId = y.InvoiceDocumentId, DocumentEtxId = "SYST00000001" }).ToList(),
                             QueueRequest = new CustomQueueRequest() { HideDownloadedDocumentOnUI = true, OpenDownloadedFile = false },
                             SelectedPath = dialog.SelectedPath,
                             DownloadStartMessage = "Documents download have been queued for processing.",

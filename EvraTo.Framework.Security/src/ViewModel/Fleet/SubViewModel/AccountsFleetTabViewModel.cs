@@ -177,7 +177,7 @@ namespace EvraTo.Framework.Security.ViewModel.Fleet.SubViewModel
             {
                 // The identifier maps to a nullable flag: "All" gives null (no filter), "Yes"
                 // gives true, and any other value, such as "No", gives false.
-                bool? active = SelectedFleetActiveStatus.Identifier == "All" ? (bool?)null : SelectedFleetActiveStatus.Identifier == "Yes";
+                bool? active = SelectedFleetActiveStatus.Identifier == "All" ? null : SelectedFleetActiveStatus.Identifier == "Yes";
                 // The owner argument is null because this tab filters only by name and active
                 // state.
                 FleetList.SetFilters(FleetType.UsersFleet, FleetName, null, active);

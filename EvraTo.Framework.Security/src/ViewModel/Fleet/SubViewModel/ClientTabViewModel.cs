@@ -208,7 +208,7 @@ namespace EvraTo.Framework.Security.ViewModel.Fleet.SubViewModel
         {
             if (FleetList != null)
             {
-                bool? active = SelectedFleetActiveStatus.Identifier == "All" ? (bool?)null : SelectedFleetActiveStatus.Identifier == "Yes";
+                bool? active = SelectedFleetActiveStatus.Identifier == "All" ? null : SelectedFleetActiveStatus.Identifier == "Yes";
                 // A null owner identifier means the search is not restricted to one client.
                 FleetList.SetFilters(FleetType.Clientfleet, FleetName, SelectedClient != null ? SelectedClient.Identifier : null, active);
                 FleetList.Refresh();

@@ -210,7 +210,7 @@ namespace EvraTo.Framework.Security.ViewModel.Fleet.SubViewModel
 			{
 				// Maps the status filter: "All" gives null (no filter), "Yes" gives true, and any
 				// other identifier gives false.
-				bool? isActive = SelectedFleetActiveStatus.Identifier == "All" ? (bool?)null :
+				bool? isActive = SelectedFleetActiveStatus.Identifier == "All" ? null :
 								SelectedFleetActiveStatus.Identifier == "Yes";
 				// When no office is selected, null is passed, which leaves the office filter
 				// unset.

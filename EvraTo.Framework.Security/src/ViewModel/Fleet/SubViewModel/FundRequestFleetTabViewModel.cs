@@ -179,7 +179,7 @@ namespace EvraTo.Framework.Security.ViewModel.Fleet.SubViewModel
 			{
 				// "All" gives null (no filter), "Yes" gives true, and any other identifier gives
 				// false.
-				bool? isActive = SelectedFleetActiveStatus.Identifier == "All" ? (bool?)null :
+				bool? isActive = SelectedFleetActiveStatus.Identifier == "All" ? null :
 								SelectedFleetActiveStatus.Identifier == "Yes";
 				// The office argument is always null here because this tab has no office filter.
 				FleetList.SetFilters(FleetType.Request, FleetName, null, isActive);

@@ -196,7 +196,7 @@ namespace EvraTo.Framework.Security.ViewModel.Fleet.SubViewModel
                 {
                     // "All" gives null (no filter), "Yes" gives true, and any other identifier
                     // gives false.
-                    bool? isActive = SelectedFleetActiveStatus.Identifier == "All" ? (bool?)null :
+                    bool? isActive = SelectedFleetActiveStatus.Identifier == "All" ? null :
                     SelectedFleetActiveStatus.Identifier == "Yes";
                     // Passes null for the office when none is selected, leaving the office filter
                     // unset.

@@ -130,7 +130,7 @@ namespace EvraTo.Framework.Security.ViewModel.Fleet.SubViewModel
                 // "All" maps to null (no active filter), "Yes" to true and anything else,
                 // including "No", to false. SelectedFleetActiveStatus is assumed non-null here,
                 // which the setter keeps true while the status list has items.
-                bool? isActive = SelectedFleetActiveStatus.Identifier == "All" ? (bool?)null : SelectedFleetActiveStatus.Identifier == "Yes";
+                bool? isActive = SelectedFleetActiveStatus.Identifier == "All" ? null : SelectedFleetActiveStatus.Identifier == "Yes";
 
                 // assign appropriate filters
                 FleetList.SetFilters(FleetType.Payroll, FleetName, null, isActive);

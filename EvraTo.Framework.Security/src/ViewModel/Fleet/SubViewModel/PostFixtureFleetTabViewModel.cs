@@ -161,7 +161,7 @@ namespace EvraTo.Framework.Security.ViewModel.Fleet.SubViewModel
             if (FleetList != null)
             {
                 // "All" gives null (no filter), "Yes" true, any other identifier false.
-                bool? isActive = SelectedFleetActiveStatus.Identifier == "All" ? (bool?)null : SelectedFleetActiveStatus.Identifier == "Yes";
+                bool? isActive = SelectedFleetActiveStatus.Identifier == "All" ? null : SelectedFleetActiveStatus.Identifier == "Yes";
 
                 // assign appropriate filters
                 FleetList.SetFilters(FleetType.PostFixture, FleetName, null, isActive);

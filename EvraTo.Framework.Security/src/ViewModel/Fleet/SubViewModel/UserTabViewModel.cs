@@ -136,7 +136,7 @@ namespace EvraTo.Framework.Security.ViewModel.Fleet.SubViewModel
             if (FleetList != null)
             {
                 // "All" means no active filter (null), "Yes" true and any other identifier false.
-                bool? isActive = SelectedFleetActiveStatus.Identifier == "All" ? (bool?)null : SelectedFleetActiveStatus.Identifier == "Yes";
+                bool? isActive = SelectedFleetActiveStatus.Identifier == "All" ? null : SelectedFleetActiveStatus.Identifier == "Yes";
 
                 // assign appropriate filters
                 string userId = UserLookupControl != null && UserLookupControl.SelectedItem != null && UserLookupControl.SelectedItem.Entity != null ? UserLookupControl.SelectedItem.Entity.UserId : null;

@@ -237,17 +237,17 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.AddEditManagement
             {
                 if (!Parameter.AuthorisationLimitLevel1.HasValue)
                 {
-                    Parameter.Entity.AuthorisationLimitLevel1 = (decimal)entity.PrchAuthLimit1;
+                    Parameter.Entity.AuthorisationLimitLevel1 = entity.PrchAuthLimit1;
                 }
 
                 if (!Parameter.AuthorisationLimitLevel2.HasValue)
                 {
-                    Parameter.Entity.AuthorisationLimitLevel2 = (decimal)entity.PrchAuthLimit2;
+                    Parameter.Entity.AuthorisationLimitLevel2 = entity.PrchAuthLimit2;
                 }
 
                 if (!Parameter.AuthorisationLimitLevel3.HasValue)
                 {
-                    Parameter.Entity.AuthorisationLimitLevel3 = (decimal)entity.PrchAuthLimit3;
+                    Parameter.Entity.AuthorisationLimitLevel3 = entity.PrchAuthLimit3;
                 }
             }
         }

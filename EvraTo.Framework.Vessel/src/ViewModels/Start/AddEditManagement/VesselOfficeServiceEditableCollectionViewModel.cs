@@ -396,7 +396,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.AddEditManagement
                             x.CoyId = coyId;
                             x.VesId = _vesselId;
 
-                            requestList.Add((VesselManageFleetDetail)x.Entity);
+                            requestList.Add(x.Entity);
                         }
                     }
                 });
@@ -447,7 +447,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.AddEditManagement
                     y.WelnerenId = vesselManagementId;
                     y.CoyId = coyId;
                     y.VesId = _vesselId;
-                    requestList.Add((VesselManageFleetDetail)y.Entity);
+                    requestList.Add(y.Entity);
 
                 });
             }
@@ -615,7 +615,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.AddEditManagement
                     MappedFleets = _mappedFleetList != null && _mappedFleetList.Any(f => f.FltId != fleet.FltId)
                         ? _mappedFleetList.Where(f => f.FltId != fleet.FltId).Select(m => m.Entity).ToList()
                         : null,
-                    CurrentMappedFleet = fleet != null ? (VesselManageFleetDetail)fleet.Entity : null,
+                    CurrentMappedFleet = fleet != null ? fleet.Entity : null,
                     ManagementType = this._managementType,
                     ManagementStartDate = this._managementStartDate,
                     ManagementEndDate = this._managementEndDate,

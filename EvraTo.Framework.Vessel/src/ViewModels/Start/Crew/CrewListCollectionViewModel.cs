@@ -144,7 +144,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Crew
                 , DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
             // The first placeholder is always null and so renders empty, which leaves the
             // description as " Excel Files".
-            dialog1.Filter = string.Format("{0} Excel Files|*{1}", (object)null, formatProvider.SupportedExtensions.First());
+            dialog1.Filter = string.Format("{0} Excel Files|*{1}", null, formatProvider.SupportedExtensions.First());
             dialog = dialog1;
 
             try

@@ -96,7 +96,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Equipment
         /// <summary>
         /// In design mode the sample entity is built but never assigned to PropellerPitch.
         /// </summary>
-        public AddEditPropellerPitchViewModel() : base((string)null, (string)null, (BaseIconViewModel)null)
+        public AddEditPropellerPitchViewModel() : base(null, null, (BaseIconViewModel)null)
         {
             if (IsInDesignMode)
             {

@@ -118,10 +118,10 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Management
             {
                 // Each cast to decimal throws if that global setting is null. Setting 1 maps to
                 // the office limit and settings 2 to 4 map to levels 1 to 3.
-                _standardLimits.Add(new CopyOfficeLimitItem(NavigationContext, "Office Limit", (decimal)globalSettings.PrchAuthLimit1, StandardValueType.OfficeLimit));
-                _standardLimits.Add(new CopyOfficeLimitItem(NavigationContext, "Level 1 Limit", (decimal)globalSettings.PrchAuthLimit2, StandardValueType.Level1Limit));
-                _standardLimits.Add(new CopyOfficeLimitItem(NavigationContext, "Level 2 Limit", (decimal)globalSettings.PrchAuthLimit3, StandardValueType.Level2Limit));
-                _standardLimits.Add(new CopyOfficeLimitItem(NavigationContext, "Level 3 Limit", (decimal)globalSettings.PrchAuthLimit4, StandardValueType.Level3Limit));
+                _standardLimits.Add(new CopyOfficeLimitItem(NavigationContext, "Office Limit", globalSettings.PrchAuthLimit1, StandardValueType.OfficeLimit));
+                _standardLimits.Add(new CopyOfficeLimitItem(NavigationContext, "Level 1 Limit", globalSettings.PrchAuthLimit2, StandardValueType.Level1Limit));
+                _standardLimits.Add(new CopyOfficeLimitItem(NavigationContext, "Level 2 Limit", globalSettings.PrchAuthLimit3, StandardValueType.Level2Limit));
+                _standardLimits.Add(new CopyOfficeLimitItem(NavigationContext, "Level 3 Limit", globalSettings.PrchAuthLimit4, StandardValueType.Level3Limit));
             }
         }
 

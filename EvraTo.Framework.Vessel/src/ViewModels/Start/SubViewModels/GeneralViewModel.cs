@@ -674,7 +674,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SubViewModels
             // The image size limit comes from the global settings when they are present and
             // non-zero, and falls back to 51200 otherwise. CanUploadFiles may later replace it
             // with a per-extension limit in megabytes.
-            this._vesselImageMaxSize = (VMService.ModuleService != null && VMService.ModuleService.GlobalSettings != null && VMService.ModuleService.GlobalSettings.VesselImageMaxSize != 0) ? (double)VMService.ModuleService.GlobalSettings.VesselImageMaxSize : 51200;
+            this._vesselImageMaxSize = (VMService.ModuleService != null && VMService.ModuleService.GlobalSettings != null && VMService.ModuleService.GlobalSettings.VesselImageMaxSize != 0) ? VMService.ModuleService.GlobalSettings.VesselImageMaxSize : 51200;
 
             CheckSecurityControls();
 

@@ -341,20 +341,20 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.VesselListing
             CellIndex rowIndex = new CellIndex(11, startIndex);
             for (int columnIndex = 0; columnIndex < columns.Count; columnIndex++)
             {
-                if (((GridViewColumn)columns[columnIndex]).Header is TextBlock)
+                if (columns[columnIndex].Header is TextBlock)
                 {
                     // A header may be a TextBlock, a Grid holding a TextBlock, or any other
                     // object, which is written out through ToString. All of them are upper-cased.
-                    worksheet.Cells[4, startIndex + columnIndex].SetValue((((columns[columnIndex] as GridViewColumn).Header as TextBlock).Text).ToUpper());                    
+                    worksheet.Cells[4, startIndex + columnIndex].SetValue(((columns[columnIndex].Header as TextBlock).Text).ToUpper());
                 }
-                else if (((GridViewColumn)columns[columnIndex]).Header is Grid)
+                else if (columns[columnIndex].Header is Grid)
                 {
-                    Grid grd = (columns[columnIndex] as GridViewColumn).Header as Grid;
+                    Grid grd = columns[columnIndex].Header as Grid;
                     worksheet.Cells[4, startIndex + columnIndex].SetValue(grd.FindChildByType<TextBlock>().Text.ToUpper());
                 }
                 else
                 {
-                    worksheet.Cells[4, startIndex + columnIndex].SetValue(((GridViewColumn)columns[columnIndex]).Header.ToString().ToUpper());
+                    worksheet.Cells[4, startIndex + columnIndex].SetValue(columns[columnIndex].Header.ToString().ToUpper());
                 }
 
                 worksheet.Cells[4, startIndex + columnIndex].SetStyleName("GridHeaderRowStyle");

@@ -540,7 +540,7 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
             {
                 RankLookup.CleanupItems();
                 RankLookup.Clear();
-                ((SpecialisedObservableCollection<BaseScrollItem<SearchCrewRankResponse>>)RankLookup).Cleanup();
+                RankLookup.Cleanup();
                 RankLookup = null;
             }
             if (CrewMemberList != null)

@@ -548,7 +548,7 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
                 FromDate = FromDate ?? DateTime.Now,
                 ToDate= ToDate ?? DateTime.Now,
                 VesId = _vesselId,
-                RnkId = (this.RankLookup?.SelectedItem as BaseScrollItem<SearchCrewRankResponse>)?.Entity?.RankId,
+                RnkId = (this.RankLookup?.SelectedItem)?.Entity?.RankId,
             };
             // Each reload adds a busy entry that only CompleteProcess removes, so every Refresh
             // must raise OnRefreshComplete.

@@ -911,8 +911,8 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
                     SeafarerRank = selectedCrew.RankDescription; RegimeName = selectedCrew.RegimeName;
                     // Year and month come from the first monthly detail only.
                     // TransactionDate.Value throws if that date is null.
-                    int year = (int)selectedCrew.CrewMonthlyDetail.FirstOrDefault().TransactionDate.Value.Year;
-                    int month = (int)selectedCrew.CrewMonthlyDetail.FirstOrDefault().TransactionDate.Value.Month;
+                    int year = selectedCrew.CrewMonthlyDetail.FirstOrDefault().TransactionDate.Value.Year;
+                    int month = selectedCrew.CrewMonthlyDetail.FirstOrDefault().TransactionDate.Value.Month;
                     WorkAndRestMonth = selectedCrew.CrewMonthlyDetail.FirstOrDefault().TransactionDate.Value.ToString(Constants.ApplicationMonthYearDateFormat).ToUpper();
                     CrewMonthHistoryRequest selectedMonth = new CrewMonthHistoryRequest
                     {

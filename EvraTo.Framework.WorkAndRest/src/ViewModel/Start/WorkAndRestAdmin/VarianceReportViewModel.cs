@@ -457,8 +457,8 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
             CrewMemberList.RequestParameter = new CrewWorkHistoryResquest()
             {
                 DepId = SelectedDepartment != null ? SelectedDepartment.Identifier : null,
-                FromDate =(DateTime)(Period ?? DateTime.Now),
-                ToDate = (DateTime)(Period.HasValue ? Period.Value.AddMonths(1).AddDays(-1):DateTime.Now.AddMonths(1).AddDays(-1)),
+                FromDate = Period ?? DateTime.Now,
+                ToDate = Period.HasValue ? Period.Value.AddMonths(1).AddDays(-1) : DateTime.Now.AddMonths(1).AddDays(-1),
                 VesId = _vesselId,
                 RnkId = RankLookup != null && RankLookup.SelectedItem != null && RankLookup.SelectedItem.Entity != null ? RankLookup.SelectedItem.Entity.RankId : null,
             };

@@ -433,7 +433,7 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
                 // The chosen crew row is remembered before the comments dialog opens. The dialog
                 // receives the unwrapped CrewWorkHistoryResponse entity.
                 _selectedCrew = CrewTimeSheet.Where(x => x.WrkId == selectedDay.WrkId).FirstOrDefault();
-                VMService.ModuleNavigationService.WorkAndRest.WorkAndRestAddDeleteComments(NavigationContext, CrewTimeSheet.Where(x => x.WrkId == selectedDay.WrkId).Select(y => ((BaseWrapper<CrewWorkHistoryResponse>)y).Entity).FirstOrDefault(), SelectedMonth, SelectedVessel.Identifier, selectedDay.WktId);
+                VMService.ModuleNavigationService.WorkAndRest.WorkAndRestAddDeleteComments(NavigationContext, CrewTimeSheet.Where(x => x.WrkId == selectedDay.WrkId).Select(y => y.Entity).FirstOrDefault(), SelectedMonth, SelectedVessel.Identifier, selectedDay.WktId);
             }
         }
         /// <summary>

@@ -70,7 +70,7 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestCrew
         {
             if (Items != null)
             {
-                ((SpecialisedObservableCollection<TabItemViewModel>)Items).Cleanup();
+                Items.Cleanup();
                 Items = null;
             }
             base.Cleanup();

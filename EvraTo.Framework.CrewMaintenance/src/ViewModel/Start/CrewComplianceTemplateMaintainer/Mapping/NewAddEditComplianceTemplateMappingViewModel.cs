@@ -620,7 +620,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.CrewComplianceTemplat
             return new ObservableCollection<ComplianceCoverageDocumentResponseTreeNode>(complianceCoverageDocuments
                 .Where(doc => doc.ParentDocumentId == documentId)
                 .Select(node => new ComplianceCoverageDocumentResponseTreeNode(new ComplianceCoverageDocumentResponseViewModel(node, NavigationContext),
-                (IEnumerable<ComplianceCoverageDocumentResponseTreeNode>)GetChildren(node.DocumentId, complianceCoverageDocuments))).ToArray());
+                GetChildren(node.DocumentId, complianceCoverageDocuments))).ToArray());
         }
 
         /// <summary>

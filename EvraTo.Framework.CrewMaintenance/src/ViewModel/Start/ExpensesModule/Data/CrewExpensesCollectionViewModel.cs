@@ -133,7 +133,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ExpensesModule.Data
                     FromCurrency = item.Currency,
                     ToCurrency = "USD",
                     ConversionDate = item.SubmittedDate ?? DateTime.Today,
-                    FromCurrencyAmount = (decimal)(item.TotalValue ?? 0),
+                    FromCurrencyAmount = item.TotalValue ?? 0,
                 };
 
                 conversionDetailsList.Add(conversionDetails);
@@ -440,7 +440,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ExpensesModule.Data
                 if (SearchParameters != null)
                 {
                     SearchParameters.ExpenseHeaderIds = null;
-                    SearchParameters.StatusId = statusId != null ? (int?)statusId.Value : null;
+                    SearchParameters.StatusId = statusId != null ? statusId.Value : null;
                 }
 
                 if (search != null && search.Result != null && search.Result.Any())

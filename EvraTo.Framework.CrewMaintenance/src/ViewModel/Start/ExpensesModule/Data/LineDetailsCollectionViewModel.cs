@@ -852,11 +852,11 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ExpensesModule.Data
                     var r = startRowIndex + p;
 
                     // Attachment Count
-                    worksheet.Cells[r, c].SetValue((double)item.ExpenseImagesItems);
+                    worksheet.Cells[r, c].SetValue(item.ExpenseImagesItems);
                     worksheet.Cells[r, c].SetHorizontalAlignment(RadHorizontalAlignment.Right);
 
                     // Header ID                
-                    worksheet.Cells[r, ++c].SetValue((double)item.ExpenseHeaderId.Value);
+                    worksheet.Cells[r, ++c].SetValue(item.ExpenseHeaderId.Value);
                     worksheet.Cells[r, c].SetHorizontalAlignment(RadHorizontalAlignment.Right);
 
                     // Name
@@ -932,7 +932,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ExpensesModule.Data
                     worksheet.Cells[r, ++c].SetValue(!string.IsNullOrWhiteSpace(item.AuxCode) ? item.AuxCode : string.Empty);
 
                     // ID
-                    worksheet.Cells[r, ++c].SetValue((double)item.Id);
+                    worksheet.Cells[r, ++c].SetValue(item.Id);
                     worksheet.Cells[r, c].SetHorizontalAlignment(RadHorizontalAlignment.Right);
 
                     // The style covers columns 0 to c, which is every column written for this row.
@@ -1367,8 +1367,8 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ExpensesModule.Data
             {
                 ExpenseHeaderId = x.Entity.ExpenseHeaderId ?? 0,
                 Id = x.Entity.Id,
-                CategoryId = x.LineCategoryListSelectedItem == null ? null : (int?)x.LineCategoryListSelectedItem.Id,
-                ActivityId = x.LineActivityListSelectedItem == null ? null : (int?)x.LineActivityListSelectedItem.Id,
+                CategoryId = x.LineCategoryListSelectedItem == null ? null : x.LineCategoryListSelectedItem.Id,
+                ActivityId = x.LineActivityListSelectedItem == null ? null : x.LineActivityListSelectedItem.Id,
                 AccountDescription = x.Entity.AccountDescription,
                 AccountId = x.Entity.AccountId,
                 ExpenseDate = x.Entity.ExpenseDate,
@@ -1379,9 +1379,9 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ExpensesModule.Data
                 CompanyAccountingId = x.Entity.CompanyAccountingId,
                 ChartHeaderId = x.Entity.ChartHeaderId,
                 CompanyAccountingType = (x.AccountingCompanyTypeSelectedItem != null && !string.IsNullOrWhiteSpace(x.AccountingCompanyTypeSelectedItem.Identifier) &&
-                EnumsHelper.HasValidEnumById<EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.CrewExpenseAccountingCompanyType>(x.AccountingCompanyTypeSelectedItem.Identifier)) ? (int?)System.Convert.ToInt16(x.AccountingCompanyTypeSelectedItem.Identifier) : null,
-                CalculatedValue = x.Entity.CalculatedValue == null ? (decimal?)decimal.Zero : x.Entity.CalculatedValue,
-                ExchangeRate = x.Entity.ExchangeRate == null ? (decimal?)decimal.Zero : x.Entity.ExchangeRate
+                EnumsHelper.HasValidEnumById<EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.CrewExpenseAccountingCompanyType>(x.AccountingCompanyTypeSelectedItem.Identifier)) ? System.Convert.ToInt16(x.AccountingCompanyTypeSelectedItem.Identifier) : null,
+                CalculatedValue = x.Entity.CalculatedValue == null ? decimal.Zero : x.Entity.CalculatedValue,
+                ExchangeRate = x.Entity.ExchangeRate == null ? decimal.Zero : x.Entity.ExchangeRate
             }).ToList();
             try
             {
@@ -1447,8 +1447,8 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ExpensesModule.Data
             {
                 ExpenseHeaderId = x.Entity.ExpenseHeaderId ?? 0,
                 Id = x.Entity.Id,
-                CategoryId = x.LineCategoryListSelectedItem == null ? null : (int?)x.LineCategoryListSelectedItem.Id,
-                ActivityId = x.LineActivityListSelectedItem == null ? null : (int?)x.LineActivityListSelectedItem.Id,
+                CategoryId = x.LineCategoryListSelectedItem == null ? null : x.LineCategoryListSelectedItem.Id,
+                ActivityId = x.LineActivityListSelectedItem == null ? null : x.LineActivityListSelectedItem.Id,
                 AccountDescription = x.Entity.AccountDescription,
                 AccountId = x.Entity.AccountId,
                 ExpenseDate = x.Entity.ExpenseDate,
@@ -1459,9 +1459,9 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ExpensesModule.Data
                 CompanyAccountingId = x.Entity.CompanyAccountingId,
                 ChartHeaderId = x.Entity.ChartHeaderId,
                 CompanyAccountingType = (x.AccountingCompanyTypeSelectedItem != null && !string.IsNullOrWhiteSpace(x.AccountingCompanyTypeSelectedItem.Identifier) &&
-                EnumsHelper.HasValidEnumById<EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.CrewExpenseAccountingCompanyType>(x.AccountingCompanyTypeSelectedItem.Identifier)) ? (int?)System.Convert.ToInt16(x.AccountingCompanyTypeSelectedItem.Identifier) : null,
-                CalculatedValue = x.Entity.CalculatedValue == null ? (decimal?)decimal.Zero : x.Entity.CalculatedValue,
-                ExchangeRate = x.Entity.ExchangeRate == null ? (decimal?)decimal.Zero : x.Entity.ExchangeRate
+                EnumsHelper.HasValidEnumById<EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.CrewExpenseAccountingCompanyType>(x.AccountingCompanyTypeSelectedItem.Identifier)) ? System.Convert.ToInt16(x.AccountingCompanyTypeSelectedItem.Identifier) : null,
+                CalculatedValue = x.Entity.CalculatedValue == null ? decimal.Zero : x.Entity.CalculatedValue,
+                ExchangeRate = x.Entity.ExchangeRate == null ? decimal.Zero : x.Entity.ExchangeRate
             }).ToList();
 
             try
@@ -1641,8 +1641,8 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ExpensesModule.Data
                         CrewExpenseDetails expenseDetail = new CrewExpenseDetails()
                         {
                             ApprovedOn = item.Entity.ApprovedOn,
-                            CategoryId = item.LineCategoryListSelectedItem == null ? null : (int?)item.LineCategoryListSelectedItem.Id,
-                            ActivityId = item.LineActivityListSelectedItem == null ? null : (int?)item.LineActivityListSelectedItem.Id,
+                            CategoryId = item.LineCategoryListSelectedItem == null ? null : item.LineCategoryListSelectedItem.Id,
+                            ActivityId = item.LineActivityListSelectedItem == null ? null : item.LineActivityListSelectedItem.Id,
                             ClientId = item.Entity.ClientId,
                             CountryCode = item.Entity.CountryCode,
                             CreatedOn = item.Entity.CreatedOn,
@@ -1668,7 +1668,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ExpensesModule.Data
                             CompanyAccountingId = item.Entity.CompanyAccountingId,
                             CompanyAccountingDescription = item.Entity.CompanyAccountingDescription,
                             CompanyAccountingType = (item.AccountingCompanyTypeSelectedItem != null && !string.IsNullOrWhiteSpace(item.AccountingCompanyTypeSelectedItem.Identifier) &&
-                                EnumsHelper.HasValidEnumById<EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.CrewExpenseAccountingCompanyType>(item.AccountingCompanyTypeSelectedItem.Identifier)) ? (int?)System.Convert.ToInt16(item.AccountingCompanyTypeSelectedItem.Identifier) : null,
+                                EnumsHelper.HasValidEnumById<EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.CrewExpenseAccountingCompanyType>(item.AccountingCompanyTypeSelectedItem.Identifier)) ? System.Convert.ToInt16(item.AccountingCompanyTypeSelectedItem.Identifier) : null,
                             CalculatedValue = item.Entity.CalculatedValue == null ? decimal.Zero : item.Entity.CalculatedValue.Value,
                             ExchangeRate = item.Entity.ExchangeRate == null ? decimal.Zero : item.Entity.ExchangeRate.Value,
                             AuxCode = item.Entity.AuxCode

@@ -182,7 +182,7 @@ namespace EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Start.MasterPlanner
             if (IsInDesignMode)
             {
                 AllVesselLookup = new AllVesselLookupControlViewModel(NavigationContext, null, false);
-                ((BaseScrollCollection<BaseScrollItem<VesselDetails>>)AllVesselLookup).SelectedItem = new BaseScrollItem<VesselDetails>(new VesselDetails { VesselId = "DEMO00000001", VesselName = "SAMPLE VESSEL" });
+                AllVesselLookup.SelectedItem = new BaseScrollItem<VesselDetails>(new VesselDetails { VesselId = "DEMO00000001", VesselName = "SAMPLE VESSEL" });
             }
         }
 

@@ -662,10 +662,10 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
             ComplianceDetailForCrew crewDetail = item as ComplianceDetailForCrew;
             if (crewDetail != null)
             {
-                var currentCrewStatusFilter = SelectedCrewStatus == null ? (CrewStatusFilter?)null : SelectedCrewStatus.Identifier.GetEnumById<CrewStatusFilter>() as CrewStatusFilter?;
-                var currentRequirementStatusFilter = SelectedRequirementStatus == null ? (RequirementStatusFilter?)null : SelectedRequirementStatus.Identifier.GetEnumById<RequirementStatusFilter>() as RequirementStatusFilter?;
-                var currentComplianceStatusFilter = SelectedComplianceStatus == null ? (ComplianceStatusFilter?)null : SelectedComplianceStatus.Identifier.GetEnumById<ComplianceStatusFilter>() as ComplianceStatusFilter?;
-                var currentComplianceTypeFilter = SelectedComplianceType == null ? (ComplianceTypeFilter?)null : SelectedComplianceType.Identifier.GetEnumById<ComplianceTypeFilter>() as ComplianceTypeFilter?;
+                var currentCrewStatusFilter = SelectedCrewStatus == null ? null : SelectedCrewStatus.Identifier.GetEnumById<CrewStatusFilter>() as CrewStatusFilter?;
+                var currentRequirementStatusFilter = SelectedRequirementStatus == null ? null : SelectedRequirementStatus.Identifier.GetEnumById<RequirementStatusFilter>() as RequirementStatusFilter?;
+                var currentComplianceStatusFilter = SelectedComplianceStatus == null ? null : SelectedComplianceStatus.Identifier.GetEnumById<ComplianceStatusFilter>() as ComplianceStatusFilter?;
+                var currentComplianceTypeFilter = SelectedComplianceType == null ? null : SelectedComplianceType.Identifier.GetEnumById<ComplianceTypeFilter>() as ComplianceTypeFilter?;
 
                 // Crew status matches on StatusDescription against the enum description, ignoring
                 // case. Requirement status compares Mandatory with the enum's integer value.

@@ -54,7 +54,7 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
     private async Task GetPlanningSummaryCount(CancellationToken token)
     {
       this.AddIsBusy();
-      EvraTo.Contracts.Custom.Crew.MOPlanningSummary planninSummary = (EvraTo.Contracts.Custom.Crew.MOPlanningSummary) null;
+      EvraTo.Contracts.Custom.Crew.MOPlanningSummary planninSummary = null;
       try
       {
         // A cancelled request leaves planninSummary null, so the summary and pie chart below keep
@@ -80,19 +80,19 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
             {
               // Slice order is fixed as awaiting, due to expire, then expired. Anything that
               // colours or labels the slices by position relies on this order.
-              ValueData = (double) this.PlanningSummaryCount.NANAwaitingCount
+              ValueData =  PlanningSummaryCount.NANAwaitingCount
             },
             new EvraTo.Framework.Common.Module.ViewModel.Data.PiechartDetailsViewModel()
             {
-              ValueData = (double) this.PlanningSummaryCount.DueToExpiredNANAwaitingCount
+              ValueData =  PlanningSummaryCount.DueToExpiredNANAwaitingCount
             },
             new EvraTo.Framework.Common.Module.ViewModel.Data.PiechartDetailsViewModel()
             {
-              ValueData = (double) this.PlanningSummaryCount.ExpiredNANAwaitingCount
+              ValueData =  PlanningSummaryCount.ExpiredNANAwaitingCount
             }
           };
         else
-          this.PlanningPiechartDetails = (List<EvraTo.Framework.Common.Module.ViewModel.Data.PiechartDetailsViewModel>) null;
+          this.PlanningPiechartDetails = null;
       }
     }
 
@@ -105,7 +105,7 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
       // previous values, and the busy flag is still added and removed.
       if (this.VMService.ModuleService.GetSecurityKey("MobilisationOverviewDashboard", "949DD0AF-D5F6-4DCC-B7B1-10FB98C9058D").Permission)
       {
-        EvraTo.Contracts.Custom.Crew.CrewCellDocActionResponse response = (EvraTo.Contracts.Custom.Crew.CrewCellDocActionResponse) null;
+        EvraTo.Contracts.Custom.Crew.CrewCellDocActionResponse response = null;
         // With no selected cell the request is skipped and the response stays null, so the
         // matching count is set to 0 rather than left stale.
         if (this.SelectedMobilisationCell != null)
@@ -175,7 +175,7 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
       bool isActiveCrew,
       EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.CrewDataQualityType type)
     {
-      List<EvraTo.Contracts.Custom.Crew.CrewMOMissingNOKCrewDetails> response = (List<EvraTo.Contracts.Custom.Crew.CrewMOMissingNOKCrewDetails>) null;
+      List<EvraTo.Contracts.Custom.Crew.CrewMOMissingNOKCrewDetails> response = null;
       // The existing collection is reset rather than replaced, so bindings to this instance stay
       // valid. It is created only on first use.
       if (this.DataQualityMissingNOKCrewDetails == null)
@@ -196,13 +196,13 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
         this.RemoveIsBusy();
       }
       // A cancelled or empty response leaves the collection empty after the reset above.
-      if (response != null && ((IEnumerable<EvraTo.Contracts.Custom.Crew.CrewMOMissingNOKCrewDetails>) response).Any<EvraTo.Contracts.Custom.Crew.CrewMOMissingNOKCrewDetails>())
-        this.DataQualityMissingNOKCrewDetails.AddRange((IEnumerable<EvraTo.Framework.Common.Module.ViewModelBase.CrewMOMissingNOKCrewDetailsViewModel>) ((IEnumerable<EvraTo.Contracts.Custom.Crew.CrewMOMissingNOKCrewDetails>) response).Select<EvraTo.Contracts.Custom.Crew.CrewMOMissingNOKCrewDetails, EvraTo.Framework.Common.Module.ViewModelBase.CrewMOMissingNOKCrewDetailsViewModel>((Func<EvraTo.Contracts.Custom.Crew.CrewMOMissingNOKCrewDetails, EvraTo.Framework.Common.Module.ViewModelBase.CrewMOMissingNOKCrewDetailsViewModel>) (x => new EvraTo.Framework.Common.Module.ViewModelBase.CrewMOMissingNOKCrewDetailsViewModel(x, this.NavigationContext, false))).ToList<EvraTo.Framework.Common.Module.ViewModelBase.CrewMOMissingNOKCrewDetailsViewModel>());
+      if (response != null && response.Any<EvraTo.Contracts.Custom.Crew.CrewMOMissingNOKCrewDetails>())
+        this.DataQualityMissingNOKCrewDetails.AddRange(response.Select<EvraTo.Contracts.Custom.Crew.CrewMOMissingNOKCrewDetails, EvraTo.Framework.Common.Module.ViewModelBase.CrewMOMissingNOKCrewDetailsViewModel>(x => new EvraTo.Framework.Common.Module.ViewModelBase.CrewMOMissingNOKCrewDetailsViewModel(x, this.NavigationContext, false)).ToList<EvraTo.Framework.Common.Module.ViewModelBase.CrewMOMissingNOKCrewDetailsViewModel>());
     }
 
     private async Task GetTrainingNeedDetail(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.TrainingNeedsType type)
     {
-      List<EvraTo.Contracts.Custom.Crew.CrewMOTrainingNeedsDetails> response = (List<EvraTo.Contracts.Custom.Crew.CrewMOTrainingNeedsDetails>) null;
+      List<EvraTo.Contracts.Custom.Crew.CrewMOTrainingNeedsDetails> response = null;
       // Same reuse rule as the data quality list: the collection is reset in place so the bound
       // instance is kept.
       if (this.TrainingNeedsDetailsList == null)
@@ -226,8 +226,8 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
       {
         this.RemoveIsBusy();
       }
-      if (response != null && ((IEnumerable<EvraTo.Contracts.Custom.Crew.CrewMOTrainingNeedsDetails>) response).Any<EvraTo.Contracts.Custom.Crew.CrewMOTrainingNeedsDetails>())
-        this.TrainingNeedsDetailsList.AddRange((IEnumerable<EvraTo.Framework.Common.Module.ViewModelBase.CrewMOTrainingNeedsDetailsViewModel>) ((IEnumerable<EvraTo.Contracts.Custom.Crew.CrewMOTrainingNeedsDetails>) response).Select<EvraTo.Contracts.Custom.Crew.CrewMOTrainingNeedsDetails, EvraTo.Framework.Common.Module.ViewModelBase.CrewMOTrainingNeedsDetailsViewModel>((Func<EvraTo.Contracts.Custom.Crew.CrewMOTrainingNeedsDetails, EvraTo.Framework.Common.Module.ViewModelBase.CrewMOTrainingNeedsDetailsViewModel>) (x => new EvraTo.Framework.Common.Module.ViewModelBase.CrewMOTrainingNeedsDetailsViewModel(x, this.NavigationContext, false))).ToList<EvraTo.Framework.Common.Module.ViewModelBase.CrewMOTrainingNeedsDetailsViewModel>());
+      if (response != null && response.Any<EvraTo.Contracts.Custom.Crew.CrewMOTrainingNeedsDetails>())
+        this.TrainingNeedsDetailsList.AddRange(response.Select<EvraTo.Contracts.Custom.Crew.CrewMOTrainingNeedsDetails, EvraTo.Framework.Common.Module.ViewModelBase.CrewMOTrainingNeedsDetailsViewModel>(x => new EvraTo.Framework.Common.Module.ViewModelBase.CrewMOTrainingNeedsDetailsViewModel(x, this.NavigationContext, false)).ToList<EvraTo.Framework.Common.Module.ViewModelBase.CrewMOTrainingNeedsDetailsViewModel>());
     }
 
     private async Task FetchChecklistStatusLookupAsync(CancellationToken token)
@@ -278,9 +278,9 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
       if (this.CrewPendingApprovalAllotmentDetails != null && this.CrewPendingApprovalAllotmentDetails.Any<EvraTo.Framework.Common.Module.ViewModelBase.CrewMOPendingApprovalAllotmentResponseViewModel>())
       {
         this.CrewPendingApprovalAllotmentDetails.Clear();
-        this.CrewPendingApprovalAllotmentDetails = (List<EvraTo.Framework.Common.Module.ViewModelBase.CrewMOPendingApprovalAllotmentResponseViewModel>) null;
+        this.CrewPendingApprovalAllotmentDetails = null;
       }
-      List<EvraTo.Contracts.Custom.Crew.CrewMOPendingApprovalAllotmentResponse> response = (List<EvraTo.Contracts.Custom.Crew.CrewMOPendingApprovalAllotmentResponse>) null;
+      List<EvraTo.Contracts.Custom.Crew.CrewMOPendingApprovalAllotmentResponse> response = null;
       this.AddIsBusy();
       try
       {
@@ -298,7 +298,7 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
         // The header shows the row count, for example the description followed by " (3)" for three
         // rows.
         this.CrewAllotmentDetailsHeaderStringFormate = EnumsHelper.GetDescription<EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.MobilisationOverview>(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.MobilisationOverview.AllotmentsPendingApproval) + " (" + response.Count.ToString() + ")";
-        this.CrewPendingApprovalAllotmentDetails = response.Select<EvraTo.Contracts.Custom.Crew.CrewMOPendingApprovalAllotmentResponse, EvraTo.Framework.Common.Module.ViewModelBase.CrewMOPendingApprovalAllotmentResponseViewModel>((Func<EvraTo.Contracts.Custom.Crew.CrewMOPendingApprovalAllotmentResponse, EvraTo.Framework.Common.Module.ViewModelBase.CrewMOPendingApprovalAllotmentResponseViewModel>) (x => new EvraTo.Framework.Common.Module.ViewModelBase.CrewMOPendingApprovalAllotmentResponseViewModel(x, this.NavigationContext, false))).ToList<EvraTo.Framework.Common.Module.ViewModelBase.CrewMOPendingApprovalAllotmentResponseViewModel>();
+        this.CrewPendingApprovalAllotmentDetails = response.Select<EvraTo.Contracts.Custom.Crew.CrewMOPendingApprovalAllotmentResponse, EvraTo.Framework.Common.Module.ViewModelBase.CrewMOPendingApprovalAllotmentResponseViewModel>(x => new EvraTo.Framework.Common.Module.ViewModelBase.CrewMOPendingApprovalAllotmentResponseViewModel(x, this.NavigationContext, false)).ToList<EvraTo.Framework.Common.Module.ViewModelBase.CrewMOPendingApprovalAllotmentResponseViewModel>();
       }
     }
 
@@ -331,8 +331,8 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
       // already be loaded for this type. Unlisted types get an empty header text.
       string header = summaryType == EvraTo.DataServices.Shared.Enumerations.Crew.CrewAppraisalMissingType.NotVessel ? EnumsHelper.GetDescription<EvraTo.DataServices.Shared.Enumerations.Crew.CrewAppraisalMissingType>(EvraTo.DataServices.Shared.Enumerations.Crew.CrewAppraisalMissingType.NotVessel) : (summaryType == EvraTo.DataServices.Shared.Enumerations.Crew.CrewAppraisalMissingType.NotSeaService ? EnumsHelper.GetDescription<EvraTo.DataServices.Shared.Enumerations.Crew.CrewAppraisalMissingType>(EvraTo.DataServices.Shared.Enumerations.Crew.CrewAppraisalMissingType.NotSeaService) : (summaryType == EvraTo.DataServices.Shared.Enumerations.Crew.CrewAppraisalMissingType.LessThan6Months ? "Total Crew Service (" + this.CrewAppraisalsCount.NotSubmitted.ToString() + "), " + EnumsHelper.GetDescription<EvraTo.DataServices.Shared.Enumerations.Crew.CrewAppraisalMissingType>(EvraTo.DataServices.Shared.Enumerations.Crew.CrewAppraisalMissingType.LessThan6Months) : string.Empty));
       // The header shows 0 while loading and is corrected once the result is known.
-      this.ChecklistSummaryCallOutHeader = string.Format(header + " ({0})", (object) 0);
-      List<EvraTo.Contracts.Custom.Crew.CrewAppraisalMissingDetail> response = (List<EvraTo.Contracts.Custom.Crew.CrewAppraisalMissingDetail>) null;
+      this.ChecklistSummaryCallOutHeader = string.Format(header + " ({0})", 0);
+      List<EvraTo.Contracts.Custom.Crew.CrewAppraisalMissingDetail> response = null;
       // The current token is replaced before the request, so an earlier request that still holds
       // the old token can be cancelled.
       this.ReleaseCurrentCancelationToken();
@@ -352,9 +352,9 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
       // On an empty or cancelled response the list keeps whatever the cleanup above left behind,
       // and the count is taken from that.
       if (response != null && response.Any<EvraTo.Contracts.Custom.Crew.CrewAppraisalMissingDetail>())
-        this.CrewAppraisalMissingDetail = response.Select<EvraTo.Contracts.Custom.Crew.CrewAppraisalMissingDetail, EvraTo.Framework.Common.Module.ViewModelBase.CrewAppraisalMissingDetailViewModel>((Func<EvraTo.Contracts.Custom.Crew.CrewAppraisalMissingDetail, EvraTo.Framework.Common.Module.ViewModelBase.CrewAppraisalMissingDetailViewModel>) (x => new EvraTo.Framework.Common.Module.ViewModelBase.CrewAppraisalMissingDetailViewModel(x, this.NavigationContext))).ToList<EvraTo.Framework.Common.Module.ViewModelBase.CrewAppraisalMissingDetailViewModel>();
+        this.CrewAppraisalMissingDetail = response.Select<EvraTo.Contracts.Custom.Crew.CrewAppraisalMissingDetail, EvraTo.Framework.Common.Module.ViewModelBase.CrewAppraisalMissingDetailViewModel>(x => new EvraTo.Framework.Common.Module.ViewModelBase.CrewAppraisalMissingDetailViewModel(x, this.NavigationContext)).ToList<EvraTo.Framework.Common.Module.ViewModelBase.CrewAppraisalMissingDetailViewModel>();
       int recordsCount = this.CrewAppraisalMissingDetail != null ? this.CrewAppraisalMissingDetail.Count : 0;
-      this.ChecklistSummaryCallOutHeader = string.Format(header + " ({0})", (object) recordsCount);
+      this.ChecklistSummaryCallOutHeader = string.Format(header + " ({0})", recordsCount);
     }
 
     private async Task GetAppraisalDetails(
@@ -363,15 +363,15 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
       string header = assignmentType == EvraTo.DataServices.Shared.Enumerations.Crew.CRWMOAppraisalDueOverDueType.DueLessThan30Days ? EnumsHelper.GetDescription<EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.MobilisationOverview>(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.MobilisationOverview.AppraisalsNearingDues) : (assignmentType == EvraTo.DataServices.Shared.Enumerations.Crew.CRWMOAppraisalDueOverDueType.DueOver30Days ? EnumsHelper.GetDescription<EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.MobilisationOverview>(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.MobilisationOverview.AppraisalsOverDue) : string.Empty);
       // The header starts at 0. It is updated only when rows come back, so an empty result keeps
       // showing 0.
-      this.AppraisalSummaryHeader = string.Format(header + " ({0})", (object) 0);
-      List<EvraTo.Contracts.Custom.Crew.AppraisalDueOverDueDetails> response = (List<EvraTo.Contracts.Custom.Crew.AppraisalDueOverDueDetails>) null;
+      this.AppraisalSummaryHeader = string.Format(header + " ({0})", 0);
+      List<EvraTo.Contracts.Custom.Crew.AppraisalDueOverDueDetails> response = null;
       // Without a pool identifier no request is made and the old details stay.
       if (this._selectedMobilisationCell != null && !string.IsNullOrWhiteSpace(this._selectedMobilisationCell.Identifier))
       {
         if (this.AppraisalDetails != null && this.AppraisalDetails.Any<EvraTo.Framework.Common.Module.ViewModelBase.AppraisalDueOverDueDetailsViewModel>())
         {
           this.AppraisalDetails.Clear();
-          this.AppraisalDetails = (List<EvraTo.Framework.Common.Module.ViewModelBase.AppraisalDueOverDueDetailsViewModel>) null;
+          this.AppraisalDetails = null;
         }
         this.AddIsBusy();
         try
@@ -387,9 +387,9 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
         }
         if (response != null && response.Any<EvraTo.Contracts.Custom.Crew.AppraisalDueOverDueDetails>())
         {
-          this.AppraisalDetails = response.Select<EvraTo.Contracts.Custom.Crew.AppraisalDueOverDueDetails, EvraTo.Framework.Common.Module.ViewModelBase.AppraisalDueOverDueDetailsViewModel>((Func<EvraTo.Contracts.Custom.Crew.AppraisalDueOverDueDetails, EvraTo.Framework.Common.Module.ViewModelBase.AppraisalDueOverDueDetailsViewModel>) (x => new EvraTo.Framework.Common.Module.ViewModelBase.AppraisalDueOverDueDetailsViewModel(x, this.NavigationContext, false))).ToList<EvraTo.Framework.Common.Module.ViewModelBase.AppraisalDueOverDueDetailsViewModel>();
+          this.AppraisalDetails = response.Select<EvraTo.Contracts.Custom.Crew.AppraisalDueOverDueDetails, EvraTo.Framework.Common.Module.ViewModelBase.AppraisalDueOverDueDetailsViewModel>(x => new EvraTo.Framework.Common.Module.ViewModelBase.AppraisalDueOverDueDetailsViewModel(x, this.NavigationContext, false)).ToList<EvraTo.Framework.Common.Module.ViewModelBase.AppraisalDueOverDueDetailsViewModel>();
           int recordsCount = this.AppraisalDetails != null ? this.AppraisalDetails.Count : 0;
-          this.AppraisalSummaryHeader = string.Format(header + " ({0})", (object) recordsCount);
+          this.AppraisalSummaryHeader = string.Format(header + " ({0})", recordsCount);
         }
       }
     }
@@ -402,14 +402,14 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
       string header = policyType == EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Data.Enumerations.PoliciesEnum.MissingPolices ? EnumsHelper.GetDescription<EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.MobilisationOverview>(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.MobilisationOverview.MissingPolices) : (policyType == EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Data.Enumerations.PoliciesEnum.PoliciesOverDue ? EnumsHelper.GetDescription<EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.MobilisationOverview>(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.MobilisationOverview.PoliciesOverDue) : (policyType == EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Data.Enumerations.PoliciesEnum.PolicyNotSentNorOverdue ? EnumsHelper.GetDescription<EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.MobilisationOverview>(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.MobilisationOverview.PolicyNotSentNorOverdue) : string.Empty));
       // The header starts at 0, and the count below is always rewritten once a pool is selected,
       // including 0 for no rows.
-      this.PoliciesSummaryHeader = string.Format(header + " ({0})", (object) 0);
+      this.PoliciesSummaryHeader = string.Format(header + " ({0})", 0);
       if (this._selectedMobilisationCell != null && !string.IsNullOrWhiteSpace(this._selectedMobilisationCell.Identifier))
       {
-        List<EvraTo.Framework.Common.Model.Crew.CrewMOPoliciesDetails> result = (List<EvraTo.Framework.Common.Model.Crew.CrewMOPoliciesDetails>) null;
+        List<EvraTo.Framework.Common.Model.Crew.CrewMOPoliciesDetails> result = null;
         if (this.PoliciesDetails != null && this.PoliciesDetails.Any<EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.EntityWrapper.CrewMOPoliciesDetailsViewModel>())
         {
           this.PoliciesDetails.Clear();
-          this.PoliciesDetails = (List<EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.EntityWrapper.CrewMOPoliciesDetailsViewModel>) null;
+          this.PoliciesDetails = null;
         }
         this.AddIsBusy();
         try
@@ -425,9 +425,9 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
           this.RemoveIsBusy();
         }
         if (result != null && result.Any<EvraTo.Framework.Common.Model.Crew.CrewMOPoliciesDetails>())
-          this.PoliciesDetails = result.Select<EvraTo.Framework.Common.Model.Crew.CrewMOPoliciesDetails, EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.EntityWrapper.CrewMOPoliciesDetailsViewModel>((Func<EvraTo.Framework.Common.Model.Crew.CrewMOPoliciesDetails, EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.EntityWrapper.CrewMOPoliciesDetailsViewModel>) (x => new EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.EntityWrapper.CrewMOPoliciesDetailsViewModel(x, this.NavigationContext, false))).ToList<EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.EntityWrapper.CrewMOPoliciesDetailsViewModel>();
+          this.PoliciesDetails = result.Select<EvraTo.Framework.Common.Model.Crew.CrewMOPoliciesDetails, EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.EntityWrapper.CrewMOPoliciesDetailsViewModel>(x => new EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.EntityWrapper.CrewMOPoliciesDetailsViewModel(x, this.NavigationContext, false)).ToList<EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.EntityWrapper.CrewMOPoliciesDetailsViewModel>();
         int recordsCount = this.PoliciesDetails != null ? this.PoliciesDetails.Count : 0;
-        this.PoliciesSummaryHeader = string.Format(header + " ({0})", (object) recordsCount);
+        this.PoliciesSummaryHeader = string.Format(header + " ({0})", recordsCount);
       }
     }
 
@@ -439,7 +439,7 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
     private void Export(
       EvraTo.Framework.Common.ViewModel.SpecialisedObservableCollection<EvraTo.Framework.Common.Module.ViewModelBase.UserTaskDetailsViewModel> taskDetailsList)
     {
-      IWorkbookFormatProvider workbookFormatProvider = (IWorkbookFormatProvider) new XlsxFormatProvider();
+      IWorkbookFormatProvider workbookFormatProvider = new XlsxFormatProvider();
       string customFilePath = string.Empty;
       // The path is read right after this call returns, so it is set only if the dialog callback
       // has already run by then. If the dialog is dismissed or cancelled the callback returns
@@ -447,13 +447,13 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
       this.VMService.DialogService.SaveFileDialog(new EvraTo.Framework.Common.Model.FileDialogParameters(false)
       {
         FileName = this.ExportFileName + DateTime.Now.ToString("yyyyMMddHHmmssfff"),
-        Filter = string.Format("{0} Excel Files|*{1}", (object) null, (object) workbookFormatProvider.SupportedExtensions.First<string>())
-      }, (Action<bool?, EvraTo.Framework.Common.Model.FileDialogParameters>) ((res, param) =>
+        Filter = string.Format("{0} Excel Files|*{1}", null, workbookFormatProvider.SupportedExtensions.First<string>())
+      }, (res, param) =>
       {
         if (!res.HasValue || !res.Value)
           return;
         customFilePath = param.FileName;
-      }));
+      });
       if (!string.IsNullOrWhiteSpace(customFilePath))
       {
         try
@@ -461,11 +461,11 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
           // The workbook is built and written inside the using block so the stream is closed
           // before the file is opened below.
           using (FileStream output = File.Create(customFilePath))
-            workbookFormatProvider.Export(this.CreateWorkbook(taskDetailsList), (Stream) output);
+            workbookFormatProvider.Export(this.CreateWorkbook(taskDetailsList), output);
         }
         catch (IOException ex)
         {
-          ServiceLocator.Current.GetInstance<ILoggerService>().Error("The process cannot access the file because it is being used by another process.", ex.Message, (Exception) ex, false);
+          ServiceLocator.Current.GetInstance<ILoggerService>().Error("The process cannot access the file because it is being used by another process.", ex.Message, ex, false);
           return;
         }
       }

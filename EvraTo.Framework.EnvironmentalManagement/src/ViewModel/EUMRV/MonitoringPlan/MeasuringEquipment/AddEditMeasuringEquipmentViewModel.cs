@@ -121,7 +121,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.MonitoringPla
             {
                 // Each ticked source contributes its bit value and the combined value becomes the
                 // factor, e.g. ticked bits 1 and 4 give 5.
-                SelectedEquipment.AppliedToFactor = Convert.ToInt32(StaticMethods.GetActualValueFromBinaryValues(SelectedEquipment.AdditionalColumns.Where(y => y.Entity.IsChecked).Select(x => ((TableAttributeViewModel)x.Entity).BitValue).ToList()));
+                SelectedEquipment.AppliedToFactor = Convert.ToInt32(StaticMethods.GetActualValueFromBinaryValues(SelectedEquipment.AdditionalColumns.Where(y => y.Entity.IsChecked).Select(x => x.Entity.BitValue).ToList()));
                 if (SelectedEquipment.Entity.AppliedToSource == null)
                 {
                     SelectedEquipment.Entity.AppliedToSource = new System.Collections.Generic.List<string>();
@@ -129,7 +129,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.MonitoringPla
                 // The list is cleared and refilled so sources unticked during editing are removed,
                 // keeping names consistent with the factor.
                 SelectedEquipment.Entity.AppliedToSource.Clear();
-                SelectedEquipment.Entity.AppliedToSource.AddRange(SelectedEquipment.AdditionalColumns.Where(y => y.Entity.IsChecked).Select(x => ((TableAttributeViewModel)x.Entity).AttributeName).ToList());
+                SelectedEquipment.Entity.AppliedToSource.AddRange(SelectedEquipment.AdditionalColumns.Where(y => y.Entity.IsChecked).Select(x => x.Entity.AttributeName).ToList());
                 SelectedEquipment.IsExistingRecord = _isNewRecord;
                 // The caller listens on this token for the finished equipment; the token string
                 // must match on both sides exactly.

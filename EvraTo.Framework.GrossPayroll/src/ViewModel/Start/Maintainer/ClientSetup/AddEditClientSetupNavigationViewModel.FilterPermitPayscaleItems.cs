@@ -13,7 +13,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.ClientSetup
         {
             // The cast to object makes this a plain reference check, so any overloaded == on the
             // collection type is bypassed.
-            if ((object)PermitAdjustmentsList != null)
+            if (PermitAdjustmentsList != null)
             {
                 var unSelectedPayscaleItems = new SpecialisedObservableCollection<PayScaleItemDetailViewModel>(NavigationContext);
                 // Capture the items currently flagged as selected before the list is cleared,

@@ -155,7 +155,7 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start.Illness.PassengerIllness
     }
 
     public PassengerIllnessDoctorsTabViewModel()
-      : base((INavigationContext) NavigationContext.DesignContext(), "DOCTOR'S REPORT", false)
+      : base(NavigationContext.DesignContext(), "DOCTOR'S REPORT", false)
     {
     }
 
@@ -207,17 +207,17 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start.Illness.PassengerIllness
       {
         // A crew member counts as chosen when either the permanent id or the temporary id is
         // present. Both ids are copied, and one of them may be null.
-        if (selectedCrew != null && ((BaseWrapper<OnboardCrewSearchResponseViewModel>) selectedCrew).Entity != null && (!string.IsNullOrWhiteSpace(((BaseWrapper<OnboardCrewSearchResponseViewModel>) selectedCrew).Entity.CrewId) || !string.IsNullOrWhiteSpace(((BaseWrapper<OnboardCrewSearchResponseViewModel>) selectedCrew).Entity.CrewTempId)))
+        if (selectedCrew != null && selectedCrew.Entity != null && (!string.IsNullOrWhiteSpace(selectedCrew.Entity.CrewId) || !string.IsNullOrWhiteSpace(selectedCrew.Entity.CrewTempId)))
         {
-          this.DoctorReport.FirstAidAdministeredBy = ((BaseWrapper<OnboardCrewSearchResponseViewModel>) selectedCrew).Entity.CrewId;
-          this.DoctorReport.FirstAidAdministeredByCrwIdTp = ((BaseWrapper<OnboardCrewSearchResponseViewModel>) selectedCrew).Entity.CrewTempId;
+          this.DoctorReport.FirstAidAdministeredBy = selectedCrew.Entity.CrewId;
+          this.DoctorReport.FirstAidAdministeredByCrwIdTp = selectedCrew.Entity.CrewTempId;
         }
         else
         {
           // A cleared or empty selection wipes both ids together, so the report never keeps an id
           // from an earlier crew member.
-          this.DoctorReport.FirstAidAdministeredBy = (string) null;
-          this.DoctorReport.FirstAidAdministeredByCrwIdTp = (string) null;
+          this.DoctorReport.FirstAidAdministeredBy = null;
+          this.DoctorReport.FirstAidAdministeredByCrwIdTp = null;
         }
       }
       this.RaiseCommandChanges();
@@ -243,7 +243,7 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start.Illness.PassengerIllness
       // report.
       this.ReleaseCurrentCancelationToken();
       System.Threading.CancellationToken token = this.CreateCurrentCancelationToken();
-      PassengerDoctorsReport doctorReportDetails = (PassengerDoctorsReport) null;
+      PassengerDoctorsReport doctorReportDetails = null;
       try
       {
         if (this.Parameter != null && !string.IsNullOrWhiteSpace(this.Parameter.Identifier))
@@ -264,11 +264,11 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start.Illness.PassengerIllness
         this.DoctorReport = new PassengerDoctorsReportViewModel(this.NavigationContext, false);
       if (this.DoctorReport != null && this.CrewLookup != null)
       {
-        ((BaseScrollCollection<BaseScrollItem<OnboardCrewSearchResponseViewModel>>) this.CrewLookup).SelectedItem = (BaseScrollItem<OnboardCrewSearchResponseViewModel>) null;
+        CrewLookup.SelectedItem = null;
         // Rebuilds the selected item from the stored ids and names, so the lookup shows the saved
         // crew member without running a search. Either id alone is enough.
         if (!string.IsNullOrWhiteSpace(this.DoctorReport.FirstAidAdministeredBy) || !string.IsNullOrWhiteSpace(this.DoctorReport.FirstAidAdministeredByCrwIdTp))
-          ((BaseScrollCollection<BaseScrollItem<OnboardCrewSearchResponseViewModel>>) this.CrewLookup).SelectedItem = new BaseScrollItem<OnboardCrewSearchResponseViewModel>(new OnboardCrewSearchResponseViewModel(new OnboardCrewSearchResponse()
+          CrewLookup.SelectedItem = new BaseScrollItem<OnboardCrewSearchResponseViewModel>(new OnboardCrewSearchResponseViewModel(new OnboardCrewSearchResponse()
           {
             CrewId = this.DoctorReport.FirstAidAdministeredBy,
             CrewTempId = this.DoctorReport.FirstAidAdministeredByCrwIdTp,
@@ -309,12 +309,12 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start.Illness.PassengerIllness
     {
       if (!string.IsNullOrWhiteSpace(crewId))
         return crewId;
-      return !string.IsNullOrWhiteSpace(crewTempId) ? crewTempId : (string) null;
+      return !string.IsNullOrWhiteSpace(crewTempId) ? crewTempId : null;
     }
 
     private bool CanSave()
     {
-      return this.DoctorReport != null && ((BaseViewModel) this.DoctorReport).IsDirty;
+      return this.DoctorReport != null && DoctorReport.IsDirty;
     }
 
     private void Save()
@@ -346,7 +346,7 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start.Illness.PassengerIllness
 
     private bool CanCancel()
     {
-      return this.DoctorReport != null && ((BaseViewModel) this.DoctorReport).IsDirty;
+      return this.DoctorReport != null && DoctorReport.IsDirty;
     }
 
     private void Cancel()
@@ -374,7 +374,7 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start.Illness.PassengerIllness
       // When first aid is unticked, the crew selection is cleared. Through OnSelectedCrewChanged,
       // this also clears the stored first-aid ids.
       if (this.CrewLookup != null && this.DoctorReport != null && !this.DoctorReport.IsFirstAidAdministered)
-        ((BaseScrollCollection<BaseScrollItem<OnboardCrewSearchResponseViewModel>>) this.CrewLookup).SelectedItem = (BaseScrollItem<OnboardCrewSearchResponseViewModel>) null;
+        CrewLookup.SelectedItem = null;
       this.UpdateControlsEnabilities();
       this.RaiseCommandChanges();
     }
@@ -397,12 +397,12 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start.Illness.PassengerIllness
       this.CleanupDoctorReport();
       if (this._crewLookup != null)
       {
-        ((SpecialisedObservableCollection<BaseScrollItem<OnboardCrewSearchResponseViewModel>>) this._crewLookup).Cleanup();
-        this._crewLookup = (OnBoardCrewLookupControlViewModel) null;
+        _crewLookup.Cleanup();
+        this._crewLookup = null;
       }
-      this._cancelCommand = (RelayCommand) null;
-      this._saveCommand = (RelayCommand) null;
-      this._editReportCommand = (RelayCommand) null;
+      this._cancelCommand = null;
+      this._saveCommand = null;
+      this._editReportCommand = null;
       base.Cleanup();
     }
 
@@ -413,8 +413,8 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start.Illness.PassengerIllness
       // SaveExecuted is unhooked before the old report is cleaned up, so a discarded report cannot
       // trigger another refresh.
       this._doctorReport.SaveExecuted -= new EventHandler<EventArgs<bool>>(this.SaveExecuted);
-      ((BaseViewModel) this._doctorReport).Cleanup();
-      this._doctorReport = (PassengerDoctorsReportViewModel) null;
+      _doctorReport.Cleanup();
+      this._doctorReport = null;
     }
   }
 }

@@ -724,7 +724,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Reports.SubTabs
                         }
                         // Size in megabytes, so a 2621440-byte file gives 2.5. A zero-length file
                         // passes the maximum check and is caught by the branch below.
-                        double fileSize = ((double)(new FileInfo(item).Length) / (1024.0 * 1024.0));
+                        double fileSize = (new FileInfo(item).Length / (1024.0 * 1024.0));
                         // The vessel profile limit is held in kilobytes and shown in megabytes, so
                         // 5120 becomes 5.0 MB. When no profile limit was loaded, the global
                         // default is used unless a per-extension limit overrides it just below.
@@ -739,7 +739,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Reports.SubTabs
                             {
                                 // CteMaxUploadSize is in bytes, so 10485760 becomes 10.0 MB,
                                 // rounded to two places.
-                                var maxFileSize = Math.Round(((double)extensionItem.CteMaxUploadSize / (1024.0 * 1024.0)), 2);
+                                var maxFileSize = Math.Round((extensionItem.CteMaxUploadSize / (1024.0 * 1024.0)), 2);
                                 maxAttachmentSizeAllowed = maxFileSize;
                             }
                         }

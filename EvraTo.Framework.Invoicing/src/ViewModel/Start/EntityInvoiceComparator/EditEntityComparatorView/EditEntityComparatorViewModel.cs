@@ -377,7 +377,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceComparator.Edi
                 // Credit days are used only when the term has location code "GLAS" or no location
                 // code. Any other location gives null, as does a missing term.
                 this.CreditDays = companyPaymentTerm != null && (companyPaymentTerm.LocationCode == "GLAS" || companyPaymentTerm.LocationCode == null) ?
-                    companyPaymentTerm.CreditDays : (int?)null;
+                    companyPaymentTerm.CreditDays : null;
             }
             catch (OperationCanceledException)
             {

@@ -486,7 +486,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceComparator.SubViewMo
         {
             InvoiceComparatorList.ShowAgedInvoiceOnly = ShowAgedInvoiceOnly;
             InvoiceComparatorList.ShowDisputedInvoiceOnly = ShowDisputedInvoiceOnly;
-            InvoiceComparatorList.InvoiceStatus = ShowAuthorisationPendingInvoiceOnly == false ? null : (InvoiceComparatorStatus?)InvoiceComparatorStatus.AwaitingInvoiceAuthorisation;
+            InvoiceComparatorList.InvoiceStatus = ShowAuthorisationPendingInvoiceOnly == false ? null : InvoiceComparatorStatus.AwaitingInvoiceAuthorisation;
             InvoiceComparatorList.SelectedColumns = selectedColumns;
             InvoiceComparatorList.RefreshWithselction(ComparatorInvoiceId);
             ComparatorInvoiceId = null;

@@ -110,7 +110,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
         {
             // Sent through the default messenger with the menu item type as the message and the
             // string as the token; receivers must register with the same token to get it.
-            GalaSoft.MvvmLight.Messaging.Messenger.Default.Send(UserMenuItemType.PeriodEntityOperatingNonPOAuthorisationPending, (object)"Get Entity Authorisation Pending Invoices");
+            GalaSoft.MvvmLight.Messaging.Messenger.Default.Send(UserMenuItemType.PeriodEntityOperatingNonPOAuthorisationPending, "Get Entity Authorisation Pending Invoices");
         }
 
         private EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceComparator.EntityComparatorSummaryViewModel _comparatorSummaryView;

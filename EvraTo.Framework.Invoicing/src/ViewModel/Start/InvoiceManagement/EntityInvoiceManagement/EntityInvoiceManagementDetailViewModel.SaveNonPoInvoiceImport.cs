@@ -109,13 +109,13 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
                                 // A value that cannot be converted (amount, date, integer) throws.
                                 // The outer catch then stops the whole import with that message
                                 // instead of flagging the row.
-                                item.InhTotalCurr = !string.IsNullOrWhiteSpace(dr["Amount"].ToString()) ? Convert.ToDecimal(dr["Amount"]) : (decimal?)null;
+                                item.InhTotalCurr = !string.IsNullOrWhiteSpace(dr["Amount"].ToString()) ? Convert.ToDecimal(dr["Amount"]) : null;
                                 item.DepId = !string.IsNullOrWhiteSpace(dr["Department"].ToString()) ? dr["Department"].ToString() : null;
-                                item.InhDateSupInv = !string.IsNullOrWhiteSpace(dr["Invoice Date"].ToString()) ? Convert.ToDateTime(dr["Invoice Date"]) : (DateTime?)null;
-                                item.CrDays = !string.IsNullOrWhiteSpace(dr["Payment Term"].ToString()) ? Convert.ToInt32(dr["Payment Term"]) : (int?)null;
+                                item.InhDateSupInv = !string.IsNullOrWhiteSpace(dr["Invoice Date"].ToString()) ? Convert.ToDateTime(dr["Invoice Date"]) : null;
+                                item.CrDays = !string.IsNullOrWhiteSpace(dr["Payment Term"].ToString()) ? Convert.ToInt32(dr["Payment Term"]) : null;
                                 item.InhText = !string.IsNullOrWhiteSpace(dr["Description"].ToString()) ? dr["Description"].ToString() : null;
                                 item.AtcCode = !string.IsNullOrWhiteSpace(dr["ATC Code"].ToString()) ? dr["ATC Code"].ToString() : null;
-                                item.NetValue = !string.IsNullOrWhiteSpace(dr["Net Value"].ToString()) ? Convert.ToDecimal(dr["Net Value"]) : (decimal?)null;
+                                item.NetValue = !string.IsNullOrWhiteSpace(dr["Net Value"].ToString()) ? Convert.ToDecimal(dr["Net Value"]) : null;
                                 item.InhKidNumber = !string.IsNullOrWhiteSpace(dr["KID No"].ToString()) ? dr["KID No"].ToString() : null;
 
                                 // The header key is (invoice no, coy id, supplier id). Later
@@ -182,7 +182,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
                                 // missing.
                                 int indRecNo = !string.IsNullOrWhiteSpace(dr["Rec No"].ToString()) ? Convert.ToInt32(dr["Rec No"]) : -1;
                                 item.AccId = !string.IsNullOrWhiteSpace(dr["Acc Id"].ToString()) ? dr["Acc Id"].ToString() : null;
-                                item.IndAmountCurr = !string.IsNullOrWhiteSpace(dr["Amount"].ToString()) ? Convert.ToDecimal(dr["Amount"]) : (decimal?)null;
+                                item.IndAmountCurr = !string.IsNullOrWhiteSpace(dr["Amount"].ToString()) ? Convert.ToDecimal(dr["Amount"]) : null;
                                 item.IndText1 = !string.IsNullOrWhiteSpace(dr["Text"].ToString()) ? dr["Text"].ToString() : null;
 
                                 item.IndRechargeCode = !string.IsNullOrWhiteSpace(dr["Recharge Company"].ToString()) ? dr["Recharge Company"].ToString() : null;
@@ -1465,7 +1465,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
                             detailLine.IndRecNo = ++counter;
                             // The total is null, not zero, when the line has no recoveries. For
                             // example, recoveries of 30 and 20 give 50.
-                            detailLine.RecoveryTotal = recoveries.Any() ? recoveries.Sum(x => x.IndAmountCurr) : (decimal?)null;
+                            detailLine.RecoveryTotal = recoveries.Any() ? recoveries.Sum(x => x.IndAmountCurr) : null;
                             detailLine.Entity.RecoveryDetails = new List<RecoveryEditEntityResponse>();
 
                             DetailLineAmountConversions(bulkCurrencyRate, detailLine, item.CoyCurr, item.CoyLocalCurr);

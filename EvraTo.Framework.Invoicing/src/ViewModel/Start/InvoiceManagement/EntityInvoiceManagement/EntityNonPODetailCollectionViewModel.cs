@@ -329,7 +329,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
                         CoyId = _request.AccountingCompanyId,
                         IsShowAllDepartment = _request.IsShowAllDepartment,
                         pagedRequest = pagedRequest,
-                        Status = Convert.ToInt32(EnumsHelper.GetKeyValue((EntityInvoiceApprovalStatus)_request.Status)),
+                        Status = Convert.ToInt32(EnumsHelper.GetKeyValue(_request.Status)),
                         UserMenuItemType = _request.UserMenuItemType
                     };
 

@@ -107,7 +107,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO
         {
             if (_treeHeaderCollection != null)
             {
-                ((Collection<InvoiceSummaryForApprovalViewModel>)_treeHeaderCollection).Clear();
+                _treeHeaderCollection.Clear();
                 _treeHeaderCollection = null;
             }
         }

@@ -514,7 +514,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.VesselInv
                 }
                 // Casts through VesselFilterItem so the selection is stored as the tree item type
                 // used by the fleet filter list.
-                Vessels.FleetFilters.Items.SelectedItem = (FilterItemTree<UserMenuItem>)(VesselFilterItem)Vessels.SelectedItem;
+                Vessels.FleetFilters.Items.SelectedItem = (VesselFilterItem)Vessels.SelectedItem;
             }
         }
         #endregion

@@ -108,7 +108,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.A
         /// </summary>
         protected override Task Refresh(JSAHazardDetailViewModel entity, CancellationToken token)
         {
-            SelectedHazard = new JSAHazardDetailViewModel(((BaseWrapper<EvraTo.Contracts.Custom.JobSafetyAnalysis.JSAHazardDetail>)entity).Entity, base.NavigationContext);
+            SelectedHazard = new JSAHazardDetailViewModel(entity.Entity, base.NavigationContext);
             // The work is synchronous, so a completed task is returned and the token is not
             // checked.
             return Task.FromResult(SelectedHazard);

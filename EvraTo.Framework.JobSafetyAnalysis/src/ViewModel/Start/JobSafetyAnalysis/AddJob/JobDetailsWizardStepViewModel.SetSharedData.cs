@@ -257,7 +257,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.A
             SharedData.OldEPermitList = OldEPermitList;
             // The cast needs EPermitsList to hold a SpecialisedObservableCollection at run time;
             // any other collection type throws InvalidCastException here.
-            SharedData.EPermitsList = (SpecialisedObservableCollection<LinkedEPermitDetailResponseViewModel>)EPermitsList;
+            SharedData.EPermitsList = EPermitsList;
             SharedData.PermitCount = PermitCount;
 
             // The job type name is refreshed only when the id is found in SystemAreaList;

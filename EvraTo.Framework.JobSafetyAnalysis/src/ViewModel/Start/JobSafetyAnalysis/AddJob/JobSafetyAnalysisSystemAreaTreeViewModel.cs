@@ -298,7 +298,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.A
             // out through the messenger.
             if (SelectedCategoryComponent != null)
             {
-                ((BaseViewModel)SelectedCategoryComponent).Cleanup();
+                SelectedCategoryComponent.Cleanup();
                 SelectedCategoryComponent = null;
             }
 

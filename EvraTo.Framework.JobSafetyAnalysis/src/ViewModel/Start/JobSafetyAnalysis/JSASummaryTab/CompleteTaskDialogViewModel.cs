@@ -305,7 +305,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.J
 
             if (_vesselHeaderDetail != null)
             {
-                ((BaseViewModel)_vesselHeaderDetail).Cleanup();
+                _vesselHeaderDetail.Cleanup();
                 _vesselHeaderDetail = null;
             }
 

@@ -402,7 +402,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.J
             {
                 SharedObject.PropertyChanged -= SharedObject_PropertyChanged;
                 SharedObject.ExternalRaiseCommand -= this.RaiseCommandChanges;
-                ((BaseViewModel)SharedObject).Cleanup();
+                SharedObject.Cleanup();
                 SharedObject = null;
             }
 

@@ -75,7 +75,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.J
                 // The double cast compiles whatever the static type of SelectedCrew is, but throws
                 // InvalidCastException at run time unless the object really is an
                 // AcknowledgeCrewDetailRequest.
-                SelectedCrew = (AcknowledgeCrewDetailRequest)(object)_refreshParameter.SelectedCrew;
+                SelectedCrew = (AcknowledgeCrewDetailRequest)_refreshParameter.SelectedCrew;
                 // A fresh collection is built on every refresh, so rows from an earlier job never
                 // carry over.
                 OtherAttendees = new JsaCrewCollectionViewModel(NavigationContext)

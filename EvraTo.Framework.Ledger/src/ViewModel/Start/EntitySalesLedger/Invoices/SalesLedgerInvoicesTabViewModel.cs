@@ -529,21 +529,21 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.EntitySalesLedger.Invoices
                 SalesLedgerInvoiceList.SearchRequest.AsAtDate = this.SalesLedgerSearchRequest.IsAtDateVisible
                     ? (this.SalesLedgerSearchRequest.Entity.AsAtDate != null ?
                     new DateTime(this.SalesLedgerSearchRequest.Entity.AsAtDate.Value.Year,
-                    this.SalesLedgerSearchRequest.Entity.AsAtDate.Value.Month, this.SalesLedgerSearchRequest.Entity.AsAtDate.Value.Day) : (DateTime?)null) : (DateTime?)null;
+                    this.SalesLedgerSearchRequest.Entity.AsAtDate.Value.Month, this.SalesLedgerSearchRequest.Entity.AsAtDate.Value.Day) : null) : null;
 
                 SalesLedgerInvoiceList.SearchRequest.FromEffectiveDate = this.SalesLedgerSearchRequest.AreFromToDatesVisible
                     ? (this.SalesLedgerSearchRequest.Entity.FromEffectiveDate != null ?
                     new DateTime(this.SalesLedgerSearchRequest.Entity.FromEffectiveDate.Value.Year,
-                        this.SalesLedgerSearchRequest.Entity.FromEffectiveDate.Value.Month, this.SalesLedgerSearchRequest.Entity.FromEffectiveDate.Value.Day) : (DateTime?)null) : (DateTime?)null;
+                        this.SalesLedgerSearchRequest.Entity.FromEffectiveDate.Value.Month, this.SalesLedgerSearchRequest.Entity.FromEffectiveDate.Value.Day) : null) : null;
 
                 SalesLedgerInvoiceList.SearchRequest.ToEffectiveDate = this.SalesLedgerSearchRequest.AreFromToDatesVisible
                     ? (this.SalesLedgerSearchRequest.Entity.ToEffectiveDate != null ?
                     new DateTime(this.SalesLedgerSearchRequest.Entity.ToEffectiveDate.Value.Year,
-                        this.SalesLedgerSearchRequest.Entity.ToEffectiveDate.Value.Month, this.SalesLedgerSearchRequest.Entity.ToEffectiveDate.Value.Day) : (DateTime?)null) : (DateTime?)null;
+                        this.SalesLedgerSearchRequest.Entity.ToEffectiveDate.Value.Month, this.SalesLedgerSearchRequest.Entity.ToEffectiveDate.Value.Day) : null) : null;
                 // Receipt currency and bank account are sent only when their filters are visible,
                 // so a hidden filter never narrows the result with a stale value.
-                SalesLedgerInvoiceList.SearchRequest.ReceiptCurrencyId = (this.SalesLedgerSearchRequest.IsReceiptCurrencyVisible ? this.SalesLedgerSearchRequest.Entity.ReceiptCurrencyId : (string)null);
-                SalesLedgerInvoiceList.SearchRequest.ReceiptBankAccount = (this.SalesLedgerSearchRequest.IsReceiptBankLookupVisible ? this.SalesLedgerSearchRequest.Entity.ReceiptBankAccount : (string)null);
+                SalesLedgerInvoiceList.SearchRequest.ReceiptCurrencyId = (this.SalesLedgerSearchRequest.IsReceiptCurrencyVisible ? this.SalesLedgerSearchRequest.Entity.ReceiptCurrencyId : null);
+                SalesLedgerInvoiceList.SearchRequest.ReceiptBankAccount = (this.SalesLedgerSearchRequest.IsReceiptBankLookupVisible ? this.SalesLedgerSearchRequest.Entity.ReceiptBankAccount : null);
                 SalesLedgerInvoiceList.SearchRequest.FunctionalCurrency = this._fuctionalCurrency;
                 SalesLedgerInvoiceList.SearchRequest.InvoiceNumber = SalesLedgerSearchRequest.Entity.InvoiceNumber;
                 SalesLedgerInvoiceList.SearchRequest.InvoiceCurrency = SalesLedgerSearchRequest.Entity.InvoiceCurrency;

@@ -193,16 +193,16 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.EntitySalesLedger.InvoicesSupp
                 if (this.SearchRequest != null){
 
                     _exportSubHeaderText = "Status - " + (this.SearchRequest == null || this.SearchRequest.Entity == null ? "" : this.SearchRequest.Entity.StatusCategory.ToString()) + "      ";
-                    DateTime? asAtDate = this.SearchRequest.IsAtDateVisible && this.SearchRequest.Entity != null ? this.SearchRequest.Entity.AsAtDate : (DateTime?)null;
+                    DateTime? asAtDate = this.SearchRequest.IsAtDateVisible && this.SearchRequest.Entity != null ? this.SearchRequest.Entity.AsAtDate : null;
                     // A visible date with no value still writes its label with an empty date, for
                     // example "As At Date - ".
                     string asAtDateTime = this.SearchRequest.IsAtDateVisible ? "As At Date - " + (asAtDate.HasValue ? asAtDate.Value.Date.ToString("dd MMM yyyy") : "") + "    " : "";
                     _exportSubHeaderText += asAtDateTime;
 
-                    DateTime? fromDate = this.SearchRequest.AreFromToDatesVisible && this.SearchRequest.Entity != null ? this.SearchRequest.Entity.FromEffectiveDate : (DateTime?)null;
+                    DateTime? fromDate = this.SearchRequest.AreFromToDatesVisible && this.SearchRequest.Entity != null ? this.SearchRequest.Entity.FromEffectiveDate : null;
                     string fromDateTime = this.SearchRequest.AreFromToDatesVisible ? "From Date - " + (fromDate.HasValue ? fromDate.Value.Date.ToString("dd MMM yyyy") : "") + "    " : "";
                     _exportSubHeaderText += fromDateTime;
-                    DateTime? toDate = this.SearchRequest.AreFromToDatesVisible && this.SearchRequest.Entity != null ? this.SearchRequest.Entity.ToEffectiveDate : (DateTime?)null;
+                    DateTime? toDate = this.SearchRequest.AreFromToDatesVisible && this.SearchRequest.Entity != null ? this.SearchRequest.Entity.ToEffectiveDate : null;
                     string toDateTime = this.SearchRequest.AreFromToDatesVisible ? "To Date - " + (toDate.HasValue ? toDate.Value.Date.ToString("dd MMM yyyy") : "") + "    " : "";
                     _exportSubHeaderText += toDateTime;
                     string accountCode = this.SearchRequest.HavingAccountLookup != null && this.SearchRequest.HavingAccountLookup.SelectedItem != null ? this.SearchRequest.HavingAccountLookup.SelectedItem.ChartAccountDisplay  : "";
@@ -320,11 +320,11 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.EntitySalesLedger.InvoicesSupp
 
             // The as-at date is sent only while its field is visible. It is cut to year, month and
             // day, so 14 Mar 2024 16:45 is sent as 14 Mar 2024 00:00.
-            salesInvoiceSearch.Entity.AsAtDate = this.SearchRequest.IsAtDateVisible ? (this.SearchRequest.Entity.AsAtDate.HasValue ? new DateTime(this.SearchRequest.Entity.AsAtDate.Value.Year, this.SearchRequest.Entity.AsAtDate.Value.Month, this.SearchRequest.Entity.AsAtDate.Value.Day) : (DateTime?)null) : (DateTime?)null;
+            salesInvoiceSearch.Entity.AsAtDate = this.SearchRequest.IsAtDateVisible ? (this.SearchRequest.Entity.AsAtDate.HasValue ? new DateTime(this.SearchRequest.Entity.AsAtDate.Value.Year, this.SearchRequest.Entity.AsAtDate.Value.Month, this.SearchRequest.Entity.AsAtDate.Value.Day) : null) : null;
             // From and to dates follow the same rule. They are kept only while the range is
             // visible and are sent without their time of day.
-            salesInvoiceSearch.Entity.FromEffectiveDate = this.SearchRequest.AreFromToDatesVisible ? (this.SearchRequest.Entity.FromEffectiveDate.HasValue ? new DateTime(this.SearchRequest.Entity.FromEffectiveDate.Value.Year, this.SearchRequest.Entity.FromEffectiveDate.Value.Month, this.SearchRequest.Entity.FromEffectiveDate.Value.Day) : (DateTime?)null) : (DateTime?)null;
-            salesInvoiceSearch.Entity.ToEffectiveDate = this.SearchRequest.AreFromToDatesVisible ? (this.SearchRequest.Entity.ToEffectiveDate.HasValue ? new DateTime(this.SearchRequest.Entity.ToEffectiveDate.Value.Year, this.SearchRequest.Entity.ToEffectiveDate.Value.Month, this.SearchRequest.Entity.ToEffectiveDate.Value.Day) : (DateTime?)null) : (DateTime?)null;
+            salesInvoiceSearch.Entity.FromEffectiveDate = this.SearchRequest.AreFromToDatesVisible ? (this.SearchRequest.Entity.FromEffectiveDate.HasValue ? new DateTime(this.SearchRequest.Entity.FromEffectiveDate.Value.Year, this.SearchRequest.Entity.FromEffectiveDate.Value.Month, this.SearchRequest.Entity.FromEffectiveDate.Value.Day) : null) : null;
+            salesInvoiceSearch.Entity.ToEffectiveDate = this.SearchRequest.AreFromToDatesVisible ? (this.SearchRequest.Entity.ToEffectiveDate.HasValue ? new DateTime(this.SearchRequest.Entity.ToEffectiveDate.Value.Year, this.SearchRequest.Entity.ToEffectiveDate.Value.Month, this.SearchRequest.Entity.ToEffectiveDate.Value.Day) : null) : null;
 
             // Receipt currency and bank are sent only while their filters are visible, so hidden
             // values from an earlier choice are not applied.

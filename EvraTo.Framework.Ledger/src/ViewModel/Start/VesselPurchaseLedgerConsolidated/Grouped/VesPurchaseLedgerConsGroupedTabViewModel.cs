@@ -178,7 +178,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselPurchaseLedgerConsolidat
             { }
             finally
             {
-                (this as BaseViewModel).RemoveIsBusy();
+                this.RemoveIsBusy();
             }
 
             // If the load was cancelled, AccountingCompany keeps whatever value it had before.
@@ -256,9 +256,9 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselPurchaseLedgerConsolidat
                 
                 // The invoice date range applies only when the effective from/to dates are hidden.
                 // Otherwise it is always sent as null.
-                searchRequest.InvoiceFromDate = ((!SearchRequest.AreFromToDatesVisible && SearchRequest.Entity.InvoiceFromDate != null) ? SearchRequest.Entity.InvoiceFromDate.Value.Date : (DateTime?)null);
-                searchRequest.InvoiceToDate = ((!SearchRequest.AreFromToDatesVisible && SearchRequest.Entity.InvoiceToDate != null) ? SearchRequest.Entity.InvoiceToDate.Value.Date : (DateTime?)null);
-                searchRequest.InvPayDueDate = (SearchRequest.Entity.InvPayDueDate != null ? SearchRequest.Entity.InvPayDueDate.Value.Date : (DateTime?)null);
+                searchRequest.InvoiceFromDate = ((!SearchRequest.AreFromToDatesVisible && SearchRequest.Entity.InvoiceFromDate != null) ? SearchRequest.Entity.InvoiceFromDate.Value.Date : null);
+                searchRequest.InvoiceToDate = ((!SearchRequest.AreFromToDatesVisible && SearchRequest.Entity.InvoiceToDate != null) ? SearchRequest.Entity.InvoiceToDate.Value.Date : null);
+                searchRequest.InvPayDueDate = (SearchRequest.Entity.InvPayDueDate != null ? SearchRequest.Entity.InvPayDueDate.Value.Date : null);
 
                 GroupedInvoicesList.SearchRequest = searchRequest;
 
@@ -372,7 +372,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselPurchaseLedgerConsolidat
             { }
             finally
             {
-                (this as BaseViewModel).RemoveIsBusy();
+                this.RemoveIsBusy();
             }
 
             // A cancelled or failed download leaves path empty, so no success message is shown and

@@ -444,9 +444,9 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselPurchaseLedgerConsolidat
                         AccountingCompanyId = SearchRequest.SelectedAccountingCompanyId != null ? SearchRequest.SelectedAccountingCompanyId.CoyId : AccountingCompanyId,
                         IsFetchSingleCoy = SearchRequest.SelectedAccountingCompanyId != null && !string.IsNullOrWhiteSpace(SearchRequest.SelectedAccountingCompanyId.CoyId),
                         StatusCategory = SearchRequest.Entity.StatusCategory,
-                        AsAtDate = SearchRequest.IsAtDateVisible ? new DateTime(asAtDate.Year, asAtDate.Month, asAtDate.Day) : (DateTime?)null,
-                        FromEffectiveDate = SearchRequest.AreFromToDatesVisible ? new DateTime(fromEffectiveDate.Year, fromEffectiveDate.Month, fromEffectiveDate.Day) : (DateTime?)null,
-                        ToEffectiveDate = SearchRequest.AreFromToDatesVisible ? new DateTime(toEffectiveDate.Year, toEffectiveDate.Month, toEffectiveDate.Day) : (DateTime?)null,
+                        AsAtDate = SearchRequest.IsAtDateVisible ? new DateTime(asAtDate.Year, asAtDate.Month, asAtDate.Day) : null,
+                        FromEffectiveDate = SearchRequest.AreFromToDatesVisible ? new DateTime(fromEffectiveDate.Year, fromEffectiveDate.Month, fromEffectiveDate.Day) : null,
+                        ToEffectiveDate = SearchRequest.AreFromToDatesVisible ? new DateTime(toEffectiveDate.Year, toEffectiveDate.Month, toEffectiveDate.Day) : null,
                         FromAccountCode = (SearchRequest.IsAccountCodeSearchParameterApplicable && !string.IsNullOrWhiteSpace(SearchRequest.Entity.FromAccountCode)) ? SearchRequest.Entity.FromAccountCode : null,
                         ToAccountCode = (SearchRequest.IsAccountCodeSearchParameterApplicable && !string.IsNullOrWhiteSpace(SearchRequest.Entity.FromAccountCode)) ? (!string.IsNullOrWhiteSpace(SearchRequest.Entity.ToAccountCode) ? SearchRequest.Entity.ToAccountCode : null) : null,
                         SupplierName = !string.IsNullOrWhiteSpace(SearchRequest.Entity.SupplierName) ? SearchRequest.Entity.SupplierName : null

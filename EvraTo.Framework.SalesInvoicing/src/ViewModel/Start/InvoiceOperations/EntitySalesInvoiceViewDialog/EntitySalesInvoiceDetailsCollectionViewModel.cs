@@ -106,7 +106,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.Enti
             // CustomerDetail is cleaned up through BaseViewModel before the reference is dropped.
             if (this.CustomerDetail != null)
             {
-                ((BaseViewModel)this.CustomerDetail).Cleanup();
+                CustomerDetail.Cleanup();
                 this.CustomerDetail = null;
             }
 

@@ -205,14 +205,14 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubV
                         InvoiceId = this.MasterInvoiceList.SelectedItem.InvoiceId,
                         DepartmentId = this.MasterInvoiceList.SelectedItem.DepartmentId,
                         TemplateId = this.MasterInvoiceList.SelectedItem.TemplateId,
-                        PaymentTerm = (int)this.MasterInvoiceList.SelectedItem.PaymentTerm.GetValueOrDefault(),
+                        PaymentTerm = this.MasterInvoiceList.SelectedItem.PaymentTerm.GetValueOrDefault(),
                         TaxPointDate = this.MasterInvoiceList.SelectedItem.TaxPoint,
                         DefaultTaxCode = this.MasterInvoiceList.SelectedItem.TaxCode,
                         Attribute = this.MasterInvoiceList != null && this.MasterInvoiceList.SelectedItem != null ? this.MasterInvoiceList.SelectedItem.Attribute : 0
                     }, false, this.RaiseCommandChanges, false, true, false, false, false);
                 // A template id that does not map to an InvoiceTemplateTypes value falls back to
                 // TYPE1, so the new invoice always has a template.
-                entity.SelectedInvoiceTemplateValue = (this.MasterInvoiceList.SelectedItem.TemplateId).HasValidEnumById<InvoiceTemplateTypes>() ? (InvoiceTemplateTypes)this.MasterInvoiceList.SelectedItem.TemplateId.GetEnumById<InvoiceTemplateTypes>() : InvoiceTemplateTypes.TYPE1;
+                entity.SelectedInvoiceTemplateValue = (this.MasterInvoiceList.SelectedItem.TemplateId).HasValidEnumById<InvoiceTemplateTypes>() ? this.MasterInvoiceList.SelectedItem.TemplateId.GetEnumById<InvoiceTemplateTypes>() : InvoiceTemplateTypes.TYPE1;
                 entity.ChartHeaderId = _chartHeaderId;
                 entity.CoyId = _coyId;
                 entity.SupplierCompanyName = _supplierCompanyName;

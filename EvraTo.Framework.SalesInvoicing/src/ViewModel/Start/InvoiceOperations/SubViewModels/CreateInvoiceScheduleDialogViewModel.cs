@@ -177,7 +177,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubV
                                             // answer goes on to save.
                                             if (result.HasValue && !result.Value)
                                             {
-                                                _customerList.CompleteAuxCodeCommand.Execute((bool)true);
+                                                _customerList.CompleteAuxCodeCommand.Execute(true);
                                             }
                                             else
                                             {

@@ -129,7 +129,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubV
                     AccountingCompanyName = "MSTS",
                     BaseCurrency = "GBP",
                     FinancialYearStartDate = DateTime.Now,
-                    FinancialYearEndDate = DateTime.Now.AddDays((double)351),
+                    FinancialYearEndDate = DateTime.Now.AddDays(351),
                 });
             }
         }

@@ -551,7 +551,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubV
 		}
 		private DateTime GetScheduleDateInMonth(int year, int month)
 		{
-			return new DateTime(year, month, Math.Min((int)SelectedSchedule.DateOfMonth.Value, DateTime.DaysInMonth(year, month)));
+			return new DateTime(year, month, Math.Min(SelectedSchedule.DateOfMonth.Value, DateTime.DaysInMonth(year, month)));
 		}
 		private void GetDayUsingAttribute()
 		{

@@ -426,7 +426,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicing.S
             // sees null and skips the recipient-mail check.
             if (_createSalesMemoViewModel != null)
             {
-                ((BaseViewModel)_createSalesMemoViewModel).Cleanup();
+                _createSalesMemoViewModel.Cleanup();
                 _createSalesMemoViewModel = null;
             }
 

@@ -675,7 +675,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicingCo
 
                 // The total is rounded first, so every converted amount starts from the same
                 // 2-decimal value.
-                lineDetails.LineItemTotal = lineDetails.LineItemTotal == null ? null : (decimal?)Math.Round(lineDetails.LineItemTotal.Value, 2);
+                lineDetails.LineItemTotal = lineDetails.LineItemTotal == null ? null : Math.Round(lineDetails.LineItemTotal.Value, 2);
 
                 //USD = amount × usd_exchange_rate / exchange_rate<currency of the line>
                 if (lineDetails.CurrencyId == (EnumsHelper.GetKeyValue(CurrencyConstants.USDCurrency)))

@@ -264,7 +264,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicingCo
         {
             if (_basicLineItemsaccountLookup != null)
             {
-                ((SpecialisedObservableCollection<ChartAccountDetailResponseViewModel>)_basicLineItemsaccountLookup).Cleanup();
+                _basicLineItemsaccountLookup.Cleanup();
                 _basicLineItemsaccountLookup.Clear();
                 _basicLineItemsaccountLookup = null;
             }

@@ -159,9 +159,9 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.Vessel_Adminstrative_T
             // that type.
             Dictionary<string, object> parameterDictionary = new Dictionary<string, object>()
             {
-                {"AccountingCompanyId", ((AccountingCompanyPreviewViewModel) Parameter).AccountingCompanyId },
-                {"ChartHeaderId",((AccountingCompanyPreviewViewModel) Parameter).ChartHeaderId },
-                {"BaseCurrency",((AccountingCompanyPreviewViewModel) Parameter).BaseCurrency }
+                {"AccountingCompanyId",  Parameter.AccountingCompanyId },
+                {"ChartHeaderId", Parameter.ChartHeaderId },
+                {"BaseCurrency", Parameter.BaseCurrency }
             };
             switch (navigateTo)
             {

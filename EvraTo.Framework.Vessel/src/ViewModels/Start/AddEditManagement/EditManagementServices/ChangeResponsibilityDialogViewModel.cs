@@ -485,7 +485,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.AddEditManagement.EditManagem
 
         private DateTime? GetCurrentValidFromDate()
         {
-            return CurrentResponsibility?.ValidFromDate != null ? CurrentResponsibility.ValidFromDate.Value : (DateTime?)null;
+            return CurrentResponsibility?.ValidFromDate != null ? CurrentResponsibility.ValidFromDate.Value : null;
         }
 
         private string ValidateUpcomingResponsibilityStartDate()

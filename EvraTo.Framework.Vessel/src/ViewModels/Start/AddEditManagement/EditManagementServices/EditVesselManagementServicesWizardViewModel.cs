@@ -39,7 +39,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.AddEditManagement.EditManagem
         }
 
         public EditVesselManagementServicesWizardViewModel()
-            : base("Transfer Office", "Transfer Office", (BaseIconViewModel)null)
+            : base("Transfer Office", "Transfer Office", null)
         {
         }
 

@@ -363,7 +363,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.AddEditManagement.EditManagem
                     var newEntity = VesselManagementUtilities.CopyResponsibility(responsibility);
                     var newResponsibility = new VesselManagementResponsibilityServiceViewModel(newEntity, NavigationContext, false);
                     newResponsibility.PropertyChanged += RaiseOnPropertyChange;
-                    newResponsibility.OnChangeCheckResponsibilityValue = ((Func<VesselManagementResponsibilityServiceViewModel, bool>)IsResponsibilityDuplicate);
+                    newResponsibility.OnChangeCheckResponsibilityValue = IsResponsibilityDuplicate;
 
                     //we only need responsibility to be editable on new records
                     if (String.IsNullOrWhiteSpace(newResponsibility.ResponsibilityServiceId)
@@ -478,7 +478,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.AddEditManagement.EditManagem
 
                 var responsibility = new VesselManagementResponsibilityServiceViewModel(savedResponsibility, NavigationContext, false);
                 responsibility.PropertyChanged += RaiseOnPropertyChange;
-                responsibility.OnChangeCheckResponsibilityValue = ((Func<VesselManagementResponsibilityServiceViewModel, bool>)IsResponsibilityDuplicate);
+                responsibility.OnChangeCheckResponsibilityValue = IsResponsibilityDuplicate;
 
                 // Existing rows start with a baseline for dirty tracking, so only later edits mark
                 // them dirty.

@@ -380,7 +380,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.AddVessel.AddSubViewModel
                 {
                     Description = source.VotDesc,
                     VotPrimary = source.VotPrimary,
-                    ManagementTypeId = this._selectedManagementType != null ? this._selectedManagementType.ManagementTypeId : (string)null
+                    ManagementTypeId = this._selectedManagementType != null ? this._selectedManagementType.ManagementTypeId : null
                 };
 
                 existing.IsCombinationExists += CheckServiceCombinationExists;

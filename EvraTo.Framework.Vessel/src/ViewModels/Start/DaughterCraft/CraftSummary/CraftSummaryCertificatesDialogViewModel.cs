@@ -706,7 +706,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DaughterCraft.CraftSummary
                 else
                 {
                     // A null header would throw here.
-                    worksheet.Cells[rowindex, startColumnIndex + columnIndex].SetValue(((object)columns[columnIndex].Header).ToString());
+                    worksheet.Cells[rowindex, startColumnIndex + columnIndex].SetValue(columns[columnIndex].Header.ToString());
                 }
                 worksheet.Cells[rowindex, startColumnIndex + columnIndex].SetStyleName("GridHeaderRowStyle");
             }

@@ -540,7 +540,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DaughterCraft.CraftSummary
             // writes nothing.
             if (grid.ColumnGroups != null && grid.ColumnGroups.Count > 0)
             {
-                var headerByGroupName = grid.ColumnGroups.ToDictionary(obj => obj.Name, obj => (object)obj.Header);
+                var headerByGroupName = grid.ColumnGroups.ToDictionary(obj => obj.Name, obj => obj.Header);
 
                 // Only columns with a non-blank ColumnGroupName are grouped. Each key must also be
                 // the Name of an entry in grid.ColumnGroups, or the dictionary lookup throws

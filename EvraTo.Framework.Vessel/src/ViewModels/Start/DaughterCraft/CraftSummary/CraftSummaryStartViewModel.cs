@@ -428,7 +428,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DaughterCraft.CraftSummary
         {
             if (dataGrid.IsLocalizationLanguageRespected)
             {
-                var uiCulture = ((FrameworkElement)dataGrid).Language.GetSpecificCulture();
+                var uiCulture = dataGrid.Language.GetSpecificCulture();
                 // The culture is swapped only when it differs from the grid's. Otherwise
                 // _cultureToRestore stays null and RestoreCulture does nothing.
                 if (!string.Equals(Thread.CurrentThread.CurrentCulture.Name, uiCulture.Name, StringComparison.OrdinalIgnoreCase))

@@ -521,7 +521,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DaughterCraft.CraftSummary
 
             // Only bound columns are exported, in their on-screen display order rather than their
             // declared order.
-            IList<GridViewBoundColumnBase> columns = ((IEnumerable)grid.Columns).OfType<GridViewBoundColumnBase>().OrderBy(c => c.DisplayIndex).ToList();
+            IList<GridViewBoundColumnBase> columns = grid.Columns.OfType<GridViewBoundColumnBase>().OrderBy(c => c.DisplayIndex).ToList();
             worksheet = worksheet.AddImageHeader(columns.Count);
             worksheet = worksheet.SetWidthOfColumns(grid.GroupDescriptors.Count, columns);
             worksheet = worksheet.SetFormatForColumn(columns);
@@ -623,7 +623,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DaughterCraft.CraftSummary
             {
                 // Group names must be unique, and every group name a column refers to must be
                 // present here, or the lookups below throw.
-                var headerByGroupName = grid.ColumnGroups.ToDictionary(obj => obj.Name, obj => (object)obj.Header);
+                var headerByGroupName = grid.ColumnGroups.ToDictionary(obj => obj.Name, obj => obj.Header);
                 // Columns with no group name are left out, so they get no caption and take up no
                 // width in this row.
                 groups = (from column in columns

@@ -190,10 +190,10 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.MainGenerator.MonthlyPerforma
             {
                 // A missing start or end time counts as midnight (0 hours). A run that ends before
                 // it starts, such as 22:00 to 02:00, is taken to cross midnight.
-                var start = (decimal)(StartTime.HasValue ? StartTime.Value.Hour : 0) +
+                var start = (StartTime.HasValue ? StartTime.Value.Hour : 0) +
                         ((StartTime.HasValue ? StartTime.Value.Minute : 0) / 60m);
 
-                var end = (decimal)(EndTime.HasValue ? EndTime.Value.Hour : 0) +
+                var end = (EndTime.HasValue ? EndTime.Value.Hour : 0) +
                         ((EndTime.HasValue ? EndTime.Value.Minute : 0) / 60m);
 
                 if (end < start)
@@ -283,7 +283,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.MainGenerator.MonthlyPerforma
         /// <returns>rounded off value</returns>
         private decimal? DecimalRoundUp(decimal? value)
         {
-            return value.HasValue ? (decimal?)Math.Round(value.Value, 2) : value;
+            return value.HasValue ? Math.Round(value.Value, 2) : value;
         }
 
         #endregion

@@ -144,7 +144,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.MainGenerator.MonthlyPerforma
             // LookupValue to null rather than removing the row. A new reading is added only when a
             // fuel type is selected, so an empty selection on a new record adds no row.
             if (fuelType != null)
-                fuelType.LookupValue = this.SelectedFuelType != null ? this.SelectedFuelType.PlkId : (string)null;
+                fuelType.LookupValue = this.SelectedFuelType != null ? this.SelectedFuelType.PlkId : null;
             else if (this.SelectedFuelType != null)
             {
                 this.SharedObject.Entity.VesPerformanceEngineReadings.Add(new VesPerformanceEngineReading
@@ -152,7 +152,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.MainGenerator.MonthlyPerforma
                     Deleted = false,
                     PtrId = this._generatorId,
                     EngineParameterId = EnumsHelper.GetKeyValue(MainGeneratorMonthlyPerformance.FuelType),
-                    LookupValue = this.SelectedFuelType != null ? this.SelectedFuelType.PlkId : (string)null,
+                    LookupValue = this.SelectedFuelType != null ? this.SelectedFuelType.PlkId : null,
                 });
             }
 
@@ -162,7 +162,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.MainGenerator.MonthlyPerforma
             // Works the same way as the fuel type, but the grade stores the selected item's
             // Identifier, not a PlkId.
             if (gradeType != null)
-                gradeType.LookupValue = this.SelectedGradeType != null ? this.SelectedGradeType.Identifier : (string)null;
+                gradeType.LookupValue = this.SelectedGradeType != null ? this.SelectedGradeType.Identifier : null;
             else if (this.SelectedGradeType != null)
             {
                 this.SharedObject.Entity.VesPerformanceEngineReadings.Add(new VesPerformanceEngineReading
@@ -170,7 +170,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.MainGenerator.MonthlyPerforma
                     Deleted = false,
                     PtrId = this._generatorId,
                     EngineParameterId = EnumsHelper.GetKeyValue(MainGeneratorMonthlyPerformance.GradeType),
-                    LookupValue = this.SelectedGradeType != null ? this.SelectedGradeType.Identifier : (string)null,
+                    LookupValue = this.SelectedGradeType != null ? this.SelectedGradeType.Identifier : null,
                 });
             }
             

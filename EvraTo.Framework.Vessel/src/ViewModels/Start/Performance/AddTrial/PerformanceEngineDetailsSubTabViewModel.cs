@@ -145,7 +145,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Performance.AddTrial
             {
                 if (Set(() => SelectedCylinderOilBrandType, ref _selectedCylinderOilBrandType, value))
                 {
-                    Parameter.COBrandId = _selectedCylinderOilBrandType == null ? (int?)null : _selectedCylinderOilBrandType.BrandId;
+                    Parameter.COBrandId = _selectedCylinderOilBrandType == null ? null : _selectedCylinderOilBrandType.BrandId;
 
                     OnSelectedCylinderOilBrandTypeChanged();
                     RaiseCommandChanges();

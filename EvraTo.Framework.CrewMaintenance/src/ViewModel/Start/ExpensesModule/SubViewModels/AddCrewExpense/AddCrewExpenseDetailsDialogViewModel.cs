@@ -303,7 +303,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ExpensesModule.SubVie
 
             // When the setting is missing or the call was cancelled, the limit becomes null. A
             // present value must convert to int, or Convert throws.
-            int? crewExpenseMaximumUSDPayout = (settings != null && settings.TryGetValueCustom(LocalCodes.GBL_Crew_Expense_Maximum_USD_Payout) != null) ? Convert.ToInt32(settings.TryGetValueCustom(LocalCodes.GBL_Crew_Expense_Maximum_USD_Payout)) : (int?)null;
+            int? crewExpenseMaximumUSDPayout = (settings != null && settings.TryGetValueCustom(LocalCodes.GBL_Crew_Expense_Maximum_USD_Payout) != null) ? Convert.ToInt32(settings.TryGetValueCustom(LocalCodes.GBL_Crew_Expense_Maximum_USD_Payout)) : null;
             if (CrewExpenseDetails != null)
                 CrewExpenseDetails.CrewExpenseMaximumUSDPayout = crewExpenseMaximumUSDPayout;
         }

@@ -28,7 +28,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string PayPeriodId
         {
-            get { return Entity != null ? Entity.PayPeriodId : (string)null; }
+            get { return Entity != null ? Entity.PayPeriodId : null; }
             set
             {
                 if (Entity != null)
@@ -121,7 +121,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string PayScaleId
         {
-            get { return Entity != null ? Entity.PayScaleId : (string)null; }
+            get { return Entity != null ? Entity.PayScaleId : null; }
             set
             {
                 if (Entity != null)
@@ -139,7 +139,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string PayScaleName
         {
-            get { return Entity != null ? Entity.PayScaleName : (string)null; }
+            get { return Entity != null ? Entity.PayScaleName : null; }
             set
             {
                 if (Entity != null)
@@ -193,7 +193,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string PRLPeriodAccumulatorId
         {
-            get { return Entity != null ? Entity.PRLPeriodAccumulatorId : (string)null; }
+            get { return Entity != null ? Entity.PRLPeriodAccumulatorId : null; }
             set
             {
                 if (Entity != null)
@@ -211,7 +211,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string AdjustmentReason
         {
-            get { return Entity != null ? Entity.AdjustmentReason : (string)null; }
+            get { return Entity != null ? Entity.AdjustmentReason : null; }
             set
             {
                 if (Entity != null)

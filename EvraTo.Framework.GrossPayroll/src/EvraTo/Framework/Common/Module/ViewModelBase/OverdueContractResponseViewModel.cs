@@ -109,7 +109,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public DateTime? SetStartDate
         {
             // The cast is needed so both branches of the conditional share the nullable type.
-            get { return Entity == null ? (DateTime?)null : Entity.SetStartDate; }
+            get { return Entity == null ? null : Entity.SetStartDate; }
             set
             {
                 if (Entity != null)
@@ -127,7 +127,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public DateTime? SetEndDate
         {
-            get { return Entity == null ? (DateTime?)null : Entity.SetEndDate; }
+            get { return Entity == null ? null : Entity.SetEndDate; }
             set
             {
                 if (Entity != null)
@@ -145,7 +145,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public DateTime? CcdEndDate
         {
-            get { return Entity == null ? (DateTime?)null : Entity.CcdEndDate; }
+            get { return Entity == null ? null : Entity.CcdEndDate; }
             set
             {
                 if (Entity != null)

@@ -161,7 +161,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public DateTime? StartDate
         {
             // Returns null when no entity is attached, which the start-date check treats as blank.
-            get { return Entity == null ? (DateTime?)null : Entity.StartDate; }
+            get { return Entity == null ? null : Entity.StartDate; }
             set
             {
                 if (Entity != null)
@@ -179,7 +179,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public DateTime? EndDate
         {
-            get { return Entity == null ? (DateTime?)null : Entity.EndDate; }
+            get { return Entity == null ? null : Entity.EndDate; }
             set
             {
                 if (Entity != null)

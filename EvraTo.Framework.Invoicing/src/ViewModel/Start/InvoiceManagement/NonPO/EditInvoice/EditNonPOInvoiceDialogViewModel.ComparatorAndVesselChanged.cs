@@ -60,8 +60,8 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.Edi
                 var paramter = new DialogParameters
                 {
 
-                    CancelButtonContent = (object)"No",
-                    OkButtonContent = (object)"Yes",
+                    CancelButtonContent = "No",
+                    OkButtonContent = "Yes",
                     Content=string.Format("{0} entry will be saved in comparator as PO invoice.\n Do you want to continue?",(IsCreditNote? "Credit note" :"Invoice")),
                     Closed = async response =>
                     {
@@ -191,7 +191,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.Edi
                                     // comparator, which has none. The message is chosen to match.
                                     VMService.DialogService.Alert(invoiceResponse.IsCreatedInInvoiceHeader
                                           ? string.Format("{2} '{0}' created successfully.\n{2} Voucher number : {1}\nSaved in Invoice Header.",
-                                                          ((EvraTo.DataServices.Shared.Contracts.Accounts.SaveInvoiceRequest)invoiceRequest)
+                                                          invoiceRequest
                                                            .SupplierReferenceNumber,
                                                           invoiceResponse.VoucherNumber, (IsCreditNote ? "Credit note" : "Invoice"))
                                           : string.Format("{1} '{0}' created successfully.\n{1} saved in comparator.",

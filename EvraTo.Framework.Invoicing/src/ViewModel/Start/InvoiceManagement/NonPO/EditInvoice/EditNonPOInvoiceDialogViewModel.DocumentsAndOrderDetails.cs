@@ -48,7 +48,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.Edi
                 AddIsBusy();
                 try
                 {
-                    await Task.Run((Action)(() =>
+                    await Task.Run(() =>
                     {
                         string appData = Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
 
@@ -107,7 +107,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.Edi
                         {
                             RemoveIsBusy();
                         }
-                    }));
+                    });
                 }
                 catch (Exception ex)
                 {
@@ -421,7 +421,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.Edi
                                             { "SuuplierReferenceNumber", !string.IsNullOrEmpty(InvoiceHeader.InhId) ? InvoiceHeader.InhSupInv : null },
                                             { "DocumentId", !string.IsNullOrEmpty(InvoiceHeader.InhId) ? InvoiceHeader.InhIndid : null },
                                             { "InvoiceCurrency", !string.IsNullOrEmpty(InvoiceHeader.InhId) ? InvoiceHeader.CurId : null },
-                                            { "Amount", string.IsNullOrEmpty(InvoiceHeader.InhId) ? null : (decimal?)(!IsCreditNote ? InvoiceHeader.InhTotalCurr : ((decimal?)i) * InvoiceHeader.InhTotalCurr) }
+                                            { "Amount", string.IsNullOrEmpty(InvoiceHeader.InhId) ? null : !IsCreditNote ? InvoiceHeader.InhTotalCurr : i * InvoiceHeader.InhTotalCurr }
                                         };
                                         // SupplierId and IsFreightOrder are only added for an
                                         // invoice that already has an identifier, while

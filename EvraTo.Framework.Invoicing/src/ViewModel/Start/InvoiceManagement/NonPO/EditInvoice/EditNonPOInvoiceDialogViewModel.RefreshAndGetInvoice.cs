@@ -55,7 +55,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.Edi
                 // dictionary. A generic one is cast directly.
                 if (!paramType.IsGenericType)
                 {
-                    param = (Dictionary<string, object>)EvraTo.Framework.Common.Module.Model.SharedFunctions.ConvertJsonToObject<Dictionary<string, object>>(parameter.ToString());
+                    param = EvraTo.Framework.Common.Module.Model.SharedFunctions.ConvertJsonToObject<Dictionary<string, object>>(parameter.ToString());
                 }
                 else
                 {

@@ -872,7 +872,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.Edi
                     CompanyTypeEnum? companyType = (CompanyTypeEnum)recharge["RechargeCompanyType"];
                     if (companyType == CompanyTypeEnum.Vessel && _rechargeDetailsFromChartHdr != null && !string.IsNullOrEmpty(_rechargeDetailsFromChartHdr.ChartHeaderVesselRechargeAccountId))
                     {
-                        Items.Where(x => ((BaseViewModel)x).ID == ((BaseViewModel)_rechargeRecoverySelectedItem).ID).ToList().ForEach(x =>
+                        Items.Where(x => x.ID == _rechargeRecoverySelectedItem.ID).ToList().ForEach(x =>
                         {
                             x.IndRechargeCode = (string)recharge["RechargeCompanyCode"];
                             x.IndRechargeType = companyType != null ? companyType.Value.GetEnumMetadata<CompanyTypeEnum, RechargeRecoveryType>().TypeCode : null;
@@ -894,7 +894,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.Edi
                     }
                     else if (companyType == CompanyTypeEnum.InterCoVesselCompany && _rechargeDetailsFromChartHdr != null && !string.IsNullOrEmpty(_rechargeDetailsFromChartHdr.ChartHeaderInterCoGroupRechargeAccountId))
                     {
-                        Items.Where(x => ((BaseViewModel)x).ID == ((BaseViewModel)_rechargeRecoverySelectedItem).ID).ToList().ForEach(x =>
+                        Items.Where(x => x.ID == _rechargeRecoverySelectedItem.ID).ToList().ForEach(x =>
                         {
                             x.IndRechargeCode = (string)recharge["RechargeCompanyCode"];
                             x.IndRechargeType = companyType != null ? companyType.Value.GetEnumMetadata<CompanyTypeEnum, RechargeRecoveryType>().TypeCode : null;
@@ -914,7 +914,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.Edi
                     }
                     else if (companyType == CompanyTypeEnum.Client && _rechargeDetailsFromChartHdr != null && !string.IsNullOrEmpty(_rechargeDetailsFromChartHdr.ChartHeaderClientRechargeAccountId))
                     {
-                        Items.Where(x => ((BaseViewModel)x).ID == ((BaseViewModel)_rechargeRecoverySelectedItem).ID).ToList().ForEach(x =>
+                        Items.Where(x => x.ID == _rechargeRecoverySelectedItem.ID).ToList().ForEach(x =>
                         {
                             x.IndRechargeCode = (string)recharge["RechargeCompanyCode"];
                             x.IndRechargeType = companyType != null ? companyType.Value.GetEnumMetadata<CompanyTypeEnum, RechargeRecoveryType>().TypeCode : null;
@@ -934,7 +934,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.Edi
                     }
                     else
                     {
-                        Items.Where(x => ((BaseViewModel)x).ID == ((BaseViewModel)_rechargeRecoverySelectedItem).ID).ToList().ForEach(x =>
+                        Items.Where(x => x.ID == _rechargeRecoverySelectedItem.ID).ToList().ForEach(x =>
                         {
                             x.IndRechargeCode = null;
                             x.IndRechargeType = null;
@@ -1467,7 +1467,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.Edi
                         int columnCount = startColumnIndex + columnIndex;
                         if (cellValue != null && cellValue is DateTime)
                         {
-                            string cellStringValue = ((DateTime)Convert.ToDateTime(cellValue)).Date.ToShortDateString();
+                            string cellStringValue = Convert.ToDateTime(cellValue).Date.ToShortDateString();
                             worksheet.Cells[rowCount, columnCount].SetValue(cellStringValue);
                         }
                         else if (cellValue != null && cellValue is decimal)
@@ -1512,7 +1512,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.Edi
                         int columnCount = startColumnIndex + columnIndex;
                         if (cellValue != null && cellValue is DateTime)
                         {
-                            string cellStringValue = ((DateTime)Convert.ToDateTime(cellValue)).Date.ToShortDateString();
+                            string cellStringValue = Convert.ToDateTime(cellValue).Date.ToShortDateString();
                             worksheet.Cells[rowCount, columnCount].SetValue(cellStringValue);
                         }
                         else if (cellValue != null && cellValue is decimal)

@@ -206,8 +206,8 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.SeafarerR
                 _request = new SuspenseJournalRequest()
                 {
                     CoyIds = new List<string>() { _coyId },
-                    FromDate = FromDate == null ? (DateTime?)null : new DateTime(FromDate.Value.Year, FromDate.Value.Month, FromDate.Value.Day),
-                    ToDate = ToDate == null ? (DateTime?)null : new DateTime(ToDate.Value.Year, ToDate.Value.Month, ToDate.Value.Day),
+                    FromDate = FromDate == null ? null : new DateTime(FromDate.Value.Year, FromDate.Value.Month, FromDate.Value.Day),
+                    ToDate = ToDate == null ? null : new DateTime(ToDate.Value.Year, ToDate.Value.Month, ToDate.Value.Day),
                     InvoiceNo = _invoiceNo,
 
                 };

@@ -324,10 +324,10 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PurchaseLedger.Entity.Grouped
             GroupedInvoicesList.PurchaseLedgerSearchRequest.StatusCategory = SearchRequest.Entity.StatusCategory;
             // Rebuilding the DateTime from Year, Month and Day drops the time of day, so a picker
             // value of 14 Mar 2024 15:30 is sent as 14 Mar 2024 00:00.
-            GroupedInvoicesList.PurchaseLedgerSearchRequest.AsAtDate = SearchRequest.IsAtDateVisible && SearchRequest.Entity.AsAtDate != null ? new DateTime(SearchRequest.Entity.AsAtDate.Value.Year, SearchRequest.Entity.AsAtDate.Value.Month, SearchRequest.Entity.AsAtDate.Value.Day) : (DateTime?)null;
+            GroupedInvoicesList.PurchaseLedgerSearchRequest.AsAtDate = SearchRequest.IsAtDateVisible && SearchRequest.Entity.AsAtDate != null ? new DateTime(SearchRequest.Entity.AsAtDate.Value.Year, SearchRequest.Entity.AsAtDate.Value.Month, SearchRequest.Entity.AsAtDate.Value.Day) : null;
             GroupedInvoicesList.PurchaseLedgerSearchRequest.CoyCur = _fuctionalCurrency;
-            GroupedInvoicesList.PurchaseLedgerSearchRequest.FromEffectiveDate = SearchRequest.AreFromToDatesVisible && SearchRequest.Entity.FromEffectiveDate != null ? new DateTime(SearchRequest.Entity.FromEffectiveDate.Value.Year, SearchRequest.Entity.FromEffectiveDate.Value.Month, SearchRequest.Entity.FromEffectiveDate.Value.Day) : (DateTime?)null;
-            GroupedInvoicesList.PurchaseLedgerSearchRequest.ToEffectiveDate = SearchRequest.AreFromToDatesVisible && SearchRequest.Entity.ToEffectiveDate != null ? new DateTime(SearchRequest.Entity.ToEffectiveDate.Value.Year, SearchRequest.Entity.ToEffectiveDate.Value.Month, SearchRequest.Entity.ToEffectiveDate.Value.Day) : (DateTime?)null;
+            GroupedInvoicesList.PurchaseLedgerSearchRequest.FromEffectiveDate = SearchRequest.AreFromToDatesVisible && SearchRequest.Entity.FromEffectiveDate != null ? new DateTime(SearchRequest.Entity.FromEffectiveDate.Value.Year, SearchRequest.Entity.FromEffectiveDate.Value.Month, SearchRequest.Entity.FromEffectiveDate.Value.Day) : null;
+            GroupedInvoicesList.PurchaseLedgerSearchRequest.ToEffectiveDate = SearchRequest.AreFromToDatesVisible && SearchRequest.Entity.ToEffectiveDate != null ? new DateTime(SearchRequest.Entity.ToEffectiveDate.Value.Year, SearchRequest.Entity.ToEffectiveDate.Value.Month, SearchRequest.Entity.ToEffectiveDate.Value.Day) : null;
             GroupedInvoicesList.PurchaseLedgerSearchRequest.FromAccountCode = SearchRequest.IsAccountCodeSearchParameterApplicable ? SearchRequest.Entity.FromAccountCode : null;
             GroupedInvoicesList.PurchaseLedgerSearchRequest.IsFetchAccount = true;
             GroupedInvoicesList.PurchaseLedgerSearchRequest.SupplierName = SearchRequest.Entity.SupplierName;
@@ -338,9 +338,9 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PurchaseLedger.Entity.Grouped
             // When the effective From/To dates are shown, the invoice date range is never sent,
             // even if the advanced filter still holds values. The two kinds of date range are
             // exclusive in the request.
-            GroupedInvoicesList.PurchaseLedgerSearchRequest.InvoiceFromDate = SearchRequest.AreFromToDatesVisible ? null : (SearchRequest.Entity.InvoiceFromDate != null ? SearchRequest.Entity.InvoiceFromDate.Value.Date : (DateTime?)null);
-            GroupedInvoicesList.PurchaseLedgerSearchRequest.InvoiceToDate = SearchRequest.AreFromToDatesVisible ? null : (SearchRequest.Entity.InvoiceToDate != null ? SearchRequest.Entity.InvoiceToDate.Value.Date : (DateTime?)null);
-            GroupedInvoicesList.PurchaseLedgerSearchRequest.InvPayDueDate = SearchRequest.Entity.InvPayDueDate != null ? SearchRequest.Entity.InvPayDueDate.Value.Date : (DateTime?)null;
+            GroupedInvoicesList.PurchaseLedgerSearchRequest.InvoiceFromDate = SearchRequest.AreFromToDatesVisible ? null : (SearchRequest.Entity.InvoiceFromDate != null ? SearchRequest.Entity.InvoiceFromDate.Value.Date : null);
+            GroupedInvoicesList.PurchaseLedgerSearchRequest.InvoiceToDate = SearchRequest.AreFromToDatesVisible ? null : (SearchRequest.Entity.InvoiceToDate != null ? SearchRequest.Entity.InvoiceToDate.Value.Date : null);
+            GroupedInvoicesList.PurchaseLedgerSearchRequest.InvPayDueDate = SearchRequest.Entity.InvPayDueDate != null ? SearchRequest.Entity.InvPayDueDate.Value.Date : null;
 
             // The as-at-date amount flag only counts while the as-at date is shown. Otherwise it
             // is forced to false so a stale checkbox value cannot reach the query.

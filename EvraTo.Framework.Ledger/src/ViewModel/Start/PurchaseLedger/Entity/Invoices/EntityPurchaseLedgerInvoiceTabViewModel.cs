@@ -518,9 +518,9 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PurchaseLedger.Entity.Invoices
                 // Rebuilding the DateTime from year, month and day drops the time of day. For
                 // example, 5 March 2024 14:30 is sent as 5 March 2024 00:00, so the server
                 // compares whole days.
-                PurchaseLedgerInvoiceList.PurchaseLedgerSearchRequest.AsAtDate = SearchRequest.IsAtDateVisible && SearchRequest.Entity.AsAtDate != null ? new DateTime(SearchRequest.Entity.AsAtDate.Value.Year, SearchRequest.Entity.AsAtDate.Value.Month, SearchRequest.Entity.AsAtDate.Value.Day) : (DateTime?)null;
-                PurchaseLedgerInvoiceList.PurchaseLedgerSearchRequest.FromEffectiveDate = SearchRequest.AreFromToDatesVisible && SearchRequest.Entity.FromEffectiveDate != null ? new DateTime(SearchRequest.Entity.FromEffectiveDate.Value.Year, SearchRequest.Entity.FromEffectiveDate.Value.Month, SearchRequest.Entity.FromEffectiveDate.Value.Day) : (DateTime?)null;
-                PurchaseLedgerInvoiceList.PurchaseLedgerSearchRequest.ToEffectiveDate = SearchRequest.AreFromToDatesVisible && SearchRequest.Entity.ToEffectiveDate != null ? new DateTime(SearchRequest.Entity.ToEffectiveDate.Value.Year, SearchRequest.Entity.ToEffectiveDate.Value.Month, SearchRequest.Entity.ToEffectiveDate.Value.Day) : (DateTime?)null;
+                PurchaseLedgerInvoiceList.PurchaseLedgerSearchRequest.AsAtDate = SearchRequest.IsAtDateVisible && SearchRequest.Entity.AsAtDate != null ? new DateTime(SearchRequest.Entity.AsAtDate.Value.Year, SearchRequest.Entity.AsAtDate.Value.Month, SearchRequest.Entity.AsAtDate.Value.Day) : null;
+                PurchaseLedgerInvoiceList.PurchaseLedgerSearchRequest.FromEffectiveDate = SearchRequest.AreFromToDatesVisible && SearchRequest.Entity.FromEffectiveDate != null ? new DateTime(SearchRequest.Entity.FromEffectiveDate.Value.Year, SearchRequest.Entity.FromEffectiveDate.Value.Month, SearchRequest.Entity.FromEffectiveDate.Value.Day) : null;
+                PurchaseLedgerInvoiceList.PurchaseLedgerSearchRequest.ToEffectiveDate = SearchRequest.AreFromToDatesVisible && SearchRequest.Entity.ToEffectiveDate != null ? new DateTime(SearchRequest.Entity.ToEffectiveDate.Value.Year, SearchRequest.Entity.ToEffectiveDate.Value.Month, SearchRequest.Entity.ToEffectiveDate.Value.Day) : null;
                 // The account code is sent only when the search request says that filter applies.
                 // Otherwise it is null, even if an account is chosen in the lookup.
                 PurchaseLedgerInvoiceList.PurchaseLedgerSearchRequest.FromAccountCode = SearchRequest.IsAccountCodeSearchParameterApplicable ? SearchRequest.Entity.FromAccountCode : null;
@@ -537,11 +537,11 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PurchaseLedger.Entity.Invoices
                 PurchaseLedgerInvoiceList.PurchaseLedgerSearchRequest.InvTotalTo = this.SearchRequest.Entity.InvTotalTo;
                 // The invoice date range is sent only when the effective date range is hidden. The
                 // two ranges are never sent together.
-                PurchaseLedgerInvoiceList.PurchaseLedgerSearchRequest.InvoiceFromDate = !this.SearchRequest.AreFromToDatesVisible && SearchRequest.Entity.InvoiceFromDate != null ? SearchRequest.Entity.InvoiceFromDate.Value.Date : (DateTime?)null;
-                PurchaseLedgerInvoiceList.PurchaseLedgerSearchRequest.InvoiceToDate = !this.SearchRequest.AreFromToDatesVisible && SearchRequest.Entity.InvoiceToDate != null ? SearchRequest.Entity.InvoiceToDate.Value.Date : (DateTime?)null;
+                PurchaseLedgerInvoiceList.PurchaseLedgerSearchRequest.InvoiceFromDate = !this.SearchRequest.AreFromToDatesVisible && SearchRequest.Entity.InvoiceFromDate != null ? SearchRequest.Entity.InvoiceFromDate.Value.Date : null;
+                PurchaseLedgerInvoiceList.PurchaseLedgerSearchRequest.InvoiceToDate = !this.SearchRequest.AreFromToDatesVisible && SearchRequest.Entity.InvoiceToDate != null ? SearchRequest.Entity.InvoiceToDate.Value.Date : null;
                 // The pay due date is always sent when set, regardless of which date fields are
                 // visible, with its time part stripped.
-                PurchaseLedgerInvoiceList.PurchaseLedgerSearchRequest.InvPayDueDate = this.SearchRequest.Entity.InvPayDueDate == null ? (DateTime?)null : SearchRequest.Entity.InvPayDueDate.Value.Date;
+                PurchaseLedgerInvoiceList.PurchaseLedgerSearchRequest.InvPayDueDate = this.SearchRequest.Entity.InvPayDueDate == null ? null : SearchRequest.Entity.InvPayDueDate.Value.Date;
                 PurchaseLedgerInvoiceList.PurchaseLedgerSearchRequest.TypeIdentifier = SearchRequest.Entity.TypeIdentifier;
                 // "As at date amount" is meaningful only alongside an As At date. When that field
                 // is hidden, the flag is forced to false so a stale value is not sent.

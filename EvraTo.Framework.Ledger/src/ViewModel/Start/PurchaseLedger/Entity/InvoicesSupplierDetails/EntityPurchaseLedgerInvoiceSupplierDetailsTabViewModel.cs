@@ -597,9 +597,9 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PurchaseLedger.Entity.Invoices
             // of day picked in the filter is dropped before the request is sent. A date is passed
             // only while its own date control is visible; otherwise it goes out as null, even if a
             // value is still held.
-            request.Entity.AsAtDate = this.SearchRequest.IsAtDateVisible ? this.SearchRequest.Entity.AsAtDate == null ? (DateTime?)null : new DateTime(this.SearchRequest.Entity.AsAtDate.Value.Year, this.SearchRequest.Entity.AsAtDate.Value.Month, this.SearchRequest.Entity.AsAtDate.Value.Day) : null;
-            request.Entity.FromEffectiveDate = this.SearchRequest.AreFromToDatesVisible ? (this.SearchRequest.Entity.FromEffectiveDate == null ? (DateTime?)null : new DateTime(this.SearchRequest.Entity.FromEffectiveDate.Value.Year, this.SearchRequest.Entity.FromEffectiveDate.Value.Month, this.SearchRequest.Entity.FromEffectiveDate.Value.Day)) : null;
-            request.Entity.ToEffectiveDate = this.SearchRequest.AreFromToDatesVisible ? (this.SearchRequest.Entity.ToEffectiveDate == null ? (DateTime?)null : new DateTime(this.SearchRequest.Entity.ToEffectiveDate.Value.Year, this.SearchRequest.Entity.ToEffectiveDate.Value.Month, this.SearchRequest.Entity.ToEffectiveDate.Value.Day)) : null;
+            request.Entity.AsAtDate = this.SearchRequest.IsAtDateVisible ? this.SearchRequest.Entity.AsAtDate == null ? null : new DateTime(this.SearchRequest.Entity.AsAtDate.Value.Year, this.SearchRequest.Entity.AsAtDate.Value.Month, this.SearchRequest.Entity.AsAtDate.Value.Day) : null;
+            request.Entity.FromEffectiveDate = this.SearchRequest.AreFromToDatesVisible ? (this.SearchRequest.Entity.FromEffectiveDate == null ? null : new DateTime(this.SearchRequest.Entity.FromEffectiveDate.Value.Year, this.SearchRequest.Entity.FromEffectiveDate.Value.Month, this.SearchRequest.Entity.FromEffectiveDate.Value.Day)) : null;
+            request.Entity.ToEffectiveDate = this.SearchRequest.AreFromToDatesVisible ? (this.SearchRequest.Entity.ToEffectiveDate == null ? null : new DateTime(this.SearchRequest.Entity.ToEffectiveDate.Value.Year, this.SearchRequest.Entity.ToEffectiveDate.Value.Month, this.SearchRequest.Entity.ToEffectiveDate.Value.Day)) : null;
             request.Entity.FromAccountCode = this.SearchRequest.IsAccountCodeSearchParameterApplicable ? this.SearchRequest.Entity.FromAccountCode : null;
             // The account and invoice-text fetch flags follow the column picker, so those columns
             // are only fetched when the user has ticked them.
@@ -614,11 +614,11 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PurchaseLedger.Entity.Invoices
             request.Entity.InvTotalTo = this.SearchRequest.Entity.InvTotalTo;
             // Invoice from/to dates apply only when the effective-date range is hidden, so the two
             // date filters never reach the server together. .Date strips the time portion.
-            request.Entity.InvoiceFromDate = !this.SearchRequest.AreFromToDatesVisible ? ( this.SearchRequest.Entity.InvoiceFromDate == null ? (DateTime?)null : ((DateTime)this.SearchRequest.Entity.InvoiceFromDate).Date) : null;
-            request.Entity.InvoiceToDate = !this.SearchRequest.AreFromToDatesVisible ? ( this.SearchRequest.Entity.InvoiceToDate == null ? (DateTime?)null : ((DateTime)this.SearchRequest.Entity.InvoiceToDate).Date) : null;
+            request.Entity.InvoiceFromDate = !this.SearchRequest.AreFromToDatesVisible ? ( this.SearchRequest.Entity.InvoiceFromDate == null ? null : ((DateTime)this.SearchRequest.Entity.InvoiceFromDate).Date) : null;
+            request.Entity.InvoiceToDate = !this.SearchRequest.AreFromToDatesVisible ? ( this.SearchRequest.Entity.InvoiceToDate == null ? null : ((DateTime)this.SearchRequest.Entity.InvoiceToDate).Date) : null;
             // The pay-due date is sent whenever it has a value, whichever date controls are
             // showing.
-            request.Entity.InvPayDueDate = this.SearchRequest.Entity.InvPayDueDate == null ? (DateTime?)null : ((DateTime)this.SearchRequest.Entity.InvPayDueDate).Date;
+            request.Entity.InvPayDueDate = this.SearchRequest.Entity.InvPayDueDate == null ? null : ((DateTime)this.SearchRequest.Entity.InvPayDueDate).Date;
             
             request.Entity.TypeIdentifier = this.SearchRequest.Entity.TypeIdentifier;
 

@@ -344,7 +344,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.MonthlyPerformance.SubTabs.En
         {
             // Math.Round uses banker's rounding by default, so 1.005 becomes 1.00 and 1.015
             // becomes 1.02; null passes through.
-            return value != null ? (decimal?)Math.Round(value.Value, 2) : value;
+            return value != null ? Math.Round(value.Value, 2) : value;
         }
 
 

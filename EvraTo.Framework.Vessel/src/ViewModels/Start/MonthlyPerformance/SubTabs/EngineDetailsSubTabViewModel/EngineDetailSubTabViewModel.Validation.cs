@@ -513,10 +513,10 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.MonthlyPerformance.SubTabs.En
             // are calculated again.
             CylinderList.ForEach(x =>
             {
-                x.IndicativePressure = (decimal?)0;
-                x.MeanEffectivePower = (decimal?)0;
-                x.MeanEffectivePressure = (decimal?)0;
-                x.IndicativePower = (decimal?)0;
+                x.IndicativePressure = 0;
+                x.MeanEffectivePower = 0;
+                x.MeanEffectivePressure = 0;
+                x.IndicativePower = 0;
             });
         }
         #endregion
