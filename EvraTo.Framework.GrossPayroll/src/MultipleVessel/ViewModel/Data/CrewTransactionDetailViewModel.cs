@@ -1038,10 +1038,10 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Data
         {
             if (this.CrewBalanceSummaryDetail != null)
             {
-                decimal? nullable1 = this.CrewBalanceSummaryDetail.TotalEarnings;
+                decimal? storedTotalEarnings = this.CrewBalanceSummaryDetail.TotalEarnings;
                 Decimal defaultTotalEarnings = new Decimal(0);
                 Decimal? totalEarnings;
-                if (!(nullable1.HasValue))
+                if (!(storedTotalEarnings.HasValue))
                 {
                     totalEarnings = new Decimal?(defaultTotalEarnings);
                 }
@@ -1050,10 +1050,10 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Data
                     totalEarnings = this.CrewBalanceSummaryDetail.TotalEarnings;
                 }
 
-                decimal? nullable2 = this.CrewBalanceSummaryDetail.TotalExpense;
+                decimal? storedAmount = this.CrewBalanceSummaryDetail.TotalExpense;
                 Decimal defaultTotalExpense = new Decimal(0);
                 Decimal? totalExpense;
-                if (!(nullable2.HasValue))
+                if (!(storedAmount.HasValue))
                 {
                     totalExpense = new Decimal?(defaultTotalExpense);
                 }
@@ -1065,11 +1065,11 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Data
                 // Balance is earnings plus expenses plus deductions, with each null total treated
                 // as 0. For example, 1000 + 200 + (-150) = 1050 only if deductions are already
                 // stored as negatives. The sum adds them and does not subtract.
-                Decimal? nullable3 = totalEarnings.HasValue & totalExpense.HasValue ? new Decimal?(totalEarnings.GetValueOrDefault() + totalExpense.GetValueOrDefault()) : new Decimal?();
-                nullable2 = this.CrewBalanceSummaryDetail.TotalDeduction;
+                Decimal? earningsAndExpenses = totalEarnings.HasValue & totalExpense.HasValue ? new Decimal?(totalEarnings.GetValueOrDefault() + totalExpense.GetValueOrDefault()) : new Decimal?();
+                storedAmount = this.CrewBalanceSummaryDetail.TotalDeduction;
                 Decimal defaultTotalDeduction = new Decimal(0);
                 Decimal? totalDeduction;
-                if (!(nullable2.HasValue))
+                if (!(storedAmount.HasValue))
                 {
                     totalDeduction = new Decimal?(defaultTotalDeduction);
                 }
@@ -1078,58 +1078,58 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Data
                     totalDeduction = this.CrewBalanceSummaryDetail.TotalDeduction;
                 }
 
-                Decimal? nullable4 = nullable3.HasValue & totalDeduction.HasValue ? new Decimal?(nullable3.GetValueOrDefault() + totalDeduction.GetValueOrDefault()) : new Decimal?();
-                this.CrewBalanceSummaryDetail.Balance = nullable4;
+                Decimal? balance = earningsAndExpenses.HasValue & totalDeduction.HasValue ? new Decimal?(earningsAndExpenses.GetValueOrDefault() + totalDeduction.GetValueOrDefault()) : new Decimal?();
+                this.CrewBalanceSummaryDetail.Balance = balance;
 
                 // For a leaver, the final balance also includes the accumulator amount: Balance +
                 // Rollover + Accumulator. For example, 1050 + 50 + 300 = 1400. Everyone else gets
                 // Balance + Rollover, which is 1100 in the same example.
                 if (this.ServicePayrollDetail != null && this.ServicePayrollDetail.IsLeaver)
                 {
-                    var nullable5 = this.CrewBalanceSummaryDetail.Balance;
-                    nullable2 = this.CrewBalanceSummaryDetail.RolloverBalance;
+                    var leaverBalance = this.CrewBalanceSummaryDetail.Balance;
+                    storedAmount = this.CrewBalanceSummaryDetail.RolloverBalance;
                     Decimal defaultRolloverBalance = new Decimal(0);
-                    decimal? nullable6;
-                    if (!(nullable2.HasValue))
+                    decimal? leaverRolloverBalance;
+                    if (!(storedAmount.HasValue))
                     {
-                        nullable6 = new decimal?(defaultRolloverBalance);
+                        leaverRolloverBalance = new decimal?(defaultRolloverBalance);
                     }
                     else
                     {
-                        nullable6 = this.CrewBalanceSummaryDetail.RolloverBalance;
+                        leaverRolloverBalance = this.CrewBalanceSummaryDetail.RolloverBalance;
                     }
 
-                    Decimal? nullable7 = nullable5.HasValue & nullable6.HasValue ? new Decimal?(nullable5.GetValueOrDefault() + nullable6.GetValueOrDefault()) : new Decimal?();
-                    nullable2 = this.CrewBalanceSummaryDetail.AccumulatorAmount;
+                    Decimal? leaverBalanceWithRollover = leaverBalance.HasValue & leaverRolloverBalance.HasValue ? new Decimal?(leaverBalance.GetValueOrDefault() + leaverRolloverBalance.GetValueOrDefault()) : new Decimal?();
+                    storedAmount = this.CrewBalanceSummaryDetail.AccumulatorAmount;
                     Decimal defaultAccumulatorAmount = new Decimal(0);
-                    Decimal? nullable8;
-                    if (!(nullable2.HasValue))
+                    Decimal? leaverAccumulatorAmount;
+                    if (!(storedAmount.HasValue))
                     {
-                        nullable8 = new Decimal?(defaultAccumulatorAmount);
+                        leaverAccumulatorAmount = new Decimal?(defaultAccumulatorAmount);
                     }
                     else
                     {
-                        nullable8 = this.CrewBalanceSummaryDetail.AccumulatorAmount;
+                        leaverAccumulatorAmount = this.CrewBalanceSummaryDetail.AccumulatorAmount;
                     }
 
-                    this.CrewBalanceSummaryDetail.FinalBalance = nullable7.HasValue & nullable8.HasValue ? new Decimal?(nullable7.GetValueOrDefault() + nullable8.GetValueOrDefault()) : new Decimal?();                    
+                    this.CrewBalanceSummaryDetail.FinalBalance = leaverBalanceWithRollover.HasValue & leaverAccumulatorAmount.HasValue ? new Decimal?(leaverBalanceWithRollover.GetValueOrDefault() + leaverAccumulatorAmount.GetValueOrDefault()) : new Decimal?();                    
                 }
                 else
                 {
-                    var nullable9 = this.CrewBalanceSummaryDetail.Balance;
-                    nullable2 = this.CrewBalanceSummaryDetail.RolloverBalance;
+                    var currentBalance = this.CrewBalanceSummaryDetail.Balance;
+                    storedAmount = this.CrewBalanceSummaryDetail.RolloverBalance;
                     Decimal defaultRolloverBalance = new Decimal(0);
-                    Decimal? nullable10;
-                    if (!(nullable2.HasValue))
+                    Decimal? rolloverBalance;
+                    if (!(storedAmount.HasValue))
                     {
-                        nullable10 = new Decimal?(defaultRolloverBalance);
+                        rolloverBalance = new Decimal?(defaultRolloverBalance);
                     }
                     else
                     {
-                        nullable10 = this.CrewBalanceSummaryDetail.RolloverBalance;
+                        rolloverBalance = this.CrewBalanceSummaryDetail.RolloverBalance;
                     }
 
-                    this.CrewBalanceSummaryDetail.FinalBalance = nullable9.HasValue & nullable10.HasValue ? new Decimal?(nullable9.GetValueOrDefault() + nullable10.GetValueOrDefault()) : new Decimal?(); 
+                    this.CrewBalanceSummaryDetail.FinalBalance = currentBalance.HasValue & rolloverBalance.HasValue ? new Decimal?(currentBalance.GetValueOrDefault() + rolloverBalance.GetValueOrDefault()) : new Decimal?(); 
                 }
 
                 this.GetPaySummaryList();

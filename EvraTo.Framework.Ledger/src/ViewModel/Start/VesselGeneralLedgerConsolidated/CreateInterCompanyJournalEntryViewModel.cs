@@ -842,8 +842,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselGeneralLedgerConsolidate
                                         }
                                         else
                                         {
-                                            DateTime? nullable1 = accCompany.CoyGeneralLedgerCutoffDate;
-                                            if (nullable1.HasValue)
+                                            DateTime? ledgerCutoffDate = accCompany.CoyGeneralLedgerCutoffDate;
+                                            if (ledgerCutoffDate.HasValue)
                                             {
                                                 cutoffDate = new DateTime?((accCompany.CoyGeneralLedgerCutoffDate ?? DateTime.Now).Date);
                                             }
