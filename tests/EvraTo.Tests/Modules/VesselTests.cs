@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Vessel;
+using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
@@ -16,6 +17,7 @@ using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Vessel.ViewModels.Start.AddEditManagement.ManageFleet;
 using EvraTo.Framework.Vessel.ViewModels.Start.Crew;
 using EvraTo.Framework.Vessel.ViewModels.Start.DaughterCraft.CraftMovement;
+using EvraTo.Framework.Vessel.ViewModels.Start.Eforms;
 using EvraTo.Framework.Vessel.ViewModels.Start.Performance;
 using EvraTo.Framework.Vessel.ViewModels.Start.Performance.AddTrial;
 using GalaSoft.MvvmLight.Messaging;
@@ -237,6 +239,42 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal(100f, tank.VolumeNotDeleted);
                 Assert.Equal(85f, tank.WeightNotDeleted);
                 Assert.Equal(629m, tank.BarrelsNotDeleted);
+            }
+        }
+
+        /// <summary>
+        /// An e-form read from the forms folder with the self-signed certificate bypass set leaves the certificate
+        /// check of the program's later connections as it was.
+        /// </summary>
+        [Fact]
+        public async Task AnEformReadFromTheFormsFolderLeavesTheCertificateCheckOfLaterConnectionsAsItWas()
+        {
+            // The editor joins the folder and the form's name with a backslash.
+            const string template = ".\\Checklist.pdf";
+            using (var host = new ModuleHost())
+            {
+                var pdf = new PdfSharp.Pdf.PdfDocument();
+                pdf.AddPage();
+                pdf.Save(template);
+                try
+                {
+                    var eform = new EformAddEditViewModel();
+                    eform.HookContext(new NavigationContext("Vessel", "EformAddEditView"));
+                    await eform.OnNavigatedTo(new Dictionary<string, object>
+                    {
+                        { "VesselId", "V1" }, { "VesselName", "Aurora" }, { "EformTemplate", new EformTemplate { FormName = "Checklist.xft" } },
+                        { "EformHistory", new EformHistory { EformHistoryId = "H1" } }, { "ReloadEformsHandler", null }, { "IsInViewMode", true }, { "UserName", "user" }
+                    });
+
+                    Assert.Empty(host.Dialogs.Alerts);
+                    Assert.NotNull(eform.PDFDocument);
+                    Assert.Null(System.Net.ServicePointManager.ServerCertificateValidationCallback);
+                }
+                finally
+                {
+                    System.Net.ServicePointManager.ServerCertificateValidationCallback = null;
+                    System.IO.File.Delete(template);
+                }
             }
         }
     }

@@ -228,14 +228,22 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Eforms
                     else
                     {
                         bool apiSecurityBypass = Convert.ToBoolean(EndPoints.GetAppSetting("APISecurityBypass"));
-                        //add this to avoid a certification error when using an self-assigned certificate
+                        var certificateValidation = ServicePointManager.ServerCertificateValidationCallback;
+                        //add this to avoid a certification error when using an self-assigned certificate; it holds for this load only
                         if (apiSecurityBypass)
                         {
                             ServicePointManager.ServerCertificateValidationCallback = delegate (object s, X509Certificate certificate, X509Chain chain, SslPolicyErrors sslPolicyErrors) 
                             { return sslPolicyErrors == SslPolicyErrors.None || sslPolicyErrors == SslPolicyErrors.RemoteCertificateChainErrors; };
                         }
 
-                        PDFDocument = PdfDocument.Load(_eformsFolder + "\\" + eformName, new PdfForms());
+                        try
+                        {
+                            PDFDocument = PdfDocument.Load(_eformsFolder + "\\" + eformName, new PdfForms());
+                        }
+                        finally
+                        {
+                            ServicePointManager.ServerCertificateValidationCallback = certificateValidation;
+                        }
                     }
                 }
             }
