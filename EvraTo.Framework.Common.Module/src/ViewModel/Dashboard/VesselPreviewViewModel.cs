@@ -355,8 +355,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Dashboard
                     VesseRoutDetails.Add(new Lookup() { Identifier = "Average DO", Description = voyageLanding.FirstOrDefault().DOConsumption.Value.ToString("0.##") + " mt" });
                 if (voyageLanding.FirstOrDefault().GOConsumption != null && voyageLanding.FirstOrDefault().GOConsumption != 0)
                     VesseRoutDetails.Add(new Lookup() { Identifier = "Average GO", Description = voyageLanding.FirstOrDefault().GOConsumption.Value.ToString("0.##") + " mt" });
-                if (voyageLanding.FirstOrDefault().CharterestLNGCons != null && voyageLanding.FirstOrDefault().CharterestLNGCons != 0)
-                    VesseRoutDetails.Add(new Lookup() { Identifier = "Average LNG", Description = voyageLanding.FirstOrDefault().CharterestLNGCons.Value.ToString("0.##") + " mt" });
+                if (voyageLanding.FirstOrDefault().LNGConsumption != null && voyageLanding.FirstOrDefault().LNGConsumption != 0)
+                    VesseRoutDetails.Add(new Lookup() { Identifier = "Average LNG", Description = voyageLanding.FirstOrDefault().LNGConsumption.Value.ToString("0.##") + " mt" });
 
                 // Port name, country and id are replaced only when both name and country code are
                 // present. This keeps the values set from the route.

@@ -222,9 +222,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
           CrewDocumnents,
           [EnumValueData(Name = "Crew Documents (Archived)", KeyValue = "GLAS00000016")]
           ArchiveCrewDocuments,                
-          [EnumValueData(Name = "Crew Documents - OLD Documents", KeyValue = "GLAS00000021")]
-          CrewLineups,          
           [EnumValueData(Name = "Line ups", KeyValue = "GLAS00000023")]
+          CrewLineups,          
+          [EnumValueData(Name = "Crew Documents - OLD Documents", KeyValue = "GLAS00000021")]
           CrewDocScanned,          
           [EnumValueData(Name = "Personal Notes", KeyValue = "GLAS00000033")]
           CrewPersonalNotes,         

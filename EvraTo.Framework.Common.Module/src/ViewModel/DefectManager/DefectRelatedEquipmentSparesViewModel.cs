@@ -17,8 +17,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
     public class DefectRelatedEquipmentSparesViewModel : BaseViewModel
     {
         /// <summary>
-        /// Passed as the vessel identifier in the menu item sent with navigation; nothing in this
-        /// class assigns it.
+        /// Passed as the vessel identifier in the menu item sent with navigation; the constructor
+        /// takes it from the list that creates the row.
         /// </summary>
         string _vesselId;
 
