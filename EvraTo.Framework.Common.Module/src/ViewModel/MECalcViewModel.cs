@@ -390,10 +390,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel
 
         private async Task GetCharterCruiseDetail()
         {
-            // Charter and cruise details are fetched only for passenger or offshore vessels. For
-            // other vessels IsCharterCruiseMisingDetail is left unchanged, but the data source is
-            // still set below.
-            if (_isPassengerVessel || _isOffshoreVessel)
+            // Charter and cruise details are fetched only for passenger or offshore vessels, and
+            // only with both dates set. Otherwise IsCharterCruiseMisingDetail is left unchanged, but
+            // the data source is still set below.
+            if ((_isPassengerVessel || _isOffshoreVessel) && _startDateTime.HasValue && _endDateTime.HasValue)
             {
                 AddIsBusy();
                 ReleaseCurrentCancelationToken();

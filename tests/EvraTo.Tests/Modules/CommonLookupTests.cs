@@ -21,12 +21,16 @@ using EvraTo.Contracts.DtoClasses;
 using EvraTo.Contracts.DtoClasses.FormTemplateTypes.FormTemplateControlTypes;
 using EvraTo.Framework.Common.Module.ViewModel.Forms;
 using EvraTo.Framework.Common.Module.ViewModel.Forms.Data;
+using EvraTo.DataServices.Shared.Contracts.Accounts;
+using EvraTo.DataServices.Shared.Enumerations.Accounts;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
 
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
     /// Part 001: the lookups and dialogs other screens open with a parameter and a way back (the vessel
-    /// lookup, the job description editor), a customer row's vessel lookup and an imported job's intervals.
+    /// lookup, the job description editor, the oil grade lookup), a customer row's vessel lookup, an imported job's
+    /// intervals, the airport and auxiliary lookups.
     /// </summary>
     public class CommonLookupTests
     {
@@ -282,6 +286,68 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal(2, host.Requests.Count(r => r.PathAndQuery.EndsWith("/SaveFormVesselAllocation")));
                 Assert.Equal("Error: Failed to allocate all forms to the selected vessel.", host.Dialogs.Alerts.Single());
                 Assert.False(closed);
+            }
+        }
+
+        [Fact]
+        public async Task AnAirportLookupSearchedFromMemoryListsOnlyTheAirportsOfItsCountry()
+        {
+            using (var host = new ModuleHost())
+            {
+                // Every airport is loaded once into memory; the lookup is limited to one country.
+                host.Answer("SearchAirportsPaged", "{\"Result\":[{\"AirportCode\":\"LHR\",\"AirportName\":\"London Heathrow\",\"CountryId\":\"GB\"},{\"AirportCode\":\"LAX\",\"AirportName\":\"Los Angeles\",\"CountryId\":\"US\"}],\"TotalPages\":1,\"TotalRecords\":2,\"PageSize\":3500,\"PageNumber\":1}");
+                AirportLookupControlViewModel.CleanupPersitentCache();
+                var lookup = new AirportLookupControlViewModel(new NavigationContext("Crew", "CrewAirportView"), null, null) { UsePersistantCacheMode = true, CountryId = "GB" };
+                lookup.CurrentTextSearch = "L";
+                await lookup.RefreshAsync();
+
+                Assert.Equal(new[] { "LHR" }, lookup.Select(a => a.AirportCode));
+                lookup.Cleanup();
+                AirportLookupControlViewModel.CleanupPersitentCache();
+            }
+        }
+
+        [Fact]
+        public void AnAuxiliaryLookupOpenedWithACodeTellsItsOwnerTheCodeUnderItsOwnAuxType()
+        {
+            using (new ModuleHost())
+            {
+                Auxiliary? told = null;
+                AuxiliaryListLookupWrapper toldCode = null;
+                var code = new AuxiliaryListLookupWrapper(new AuxiliaryResponse { Identifier = "R1", Description = "Master" }, Auxiliary.Rank);
+                var lookup = new AuxiliaryListLookupControlViewModel(new NavigationContext("Ledger", "LedgerView"), code, Auxiliary.Rank, "C1", (aux, item) => { told = aux; toldCode = item; });
+
+                Assert.Equal(Auxiliary.Rank, told);
+                Assert.Same(code, toldCode);
+                lookup.Cleanup();
+            }
+        }
+
+        [Fact]
+        public void AnOilGradePickedInTheLookupGoesOnlyToTheScreenThatOpenedIt()
+        {
+            using (var host = new ModuleHost())
+            {
+                var views = ServiceLocator.Current.GetInstance<IModuleService>();
+                views.RegisterModule(new ModuleInfo("Common", null));
+                views.RegisterView<object, OilGradeTypeLookupViewModel>("Common", "OilGradeTypeLookupView");
+                var lubeOilJob = new NavigationContext("PlannedMaintenance", "LubeOilJobView");
+                var fuelOilJob = new NavigationContext("PlannedMaintenance", "FuelOilJobView");
+                var opener = new OilGradeTypeLookupControlViewModel(lubeOilJob, new List<OillGradeTypeSpecification>());
+                var other = new OilGradeTypeLookupControlViewModel(fuelOilJob, new List<OillGradeTypeSpecification>());
+                opener.SearchCommand.Execute(null);
+
+                // The dialog opens in a context of the screen that asked for it, as the dialog service makes it.
+                Assert.Equal("Common/OilGradeTypeLookupView", host.Dialogs.Shown.Single());
+                var dialog = (OilGradeTypeLookupViewModel)views.CreateViewModel("Common", "OilGradeTypeLookupView", lubeOilJob.CreateChildContext("Common", "OilGradeTypeLookupView"), host.Dialogs.ShownParameters[0]);
+                dialog.OilGradeTypeList = new OilGradeTypeLookupPreviewViewModel(dialog.NavigationContext, "SAE");
+                dialog.OilGradeTypeList.SelectedItem = new BaseScrollItem<Lookup>(new Lookup { Identifier = "G1", Description = "SAE 40" });
+                dialog.SelectCommand.Execute(null);
+
+                Assert.Equal("G1", opener.SelectedItem.Entity.Identifier);
+                Assert.Null(other.SelectedItem);
+                opener.Cleanup();
+                other.Cleanup();
             }
         }
     }

@@ -21,7 +21,8 @@ using Xunit;
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// Part 018: the hazardous occurrences reported on a vessel, opened for a period; choosing a new report's type; reopening a report, mapping it to a parent, the reports linked to it and pending actions.
+    /// Part 018: the hazardous occurrences reported on a vessel, opened for a period; choosing a new report's type; reopening a report, mapping it to a parent, the reports linked to it and pending actions;
+    /// the exposure hours of a vessel's period (001).
     /// </summary>
     public class HazOcsTests
     {
@@ -326,6 +327,28 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal("Jones", details.AccidentDetails.CrewLastName);
                 Assert.Null(details.AccidentDetails.PassportNumber);
                 Assert.Null(details.AccidentDetails.BookNumber);
+            }
+        }
+
+        [Fact]
+        public async Task RefreshingACruiseVesselsExposureHoursWithItsStartDateClearedLeavesTheScreenNotBusy()
+        {
+            using (var host = new ModuleHost())
+            {
+                // The vessel's general type is one the cruise rule names, so its charters and cruises are read too.
+                host.Answer("GetVesselPreviewById", "{\"Id\":\"V1\",\"Name\":\"Aurora\",\"VgtId\":\"G1\"}")
+                    .Answer("GetVesAttributeLookupDetails", "[{\"VlkSetting\":\"<Response><VesselAttributeSpecific CalculationType=\\\"Cruise\\\" VesGenType=\\\"G1\\\" /></Response>\"}]")
+                    .Answer("GetIncidentExposureHrsByVessel", "{}");
+                var calc = new EvraTo.Framework.Common.Module.ViewModel.MECalcViewModel();
+                calc.HookContext(new NavigationContext("Common", "MECalcView"));
+                await calc.RefreshAsync(new HazOcsParameter { VesselId = "V1", StartDate = new DateTime(2026, 1, 1), EndDate = new DateTime(2026, 3, 31) });
+                Assert.True(calc.IsPassengerVessel);
+
+                calc.StartDateTime = null;
+                calc.RefreshCalc.Execute(null);
+                await ModuleHost.Until(() => !calc.IsBusy);
+
+                Assert.False(calc.IsBusy);
             }
         }
     }

@@ -216,8 +216,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                 response = await Task.Run(() => {
                     // Matching runs off the UI thread. The code and the name are lowercased and
                     // tested word by word, so "heath" also finds names that contain that word
-                    // later on.
-                    List<SearchAirportResponse> filteredResult = _persistentLookupCache.Where(doc => expression != null && (IsMatch(expression, doc.AirportCode.ToLower()) || IsMatch(expression, doc.AirportName.ToLower()))).ToList();
+                    // later on. A set CountryId keeps only that country's airports, as the service
+                    // search does.
+                    List<SearchAirportResponse> filteredResult = _persistentLookupCache.Where(doc => expression != null && (string.IsNullOrWhiteSpace(CountryId) || doc.CountryId == CountryId) && (IsMatch(expression, doc.AirportCode.ToLower()) || IsMatch(expression, doc.AirportName.ToLower()))).ToList();
                     // The total is counted only on the first request, while TotalRecords is still
                     // zero; later pages keep that count.
                     if (request.TotalRecords.GetValueOrDefault() == 0)

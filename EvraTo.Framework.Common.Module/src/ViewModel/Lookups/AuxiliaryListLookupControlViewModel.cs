@@ -297,11 +297,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             // this flag after that first query.
             this._isSelectedItemFirstSelection = true;
             this._isValidationRequired = isValidationRequired;
-            // The callback is stored before the initial item is assigned, so any change
-            // notification raised by that assignment can already reach the owner.
+            // The callback and the aux type are stored before the initial item is assigned, so any
+            // change notification raised by that assignment can already reach the owner with this
+            // control's aux type.
             this._auxiliaryAction = actionOnSelectionChange;
-            this.SelectedItem = selectedAuxCode;
             this.AuxName = auxiliaryName;
+            this.SelectedItem = selectedAuxCode;
             this.AccountingCompanyId = companyId;
             this.AllowLookup = true;
             this.IsAdd = isAdd;

@@ -84,7 +84,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 
         private void SelectedItemChanged(SelectionMessage<BaseScrollItem<Lookup>> message)
         {
-            if (message != null)
+            // The dialog sends the id of the context it was opened from; a grade picked for
+            // another screen's lookup is ignored.
+            if (message != null && message.ContextId == NavigationContext?.ID)
             {
                 SelectedItem = message.SelectedItem;
             }
