@@ -3,10 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using CommonServiceLocator;
+using EvraTo.Contracts.Custom.Common;
 using EvraTo.DataServices.Shared.Contracts.Crew;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.Common;
+using EvraTo.Framework.Common.Module.ViewModel.CommonLinkFindingWizard;
 using EvraTo.Framework.Common.Module.ViewModel.EntityOrderSearch;
 using EvraTo.Framework.Common.Module.ViewModel.HazOcc;
 using EvraTo.Framework.Common.Module.ViewModel.LinkDialogs;
@@ -30,7 +32,7 @@ namespace EvraTo.Tests.Modules
     /// <summary>
     /// Part 001: dialogs that build their request and lists when they open (the entity order search that
     /// 028's delivery tab opens to link a purchase order, the link rank dialog, the system area lookup, the
-    /// role mapping dialog, the print dialogs).
+    /// role mapping dialog, the print dialogs), and the link dialogs that save the chosen records themselves.
     /// </summary>
     public class CommonSearchDialogsTests
     {
@@ -202,6 +204,136 @@ namespace EvraTo.Tests.Modules
                 Assert.False(popup.IsBusy);
                 Assert.Empty(popup.PortActivityList);
                 Assert.Null(host.BodyOf("GetPortActivitiesByVesselId"));
+            }
+        }
+
+        [Fact]
+        public async Task TheLinkDrillsDialogSavesEachChosenDrillsIdWithItsLink()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetDrillCampaignVesselDetailList", "[{\"VdcId\":\"D1\",\"Title\":\"Fire drill\"},{\"VdcId\":\"D2\",\"Title\":\"Abandon ship\"}]")
+                    .Answer("SaveVesselModuleAssociationMapping", "{\"Result\":true,\"RecordsAffected\":2}");
+                var dialog = new LinkDrillsAndCampaignsDialogViewModel();
+                dialog.HookContext(new NavigationContext("Common", "LinkDrillsAndCampaignsDialogView"));
+                // What a corrective action hands over to link drills to action A1 on saving.
+                await dialog.OnNavigatedTo(new LinkDrillAndCampaignModuleParameter
+                {
+                    VesselId = "V1",
+                    IsFinalSave = true,
+                    LinkedModuleRequest = new LinkedModuleDetailRequest { AssociationTypeId = "T1", SourceName = "ACTION", RelatedToName = "DRILL", SourceId = "A1", VesselId = "V1" }
+                });
+                await ModuleHost.Until(() => dialog.DrillAndCampaignList.Count == 2);
+
+                dialog.DrillAndCampaignList.MarkSelectedItems(dialog.DrillAndCampaignList.ToList());
+                dialog.LinkDrillsCommand.Execute(null);
+                await ModuleHost.Until(() => host.BodyOf("SaveVesselModuleAssociationMapping") != null);
+
+                var links = JObject.Parse(host.BodyOf("SaveVesselModuleAssociationMapping"))["ModuleAssociations"];
+                Assert.Equal(new[] { "D1", "D2" }, links.Select(l => (string)l["RelatedId"]));
+                Assert.All(links, l => Assert.Equal("A1", (string)l["SourceId"]));
+            }
+        }
+
+        [Fact]
+        public async Task TheLinkOffHireDialogSavesEachChosenOffHireEntrysId()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetOffHireVoyageReportList", "[{\"EventId\":\"E1\",\"EventName\":\"Engine failure\"},{\"EventId\":\"E2\",\"EventName\":\"Drifting\"}]")
+                    .Answer("SaveVesselModuleAssociationMapping", "{\"Result\":true,\"RecordsAffected\":2}");
+                var dialog = new LinkOffHireDialogViewModel();
+                dialog.HookContext(new NavigationContext("Common", "LinkOffHireDialogView"));
+                await dialog.OnNavigatedTo(new LinkOffHireParameter
+                {
+                    VesselId = "V1",
+                    IsFinalSave = true,
+                    OccurranceDate = new DateTime(2026, 3, 10),
+                    SourceIdSeaBreak = new EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail { AssociationTypeId = "T1", SourceName = "REPORT", RelatedTo = "OFFHIRE", SourceId = "R1" }
+                });
+                await ModuleHost.Until(() => dialog.LinkOffHire.Count == 2);
+
+                dialog.LinkOffHire.MarkSelectedItems(dialog.LinkOffHire.ToList());
+                dialog.LinkOffHiresCommand.Execute(null);
+                await ModuleHost.Until(() => host.BodyOf("SaveVesselModuleAssociationMapping") != null);
+
+                var links = JObject.Parse(host.BodyOf("SaveVesselModuleAssociationMapping"))["ModuleAssociations"];
+                Assert.Equal(new[] { "E1", "E2" }, links.Select(l => (string)l["RelatedId"]));
+                Assert.All(links, l => Assert.Equal("R1", (string)l["SourceId"]));
+            }
+        }
+
+        [Fact]
+        public async Task TheLinkFindingWizardSavesEachTickedFindingsIdUnderItsRelatedTable()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetVesselInspectionDetailList", "{\"Result\":[{\"InspectionId\":\"I1\",\"VesselId\":\"V1\",\"InspectionTypeName\":\"Port State\"}],\"PageNumber\":1,\"PageSize\":500,\"TotalPages\":1,\"TotalRecords\":1}")
+                    .Answer("SearchInspectionFindingDetail", "[{\"FindingId\":\"F1\",\"InspectionId\":\"I1\",\"Description\":\"Rust\"},{\"FindingId\":\"F2\",\"InspectionId\":\"I1\",\"Description\":\"Leak\"}]")
+                    .Answer("SaveVesselModuleAssociationMapping", "{\"Result\":true,\"RecordsAffected\":2}");
+                var wizard = new CommonLinkFindingWizardViewModel();
+                wizard.HookContext(new NavigationContext("Common", "CommonLinkFindingWizardView"));
+                // What a hazardous occurrence's action hands over to link findings to action A1 on saving.
+                await wizard.OnNavigatedTo(new LinkInspectionFindingModuleParameter
+                {
+                    VesselId = "V1",
+                    IsFinalSave = true,
+                    LinkedModuleRequest = new LinkedModuleDetailRequest { AssociationTypeId = "T1", SourceName = "ACTION", RelatedToName = "FINDING", SourceId = "A1", VesselId = "V1" }
+                });
+                var inspections = wizard.Steps.OfType<CommonSearchInspectionWizardStepViewModel>().Single();
+                await ModuleHost.Until(() => inspections.InspectionDetails != null && inspections.InspectionDetails.Count == 1);
+                inspections.InspectionDetails.SelectedItem = inspections.InspectionDetails.Single();
+                await ModuleHost.Until(() => wizard.NextCommand.CanExecute(null));
+                wizard.NextCommand.Execute(null);
+
+                var findingStep = wizard.Steps.OfType<CommonLinkFindingWizardStepViewModel>().Single();
+                await ModuleHost.Until(() => (findingStep.FindingWizardStepView as FindingWizardStepViewModel)?.Findings?.Count == 2);
+                foreach (var finding in ((FindingWizardStepViewModel)findingStep.FindingWizardStepView).Findings)
+                {
+                    finding.IsChecked = true;
+                }
+                await ModuleHost.Until(() => wizard.NextCommand.CanExecute(null));
+                wizard.NextCommand.Execute(null);
+                await ModuleHost.Until(() => host.BodyOf("SaveVesselModuleAssociationMapping") != null);
+
+                var links = JObject.Parse(host.BodyOf("SaveVesselModuleAssociationMapping"))["ModuleAssociations"];
+                Assert.Equal(new[] { "F1", "F2" }, links.Select(l => (string)l["RelatedId"]));
+                Assert.All(links, l => Assert.Equal("FINDING", (string)l["RelatedTo"]));
+            }
+        }
+
+        [Fact]
+        public async Task TheLinkFindingWizardHasItsCallerReloadItsLinkedFindingsAfterSaving()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetVesselInspectionDetailList", "{\"Result\":[{\"InspectionId\":\"I1\",\"VesselId\":\"V1\",\"InspectionTypeName\":\"Port State\"}],\"PageNumber\":1,\"PageSize\":500,\"TotalPages\":1,\"TotalRecords\":1}")
+                    .Answer("SearchInspectionFindingDetail", "[{\"FindingId\":\"F1\",\"InspectionId\":\"I1\",\"Description\":\"Rust\"}]")
+                    .Answer("SaveVesselModuleAssociationMapping", "{\"Result\":true,\"RecordsAffected\":1}");
+                bool? reloaded = null;
+                var wizard = new CommonLinkFindingWizardViewModel();
+                wizard.HookContext(new NavigationContext("Common", "CommonLinkFindingWizardView"));
+                await wizard.OnNavigatedTo(new LinkInspectionFindingModuleParameter
+                {
+                    VesselId = "V1",
+                    IsFinalSave = true,
+                    LinkedModuleRequest = new LinkedModuleDetailRequest { AssociationTypeId = "T1", SourceName = "ACTION", RelatedToName = "FINDING", SourceId = "A1", VesselId = "V1" },
+                    OnInspectionFindingsMappingSaved = saved => reloaded = saved
+                });
+                var inspections = wizard.Steps.OfType<CommonSearchInspectionWizardStepViewModel>().Single();
+                await ModuleHost.Until(() => inspections.InspectionDetails != null && inspections.InspectionDetails.Count == 1);
+                inspections.InspectionDetails.SelectedItem = inspections.InspectionDetails.Single();
+                await ModuleHost.Until(() => wizard.NextCommand.CanExecute(null));
+                wizard.NextCommand.Execute(null);
+
+                var findingStep = wizard.Steps.OfType<CommonLinkFindingWizardStepViewModel>().Single();
+                await ModuleHost.Until(() => (findingStep.FindingWizardStepView as FindingWizardStepViewModel)?.Findings?.Count == 1);
+                ((FindingWizardStepViewModel)findingStep.FindingWizardStepView).Findings.Single().IsChecked = true;
+                await ModuleHost.Until(() => wizard.NextCommand.CanExecute(null));
+                wizard.NextCommand.Execute(null);
+                await ModuleHost.Until(() => reloaded != null);
+
+                Assert.True(reloaded);
             }
         }
     }

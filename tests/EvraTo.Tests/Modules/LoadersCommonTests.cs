@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using EvraTo.Framework.Common.Model.Marine.Common;
+using EvraTo.Framework.Common.Module.ViewModel.CommonMapCertificateDocument;
 using EvraTo.Framework.Common.Module.ViewModel.CommonMapLandingItem;
 using EvraTo.Framework.Common.Module.ViewModel.LinkDialogs;
 using EvraTo.Framework.Common.Module.ViewModel.Port;
@@ -94,6 +96,26 @@ namespace EvraTo.Tests.Modules
 
                 Assert.Equal("Fire", (string)JObject.Parse(host.BodyOf("GetDocumentDetailForMapping"))["DocDesc"]);
                 Assert.Equal(new[] { "D1", "D2" }, dialog.CertificateDocumentsList.Select(d => d.DocId));
+            }
+        }
+
+        [Fact]
+        public async Task TheLinkCertificateDialogCountsTheDocumentsTheJobAlreadyHas()
+        {
+            using (new ModuleHost())
+            {
+                var dialog = new LinkCertificateDocumentDialogViewModel();
+                var context = new NavigationContext("Common", "LinkCertificateDocumentDialogView");
+                dialog.HookContext(context);
+                var mapped = new List<CertificateDocumentForMappingResponseViewModel>
+                {
+                    new CertificateDocumentForMappingResponseViewModel(new CertificateDocumentForMappingResponse { DocId = "D1", DocDesc = "Fire fighting" }, context, false),
+                    new CertificateDocumentForMappingResponseViewModel(new CertificateDocumentForMappingResponse { DocId = "D2", DocDesc = "First aid" }, context, false)
+                };
+                await dialog.OnNavigatedTo(new CertificateDocumentNavigationParameter { VesselId = "V1", JobId = "J1", MappedCertificateDocumentsList = mapped });
+
+                Assert.Equal(new[] { "D1", "D2" }, dialog.MappedCertificateDocumentList.Select(d => d.DocId));
+                Assert.Equal(2, dialog.MappedCertificateDocumentList.MappedCertCount);
             }
         }
 

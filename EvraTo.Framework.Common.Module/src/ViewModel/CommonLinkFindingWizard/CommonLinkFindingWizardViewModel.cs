@@ -528,7 +528,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkFindingWizard
                 request.ModuleAssociations = selectedFindings.Select(detail => new VesModuleAssociationDetail()
                 {
                     AssociationTypeId = _linkedModuleRequest.AssociationTypeId,
-                    RelatedTo = _linkedModuleRequest.RelatedId,
+                    RelatedTo = _linkedModuleRequest.RelatedToName,
+                    RelatedId = detail.FindingId,
                     SourceName = _linkedModuleRequest.SourceName,
                     VesId = _vesselId,
                     SourceId = _linkedModuleRequest.SourceId,
@@ -563,8 +564,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkFindingWizard
                 {
                     VMService.DialogService.AlertOnUI(MessageType.Information, "Inspection Findings linked successfully.");
                     // The parent is notified with a plain true on its token, unlike the hand-back
-                    // path, which sends the request object.
+                    // path, which sends the request object; the caller's callback then reloads its
+                    // linked findings.
                     Messenger.Default.Send(true, _parentId);
+                    if (OnInspectionFindingsMappingSaved != null)
+                    {
+                        OnInspectionFindingsMappingSaved(true);
+                    }
                     CloseAfterSave();
                 }
             }

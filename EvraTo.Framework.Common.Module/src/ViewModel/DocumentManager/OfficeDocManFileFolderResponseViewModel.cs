@@ -1186,7 +1186,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
         private async Task ViewFileAsync()
         {
             // The external busy callback is raised before the local busy flag is set. The two are
-            // paired with their removal counterparts after the viewer call returns.
+            // paired with their removal counterparts once the viewer call ends.
             this.RaiseOnAddIsBusyCalled();
             this.AddIsBusy();
             // File type and folder file name are read from the entity directly, so this method
@@ -1210,11 +1210,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
             }
             finally
             {
-                // Running this in finally clears the local busy state even when opening the viewer
-                // throws.
+                // Running these in finally clears the local and the external busy state even when
+                // opening the viewer throws.
                 this.RemoveIsBusy();
+                this.RaiseOnRemoveIsBusyCalled();
             }
-            this.RaiseOnRemoveIsBusyCalled();
         }
 
         private void OpenTooltipSelectedSearchContentView(string tooltipSelectedText)

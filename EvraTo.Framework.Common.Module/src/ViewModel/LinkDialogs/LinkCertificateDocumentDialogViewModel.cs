@@ -298,8 +298,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
             // Must run before SetAlreadyMappedCertificates so that documents already linked to the
             // job are left out of the first search results.
             RemoveAlreadyAddedCertificates();
-            SetMappedItemsCount();
             SetAlreadyMappedCertificates();
+            SetMappedItemsCount();
         }
 
         /// <summary>

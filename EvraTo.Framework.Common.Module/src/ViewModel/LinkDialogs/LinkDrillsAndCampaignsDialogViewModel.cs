@@ -207,8 +207,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
         /// </summary>
         private async Task LinkDrillsAsync()
         {
-            // One association entry is built per newly selected item, each copied from the same
-            // source details.
+            // One association entry is built per newly selected item: the source details are
+            // shared, and each entry names its own drill or campaign.
             var request = new VesselModuleAssociationRequest();
             request.SourcePkId = _sourceId?.SourceId;
             if (DrillAndCampaignList != null && DrillAndCampaignList.SelectedItems.Any(x => !x.IsAlreadyLinked))
@@ -218,6 +218,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
                     {
                         AssociationTypeId = _sourceId.AssociationTypeId,
                         RelatedTo = _sourceId.RelatedTo,
+                        RelatedId = detail.VdcId,
                         SourceName = _sourceId.SourceName,
                         VesId = _vesselId,
                         SourceId = _sourceId.SourceId,

@@ -118,12 +118,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
             request.SourcePkId = _sourceIdSeaBreak?.SourceId ;
              if (LinkOffHire != null && LinkOffHire.SelectedItems.Any(x => !x.IsAlreadyLinked))
             {
-                // Every new association copies the sea-break source fields, so the selected entry
-                // itself only sets how many details are sent.
+                // Every new association copies the sea-break source fields and names the selected
+                // entry by its event id.
                 request.ModuleAssociations = LinkOffHire.SelectedItems.ToList().Where(y=>!y.IsAlreadyLinked).Select(x => x).ToList().Select(detail => new VesModuleAssociationDetail()
                 {
                     AssociationTypeId = _sourceIdSeaBreak.AssociationTypeId,
                     RelatedTo = _sourceIdSeaBreak.RelatedTo,
+                    RelatedId = detail.EventId,
                     SourceName = _sourceIdSeaBreak.SourceName,
                     VesId = _vesselId,
                     SourceId = _sourceIdSeaBreak.SourceId
