@@ -999,9 +999,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager {
         }
 
         /// <summary>
-        /// The busy notifications are paired so that RemoveIsBusy always runs in the finally block.
-        /// If opening the file throws, RaiseOnRemoveIsBusyCalled is skipped, even though the
-        /// AddIsBusy counterpart has already been undone.
+        /// The busy notifications are paired so that RemoveIsBusy and RaiseOnRemoveIsBusyCalled
+        /// always run in the finally block, even when opening the file throws.
         /// </summary>
         private async Task ViewFileAsync() {
             this.RaiseOnAddIsBusyCalled();
@@ -1026,9 +1025,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager {
                 await fileOpener.OpenDocumentViewer();
             } finally {
                 this.RemoveIsBusy();
+                this.RaiseOnRemoveIsBusyCalled();
             }
-
-            this.RaiseOnRemoveIsBusyCalled();
         }
 
         #endregion
