@@ -264,13 +264,14 @@ namespace EvraTo.Tests.Modules
         }
 
         [Fact]
-        public async Task TheLinkFindingWizardSavesEachTickedFindingsIdUnderItsRelatedTable()
+        public async Task TheLinkFindingWizardSavesEachTickedFindingsIdUnderItsRelatedTableAndHasItsCallerReload()
         {
             using (var host = new ModuleHost())
             {
                 host.Answer("GetVesselInspectionDetailList", "{\"Result\":[{\"InspectionId\":\"I1\",\"VesselId\":\"V1\",\"InspectionTypeName\":\"Port State\"}],\"PageNumber\":1,\"PageSize\":500,\"TotalPages\":1,\"TotalRecords\":1}")
                     .Answer("SearchInspectionFindingDetail", "[{\"FindingId\":\"F1\",\"InspectionId\":\"I1\",\"Description\":\"Rust\"},{\"FindingId\":\"F2\",\"InspectionId\":\"I1\",\"Description\":\"Leak\"}]")
                     .Answer("SaveVesselModuleAssociationMapping", "{\"Result\":true,\"RecordsAffected\":2}");
+                bool? reloaded = null;
                 var wizard = new CommonLinkFindingWizardViewModel();
                 wizard.HookContext(new NavigationContext("Common", "CommonLinkFindingWizardView"));
                 // What a hazardous occurrence's action hands over to link findings to action A1 on saving.
@@ -278,7 +279,8 @@ namespace EvraTo.Tests.Modules
                 {
                     VesselId = "V1",
                     IsFinalSave = true,
-                    LinkedModuleRequest = new LinkedModuleDetailRequest { AssociationTypeId = "T1", SourceName = "ACTION", RelatedToName = "FINDING", SourceId = "A1", VesselId = "V1" }
+                    LinkedModuleRequest = new LinkedModuleDetailRequest { AssociationTypeId = "T1", SourceName = "ACTION", RelatedToName = "FINDING", SourceId = "A1", VesselId = "V1" },
+                    OnInspectionFindingsMappingSaved = saved => reloaded = saved
                 });
                 var inspections = wizard.Steps.OfType<CommonSearchInspectionWizardStepViewModel>().Single();
                 await ModuleHost.Until(() => inspections.InspectionDetails != null && inspections.InspectionDetails.Count == 1);
@@ -299,40 +301,7 @@ namespace EvraTo.Tests.Modules
                 var links = JObject.Parse(host.BodyOf("SaveVesselModuleAssociationMapping"))["ModuleAssociations"];
                 Assert.Equal(new[] { "F1", "F2" }, links.Select(l => (string)l["RelatedId"]));
                 Assert.All(links, l => Assert.Equal("FINDING", (string)l["RelatedTo"]));
-            }
-        }
-
-        [Fact]
-        public async Task TheLinkFindingWizardHasItsCallerReloadItsLinkedFindingsAfterSaving()
-        {
-            using (var host = new ModuleHost())
-            {
-                host.Answer("GetVesselInspectionDetailList", "{\"Result\":[{\"InspectionId\":\"I1\",\"VesselId\":\"V1\",\"InspectionTypeName\":\"Port State\"}],\"PageNumber\":1,\"PageSize\":500,\"TotalPages\":1,\"TotalRecords\":1}")
-                    .Answer("SearchInspectionFindingDetail", "[{\"FindingId\":\"F1\",\"InspectionId\":\"I1\",\"Description\":\"Rust\"}]")
-                    .Answer("SaveVesselModuleAssociationMapping", "{\"Result\":true,\"RecordsAffected\":1}");
-                bool? reloaded = null;
-                var wizard = new CommonLinkFindingWizardViewModel();
-                wizard.HookContext(new NavigationContext("Common", "CommonLinkFindingWizardView"));
-                await wizard.OnNavigatedTo(new LinkInspectionFindingModuleParameter
-                {
-                    VesselId = "V1",
-                    IsFinalSave = true,
-                    LinkedModuleRequest = new LinkedModuleDetailRequest { AssociationTypeId = "T1", SourceName = "ACTION", RelatedToName = "FINDING", SourceId = "A1", VesselId = "V1" },
-                    OnInspectionFindingsMappingSaved = saved => reloaded = saved
-                });
-                var inspections = wizard.Steps.OfType<CommonSearchInspectionWizardStepViewModel>().Single();
-                await ModuleHost.Until(() => inspections.InspectionDetails != null && inspections.InspectionDetails.Count == 1);
-                inspections.InspectionDetails.SelectedItem = inspections.InspectionDetails.Single();
-                await ModuleHost.Until(() => wizard.NextCommand.CanExecute(null));
-                wizard.NextCommand.Execute(null);
-
-                var findingStep = wizard.Steps.OfType<CommonLinkFindingWizardStepViewModel>().Single();
-                await ModuleHost.Until(() => (findingStep.FindingWizardStepView as FindingWizardStepViewModel)?.Findings?.Count == 1);
-                ((FindingWizardStepViewModel)findingStep.FindingWizardStepView).Findings.Single().IsChecked = true;
-                await ModuleHost.Until(() => wizard.NextCommand.CanExecute(null));
-                wizard.NextCommand.Execute(null);
                 await ModuleHost.Until(() => reloaded != null);
-
                 Assert.True(reloaded);
             }
         }
