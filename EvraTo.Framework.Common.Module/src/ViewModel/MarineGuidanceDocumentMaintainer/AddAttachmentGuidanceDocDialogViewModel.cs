@@ -285,6 +285,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MarineGuidanceDocumentMaintai
             {
                 ServiceLocator.Current.GetInstance<IViewModelService>().DialogService.AlertOnUI(MessageType.Error, errorMessage.Trim());
             }
+            RemoveIsBusy();
             return isAcceptableFile;
         }
 

@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OnboardCrewing
 {
     /// <summary>
     /// Wraps one OBCrewVesselSummary for display. The status colours and VesselAge are worked out
-    /// once, in OnInitialised, and are not recalculated when the entity properties change later.
+    /// in OnInitialised, again whenever the entity or a property they come from is set.
     /// </summary>
     public class OBCrewVesselSummaryViewModel : BaseEntityWrapper<OBCrewVesselSummary>
     {
@@ -21,9 +21,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OnboardCrewing
             : base(new OBCrewVesselSummary(), context, true, isStartMarkingDirty, true)
         {
             // This runs straight after the base constructor, against the new OBCrewVesselSummary
-            // passed to base. The derived values reflect whatever the entity holds at this point.
-            // Setting VesselBuildYear, PayrollStatus or the status ids afterwards leaves them as
-            // they are.
+            // passed to base. Setting the entity, VesselBuildYear, PayrollStatus or the status ids
+            // afterwards works the derived values out again.
             OnInitialised();
         }
 
@@ -92,12 +91,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OnboardCrewing
         #region Method
         private void OnInitialised()
         {
-            // Days are divided by 365.25 so leap years average out. Convert.ToInt16 rounds to the
-            // nearest value, with halves going to even, rather than truncating. So 3,900 days
-            // gives 10.68 and becomes 11, and 3,835 days gives exactly 10.5 and becomes 10. A
-            // build date in the future gives a negative age.
+            // Days are divided by 365.25 so leap years average out, and floored to the whole years
+            // completed. So 3,900 days gives 10.68 and becomes 10. A build date in the future
+            // gives a negative age.
             VesselAge = VesselBuildYear.HasValue
-                ? Convert.ToInt16((DateTime.Now - Convert.ToDateTime(VesselBuildYear)).Days / 365.25)
+                ? Convert.ToInt16(Math.Floor((DateTime.Now - Convert.ToDateTime(VesselBuildYear)).Days / 365.25))
                 : 0;
 
             // A blank status leaves both PayrollStatusName and PeriodStatusColour unset.
@@ -207,6 +205,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OnboardCrewing
             base.Cleanup();
         }
 
+        /// <summary>
+        /// A newly loaded summary works its derived values out again.
+        /// </summary>
+        protected override void OnEntityChanged()
+        {
+            OnInitialised();
+        }
+
         #endregion Method
 
         #region Entity Property(Must)
@@ -299,8 +305,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OnboardCrewing
         }
 
         /// <summary>
-        /// VesselAge is derived from this in OnInitialised only. A later set does not update the
-        /// age.
+        /// VesselAge is derived from this in OnInitialised, which a set runs again.
         /// </summary>
         public DateTime? VesselBuildYear
         {
@@ -314,6 +319,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OnboardCrewing
                     AddConditionalIsDirty();
                 }
                 RaisePropertyChanged(() => VesselBuildYear);
+                OnInitialised();
 
             }
         }
@@ -448,7 +454,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OnboardCrewing
 
         /// <summary>
         /// Holds the key value of a PayrollStatus member. PayrollStatusName and PeriodStatusColour
-        /// come from it only at construction.
+        /// come from it, at construction and on each set.
         /// </summary>
         public string PayrollStatus
         {
@@ -462,6 +468,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OnboardCrewing
                     AddConditionalIsDirty();
                 }
                 RaisePropertyChanged(() => PayrollStatus);
+                OnInitialised();
 
             }
         }
@@ -487,7 +494,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OnboardCrewing
 
         /// <summary>
         /// Holds the key value of an OBAccountStatus member. AccountStatusColour is derived from it
-        /// only at construction, and only when it is not blank.
+        /// at construction and on each set, and only when it is not blank.
         /// </summary>
         public string AccountStatusId
         {
@@ -501,6 +508,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OnboardCrewing
                     AddConditionalIsDirty();
                 }
                 RaisePropertyChanged(() => AccountStatusId);
+                OnInitialised();
 
             }
         }
@@ -523,7 +531,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OnboardCrewing
 
         /// <summary>
         /// Holds the key value of an OBAccountStatus member. EarningDeductionAccountStatusColour is
-        /// derived from it only at construction, and only when it is not blank.
+        /// derived from it at construction and on each set, and only when it is not blank.
         /// </summary>
         public string EarningDeductionStatusId
         {
@@ -537,6 +545,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OnboardCrewing
                     AddConditionalIsDirty();
                 }
                 RaisePropertyChanged(() => EarningDeductionStatusId);
+                OnInitialised();
 
             }
         }

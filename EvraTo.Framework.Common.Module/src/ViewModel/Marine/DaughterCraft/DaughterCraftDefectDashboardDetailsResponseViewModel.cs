@@ -2061,10 +2061,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
                 OriginalDueDate = null;
                 // When the two dates match, the original due date is cleared, so no reschedule gap
                 // is shown and TotalRescheduleDays stays null. Overdue is set only when the due
-                // date is before today's date (time of day is ignored) and the status is Closed,
-                // Completed, Reopened or New. Any other status is never flagged overdue.
+                // date is before today's date (time of day is ignored) and the status is not Closed,
+                // Completed or Reopened; those three are never flagged overdue.
                 _isOverDueVisible = EstimatedCompleteDate < DateTime.Now.Date && !string.IsNullOrWhiteSpace(StatusId)
-                             && (!(!StatusId.Equals(EnumsHelper.GetKeyValue(DefectWorkOrderStatus.Closed))
+                             && ((!StatusId.Equals(EnumsHelper.GetKeyValue(DefectWorkOrderStatus.Closed))
                                  && !StatusId.Equals(EnumsHelper.GetKeyValue(DefectWorkOrderStatus.Completed))
                                  && !StatusId.Equals(EnumsHelper.GetKeyValue(DefectWorkOrderStatus.Reopened)))
                                  || StatusId.Equals(EnumsHelper.GetKeyValue(DefectWorkOrderStatus.New)));
@@ -2086,7 +2086,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
                 // needs a null check on the estimate, because one or both dates may be missing
                 // here.
                 _isOverDueVisible = EstimatedCompleteDate != null && EstimatedCompleteDate < DateTime.Now.Date && !string.IsNullOrWhiteSpace(StatusId)
-                            && (!(!StatusId.Equals(EnumsHelper.GetKeyValue(DefectWorkOrderStatus.Closed))
+                            && ((!StatusId.Equals(EnumsHelper.GetKeyValue(DefectWorkOrderStatus.Closed))
                                 && !StatusId.Equals(EnumsHelper.GetKeyValue(DefectWorkOrderStatus.Completed))
                                 && !StatusId.Equals(EnumsHelper.GetKeyValue(DefectWorkOrderStatus.Reopened)))
                                 || StatusId.Equals(EnumsHelper.GetKeyValue(DefectWorkOrderStatus.New)));
