@@ -69,6 +69,40 @@ namespace EvraTo.Tests.Modules
         }
 
         [Fact]
+        public async Task AGuidanceDocumentAttachmentOfAnUnacceptedTypeIsRefusedAndTheDialogIsNoLongerBusy()
+        {
+            var file = System.IO.Path.ChangeExtension(System.IO.Path.GetTempFileName(), ".txt");
+            System.IO.File.WriteAllText(file, "notes");
+            try
+            {
+                using (var host = new ModuleHost())
+                {
+                    var dialog = new EvraTo.Framework.Common.Module.ViewModel.MarineGuidanceDocumentMaintainer.AddAttachmentGuidanceDocDialogViewModel();
+                    dialog.HookContext(new NavigationContext("Common", "AddAttachmentGuidanceDocDialogView"));
+                    await dialog.OnNavigatedTo(new EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineDocumentMaintainerNavigationParameter
+                    {
+                        FileFilter = "PDF|*.pdf",
+                        CloudEntityExtensionDetails = new List<EvraTo.Framework.Common.Model.DocumentAPI.CloudEntityExtensionDetail>
+                        {
+                            new EvraTo.Framework.Common.Model.DocumentAPI.CloudEntityExtensionDetail { DetExtension = ".pdf", CteMaxUploadSize = 5242880 }
+                        }
+                    });
+                    host.Dialogs.FileToOpen = file;
+
+                    dialog.BrowseCommand.Execute(null);
+
+                    Assert.Contains(host.Dialogs.Alerts, a => a.Contains("is not an acceptable type"));
+                    Assert.Null(dialog.Document);
+                    Assert.False(dialog.IsBusy);
+                }
+            }
+            finally
+            {
+                System.IO.File.Delete(file);
+            }
+        }
+
+        [Fact]
         public async Task AnOrderMemoAddressTypedWithoutItsAtSignAndDomainIsRefusedAtOnce()
         {
             using (new ModuleHost())

@@ -58,6 +58,23 @@ namespace EvraTo.Tests.Modules
         }
 
         [Fact]
+        public void ADaughterCraftDefectPastItsEstimatedDateIsOverdueWhileInProgressAndNotOnceClosed()
+        {
+            using (new ModuleHost())
+            {
+                var context = new NavigationContext("DefectManager", "DefectManagerStartView");
+                var lastWeek = System.DateTime.Today.AddDays(-7);
+                var inProgress = new EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft.DaughterCraftDefectDashboardDetailsResponseViewModel(
+                    new EvraTo.Framework.Common.Model.Marine.DaughterCraft.DaughterCraftDefectDashboardDetailsResponse { EstimatedCompleteDate = lastWeek, StatusId = "InProgress" }, context, false);
+                var closed = new EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft.DaughterCraftDefectDashboardDetailsResponseViewModel(
+                    new EvraTo.Framework.Common.Model.Marine.DaughterCraft.DaughterCraftDefectDashboardDetailsResponse { EstimatedCompleteDate = lastWeek, StatusId = "Closed" }, context, false);
+
+                Assert.True(inProgress.IsOverDueVisible);
+                Assert.False(closed.IsOverDueVisible);
+            }
+        }
+
+        [Fact]
         public void ADashboardCategoryTileCarriesTheVesselsName()
         {
             using (new ModuleHost())

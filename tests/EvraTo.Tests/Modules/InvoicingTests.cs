@@ -815,5 +815,22 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal(10, vessel.VesselAge);
             }
         }
+
+        [Fact]
+        public void AnOnboardVesselSummaryFilledAfterItIsMadeShowsTheVesselsAgeAndAccountColours()
+        {
+            using (new ModuleHost())
+            {
+                var vessel = new EvraTo.Framework.Common.Module.ViewModel.OnboardCrewing.OBCrewVesselSummaryViewModel(
+                    new NavigationContext("Invoicing", "ReviewSubmittedVcaDialogView"), false)
+                { VesselBuildYear = DateTime.Now.AddYears(-10).AddMonths(-8), AccountStatusId = "Locked" };
+
+                Assert.Equal(10, vessel.VesselAge);
+                Assert.Equal(EvraTo.Framework.Common.Model.KPI.Purple, vessel.AccountStatusColour);
+
+                vessel.Entity = new EvraTo.Framework.Common.Model.OBCrewVesselSummary { EarningDeductionStatusId = "Open" };
+                Assert.Equal(EvraTo.Framework.Common.Model.KPI.Green, vessel.EarningDeductionAccountStatusColour);
+            }
+        }
     }
 }
