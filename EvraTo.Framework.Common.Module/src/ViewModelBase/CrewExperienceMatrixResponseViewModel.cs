@@ -29,8 +29,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         private int _numberOfSelectedItems;
         /// <summary>
-        /// Name of the geometry resource shown as the re-hire icon. It is set once in OnInitialised
-        /// from NTBRStatusId.
+        /// Name of the geometry resource shown as the re-hire icon. It is set in OnInitialised from
+        /// NTBRStatusId, when the row is built and whenever its entity is replaced.
         /// </summary>
         private string _notToBeReEmployedIcon;
         #endregion
@@ -735,6 +735,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // Runs after the base constructor, so Entity is already set and the property setters
             // apply.
+            OnInitialised();
+        }
+
+        /// <summary>
+        /// A row loaded for a crew gets its record after construction, so the rounding and the
+        /// re-hire icon are worked out again from that record.
+        /// </summary>
+        protected override void OnEntityChanged()
+        {
             OnInitialised();
         }
 

@@ -869,6 +869,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// <returns>The Response Update the CrewLOIDetail </returns>
         protected override async Task<UpdateResponse<CrewLOIDetail>> ExecuteSave(CrewLOIDetail entity, CancellationToken token)
         {
+            // A record with no end date (a blank unit or none stored) has no sign-off date to
+            // send, so it is not saved.
+            if (!entity.ServiceEndDate.HasValue)
+            {
+                return null;
+            }
+
             // Builds the single request item from the entity, plus the values held only on this
             // view model: berth, requirement cancel data, existing notification and resend flag.
             CrewAssignmentNotificationMain crewAssignmentNotificationMain = new CrewAssignmentNotificationMain()

@@ -347,6 +347,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 foreach (NextOfKinContactDetails item in Entity.CrewContactDetails)
                 {
+                    var contactValue = item.CcnValue;
                     // Values of four characters or fewer are left as they are, because there would
                     // be nothing left to hide.
                     if (!string.IsNullOrWhiteSpace(item.CcnValue) && item.CcnValue.Length > 4)
@@ -354,14 +355,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         // For example, "5551234567" (10 characters) keeps "4567" and becomes
                         // "XXXXXX4567".
                         var temp = item.CcnValue.Substring(item.CcnValue.Length - 4, 4);
-                        // The masked text is written back into item.CcnValue on the entity itself,
-                        // not into a separate copy.
-                        item.CcnValue = new String('X', item.CcnValue.Length - temp.Length) + temp;
+                        // The masked text is only shown; item.CcnValue on the entity keeps the
+                        // real number, which a save sends.
+                        contactValue = new String('X', item.CcnValue.Length - temp.Length) + temp;
                     }
 
                     // The result takes the form " (+prefix) number", for example " (+44)
                     // XXXXXX4567" when the country's telex prefix is 44.
-                    PrimaryContact = " (+" + item.Country.CntTelexPrefix + ") " + item.CcnValue;
+                    PrimaryContact = " (+" + item.Country.CntTelexPrefix + ") " + contactValue;
                 }
             }
         }

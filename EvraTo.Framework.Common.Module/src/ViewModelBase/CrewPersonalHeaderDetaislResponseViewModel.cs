@@ -69,14 +69,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             else if (CrewEmploymentType == EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Crew.CrewEmploymentType.DOCEmployment))
             {
-                Icons = EnumsHelper.GetKeyValue(EmploymentIcons.Owner);
-                IconToolTip = EnumsHelper.GetDescription(EmploymentIcons.Owner);
+                Icons = EnumsHelper.GetKeyValue(EmploymentIcons.DirectEmployment);
+                IconToolTip = EnumsHelper.GetDescription(EmploymentIcons.DirectEmployment);
                 EmploymentIconColor = KPI.Blue;
             }
             else if (CrewEmploymentType == EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Crew.CrewEmploymentType.BareBoat))
             {
-                Icons = EnumsHelper.GetKeyValue(EmploymentIcons.DirectEmployment);
-                IconToolTip = EnumsHelper.GetDescription(EmploymentIcons.DirectEmployment);
+                Icons = EnumsHelper.GetKeyValue(EmploymentIcons.Owner);
+                IconToolTip = EnumsHelper.GetDescription(EmploymentIcons.Owner);
                 EmploymentIconColor = KPI.Blue;
             }
         }
@@ -176,7 +176,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         /// <summary>
-        /// Source for CrewAge, which is computed once at initialisation.
+        /// Source for CrewAge, which is computed at initialisation and when the entity is replaced.
         /// </summary>
         public DateTime? CrewDob
         {
@@ -926,8 +926,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         /// <summary>
-        /// Read once in OnInitialised to choose the mobile icon colour. Changing it later does not
-        /// update the colour.
+        /// Read in OnInitialised to choose the mobile icon colour. Changing it later does not update
+        /// the colour until the entity is replaced.
         /// </summary>
         public bool IsCrewMobileUser
         {
@@ -1617,13 +1617,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         /// <summary>
         /// The base class gets a fresh, empty entity, so OnInitialised reads whatever defaults that
-        /// entity carries.
+        /// entity carries until the crew's record is set.
         /// </summary>
         public CrewPersonalHeaderDetaislResponseViewModel(INavigationContext context,
             bool isStartMarkingDirty) : base(new CrewPersonalHeaderDetaislResponse(), context, true, isStartMarkingDirty, true)
         {
-            // The derived display values are computed once, here. Later changes to the properties
-            // they read do not recompute them.
+            // The derived display values are computed here and when the entity is replaced. Later
+            // changes to the properties they read do not recompute them.
+            OnInitialised();
+        }
+
+        /// <summary>
+        /// The crew's record is set after construction, so the display values are worked out
+        /// again from it.
+        /// </summary>
+        protected override void OnEntityChanged()
+        {
             OnInitialised();
         }
         #endregion

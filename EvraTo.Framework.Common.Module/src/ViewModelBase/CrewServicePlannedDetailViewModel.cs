@@ -4294,7 +4294,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
                 else if (!string.IsNullOrWhiteSpace(this.ContractLengthUnit) && this.ContractLengthUnit == "W")
                 {
-                    serviceEndDate = serviceStartDate.AddDays(this.ContractLength);
+                    // Seven days a week, inclusive as for days: two weeks from the 1st run to the 14th.
+                    serviceEndDate = serviceStartDate.AddDays(this.ContractLength * 7 - 1);
                 }
                 else if (string.IsNullOrWhiteSpace(this.ContractLengthUnit))
                 {
