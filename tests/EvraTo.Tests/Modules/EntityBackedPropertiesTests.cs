@@ -20,7 +20,7 @@ namespace EvraTo.Tests.Modules
 {
     /// <summary>
     /// Values the wrapped record holds, read and written through the wrapper: 033's contract supplier account and value
-    /// rows, and 006's HSE assessments.
+    /// rows, 006's HSE assessments, and 001's crew rows, header, next of kin and NAN.
     /// </summary>
     public class EntityBackedPropertiesTests
     {
@@ -127,6 +127,65 @@ namespace EvraTo.Tests.Modules
 
             Assert.False(ordinary.IsProformaInv);
             Assert.True(proforma.IsProformaInv);
+        }
+
+        [Fact]
+        public void ACrewExperienceRowAndHeaderShowTheIconsOfTheCrewRecordTheyAreGiven()
+        {
+            using (new ModuleHost())
+            {
+                var context = new NavigationContext("Crew", "CrewExperienceMatrixView");
+                var row = new EvraTo.Framework.Common.Module.ViewModelBase.CrewExperienceMatrixResponseViewModel(context, false)
+                {
+                    Entity = new EvraTo.Contracts.Custom.Crew.CrewExperienceMatrixResponse { NTBRStatusId = "VSHP00000002", InRankExperience = 3.456m }
+                };
+                var doc = new EvraTo.Framework.Common.Module.ViewModelBase.CrewPersonalHeaderDetaislResponseViewModel(context, false)
+                {
+                    Entity = new EvraTo.Contracts.Custom.Crew.CrewPersonalHeaderDetaislResponse { CrewEmploymentType = "DOCEmployment" }
+                };
+                var bareboat = new EvraTo.Framework.Common.Module.ViewModelBase.CrewPersonalHeaderDetaislResponseViewModel(context, false)
+                {
+                    Entity = new EvraTo.Contracts.Custom.Crew.CrewPersonalHeaderDetaislResponse { CrewEmploymentType = "BareBoat" }
+                };
+
+                Assert.Equal(new object[] { "AuthorisedGeometry", 3.46m }, new object[] { row.NotToBeReEmployedIcon, row.InRankExperience });
+                Assert.Equal(new[] { "D", "Direct Employment", "O", "Owner" }, new[] { doc.Icons, doc.IconToolTip, bareboat.Icons, bareboat.IconToolTip });
+            }
+        }
+
+        [Fact]
+        public async Task ANextOfKinOpenedFromTheContractTabShowsTheNumberMaskedAndSavesTheRealOne()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("SaveForCrewNextOfKin", "true");
+                var nextOfKin = new EvraTo.Framework.Common.Module.ViewModelBase.CrewNextOfKinDetailsResponseViewModel(
+                    new EvraTo.DataServices.Shared.Definitions.CrewNextOfKinDetailsResponse { CrewContactDetails = new List<EvraTo.DataServices.Shared.Definitions.NextOfKinContactDetails> { new EvraTo.DataServices.Shared.Definitions.NextOfKinContactDetails { CcnValue = "5551234567", Country = new EvraTo.DataServices.Shared.Definitions.ContactCountry { CntTelexPrefix = "44" } } } },
+                    new NavigationContext("Crew", "CrewContractView"), false, true);
+
+                await nextOfKin.Save();
+
+                Assert.Equal(" (+44) XXXXXX4567", nextOfKin.PrimaryContact);
+                Assert.Equal("5551234567", (string)JObject.Parse(host.BodyOf("SaveForCrewNextOfKin"))["CrewContactDetails"][0]["CcnValue"]);
+            }
+        }
+
+        [Fact]
+        public async Task ANanWithNoEndDateIsNotSavedAndSendsNothing()
+        {
+            using (var host = new ModuleHost())
+            {
+                var nan = new EvraTo.Framework.Common.Module.ViewModelBase.CrewLOIDetailViewModel(
+                    new EvraTo.Contracts.DtoClasses.CrewLOIDetail { ServiceId = "S1", ContractLength = 2, ContractLengthUnit = " " },
+                    new NavigationContext("Crew", "CrewAddEditLOIDialogView"), false);
+                var saved = (bool?)null;
+                nan.SaveExecuted += (sender, e) => saved = e.Data;
+
+                await nan.Save();
+
+                Assert.False(saved);
+                Assert.Null(host.BodyOf("SaveCrewLOIDetail"));
+            }
         }
     }
 }
