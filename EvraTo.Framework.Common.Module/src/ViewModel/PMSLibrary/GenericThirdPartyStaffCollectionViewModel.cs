@@ -146,8 +146,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSLibrary
             get { return _isSelectAllThirdParty; }
             set
             {
-                _isSelectAllThirdParty = value;
-                RaisePropertyChanged(() => IsSelectAllThirdParty);
+                if (Set(() => IsSelectAllThirdParty, ref _isSelectAllThirdParty, value))
+                    SelectAllThirdPartyAction();
             }
         }
         #endregion Members and Properties

@@ -417,8 +417,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port
                 RemoveIsBusy();
             }
 
-            // The alert list refresh runs even when the permission call was cancelled; the fetched
-            // permissions are not used here.
+            // An empty or failed permission lookup leaves HasAcknowledgePermission at its prior
+            // value; the alert list refresh runs even when the permission call was cancelled.
+            if (permissions != null && permissions.Any())
+            {
+                HasAcknowledgePermission = permissions.Any(x => x.ControlId.ToString().ToUpper() == "C417E7AD-50E5-4D77-A778-D41BC1EF4F4C" && x.Permission);
+            }
             RefreshAlertsList();
 
         }

@@ -574,7 +574,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
             {
                 if (this.IndicatorColor == SentinelDashboardColor.Green.GetKeyValue())
                 {
-                    _indicationValueColorKPI = KPI.PoorOrBelowAvg;
+                    _indicationValueColorKPI = KPI.Good;
                 }
                 else if (this.IndicatorColor == SentinelDashboardColor.Amber.GetKeyValue())
                 {
@@ -582,7 +582,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
                 }
                 else if (this.IndicatorColor == SentinelDashboardColor.Red.GetKeyValue())
                 {
-                    _indicationValueColorKPI = KPI.Good;
+                    _indicationValueColorKPI = KPI.PoorOrBelowAvg;
                 }
                 else
                 {

@@ -117,21 +117,21 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
         /// </summary>
         private void OnInitialised()
         {
-            if (LastSubmittedDate.HasValue)
+            if (LastApprovedDate.HasValue)
             {
                 LastApproved = new LandingPageDetails()
                 {
-                    ValueDate = LastSubmittedDate,
+                    ValueDate = LastApprovedDate,
                     CommandData = ActionMethod,
                     Type = EngineLogbookDashboardType.LastApprovedDate
 
                 };
             }
-            if (LastApprovedDate.HasValue)
+            if (LastSubmittedDate.HasValue)
             {
                 LastSubmitted = new LandingPageDetails()
                 {
-                    ValueDate = LastApprovedDate,
+                    ValueDate = LastSubmittedDate,
                     CommandData = ActionMethod,
                     Type = EngineLogbookDashboardType.LastSubmittedDate
 

@@ -440,6 +440,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
                         Entity.IsDeleted = value;
                         AddConditionalIsDirty();
 
+                        OnIsDeletedChanged();
 
                     }
                     RaisePropertyChanged<bool?>(() => this.IsDeleted);

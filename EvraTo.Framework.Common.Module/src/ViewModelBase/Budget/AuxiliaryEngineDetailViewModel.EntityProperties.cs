@@ -364,10 +364,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
                 // Daily consumption for lube oil
                 if (Set(() => PerYearUnitedStatesDollar, ref _perYearUnitedStatesDollar, value))
                 {
-                    // Needs BudgetMonth set beforehand. While _noOfDays is still 0, a non-null
-                    // yearly cost throws DivideByZeroException. Example: 3650 over 365 days gives
-                    // 10 per day.
-                    PerDayUnitedStatesDollar = PerYearUnitedStatesDollar / _noOfDays;
+                    // While no BudgetMonth is set the day count is 0 and the daily cost is 0, as
+                    // for the main engine. Example: 3650 over 365 days gives 10 per day.
+                    PerDayUnitedStatesDollar = _noOfDays == 0 ? 0 : PerYearUnitedStatesDollar / _noOfDays;
                 }
             }
         }

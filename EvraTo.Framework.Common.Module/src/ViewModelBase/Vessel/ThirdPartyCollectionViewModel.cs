@@ -365,8 +365,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
             get { return _isSelectAllThirdParty; }
             set
             {
-                _isSelectAllThirdParty = value;
-                RaisePropertyChanged(() => IsSelectAllThirdParty);
+                if (Set(() => IsSelectAllThirdParty, ref _isSelectAllThirdParty, value))
+                    SelectAllThirdPartyAction();
             }
         }
     }
