@@ -20,7 +20,7 @@ namespace EvraTo.Tests.Modules
 {
     /// <summary>
     /// Values the wrapped record holds, read and written through the wrapper: 033's contract supplier account and value
-    /// rows, and 006's HSE assessments.
+    /// rows, 006's HSE assessments, and 001's sentinel factor ratings and auxiliary engine lube oil costs.
     /// </summary>
     public class EntityBackedPropertiesTests
     {
@@ -127,6 +127,41 @@ namespace EvraTo.Tests.Modules
 
             Assert.False(ordinary.IsProformaInv);
             Assert.True(proforma.IsProformaInv);
+        }
+
+        [Fact]
+        public void ASentinelFactorsGreenIndicatorRatesGoodAndItsRedOnePoor()
+        {
+            using (new ModuleHost())
+            {
+                var context = new NavigationContext("Common", "SentinelDashboardView");
+                EvraTo.Framework.Common.Model.KPI Rating(string colour) => new EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard.SentinelVesselModelExpertTypeFactorDetailResponseViewModel(
+                    new EvraTo.Framework.Common.Model.Dashboards.HSEQManager.SentinelVesselModelExpertTypeFactorDetailResponse { IndicatorColor = colour }, context).IndicationValueColorKPI;
+
+                Assert.Equal(EvraTo.Framework.Common.Model.KPI.Good, Rating("Green"));
+                Assert.Equal(EvraTo.Framework.Common.Model.KPI.Average, Rating("Amber"));
+                Assert.Equal(EvraTo.Framework.Common.Model.KPI.PoorOrBelowAvg, Rating("Red"));
+            }
+        }
+
+        [Fact]
+        public void AnAuxiliaryEnginesLubeOilCostEnteredBeforeItsBudgetMonthCostsNothingADay()
+        {
+            using (new ModuleHost())
+            {
+                var engine = new EvraTo.Framework.Common.Module.ViewModelBase.Budget.AuxiliaryEngineDetailViewModel(new NavigationContext("Common", "LubOilCostDetailView"));
+                engine.EotKgtoLiterConversionFactor = 0.9m;
+                engine.USDPerLiter = 0.8m;
+                engine.GensetRunningAtSea = 1;
+                engine.DaysAtSea = 10;
+                engine.MaximumContinuousRatingGenset = 500;
+                engine.NonContinousRating = 85;
+                engine.GPerKWHR = 200;
+
+                Assert.Equal(20400m, engine.KiloGramPerYear);
+                Assert.NotNull(engine.PerYearUnitedStatesDollar);
+                Assert.Equal(0m, engine.PerDayUnitedStatesDollar);
+            }
         }
     }
 }

@@ -79,6 +79,30 @@ namespace EvraTo.Tests.Modules
         }
 
         [Fact]
+        public void TickingAScheduleTasksThirdPartySelectAllSelectsItsRowsAndUntickingItClearsThem()
+        {
+            using (new ModuleHost())
+            {
+                var context = new NavigationContext("PlannedMaintenance", "ScheduleTaskView");
+                var library = new EvraTo.Framework.Common.Module.ViewModel.PMSLibrary.GenericThirdPartyStaffCollectionViewModel(context);
+                library.AddMappedThirdPartyList(new[] { "Engineer", "Painter" }.Select(p => new GenericScheduleTaskMappedRankViewModel(new EvraTo.Contracts.Custom.PMSLibrary.GenericScheduleTaskMappedRank { ThirdPartyPosition = p }, context)).ToList());
+                var task = new EvraTo.Framework.Common.Module.ViewModelBase.Vessel.ThirdPartyCollectionViewModel(context);
+                task.AddMappedThirdPartyList(new[] { "Engineer", "Painter" }.Select(p => new EvraTo.Framework.Common.Module.ViewModelBase.Vessel.TaskMappedRanksViewModel(new EvraTo.Contracts.Custom.PlannedMaintenance.TaskMappedRanks { ThirdPartyPosition = p }, context)).ToList());
+
+                library.IsSelectAllThirdParty = true;
+                task.IsSelectAllThirdParty = true;
+                Assert.All(library, r => Assert.True(r.IsSelected));
+                Assert.All(task, r => Assert.True(r.IsSelected));
+                Assert.True(library.DeleteThirdPartyCommand.CanExecute(null));
+
+                library.IsSelectAllThirdParty = false;
+                task.IsSelectAllThirdParty = false;
+                Assert.All(library, r => Assert.False(r.IsSelected));
+                Assert.All(task, r => Assert.False(r.IsSelected));
+            }
+        }
+
+        [Fact]
         public async Task ASafetyAnalysisRiskAssessmentTabsMenuUnmapsTheChosenRiskAssessment()
         {
             using (var host = new ModuleHost())

@@ -13,7 +13,8 @@ namespace EvraTo.Tests.Modules
     /// <summary>
     /// Callbacks that screens subscribe to and their class never raised. 021's crew travel time never reached
     /// the crew's hazard answers; a TORVALIX approver's tick never reached the approvers' count, and an edited job's
-    /// approvers never started ticked; the link-child screen of a company stayed busy after its search.
+    /// approvers never started ticked; the link-child screen of a company stayed busy after its search; a port break's
+    /// deletion never reached its listeners.
     /// </summary>
     public class RaisedCallbacksATests
     {
@@ -108,6 +109,22 @@ namespace EvraTo.Tests.Modules
 
                 Assert.Equal("K1", screen.CompanyList.Single().CompanyId);
                 Assert.False(screen.IsBusy);
+            }
+        }
+
+        [Fact]
+        public void DeletingAPortBreakTellsItsListenersOnce()
+        {
+            using (new ModuleHost())
+            {
+                var portBreak = new EvraTo.Framework.Common.Module.ViewModel.Voyage.POSPortBreakViewModel(new NavigationContext("Common", "PortCallView"), false);
+                var told = 0;
+                portBreak.IsDeletedChanged += (sender, e) => told++;
+
+                portBreak.IsDeleted = true;
+                portBreak.IsDeleted = true;
+
+                Assert.Equal(1, told);
             }
         }
     }

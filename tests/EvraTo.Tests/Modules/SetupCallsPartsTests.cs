@@ -17,7 +17,8 @@ namespace EvraTo.Tests.Modules
     /// The parts outside 001's ViewModelBase: set-up that a screen's own classes declare and nothing ran.
     /// 019's job list built its View/Edit/Delete menu and never offered it; 047's postpone via MOC handed on the change
     /// request with neither a next due date nor a reason (its detail's rules were never made); 001's port services
-    /// dialog showed an alerts tab that never loaded its alerts.
+    /// dialog showed an alerts tab that never loaded its alerts, and a vessel's alerts tab never kept the user's
+    /// acknowledge permission it fetched.
     /// </summary>
     public class SetupCallsPartsTests
     {
@@ -77,6 +78,22 @@ namespace EvraTo.Tests.Modules
 
                 Assert.Equal("P1", (string)JObject.Parse(host.BodyOf("GetPortAlertsByPortId") ?? "{}")["PortId"]);
                 Assert.Equal("Berth closed", alerts.AlertsList.Single().Title);
+            }
+        }
+
+        [Fact]
+        public async Task AVesselsPortAlertsTabKnowsTheUserMayAcknowledgeThem()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetControlPermissionsByName", "[{\"ControlId\":\"c417e7ad-50e5-4d77-a778-d41bc1ef4f4c\",\"Permission\":true}]");
+                var dialog = new PortServicesDialogViewModel();
+                dialog.HookContext(new NavigationContext("Common", "PortServicesDialogView"));
+                await dialog.OnNavigatedTo(new Dictionary<string, object> { { "PortId", "P1" }, { "ParentId", "X" }, { "VesselId", "V1" }, { "HasAlertTab", true } });
+                var alerts = dialog.Items.OfType<PortServicesAcknowledgeAlertTabViewModel>().Single();
+                await ModuleHost.Until(() => alerts.HasAcknowledgePermission);
+
+                Assert.True(alerts.HasAcknowledgePermission);
             }
         }
     }
