@@ -26,9 +26,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private int _budgetYear;
 
         /// <summary>
-        /// Recomputes Percentage and DailyAmount from DistributionAmount. Setting Percentage here
-        /// raises OnPercentageChanged, which calls this method again; the second pass computes the
-        /// same value, so the equality check in the setter stops the loop.
+        /// Recomputes Percentage and DailyAmount from DistributionAmount; it runs when the amount,
+        /// PrincipalAmount or BudgetYear is set, so a loaded row gets them too. Setting Percentage here
+        /// raises OnPercentageChanged, which fires PercentageChanged and leaves the new value as set.
         /// </summary>
         private void CalculatePercentageAndDaily()
         {
@@ -145,8 +145,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         this.Entity.Percentage = value;
                         this.AddConditionalIsDirty();
-                        // Runs after the entity holds the new value, so the recomputation and any
-                        // PercentageChanged subscriber read the updated percentage.
+                        // Runs after the entity holds the new value, so any PercentageChanged
+                        // subscriber reads the updated percentage.
                         this.OnPercentageChanged();
                     }
 
@@ -381,8 +381,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         private void OnPercentageChanged()
         {
-            CalculatePercentageAndDaily();
-
             if(PercentageChanged != null)
             {
                 PercentageChanged();
@@ -405,6 +403,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set
             {
                 _principalAmount = value;
+                CalculatePercentageAndDaily();
                 RaisePropertyChanged(() => PrincipalAmount);
             }
         }
@@ -425,6 +424,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set
             {
                 _budgetYear = value;
+                CalculatePercentageAndDaily();
                 RaisePropertyChanged(() => BudgetYear);
             }
         }
