@@ -1052,8 +1052,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // CanViewFile allows it.
             if (CanViewFile())
             {
-                // Without an EttId there is nothing to download. The progress cleanup and the busy
-                // release below still run.
+                // Without an EttId there is nothing to download. The progress cleanup below still
+                // runs.
                 if (!string.IsNullOrWhiteSpace(EttId))
                 {
                     string documentPath = null;
@@ -1079,8 +1079,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
                     finally
                     {
-                        // The busy flag is released here and once more after the if block, so each
-                        // call releases twice for the single AddIsBusy.
+                        // The busy flag is released here, once for the single AddIsBusy.
                         RemoveIsBusy();
                     }
 
@@ -1103,7 +1102,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 // This runs whether or not a download took place, so the progress object is
                 // cleaned up after every attempt.
                 CleanupProgess();
-                RemoveIsBusy();
             }
         }
 
