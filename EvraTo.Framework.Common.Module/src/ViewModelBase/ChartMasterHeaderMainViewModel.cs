@@ -177,10 +177,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             set
             {
-                // If the value equals the cached one, or is null, the else branch clears
-                // ChartType. Re-assigning an unchanged vessel type therefore erases the stored
-                // chart type.
-                if (Set(() => VesselChartType, ref _vesselType, value) && value.HasValue)
+                // A null value clears ChartType; re-assigning an unchanged vessel type writes the
+                // same key again, so the stored chart type stays.
+                Set(() => VesselChartType, ref _vesselType, value);
+                if (value.HasValue)
                 {
                     ChartType = EnumsHelper.GetKeyValue(value.Value);
                 }
