@@ -536,11 +536,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
 
         /// <summary>
-        /// Only a fresh, empty response is wrapped, so when initialisation runs every name, email
-        /// and number is still unset. The full names and login email come out null, and IsTempPCN
-        /// is left unset.
+        /// Wraps a loaded response, so initialisation builds the full names, login email and
+        /// IsTempPCN from its names, email and numbers.
         /// </summary>
-        public CombineCrewDetailResponseViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new CombineCrewDetailResponse(), context, true, isStartMarkingDirty, true)
+        public CombineCrewDetailResponseViewModel(CombineCrewDetailResponse entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
         {
             OnInitialised();
         }
