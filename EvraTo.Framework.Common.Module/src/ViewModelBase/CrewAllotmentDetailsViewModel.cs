@@ -967,10 +967,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         protected override async Task<UpdateResponse<CrewAllotmentDetails>> ExecuteSave(CrewAllotmentDetails entity, CancellationToken token)
         {
-            // The request's reorder flag is IsApprovedAllotment, and the assignment also
-            // overwrites IsPriorityReorder with it, so a reorder the user confirmed in the
-            // priority dialog is not what gets sent unless IsApprovedAllotment is also true.
-            var createResult = await VMService.DataService.CrewingDataserviceAPI.SaveCrewAllotmentDetails(new SaveCrewAllotmentRequest { AllotmentDetails = entity, IsPriorityReorder = (IsPriorityReorder = IsApprovedAllotment) }, token);
+            // The request reorders when the user confirmed it in the priority dialog or the
+            // allotment is approved.
+            var createResult = await VMService.DataService.CrewingDataserviceAPI.SaveCrewAllotmentDetails(new SaveCrewAllotmentRequest { AllotmentDetails = entity, IsPriorityReorder = IsPriorityReorder || IsApprovedAllotment }, token);
             // An empty or whitespace result from the save call returns null and skips the
             // checklist update, so the confirmation is only touched after a save that returned a
             // value.
