@@ -673,7 +673,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// <summary>
         /// The wrapped entity is created empty here. OnInitialised therefore runs against default
         /// values: IsFixedAllotment is false, AccountNumber and DeductionPriority are null. Any
-        /// entity data loaded later does not pass through this setup again.
+        /// entity data loaded later does not pass through this setup again; the deduction
+        /// priority rule, registered either way, still checks it.
         /// </summary>
         public CrewAllotmentPreviewViewModel(INavigationContext context, bool isStartMarkingDirty = false)
             : base(new CrewAllotmentPreview(), context, true, isStartMarkingDirty, true)
@@ -683,19 +684,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region Methods
         /// <summary>
-        /// The order matters here. The allotment type and the validation are set before the old
+        /// The order matters here. The validation and the allotment type are set before the old
         /// priority is captured, and the letter list is created last, so that
         /// ShowSalaryTransferLetter finds an empty list and loads it.
         /// </summary>
         private void OnInitialised()
         {
-            // The deduction priority validation is only registered when the allotment is already
-            // fixed at this point. If the allotment becomes fixed later through the setter, no
-            // rule is added.
+            // The deduction priority rule is registered for every allotment; it checks only while
+            // the allotment is fixed, so one made fixed later through the setter is checked too.
+            CreateValidations();
             if (IsFixedAllotment)
             {
                 AllotmentType = EnumsHelper.GetDescription(BankAllotmentType.Fixed);
-                CreateValidations();
             }
             else
             {
