@@ -235,6 +235,36 @@ namespace EvraTo.Tests.Modules
         }
 
         [Fact]
+        public void ABudgetDistributionRowKeepsAPercentageSetOnItAndWorksOneOutOfANewAmount()
+        {
+            using (new ModuleHost())
+            {
+                var row = new BudgetDistributionDetailResponseViewModel(new EvraTo.Framework.Common.DataServiceContracts.Custom.Budget.BudgetDistributionDetailResponse { DistributionAmount = 2500m },
+                    new NavigationContext("Common", "YtdBudgetNavigationView"), false) { PrincipalAmount = 30000m };
+
+                row.Percentage = 10m;
+                Assert.Equal(10m, row.Percentage);
+
+                row.DistributionAmount = 6000m;
+                Assert.Equal(20m, row.Percentage);
+            }
+        }
+
+        [Fact]
+        public void ALoadedBudgetDistributionRowShowsItsDailyAmountForItsMonthAndYear()
+        {
+            using (new ModuleHost())
+            {
+                // As the budget screen builds a loaded row: the year first, then the principal.
+                var row = new BudgetDistributionDetailResponseViewModel(new EvraTo.Framework.Common.DataServiceContracts.Custom.Budget.BudgetDistributionDetailResponse { PeriodDesc = "February", DistributionAmount = 2900m },
+                    new NavigationContext("Common", "YtdBudgetNavigationView"), false) { BudgetYear = 2024, PrincipalAmount = 29000m };
+
+                Assert.Equal(100m, row.DailyAmount);
+                Assert.Equal(10m, row.Percentage);
+            }
+        }
+
+        [Fact]
         public void AManagementOfChangeTasksUnsavedPermitGoesIntoTheSaveOnce()
         {
             using (var host = new ModuleHost())

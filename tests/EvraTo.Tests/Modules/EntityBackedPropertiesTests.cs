@@ -20,7 +20,7 @@ namespace EvraTo.Tests.Modules
 {
     /// <summary>
     /// Values the wrapped record holds, read and written through the wrapper: 033's contract supplier account and value
-    /// rows, and 006's HSE assessments.
+    /// rows, 006's HSE assessments, and 001's chart headers and combined crew rows.
     /// </summary>
     public class EntityBackedPropertiesTests
     {
@@ -127,6 +127,37 @@ namespace EvraTo.Tests.Modules
 
             Assert.False(ordinary.IsProformaInv);
             Assert.True(proforma.IsProformaInv);
+        }
+
+        [Fact]
+        public void AChartHeadersVesselChartTypeStaysWhenTheSameTypeIsChosenAgain()
+        {
+            using (new ModuleHost())
+            {
+                var header = new EvraTo.Framework.Common.Module.ViewModelBase.ChartMasterHeaderMainViewModel(new NavigationContext("Common", "ChartMasterView"), new EvraTo.DataServices.Shared.UserIdentity.ChartMasterHeaderMain(), usedByVessel => { });
+
+                header.VesselChartType = EvraTo.DataServices.Shared.Enumerations.Accounts.VesselTypeAttribute.Cargo;
+                header.VesselChartType = EvraTo.DataServices.Shared.Enumerations.Accounts.VesselTypeAttribute.Cargo;
+
+                Assert.Equal("C", header.ChartType);
+                Assert.Equal(EvraTo.DataServices.Shared.Enumerations.Accounts.VesselTypeAttribute.Cargo, header.VesselChartType);
+            }
+        }
+
+        [Fact]
+        public void ACombinedCrewRowShowsTheNamesAndLoginEmailOfItsRecord()
+        {
+            using (new ModuleHost())
+            {
+                var row = new EvraTo.Framework.Common.Module.ViewModelBase.CombineCrewDetailResponseViewModel(new EvraTo.Contracts.Custom.CrewOnBoard.CombineCrewDetailResponse
+                {
+                    SyncCrewLastName = "Smith", SyncCrewFirstName = "Ann", UnsyncCrewLastName = "Smyth", UnsyncCrewFirstName = "Ann",
+                    UnsyncEmailAddress = "ann@crew.example", IsUnsyncEmailUseForLogin = true, SyncPcnNumber = "P1", UnsyncPcnNumber = "T1"
+                }, new NavigationContext("Common", "CombineCrewView"), false);
+
+                Assert.Equal(new[] { "Smith, Ann", "Smyth, Ann", "ann@crew.example" }, new[] { row.SyncCrewFullName, row.UnsyncCrewFullName, row.ShipsureLoginEmail });
+                Assert.True(row.IsTempPCN);
+            }
         }
     }
 }

@@ -416,5 +416,26 @@ namespace EvraTo.Tests.Modules
                 Assert.DoesNotContain(host.Requests, r => r.PathAndQuery.Contains("InitiateReportRequest"));
             }
         }
+
+        [Fact]
+        public async Task AFixedAllotmentsConfirmedPriorityChangeIsSavedAsAReorder()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("SaveCrewAllotmentDetails", "\"A1\"");
+                var allotment = new CrewAllotmentDetailsViewModel(new NavigationContext("Common", "CrewAllotmentView"), true)
+                {
+                    AlloteeName = "Ann Lee", CountryId = "GBR", BankId = "B1", Description = "Salary", AccountNumber = "12345678",
+                    Amount = 100, CurrencyCode = "GBP", CalAccountCurrency = "GBP", NewDeductionPriority = 2
+                };
+                allotment.IsFixedAllotment = true;
+
+                // The user moves it to the first priority and confirms the reorder.
+                allotment.DeductionPriority = 1;
+                await allotment.Save();
+
+                Assert.True((bool)JObject.Parse(host.BodyOf("SaveCrewAllotmentDetails"))["IsPriorityReorder"]);
+            }
+        }
     }
 }

@@ -98,5 +98,19 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal("30 Days", reschedule.HeaderDetails.Interval);
             }
         }
+
+        [Fact]
+        public void AnAllotmentPreviewMadeFixedIsRefusedWithoutADeductionPriority()
+        {
+            using (new ModuleHost())
+            {
+                var allotment = new CrewAllotmentPreviewViewModel(new NavigationContext("Common", "CrewAllotmentPreviewView"));
+
+                allotment.IsFixedAllotment = true;
+                allotment.Validate();
+
+                Assert.Equal("Deduction priority cannot be empty.", allotment[nameof(allotment.DeductionPriority)]);
+            }
+        }
     }
 }
