@@ -536,11 +536,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
 
         /// <summary>
-        /// Only a fresh, empty response is wrapped, so when initialisation runs every name, email
-        /// and number is still unset. The full names and login email come out null, and IsTempPCN
-        /// is left unset.
+        /// A fresh, empty response is wrapped, so the full names, login email and IsTempPCN are
+        /// built again from the crew's response once it is set.
         /// </summary>
         public CombineCrewDetailResponseViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new CombineCrewDetailResponse(), context, true, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        /// <summary>
+        /// The crew's response is set after construction, so the derived values are worked out
+        /// again from it.
+        /// </summary>
+        protected override void OnEntityChanged()
         {
             OnInitialised();
         }
