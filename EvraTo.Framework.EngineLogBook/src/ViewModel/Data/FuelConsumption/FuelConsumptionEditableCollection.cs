@@ -582,7 +582,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Data.FuelConsumption
             {
                 if (item.Columns != null && item.Columns.Any())
                 {
-                    item.Columns.Cleanup();
+                    item.ClearAllIsDirty();
                 }
             }
         }

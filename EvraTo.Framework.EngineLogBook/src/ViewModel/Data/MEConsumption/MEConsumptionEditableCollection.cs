@@ -345,9 +345,9 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Data.MEConsumption
             {
                 if(item.Columns is not null && item.Columns.Any())
                 {
-                    // Cleans up each row's cell collection; given Cleanup above, this also removes
-                    // the cells' change listeners.
-                    item.Columns.Cleanup();
+                    // Clears the dirty flags of the row and its cells; the cells and their change
+                    // listeners stay, so later edits still recompute the totals.
+                    item.ClearAllIsDirty();
                 }
 
             }
