@@ -192,5 +192,24 @@ namespace EvraTo.Tests.Modules
                 Assert.Contains("Jacket water temperature cannot be less than 0.", reading.Error);
             }
         }
+
+        [Fact]
+        public async Task ASavedDieselElectricSetupOpensWithItsDieselElectricPropulsion()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetEngineLogBookSetupDetail", Newtonsoft.Json.JsonConvert.SerializeObject(new[]
+                {
+                    new { EngineLogBookSetupId = EnumsHelper.GetKeyValue(EngineLogBookSetup.MainEnginePropulsionType), SetupAnswer = EnumsHelper.GetKeyValue(EngineType.DieselElectric), VesselId = "V1" },
+                    new { EngineLogBookSetupId = EnumsHelper.GetKeyValue(EngineLogBookSetup.NoOfPropeller), SetupAnswer = "2", VesselId = "V1" },
+                }));
+                var setup = new SetupEngineLogBookStartViewModel();
+                setup.HookContext(new NavigationContext("EngineLogBook", "SetupEngineLogBookStartView"));
+                await setup.OnNavigatedTo(new Dictionary<string, object> { { "PropulsionType", "DieselElectric" }, { "VesId", "V1" } });
+                await ModuleHost.Until(() => setup.SelectedTab != null);
+
+                Assert.IsType<DieselElectricEngineViewModel>(setup.SharedData.SelectedPropulsionViewModel);
+            }
+        }
     }
 }

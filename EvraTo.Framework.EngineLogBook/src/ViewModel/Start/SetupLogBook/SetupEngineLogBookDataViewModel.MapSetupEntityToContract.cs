@@ -39,10 +39,11 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
             {
                 // Rows are read so that the rows that build things come before the rows that fill
                 // them in: the propulsion type, main engine count and propeller type rows first (the
-                // first two build the propulsion view model), then the other item-less rows (flags
-                // and counts), then the rows of item 1, 2, ... by SequenceNumber, and the rows that
-                // name a sub-part (CylinderCounter) last; within each group by setup id. A detail
-                // row read before its list exists is passed over by the guards below.
+                // first builds the propulsion view model, the second only when there is none yet),
+                // then the other item-less rows (flags and counts), then the rows of item 1, 2, ...
+                // by SequenceNumber, and the rows that name a sub-part (CylinderCounter) last; within
+                // each group by setup id. A detail row read before its list exists is passed over by
+                // the guards below.
                 var engineRows = new[] { EnumsHelper.GetKeyValue(EngineLogBookSetup.MainEnginePropulsionType), EnumsHelper.GetKeyValue(EngineLogBookSetup.NoOfPropeller), EnumsHelper.GetKeyValue(EngineLogBookSetup.PropellerType) };
                 var vesselSetupList = _entityCollection.OrderBy(x => x.CylinderCounter.HasValue).ThenBy(x => x.SequenceNumber).ThenBy(x => !engineRows.Contains(x.EngineLogBookSetupId)).ThenBy(x => x.EngineLogBookSetupId);
                 foreach (var setupEntity in vesselSetupList)
@@ -94,10 +95,13 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                                 }
                                 break;
                             case EngineLogBookSetup.NoOfPropeller:
-                                // This builds a new MotorEngineViewModel in place of whatever the
-                                // propulsion type row created. Flags set on the earlier instance, such
-                                // as IsGearBoxEnable, do not carry over to this one.
-                                SelectedPropulsionViewModel = new MotorEngineViewModel(NavigationContext, () => { SetMainEngineCommonDetails(); }, () => { SetPropellerDetails(); }, () => { SetThrusterDetails(); }, () => { SetMainEngineOtherDetails(); }, () => { SetMainEngineEquipmentDetails(); });
+                                // A MotorEngineViewModel is built only when no propulsion type row
+                                // built a view model first; one built for that type is kept with
+                                // its flags, such as IsGearBoxEnable.
+                                if (SelectedPropulsionViewModel == null)
+                                {
+                                    SelectedPropulsionViewModel = new MotorEngineViewModel(NavigationContext, () => { SetMainEngineCommonDetails(); }, () => { SetPropellerDetails(); }, () => { SetThrusterDetails(); }, () => { SetMainEngineOtherDetails(); }, () => { SetMainEngineEquipmentDetails(); });
+                                }
                                 if (SelectedPropulsionViewModel != null)
                                 {
                                     var sview = SelectedPropulsionViewModel as MotorEngineViewModel;
