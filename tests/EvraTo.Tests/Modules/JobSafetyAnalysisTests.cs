@@ -209,5 +209,31 @@ namespace EvraTo.Tests.Modules
                 Assert.Empty(result);
             }
         }
+
+        [Fact]
+        public void AComponentMappedTwiceToANewJobAndThenRemovedIsNoLongerSaved()
+        {
+            using (new ModuleHost())
+            {
+                var context = new NavigationContext("JobSafetyAnalysis", "CreateJobWizardView");
+                // Built without a vessel (its vessel branch loads hazard images, which need WPF), then given the
+                // component lists that branch builds.
+                var job = new JSAJobDetailViewModel(new JSAJobDetail { ComponentList = new List<JSAComponentDetail>(), AttributeList = new List<JSAAttributeDetail>() }, context, false);
+                var step = new JobDetailsWizardStepViewModel(context, () => { }, job, null)
+                {
+                    ComponentCollectionList = new EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.Data.ComponentCollectionViewModel(context, "V1", "Aurora"),
+                    ComponentList = new ComponentDetailsScrollCollectionViewModel(context, ""),
+                };
+                var mapped = new ComponentDetailsScrollCollectionViewModel(context, "") { new SearchJobMapComponentResponseViewModel(context) { ComponentId = "P1" } };
+
+                Messenger.Default.Send(mapped, "ComponentMapped");
+                Messenger.Default.Send(mapped, "ComponentMapped");
+                step.RemoveComponentCommand.Execute(null);
+
+                Assert.Empty(step.ComponentList);
+                Assert.Empty(step.ComponentCollectionList);
+                step.Cleanup();
+            }
+        }
     }
 }

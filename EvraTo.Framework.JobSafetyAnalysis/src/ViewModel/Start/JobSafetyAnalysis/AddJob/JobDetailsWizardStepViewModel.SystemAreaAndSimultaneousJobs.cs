@@ -555,15 +555,15 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.A
                 {
                     foreach (SearchJobMapComponentResponseViewModel component in componentList)
                     {
-                        // Only new ids are added to the displayed list, but a save entry is added
-                        // for every incoming component.
+                        // Only new ids are added, to the displayed list and to the save entries
+                        // alike, so the two stay in step.
                         if (!ComponentList.Any(x => x.ComponentId == component.ComponentId))
                         {
                             ComponentList.Add(component);
+                            JSAComponentDetailViewModel cmp = new JSAComponentDetailViewModel(NavigationContext);
+                            cmp.PtrId = component.ComponentId;
+                            ComponentCollectionList.Add(cmp);
                         }
-                        JSAComponentDetailViewModel cmp = new JSAComponentDetailViewModel(NavigationContext);
-                        cmp.PtrId = component.ComponentId;
-                        ComponentCollectionList.Add(cmp);
                     }
                     // After adding, the first component in the list is selected, whatever its
                     // position in the added batch.
