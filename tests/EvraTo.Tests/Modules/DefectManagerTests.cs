@@ -249,5 +249,33 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal("L2", Assert.Single(sent).LocationId);
             }
         }
+
+        [Fact]
+        public async Task ACorrectiveActionClosedWithoutAKnownUserIsHandedBackClosed()
+        {
+            using (new ModuleHost())
+            {
+                var context = new NavigationContext("DefectManager", "AddEditDefectCorrectiveActionClosureDialogView");
+                object closed = null;
+                var dialog = new EvraTo.Framework.DefectManager.ViewModel.Start.AddDefect.AddEditDefectCorrectiveActionClosureDialogViewModel();
+                dialog.HookContext(context);
+                await dialog.OnNavigatedTo(new EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter
+                {
+                    MarineCorrectiveAction = new EvraTo.Framework.Common.Module.ViewModel.DefectManager.MarineCorrectiveActionDetailViewModel(new EvraTo.Framework.Common.Model.Marine.Common.MarineCorrectiveActionDetail
+                    {
+                        ActionTitle = "Renew the gasket", Description = "Renew the leaking gasket.", DueDate = new System.DateTime(2026, 3, 20),
+                        VlkIdResponsibility = EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.ResponsibilitySource.ThirdParty), ThirdPartyPosition = "Superintendent",
+                    }, context),
+                    OnSaveChanged = action => closed = action,
+                });
+
+                dialog.MarineCorrectiveAction.ClosureComments = "Gasket renewed.";
+                dialog.SaveCloseCommand.Execute(null);
+
+                Assert.Same(dialog.MarineCorrectiveAction, closed);
+                Assert.Equal("Renew the gasket", dialog.MarineCorrectiveAction.ActionTitle);
+                Assert.Equal(EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.CorrectiveActionStatus.Closed), dialog.MarineCorrectiveAction.VlkIdStatus);
+            }
+        }
     }
 }

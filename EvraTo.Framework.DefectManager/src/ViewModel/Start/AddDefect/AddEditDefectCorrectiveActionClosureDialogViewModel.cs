@@ -116,8 +116,8 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.AddDefect
             }
 
             // Vessel header, view mode, button text and the current user load only when a vessel
-            // id is present. Without one, _currentUser stays null and the later save would fail
-            // when it reads UserDisplayName.
+            // id is present. Without one, _currentUser stays null and a later save leaves
+            // ClosedBy empty.
             if (_param != null && !string.IsNullOrWhiteSpace(_param.VesselId))
             {
                 _vesselId = _param.VesselId;
@@ -218,8 +218,8 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.AddDefect
         }
 
         /// <summary>
-        /// A cancelled lookup is swallowed and leaves _currentUser null, as described above for the
-        /// save path.
+        /// A cancelled lookup is swallowed and leaves _currentUser null, so a save then leaves
+        /// ClosedBy empty.
         /// </summary>
         private async Task GetCurrentUserDetails()
         {
@@ -289,7 +289,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.AddDefect
             {
                 MarineCorrectiveAction.VlkIdStatus = EnumsHelper.GetKeyValue(CorrectiveActionStatus.Closed);
                 MarineCorrectiveAction.Status = EnumsHelper.GetDescription(CorrectiveActionStatus.Closed);
-                MarineCorrectiveAction.ClosedBy = _currentUser.UserDisplayName;
+                MarineCorrectiveAction.ClosedBy = _currentUser?.UserDisplayName;
 
                 _param.OnSaveChanged(MarineCorrectiveAction);
 
@@ -317,7 +317,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.AddDefect
             {
                 MarineCorrectiveAction.VlkIdStatus = EnumsHelper.GetKeyValue(CorrectiveActionStatus.Closed);
                 MarineCorrectiveAction.Status = EnumsHelper.GetDescription(CorrectiveActionStatus.Closed);
-                MarineCorrectiveAction.ClosedBy = _currentUser.UserDisplayName;
+                MarineCorrectiveAction.ClosedBy = _currentUser?.UserDisplayName;
 
                 _param.OnSaveContinueChanged(MarineCorrectiveAction);
 
