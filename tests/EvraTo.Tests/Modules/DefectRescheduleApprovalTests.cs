@@ -12,6 +12,7 @@ namespace EvraTo.Tests.Modules
     /// 006's approval of a defect work order's reschedule request (DefectApproveRescheduleWorkOrderNavigationView
     /// with its approve/reject tab): approving and saving sends the approved request to the server. It stopped
     /// on Save while the tab set an added enumeration member (APROVE) in place of the APPROVED the save tests.
+    /// Save on a request that did not load does nothing.
     /// </summary>
     public class DefectRescheduleApprovalTests
     {
@@ -39,6 +40,26 @@ namespace EvraTo.Tests.Modules
                 var request = JObject.Parse(host.BodyOf("UpdateRescheduleDefectWO") ?? "{}");
                 Assert.Equal("R1", (string)request["DorId"]);
                 Assert.Equal("2030-01-10", ((System.DateTime)request["NewDueDate"]).ToString("yyyy-MM-dd"));
+            }
+        }
+
+        [Fact]
+        public async Task SaveOnARescheduleRequestThatDidNotLoadDoesNothing()
+        {
+            using (var host = new ModuleHost())
+            {
+                var approval = new DefectApproveRescheduleWorkOrderNavigationViewModel();
+                approval.HookContext(new NavigationContext("DefectManager", "DefectApproveRescheduleWorkOrderNavigationView"));
+                await approval.OnNavigatedTo(new Dictionary<string, object>
+                {
+                    { "VesselId", "V1" }, { "VesselName", "Vessel" }, { "DefectWorkOrderId", "D1" },
+                    { "RescheduleCount", null }, { "ParentId", "P" }, { "CanCheckDefectRescheduleRules", false },
+                });
+                await ModuleHost.Until(() => host.Requests.Any(r => r.PathAndQuery.Contains("/GetDefectWORescheduleForEdit")) && !approval.IsBusy);
+
+                approval.SaveCommand.Execute(null);
+
+                Assert.Null(host.BodyOf("UpdateRescheduleDefectWO"));
             }
         }
     }

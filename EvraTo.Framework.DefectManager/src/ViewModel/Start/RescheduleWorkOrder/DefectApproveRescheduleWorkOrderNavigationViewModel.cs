@@ -378,12 +378,11 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.RescheduleWorkOrder
         /// </summary>
         private void Save()
         {
-            // Only Approved and Rejected statuses act. Any other status makes Save do nothing.
-            // _rescheduleRequestDetail is dereferenced here before its null check, so a request
-            // that failed to load throws here.
-            if (_rescheduleRequestDetail.RescheduleStatus == DefectWorkOrderRescheduleStatus.APPROVED)
+            // Only Approved and Rejected statuses act. Any other status, or a request that failed
+            // to load, makes Save do nothing.
+            if (_rescheduleRequestDetail?.RescheduleStatus == DefectWorkOrderRescheduleStatus.APPROVED)
                 ApproveRescheduleRequest();
-            else if (_rescheduleRequestDetail.RescheduleStatus == DefectWorkOrderRescheduleStatus.REJECTED)
+            else if (_rescheduleRequestDetail?.RescheduleStatus == DefectWorkOrderRescheduleStatus.REJECTED)
                 RejectRescheduleRequest();
         }
 
