@@ -164,11 +164,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             _isMyReport = isMyReport;
             _reportPath = GetReportPath();
 
-            // The path is computed before OnInitialised because the reports created there take
-            // ReportPath. RefreshReportList is still null at that point, so the children and
-            // reports get a null action.
-            this.OnInitialised();
+            // The path and the refresh action are set before OnInitialised because the children
+            // and reports created there take ReportPath and RefreshReportList.
             RefreshReportList = RefreshList;
+            this.OnInitialised();
 
         }
 

@@ -7,7 +7,8 @@ using Xunit;
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// Part 022: the report tree (favourites first, then the role's folders) and its word search.
+    /// Part 022: the report tree (favourites first, then the role's folders), its word search, and its reload
+    /// after a report is removed from the favourites.
     /// </summary>
     public class ReportsTests
     {
@@ -43,6 +44,27 @@ namespace EvraTo.Tests.Modules
                 reports.TreeSearchText = "--";
                 Assert.False(reports.IsTreeSearch);
                 Assert.Equal(2, reports.Items.Count());
+            }
+        }
+
+        [Fact]
+        public async Task AReportRemovedFromAFavouritesSubfolderReloadsTheTree()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetMyFavouriteReportList", JsonConvert.SerializeObject(new { Description = "My Reports", Children = new[] { new { Description = "Engine", Reports = new[] { new { ReportName = "Crew list", RptId = "R1" } } } } }))
+                    .Answer("GetReportsByUserRole", "[]")
+                    .Answer("CheckIfReportExistsInMyFavourites", "true")
+                    .Answer("RemoveReportFromMyFavouriteList", "true");
+                var reports = new StartViewModel();
+                await reports.OnNavigatedTo(null);
+                await ModuleHost.Until(() => reports.Folders.Any() && !reports.IsBusy);
+
+                reports.Folders[0].Children.Single().Reports.Single().RemoveFromMyReport();
+                await ModuleHost.Until(() => host.Requests.Count(r => r.PathAndQuery.Contains("GetReportsByUserRole")) == 2);
+
+                Assert.Equal("Info: Report successfully removed from My Reports.", host.Dialogs.Alerts.Single());
+                Assert.Equal(2, host.Requests.Count(r => r.PathAndQuery.Contains("GetReportsByUserRole")));
             }
         }
     }
