@@ -529,10 +529,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RemoveIsBusy();
             }
 
-            // A null response means the request was cancelled or returned nothing, and it is
-            // reported as a failure. A non-null response counts as success whatever value it
-            // carries.
-            if (response != null)
+            // A null response means the request was cancelled or returned nothing, and a result of
+            // false means the link was not deleted; both are reported as a failure.
+            if (response != null && response.Result)
             {               
                 VMService.DialogService.AlertOnUI(MessageType.Information, "Requisition Unmapped successfully");
                 Messenger.Default.Send(true, "RefreshLinkedListing");

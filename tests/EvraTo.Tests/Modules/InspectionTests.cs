@@ -26,7 +26,7 @@ using Xunit;
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// Part 009: the inspection manager's list of a vessel's inspections, a finding's actions and reopening, and image captions.
+    /// Part 009: the inspection manager's list of a vessel's inspections, a finding's actions, reopening and linked requisitions, and image captions.
     /// </summary>
     public class InspectionTests
     {
@@ -254,6 +254,23 @@ namespace EvraTo.Tests.Modules
 
                 Assert.Equal("Error: Action Save Failed", host.Dialogs.Alerts.Single());
                 Assert.False(closed);
+            }
+        }
+
+        [Fact]
+        public async Task ARequisitionUnmapTheServiceDoesNotRecordIsReportedAsFailed()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("DeleteVesModuleAssociationLink", "{\"Result\":false}");
+                var requisition = new EvraTo.Framework.Common.Module.ViewModelBase.LinkedOrderRequisitionDetailViewModel(
+                    new EvraTo.Framework.Common.Model.Marine.PMSOrders.LinkedOrderRequisitionDetail { VmaId = "L1" }, new NavigationContext("Inspection", "FindingLinksTabView")) { VesselId = "V1" };
+
+                requisition.UnMapCommand.Execute(null);
+                await ModuleHost.Until(() => host.Dialogs.Alerts.Count == 2);
+
+                Assert.Equal("L1", (string)JObject.Parse(host.BodyOf("DeleteVesModuleAssociationLink"))["VmaId"]);
+                Assert.Equal("Error: Unmapping Requisition failed", host.Dialogs.Alerts.Last());
             }
         }
     }

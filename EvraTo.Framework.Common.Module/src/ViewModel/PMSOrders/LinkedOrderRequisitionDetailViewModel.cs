@@ -420,11 +420,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
                 RemoveIsBusy();
             }
             // A cancelled call leaves response null, so it takes the failure branch together with
-            // a call that returned nothing.
-            if (response != null)
+            // a call that returned nothing and one whose result says the link was not deleted.
+            if (response != null && response.Result)
             {
                 VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Success, "Requisition unlinked successfully.");
-                // The owner is told only after a non-null server response, and always with true.
+                // The owner is told only after the link is reported deleted, and always with true.
                 OnRequisitionUnmapped?.Invoke(true);
             }
             else
