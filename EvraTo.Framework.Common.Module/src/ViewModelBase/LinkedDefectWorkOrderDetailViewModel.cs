@@ -649,8 +649,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RemoveIsBusy();
             }
 
-            // Success is judged only by getting a response back; its contents are not inspected.
-            if (response != null)
+            // Success is judged by getting a response back whose result says the link was deleted.
+            if (response != null && response.Result)
             {
                 VMService.DialogService.AlertOnUI(MessageType.Success, "Defect Unmapped successfully");
                 if (OnDefectUnmapped != null)

@@ -1019,9 +1019,8 @@ using ScheduleJobIntervalType = EvraTo.DataServices.Shared.Enumerations.Vessel.S
             }
 
 
-            // Success is judged only by getting a response back. The value inside the response is
-            // not checked.
-            if (response != null)
+            // Success is judged by getting a response back whose result says the link was deleted.
+            if (response != null && response.Result)
             {
                 this.VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Info, "Work Order unmapped successfully.");
                 if (this.OnWorkOrderUnmapped != null)

@@ -382,9 +382,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 this.RemoveIsBusy();
             }
 
-            // Any non-null response counts as success. The bool payload inside the response is not
-            // looked at here.
-            if (response != null)
+            // A response counts as success only when its bool payload says the link was deleted.
+            if (response != null && response.Result)
             {
                 this.VMService.DialogService.AlertOnUI(MessageType.Success, "Technical Circular document unmapped successfully.");
                 // True tells the owner that the link was removed on the server.

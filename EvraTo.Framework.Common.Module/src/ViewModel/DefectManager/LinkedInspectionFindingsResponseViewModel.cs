@@ -831,9 +831,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 RemoveIsBusy();
             }
 
-            // Any non-null response counts as success. The bool payload inside the response is not
-            // examined.
-            if (response != null)
+            // A response counts as success only when its bool payload says the link was deleted.
+            if (response != null && response.Result)
             {
                 VMService.DialogService.AlertOnUI(MessageType.Success, "Inspection Finding unmapped successfully.");
                 if (this.OnFindingUnmapped != null)

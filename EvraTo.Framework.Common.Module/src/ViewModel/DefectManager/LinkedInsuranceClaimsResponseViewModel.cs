@@ -272,7 +272,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 RemoveIsBusy();
             }
 
-            if (response != null)
+            if (response != null && response.Result)
             {
                 OnInsuranceClaimUnmapped?.Invoke(true);
             }

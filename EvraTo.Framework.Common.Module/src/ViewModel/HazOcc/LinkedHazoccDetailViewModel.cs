@@ -774,7 +774,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HazOcc
                 RemoveIsBusy();
             }
 
-            if (response != null)
+            if (response != null && response.Result)
             {
                 VMService.DialogService.AlertOnUI(MessageType.Success, "Selected Hazocc unmapped successfully.");
                 OnHazoccUnmapped?.Invoke(true);

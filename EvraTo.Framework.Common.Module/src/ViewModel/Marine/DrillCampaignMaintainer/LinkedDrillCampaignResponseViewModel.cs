@@ -1014,8 +1014,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DrillCampaignMaintaine
                 this.RemoveIsBusy();
             }
             // A null response covers both cancellation and a missing reply; both are reported as
-            // failure. The Boolean inside the response is not checked.
-            if (response != null)
+            // failure, as is a response whose Boolean says the link was not deleted.
+            if (response != null && response.Result)
             {
                 VMService.DialogService.AlertOnUI(MessageType.Success, "Selected Drill & Campaign unmapped successfully.");
                 if(OnDrillCampaignUnmapped != null)

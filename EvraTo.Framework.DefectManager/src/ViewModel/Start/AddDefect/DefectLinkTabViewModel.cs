@@ -584,7 +584,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.AddDefect
                 {
                     RemoveIsBusy();
                 }
-                if (response != null)
+                if (response != null && response.Result)
                 {
                     VMService.DialogService.AlertOnUI(MessageType.Success, "Insurance Claim Unlinked successfully.");
                 }

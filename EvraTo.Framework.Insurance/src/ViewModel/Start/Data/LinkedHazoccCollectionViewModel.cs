@@ -108,9 +108,9 @@ namespace EvraTo.Framework.Insurance.ViewModel.Start.Data
                 {
                     RemoveIsBusy();
                 }
-                // A null response means the call was cancelled, so neither the success message nor
-                // the reload happens.
-                if (response != null)
+                // A null response means the call was cancelled, and a false result that the link
+                // was not deleted, so neither the success message nor the reload happens.
+                if (response != null && response.Result)
                 {
 
                     VMService.DialogService.AlertOnUI(Common.Model.MessageType.Success, "Report unlinked successfully.");

@@ -495,7 +495,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.InspectionFindings.Links
                 RemoveIsBusy();
             }
 
-            if (response != null)
+            if (response != null && response.Result)
             {
                 VMService.DialogService.AlertOnUI(Framework.Common.Model.MessageType.Success, "Defect Unmapped successfully");
                 // Reloads from the server so the list reflects the removed association. Refresh
