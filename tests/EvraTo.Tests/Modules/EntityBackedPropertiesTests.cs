@@ -21,7 +21,7 @@ namespace EvraTo.Tests.Modules
     /// <summary>
     /// Values the wrapped record holds, read and written through the wrapper: 033's contract supplier account and value
     /// rows, 006's HSE assessments, and 001's crew rows, header, next of kin and NAN, sentinel factor ratings, auxiliary
-    /// engine lube oil costs, chart headers and combined crew rows.
+    /// engine lube oil costs, chart headers, combined crew rows and a job library row's calendar range.
     /// </summary>
     public class EntityBackedPropertiesTests
     {
@@ -255,6 +255,23 @@ namespace EvraTo.Tests.Modules
 
                 Assert.Equal(new[] { "Smith, Ann", "Smyth, Ann", "ann@crew.example" }, new[] { row.SyncCrewFullName, row.UnsyncCrewFullName, row.ShipsureLoginEmail });
                 Assert.True(row.IsTempPCN);
+            }
+        }
+
+        [Fact]
+        public void AJobLibraryRowOnACalendarRangeShowsTheRangeAndKeepsItsCounter()
+        {
+            using (new ModuleHost())
+            {
+                var job = new EvraTo.Framework.Common.Module.ViewModelBase.MarineMaintenance.SQLJobDatabaseItemViewModel(new SQLJobDatabaseContract
+                {
+                    JobIntervalTypeId = EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Vessel.ScheduleJobIntervalType.CalendarRange),
+                    CalenderBasedCounter = "3", CalenderType = "Months", CalendarRangeToValue = 6
+                }, new NavigationContext("Common", "SQLJobDatabaseView"));
+
+                Assert.Equal("3-6 Months", job.CalendarCounterValue);
+                Assert.Equal("3", job.CalenderBasedCounter);
+                Assert.False(job.IsDirty);
             }
         }
     }

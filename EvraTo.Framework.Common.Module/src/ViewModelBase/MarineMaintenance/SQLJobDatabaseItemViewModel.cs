@@ -134,19 +134,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.MarineMaintenance
 
         /// <summary>
         /// Builds the calendar display text. For example, counter "3" and type "Months" give "3
-        /// Months"; for a calendar range with upper value 6 the counter becomes "3-6 Months".
+        /// Months"; for a calendar range with upper value 6 the display text becomes "3-6 Months".
         /// </summary>
         private void SetCalendarValues()
         {
-            // The display value is taken before the range suffix is appended, so it never holds
-            // the range form.
+            // The plain form is set first and replaced by the range form for a calendar range.
             this.CalendarCounterValue = this.CalenderBasedCounter + " " + this.CalenderType;
             this._isCalendarRange = this.JobIntervalTypeId == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.CalendarRange);
             if (_isCalendarRange)
             {
-                // This writes back into the counter itself, so running it twice appends the range
-                // again. A null upper value gives "3- Months".
-                this.CalenderBasedCounter = this.CalenderBasedCounter + "-" + this.CalendarRangeToValue.ToString() + " " + this.CalenderType;
+                // Only the display text takes the range; the counter itself is left as it is. A
+                // null upper value gives "3- Months".
+                this.CalendarCounterValue = this.CalenderBasedCounter + "-" + this.CalendarRangeToValue.ToString() + " " + this.CalenderType;
             }
         }
         #endregion
