@@ -824,11 +824,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     case PositionListEventStatus.ArrivalAtRoads:
                         return reportEvent.IsEstimatedEventDate ? "ETA" : "E.O.S.P.";
-                    case PositionListEventStatus.DepartureFromBerth:
+                    case PositionListEventStatus.DepartureFromRoads:
                         return reportEvent.IsEstimatedEventDate ? "ETS" : "F.A.O.P.";
                     case PositionListEventStatus.ArriveAtBerth:
                         return reportEvent.IsEstimatedEventDate ? "ETB" : "BTHD";
-                    case PositionListEventStatus.DepartureFromRoads:
+                    case PositionListEventStatus.DepartureFromBerth:
                         return reportEvent.IsEstimatedEventDate ? "ETD BRTH" : "UNBTHD";
                 }
             }
