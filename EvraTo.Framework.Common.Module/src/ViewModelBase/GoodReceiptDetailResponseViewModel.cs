@@ -691,20 +691,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 return string.Empty;
             });
 
-            // The used quantity rule is added only when _isService is already set at
-            // initialisation; setting it later does not add the rule.
-            if (_isService)
+            // The used quantity rule applies to service lines only. _isService is read when the
+            // rule runs, as the constructors set it after this one has registered the rules.
+            AddPropertyValidation(() => PartsUsedQuantity, () =>
             {
-                AddPropertyValidation(() => PartsUsedQuantity, () =>
-                {
-                    // Null counts as 0 for received and damaged. For example, received 10, damaged
-                    // 3 allows up to 7 used. A null PartsUsedQuantity fails the comparison and
-                    // falls through to the error message.
-                    if (!IsSelect || PartsUsedQuantity <= (ReceivedQty.GetValueOrDefault() - DamagedQuantity.GetValueOrDefault()))
-                        return string.Empty;
-                    return "Used quantity cannot be greater than received quantity.";
-                });
-            }
+                // Null counts as 0 for received and damaged. For example, received 10, damaged
+                // 3 allows up to 7 used. A null PartsUsedQuantity fails the comparison and
+                // falls through to the error message.
+                if (!_isService || !IsSelect || PartsUsedQuantity <= (ReceivedQty.GetValueOrDefault() - DamagedQuantity.GetValueOrDefault()))
+                    return string.Empty;
+                return "Used quantity cannot be greater than received quantity.";
+            });
         }
 
         /// <summary>

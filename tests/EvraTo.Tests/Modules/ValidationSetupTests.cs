@@ -112,5 +112,19 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal("Deduction priority cannot be empty.", allotment[nameof(allotment.DeductionPriority)]);
             }
         }
+
+        [Fact]
+        public void AServiceGoodsReceiptLineIsRefusedWhenMoreIsUsedThanReceived()
+        {
+            using (new ModuleHost())
+            {
+                var line = new GoodReceiptDetailResponseViewModel(new EvraTo.Contracts.Custom.PlannedMaintenance.GoodReceiptDetailResponse { ReceivedQty = 5, PartsUsedQuantity = 7 }, true, new NavigationContext("PlannedMaintenance", "OrderLinesDialogView"));
+
+                line.IsSelect = true;
+                line.Validate();
+
+                Assert.Equal("Used quantity cannot be greater than received quantity.", line[nameof(line.PartsUsedQuantity)]);
+            }
+        }
     }
 }
