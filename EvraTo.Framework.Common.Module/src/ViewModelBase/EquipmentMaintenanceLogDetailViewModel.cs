@@ -346,19 +346,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		
         private void OnStartDateTimeChanged()
         {
-            // When the start date part really changes, both date properties are raised again
-            // because the start and end date validations refer to each other. Listeners then get
-            // StartOnlyDateChange. If only the time moved, StartDateChanged is invoked instead, so
-            // only one of the two callbacks fires.
+            // When the start really changes, both date properties are raised again because the
+            // start and end date validations refer to each other. Listeners then get
+            // StartOnlyDateChange and StartDateChanged; setting the same start again fires
+            // neither.
             if (_selectedStartDate != StartDateTime)
             {
                 _selectedStartDate = StartDateTime;
                 RaisePropertyChanged(() => StartOnlyDate);
                 RaisePropertyChanged(() => EndOnlyDate);
                 RaiseStartOnlyDateChange();
-            }
-            else
-            {
+
                 if (StartDateChanged != null)
                 {
                     StartDateChanged.Invoke();

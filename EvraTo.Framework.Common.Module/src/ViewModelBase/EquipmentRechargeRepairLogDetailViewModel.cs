@@ -268,9 +268,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #region On Event Changed
 
         /// <summary>
-        /// Raises the date properties and StartOnlyDateChange only when the start value really
-        /// changed. Otherwise it calls StartDateChanged instead. The time properties are raised in
-        /// both cases.
+        /// Raises the date properties, StartOnlyDateChange and StartDateChanged only when the
+        /// start value really changed. The time properties are raised on every call.
         /// </summary>
         private void OnStartDateTimeChanged()
         {
@@ -283,9 +282,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => EndOnlyDate);
 
                 RaiseStartOnlyDateChange();
-            }
-            else
-            {
+
                 if (StartDateChanged != null)
                 {
                     this.StartDateChanged();

@@ -465,18 +465,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         private void OnStartDateTimeChanged()
         {
-            // A new calendar day refreshes both date fields and fires StartOnlyDateChange. A
-            // change of time within the same day calls StartDateChanged instead. Listeners
-            // therefore get exactly one of the two notifications for each change.
+            // A new start refreshes both date fields and fires StartOnlyDateChange and
+            // StartDateChanged. Setting the same start again fires neither.
             if (this._selectedStartDate != this.StartDateTime || (this.StartDateTime == this._selectedStartDate) == false)
             {
                 this._selectedStartDate = this.StartDateTime;
                 this.RaisePropertyChanged(() => StartOnlyDate);
                 this.RaisePropertyChanged(() => EndOnlyDate);
                 this.RaiseStartOnlyDateChange();
-            }
-            else
-            {
+
                 if (StartDateChanged != null)
                 {
                     StartDateChanged();

@@ -17,7 +17,8 @@ namespace EvraTo.Tests.Modules
     /// 001's ViewModelBase from HDMWorkOrderViewModel on: handlers of the first commit that the added
     /// properties' setters now run. A postponement, in days as the wizard hands it to its jobs, moves the work
     /// order's due date by exactly the days asked; 048's discharge start date never told the screen that
-    /// loads its voyage; 019's work orders kept none of the interval values entered on a job's components tab.
+    /// loads its voyage, nor the cargo tank cleaning screen that reloads it on StartDateChanged; 019's work
+    /// orders kept none of the interval values entered on a job's components tab.
     /// </summary>
     public class HandlersBTests
     {
@@ -90,6 +91,30 @@ namespace EvraTo.Tests.Modules
                 var interval = job.SharedObject.Entity.WorkOrderDetail.Single().Intervals.Single();
                 Assert.Equal("SYST00000004", interval.PjiId);
                 Assert.Equal(750, interval.IntervalValue);
+            }
+        }
+
+        [Fact]
+        public async Task ACleaningOfCargoTanksStartDateReloadsItsVoyage()
+        {
+            using (var host = new ModuleHost())
+            {
+                var calls = 0;
+                host.Answer("GetVoyageDetailsForHeader", body => "{\"ChtVoyCode\":\"" + ++calls + "\"}");
+                var cleaning = new CleaningOfCargoTanksViewModel();
+                cleaning.HookContext(new NavigationContext("EnvironmentalManagement", "CleaningOfCargoTanksView"));
+                await cleaning.OnNavigatedTo(new EnvironmentalManagementParameter
+                {
+                    MenuItem = new UserMenuItem { Identifier = "V1" },
+                    DischargedType = DischargeType.CleaningOfCargoTanks,
+                    ApplicableForSea = true
+                });
+                await ModuleHost.Until(() => cleaning.VoyageDetails?.Entity?.ChtVoyCode == "1");
+
+                cleaning.CleaningDischargeDetail.WasteDischarge.StartOnlyDate = DateTime.Today.AddDays(-1);
+
+                await ModuleHost.Until(() => cleaning.VoyageDetails?.Entity?.ChtVoyCode == "2");
+                Assert.Equal("2", cleaning.VoyageDetails?.Entity?.ChtVoyCode);
             }
         }
     }
