@@ -1012,8 +1012,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get
             {
                 // True only when the list holds a single status whose text equals the
-                // OpeningBalance enum name; a list like "X" with any other name gives false.
-                return IsSingleStatus ? LineStatusList == EnumsHelper.GetEnumNameFromKeyValue(typeof(FixedAssetStatus), FixedAssetStatus.OpeningBalance.GetKeyValue()) : false;
+                // depreciating status's enum name; a list like "X" with any other name gives false.
+                return IsSingleStatus ? LineStatusList == EnumsHelper.GetEnumNameFromKeyValue(typeof(FixedAssetStatus), FixedAssetStatus.DPR.GetKeyValue()) : false;
             }
         }
 

@@ -21,7 +21,7 @@ namespace EvraTo.Tests.Modules
     /// <summary>
     /// Values the wrapped record holds, read and written through the wrapper: 033's contract supplier account and value
     /// rows, 006's HSE assessments, and 001's crew rows, header, next of kin and NAN, sentinel factor ratings, auxiliary
-    /// engine lube oil costs, chart headers and combined crew rows.
+    /// engine lube oil costs, chart headers, combined crew rows and fixed asset depreciating flags.
     /// </summary>
     public class EntityBackedPropertiesTests
     {
@@ -256,6 +256,14 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal(new[] { "Smith, Ann", "Smyth, Ann", "ann@crew.example" }, new[] { row.SyncCrewFullName, row.UnsyncCrewFullName, row.ShipsureLoginEmail });
                 Assert.True(row.IsTempPCN);
             }
+        }
+
+        [Fact]
+        public void AFixedAssetWhoseOnlyLineStatusIsDepreciatingIsFlaggedDepreciating()
+        {
+            var asset = new EvraTo.Framework.Common.Module.ViewModelBase.FixedAssetsHeaderResponseViewModel { Entity = new EvraTo.DataServices.Shared.Contracts.Accounts.FixedAssetsHeaderResponse { LineStatusList = "DPR" } };
+
+            Assert.True(asset.IsStatusDepreciating);
         }
     }
 }
