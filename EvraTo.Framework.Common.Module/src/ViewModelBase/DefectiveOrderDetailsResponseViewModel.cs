@@ -189,9 +189,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     // The merged result is sorted by DefectWorkNumber, and the view models are
                     // handed to a new collection.
                     LinkedDefectList = new SpecialisedObservableCollection<LinkedDefectDetailsResponseViewModel>(NavigationContext, _defectList.OrderBy(x => x.DefectWorkNumber).ToList());
-                    // Cleanup runs on the same instances that were just passed to the new
-                    // collection, not on copies. Only the working list is emptied.
-                    _defectList.ForEach(x => x.Cleanup());
+                    // The view models now belong to the shown collection, which cleans them up
+                    // with this view model. Only the working list is emptied.
                     _defectList.Clear();
                 }
             }
