@@ -99,23 +99,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 SeverityKpi = KPI.Low;
             }
-            else if (PotentialSeverity == "Minor" || ActualSeverity == "Minor")
+            else if (PotentialSeverity == "Very Serious" || ActualSeverity == "Very Serious")
             {
-                // "Minor" and the ratings below are reached only when neither rating is High,
-                // Medium or Low.
-                SeverityKpi = KPI.Standard1;
-            }
-            else if (PotentialSeverity == "Moderate" || ActualSeverity == "Moderate")
-            {
-                SeverityKpi = KPI.MajorIssue1;
+                // "Very Serious" and the ratings below are reached only when neither rating is
+                // High, Medium or Low, and run from Very Serious down to Minor in the same way.
+                SeverityKpi = KPI.ResolutionComplete;
             }
             else if (PotentialSeverity == "Serious" || ActualSeverity == "Serious")
             {
                 SeverityKpi = KPI.ResolutionAtRisk1;
             }
-            else if (PotentialSeverity == "Very Serious" || ActualSeverity == "Very Serious")
+            else if (PotentialSeverity == "Moderate" || ActualSeverity == "Moderate")
             {
-                SeverityKpi = KPI.ResolutionComplete;
+                SeverityKpi = KPI.MajorIssue1;
+            }
+            else if (PotentialSeverity == "Minor" || ActualSeverity == "Minor")
+            {
+                SeverityKpi = KPI.Standard1;
             }
             
         }
