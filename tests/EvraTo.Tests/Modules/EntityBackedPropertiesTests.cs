@@ -21,7 +21,8 @@ namespace EvraTo.Tests.Modules
     /// <summary>
     /// Values the wrapped record holds, read and written through the wrapper: 033's contract supplier account and value
     /// rows, 006's HSE assessments, and 001's crew rows, header, next of kin and NAN, sentinel factor ratings, auxiliary
-    /// engine lube oil costs, chart headers, combined crew rows and a job library row's calendar range.
+    /// engine lube oil costs, chart headers, combined crew rows, a job library row's calendar range and fixed asset
+    /// depreciating flags.
     /// </summary>
     public class EntityBackedPropertiesTests
     {
@@ -273,6 +274,14 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal("3", job.CalenderBasedCounter);
                 Assert.False(job.IsDirty);
             }
+        }
+
+        [Fact]
+        public void AFixedAssetWhoseOnlyLineStatusIsDepreciatingIsFlaggedDepreciating()
+        {
+            var asset = new EvraTo.Framework.Common.Module.ViewModelBase.FixedAssetsHeaderResponseViewModel { Entity = new EvraTo.DataServices.Shared.Contracts.Accounts.FixedAssetsHeaderResponse { LineStatusList = "DPR" } };
+
+            Assert.True(asset.IsStatusDepreciating);
         }
     }
 }
