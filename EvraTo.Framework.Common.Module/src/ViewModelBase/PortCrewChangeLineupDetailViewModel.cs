@@ -23,8 +23,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private string _portName;
         private string _countryCode;
         /// <summary>
-        /// Holds context for navigation. None of these fields is assigned in the code shown, so the
-        /// navigation methods pass on whatever values they hold, null by default.
+        /// Holds context for navigation. The lineup list sets these fields through the properties
+        /// below, and the navigation methods pass them on.
         /// </summary>
         private int _onSignersOthersCOunt = 0;
 
