@@ -221,8 +221,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     // likelihood: low and low is 1, medium and medium is 3, high and high is 5.
                     this.RiskLevelDescription = "1. Low Risk : Acceptable";
                     this.RiskLevel = 1;
-                    // Colours follow the level: 1 is green, 2 is yellow, 3 and 4 are red, and 5 is
-                    // orange.
+                    // Colours follow the level: 1 is green, 2 is yellow, and 3, 4 and 5 are red.
                     this.RiskColor = KPI.Green;
                 }
 
@@ -283,7 +282,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     this.RiskLevelDescription = "5. High Risk : Unacceptable";
                     this.RiskLevel = 5;
-                    this.RiskColor = KPI.Orange;
+                    this.RiskColor = KPI.Red;
                 }
             }
             

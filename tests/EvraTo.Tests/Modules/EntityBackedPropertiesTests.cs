@@ -21,7 +21,7 @@ namespace EvraTo.Tests.Modules
     /// <summary>
     /// Values the wrapped record holds, read and written through the wrapper: 033's contract supplier account and value
     /// rows, 006's HSE assessments, and 001's crew rows, header, next of kin and NAN, sentinel factor ratings, auxiliary
-    /// engine lube oil costs, chart headers and combined crew rows.
+    /// engine lube oil costs, chart headers, combined crew rows and task HSE risk colours.
     /// </summary>
     public class EntityBackedPropertiesTests
     {
@@ -255,6 +255,20 @@ namespace EvraTo.Tests.Modules
 
                 Assert.Equal(new[] { "Smith, Ann", "Smyth, Ann", "ann@crew.example" }, new[] { row.SyncCrewFullName, row.UnsyncCrewFullName, row.ShipsureLoginEmail });
                 Assert.True(row.IsTempPCN);
+            }
+        }
+
+        [Fact]
+        public void AHighImpactHighLikelihoodTaskRiskShowsRedAsLevelsThreeAndFourDo()
+        {
+            using (new ModuleHost())
+            {
+                var risk = new EvraTo.Framework.Common.Module.ViewModelBase.ScheduleTaskHSERiskViewModel(
+                    new EvraTo.Contracts.Custom.PlannedMaintenance.ScheduleTaskHSERisk { ImpactId = "HSETYPE00003", LikelehoodId = "HSETYPE00003" },
+                    new NavigationContext("DefectManager", "DefectAdditionalJobHseAssessmentNavigationView"));
+
+                Assert.Equal(5, risk.RiskLevel);
+                Assert.Equal(EvraTo.Framework.Common.Model.KPI.Red, risk.RiskColor);
             }
         }
     }
