@@ -892,14 +892,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         /// <summary>
         /// A StatusId that matches none of the four keys, including null, leaves StatusColor as it
-        /// was. Serviceable shows Warning, ServiceDue shows Red, OutOfService shows Green and
+        /// was. Serviceable shows Green, ServiceDue shows Red, OutOfService shows Warning and
         /// Damaged shows Purple.
         /// </summary>
         private void SetStatusColor()
         {
             if (Equals(StatusId, EnumsHelper.GetKeyValue(SpareSerialNoStatus.Serviceable)))
             {
-                StatusColor = KPI.Warning;
+                StatusColor = KPI.Green;
             }
             else if (Equals(StatusId, EnumsHelper.GetKeyValue(SpareSerialNoStatus.ServiceDue)))
             {
@@ -907,7 +907,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             else if (Equals(StatusId, EnumsHelper.GetKeyValue(SpareSerialNoStatus.OutOfService)))
             {
-                StatusColor = KPI.Green;
+                StatusColor = KPI.Warning;
             }
             else if (Equals(StatusId, EnumsHelper.GetKeyValue(SpareSerialNoStatus.Damaged)))
             {

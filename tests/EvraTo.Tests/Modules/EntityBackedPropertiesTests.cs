@@ -21,7 +21,7 @@ namespace EvraTo.Tests.Modules
     /// <summary>
     /// Values the wrapped record holds, read and written through the wrapper: 033's contract supplier account and value
     /// rows, 006's HSE assessments, and 001's crew rows, header, next of kin and NAN, sentinel factor ratings, auxiliary
-    /// engine lube oil costs, chart headers, combined crew rows and task HSE risk colours.
+    /// engine lube oil costs, chart headers, combined crew rows, and task HSE risk and spare part status colours.
     /// </summary>
     public class EntityBackedPropertiesTests
     {
@@ -269,6 +269,20 @@ namespace EvraTo.Tests.Modules
 
                 Assert.Equal(5, risk.RiskLevel);
                 Assert.Equal(EvraTo.Framework.Common.Model.KPI.Red, risk.RiskColor);
+            }
+        }
+
+        [Fact]
+        public void AServiceableSparePartShowsGreenAndAnOutOfServiceOneTheWarningColour()
+        {
+            using (new ModuleHost())
+            {
+                var context = new NavigationContext("PlannedMaintenance", "UniqueIdentifierTabView");
+                EvraTo.Framework.Common.Model.KPI Colour(string status) => new EvraTo.Framework.Common.Module.ViewModelBase.SpareSerialNumberDetailResponseViewModel(
+                    new EvraTo.Contracts.Custom.PlannedMaintenance.SpareSerialNumberDetailResponse { StatusId = status }, context).StatusColor;
+
+                Assert.Equal(EvraTo.Framework.Common.Model.KPI.Green, Colour("Serviceable"));
+                Assert.Equal(EvraTo.Framework.Common.Model.KPI.Warning, Colour("OutOfService"));
             }
         }
     }
