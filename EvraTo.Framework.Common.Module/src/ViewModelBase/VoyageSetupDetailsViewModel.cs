@@ -1215,9 +1215,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         private bool IsValidParameters(bool isValid)
         {
-            // With no subscriber the parameter check passes. With several subscribers, a multicast
+            // With no subscriber the base result stands. With several subscribers, a multicast
             // Func returns only the last subscriber's result.
-            return ValidateParameters == null || ValidateParameters(isValid);
+            return ValidateParameters == null ? isValid : ValidateParameters(isValid);
         }
 
         public override void Cleanup()

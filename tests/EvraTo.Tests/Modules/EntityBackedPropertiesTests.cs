@@ -21,7 +21,8 @@ namespace EvraTo.Tests.Modules
     /// <summary>
     /// Values the wrapped record holds, read and written through the wrapper: 033's contract supplier account and value
     /// rows, 006's HSE assessments, and 001's crew rows, header, next of kin and NAN, sentinel factor ratings, auxiliary
-    /// engine lube oil costs, chart headers, combined crew rows, and task HSE risk and spare part status colours.
+    /// engine lube oil costs, chart headers, combined crew rows, task HSE risk and spare part status colours, and the
+    /// voyage setup's own rules.
     /// </summary>
     public class EntityBackedPropertiesTests
     {
@@ -283,6 +284,18 @@ namespace EvraTo.Tests.Modules
 
                 Assert.Equal(EvraTo.Framework.Common.Model.KPI.Green, Colour("Serviceable"));
                 Assert.Equal(EvraTo.Framework.Common.Model.KPI.Warning, Colour("OutOfService"));
+            }
+        }
+
+        [Fact]
+        public void AVoyageSetupWhoseOwnRuleFailsIsNotValidWithoutAParameterCheck()
+        {
+            using (new ModuleHost())
+            {
+                var setup = new EvraTo.Framework.Common.Module.ViewModelBase.VoyageSetupDetailsViewModel();
+                setup.AddPropertyValidation(() => setup.NumberOfMainEngine, () => setup.NumberOfMainEngine == null ? "Number of main engine cannot be blank." : null);
+
+                Assert.False(setup.Validate());
             }
         }
     }
