@@ -21,8 +21,8 @@ namespace EvraTo.Tests.Modules
     /// <summary>
     /// Values the wrapped record holds, read and written through the wrapper: 033's contract supplier account and value
     /// rows, 006's HSE assessments, and 001's crew rows, header, next of kin and NAN, sentinel factor ratings, auxiliary
-    /// engine lube oil costs, chart headers, combined crew rows, a job library row's calendar range and fixed asset
-    /// depreciating flags.
+    /// engine lube oil costs, chart headers, combined crew rows, a job library row's calendar range, fixed asset
+    /// depreciating flags, task HSE risk and spare part status colours, and the voyage setup's own rules.
     /// </summary>
     public class EntityBackedPropertiesTests
     {
@@ -282,6 +282,46 @@ namespace EvraTo.Tests.Modules
             var asset = new EvraTo.Framework.Common.Module.ViewModelBase.FixedAssetsHeaderResponseViewModel { Entity = new EvraTo.DataServices.Shared.Contracts.Accounts.FixedAssetsHeaderResponse { LineStatusList = "DPR" } };
 
             Assert.True(asset.IsStatusDepreciating);
+        }
+
+        [Fact]
+        public void AHighImpactHighLikelihoodTaskRiskShowsRedAsLevelsThreeAndFourDo()
+        {
+            using (new ModuleHost())
+            {
+                var risk = new EvraTo.Framework.Common.Module.ViewModelBase.ScheduleTaskHSERiskViewModel(
+                    new EvraTo.Contracts.Custom.PlannedMaintenance.ScheduleTaskHSERisk { ImpactId = "HSETYPE00003", LikelehoodId = "HSETYPE00003" },
+                    new NavigationContext("DefectManager", "DefectAdditionalJobHseAssessmentNavigationView"));
+
+                Assert.Equal(5, risk.RiskLevel);
+                Assert.Equal(EvraTo.Framework.Common.Model.KPI.Red, risk.RiskColor);
+            }
+        }
+
+        [Fact]
+        public void AServiceableSparePartShowsGreenAndAnOutOfServiceOneTheWarningColour()
+        {
+            using (new ModuleHost())
+            {
+                var context = new NavigationContext("PlannedMaintenance", "UniqueIdentifierTabView");
+                EvraTo.Framework.Common.Model.KPI Colour(string status) => new EvraTo.Framework.Common.Module.ViewModelBase.SpareSerialNumberDetailResponseViewModel(
+                    new EvraTo.Contracts.Custom.PlannedMaintenance.SpareSerialNumberDetailResponse { StatusId = status }, context).StatusColor;
+
+                Assert.Equal(EvraTo.Framework.Common.Model.KPI.Green, Colour("Serviceable"));
+                Assert.Equal(EvraTo.Framework.Common.Model.KPI.Warning, Colour("OutOfService"));
+            }
+        }
+
+        [Fact]
+        public void AVoyageSetupWhoseOwnRuleFailsIsNotValidWithoutAParameterCheck()
+        {
+            using (new ModuleHost())
+            {
+                var setup = new EvraTo.Framework.Common.Module.ViewModelBase.VoyageSetupDetailsViewModel();
+                setup.AddPropertyValidation(() => setup.NumberOfMainEngine, () => setup.NumberOfMainEngine == null ? "Number of main engine cannot be blank." : null);
+
+                Assert.False(setup.Validate());
+            }
         }
     }
 }
