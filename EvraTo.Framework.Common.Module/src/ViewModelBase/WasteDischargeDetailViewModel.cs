@@ -479,7 +479,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     StartDateChanged();
                 }
             }
-            // Raised in both branches so the time validations, which compare against MaxValidDate
+            // Raised on every call so the time validations, which compare against MaxValidDate
             // and the current clock, are re-evaluated after every start change.
             this.RaisePropertyChanged(() => StartOnlyTime);
             this.RaisePropertyChanged(() => EndOnlyTime);
