@@ -129,6 +129,8 @@ namespace EvraTo.Tests.Modules
                 Assert.True(jobs.SideFilter.RiskFilter.Items.Single(i => i.Label == "Medium & High").IsChecked);
                 Assert.Equal(RiskAssessment.MediumOrHigher, jobs.SideFilter.RiskAssesmentType);
                 Assert.Contains("\"VesselId\":\"V1\"", host.BodyOf("GetTorvalixJobDetailPaged"));
+                // Leaving the screen cleans up the picked job's tabs, as navigating away does.
+                start.Cleanup();
             }
         }
     
