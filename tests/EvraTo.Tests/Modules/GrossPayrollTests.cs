@@ -437,5 +437,28 @@ namespace EvraTo.Tests.Modules
                 Assert.True((bool)JObject.Parse(host.BodyOf("SaveCrewAllotmentDetails"))["IsPriorityReorder"]);
             }
         }
+
+        [Fact]
+        public async Task SavingEditedInputsForAClientWhoseDetailsDidNotLoadReportsTheFailure()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetStaticPayscales", "[{\"PayScaleId\":\"PS1\",\"Code\":\"OBD\"}]")
+                    .Answer("GetCrewForEditStaticInput", "[{\"PPCId\":\"C1\",\"ObDays\":30}]");
+                var edit = new EditPayrollStaticInputNavigationViewModel();
+                edit.HookContext(new NavigationContext("GrossPayroll", "EditPayrollStaticInputNavigationView"));
+                await edit.OnNavigatedTo(new EvraTo.Framework.Common.ModuleNavigation.GrossPayroll.GrossPayrollNavParameter
+                {
+                    ClientSetupId = "CL1", SharedObject = new PayrollSummaryRequest { PayId = "P1", FromDate = new DateTime(2026, 3, 1), ToDate = new DateTime(2026, 3, 31) }
+                });
+                await ModuleHost.Until(() => edit.CrewList != null && edit.CrewList.Any());
+
+                edit.CrewList.Single().TravelDays = 2;
+                edit.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => host.Dialogs.Alerts.Any());
+
+                Assert.Equal(new[] { "Error: Inputs update failed." }, host.Dialogs.Alerts);
+            }
+        }
     }
 }

@@ -269,7 +269,10 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
             try
             {
                 // The client identifier comes from the client loaded in RefreshAsync.
-                result = await this.VMService.DataService.GrossPayrollServiceCoreAPI.SaveExtraCrewStaticInputs_MV(crewList, this._clientEntity.ClientIdentifier, token);
+                if (this._clientEntity != null)
+                {
+                    result = await this.VMService.DataService.GrossPayrollServiceCoreAPI.SaveExtraCrewStaticInputs_MV(crewList, this._clientEntity.ClientIdentifier, token);
+                }
             }
             catch (OperationCanceledException)
             { }
@@ -278,7 +281,8 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
                 this.RemoveIsBusy();
             }
 
-            // A cancelled save leaves result null, so it is reported as a failure.
+            // A cancelled save, or one for a client whose details did not load, leaves result
+            // null, so it is reported as a failure.
             if (result != null && result.OperationSuccess)
             {
                 this.VMService.DialogService.AlertOnUI(MessageType.Information, "Inputs updated successfully.");

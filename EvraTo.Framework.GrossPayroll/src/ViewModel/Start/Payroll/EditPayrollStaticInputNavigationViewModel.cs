@@ -319,14 +319,18 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
             AddIsBusy();
             try
             {
-                result = await VMService.DataService.GrossPayrollServiceCoreAPI
-                      .SavePayrollStaticInputs(crewList, _clientEntity.ClientIdentifier, token);
+                if (_clientEntity != null)
+                {
+                    result = await VMService.DataService.GrossPayrollServiceCoreAPI
+                          .SavePayrollStaticInputs(crewList, _clientEntity.ClientIdentifier, token);
+                }
             }
             catch (OperationCanceledException)
             { }
             finally { RemoveIsBusy(); }
 
-            // A cancelled save leaves result null and is reported as a failure.
+            // A cancelled save, or one for a client whose details did not load, leaves result
+            // null and is reported as a failure.
             if (result != null && result.OperationSuccess)
             {
                 VMService.DialogService.AlertOnUI(MessageType.Success, "Inputs updated successfully.");
