@@ -273,5 +273,21 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal("Error: Unmapping Requisition failed", host.Dialogs.Alerts.Last());
             }
         }
+
+        [Fact]
+        public async Task ARatingRefreshRaisesCompletionAfterItsQuestionsAreAdded()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetRatingQuestionList", "[{\"QuestionId\":\"Q1\"},{\"QuestionId\":\"Q2\"}]");
+                var questions = new EvraTo.Framework.Inspection.ViewModel.Data.RatingQuestionCollectionViewModel(new NavigationContext("Inspection", "InspectionDetailsDialogView"), "V1", "R1");
+                var seen = -1;
+                questions.OnRefreshComplete = () => seen = questions.Count;
+
+                await questions.RefreshAsync();
+
+                Assert.Equal(2, seen);
+            }
+        }
     }
 }

@@ -307,9 +307,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Data
             {
                 RemoveIsBusy();
             }
-            // OnRefreshComplete fires before the new rows are added, so a handler sees the grid as
-            // it was before this refresh's results arrive.
-            RaiseOnRefreshComplete();
             if (result != null && result.Any())
             {
                 // Each row gets this collection's ID as its ParentId, so messages a row sends
@@ -325,6 +322,9 @@ namespace EvraTo.Framework.Inspection.ViewModel.Data
             // Counts are recomputed even when nothing came back, keeping the due, overdue and
             // pending totals in step with the rows actually shown.
             UpdateCounts();
+            // OnRefreshComplete fires after the new rows are added, so a handler sees the grid
+            // with this refresh's results.
+            RaiseOnRefreshComplete();
         }
         /// <summary>
         /// If user is allowed to add the observation in the inspection/audit observation/finding grid

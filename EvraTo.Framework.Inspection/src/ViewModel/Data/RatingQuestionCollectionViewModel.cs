@@ -57,12 +57,12 @@ namespace EvraTo.Framework.Inspection.ViewModel.Data
                 RemoveIsBusy();
             }
 
-            // The notice fires before the new items are added, and also after a cancelled load or
-            // a skipped call, so handlers cannot rely on the list being filled.
-            RaiseOnRefreshComplete();
-
             if (result != null && result.Any())
                 AddRange(result.Select(question => new InspectionRatingQuestionDetailViewModel(question, NavigationContext)));
+
+            // The notice fires after the new items are added, and also after a cancelled load or
+            // a skipped call, so handlers cannot rely on the list being filled.
+            RaiseOnRefreshComplete();
         }
         /// <summary>
         /// Only the rating id changes, and it takes effect on the next Refresh; current items are
