@@ -289,5 +289,21 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal(2, seen);
             }
         }
+
+        [Fact]
+        public async Task AReportSummaryRefreshRaisesCompletionAfterItsSummariesAreAdded()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetReportSummaryList", "[{\"Header\":\"Hull\"}]");
+                var summaries = new EvraTo.Framework.Inspection.ViewModel.Data.ReportSummaryCollectionViewModel(new NavigationContext("Inspection", "InspectionDetailsDialogView"), "V1", "I1");
+                var seen = -1;
+                summaries.OnRefreshComplete = () => seen = summaries.Count;
+
+                await summaries.RefreshAsync();
+
+                Assert.Equal(1, seen);
+            }
+        }
     }
 }

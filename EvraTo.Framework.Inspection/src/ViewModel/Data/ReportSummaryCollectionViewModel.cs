@@ -52,11 +52,11 @@ namespace EvraTo.Framework.Inspection.ViewModel.Data
                 RemoveIsBusy();
             }
 
-            //Action Specific - Workaround Use Upward Communication ( Event ) can be replaced by Messaging Actions
-            RaiseOnRefreshComplete();
-
             if (result != null && result.Any())
                 this.AddRange(result.Select(summary => new InspectionReportSummaryDetailViewModel(summary, NavigationContext)));
+
+            //Action Specific - Workaround Use Upward Communication ( Event ) can be replaced by Messaging Actions
+            RaiseOnRefreshComplete();
         }
 
         private void RaiseOnRefreshComplete()
