@@ -305,5 +305,24 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal(1, seen);
             }
         }
+
+        [Fact]
+        public async Task APscRiskVesselFilterPickedFromTheDropDownIsSentWithTheQuery()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetInspPSCRiskAnalysis", "[]");
+                Func<int> queries = () => host.Requests.Count(r => r.PathAndQuery.Contains("/GetInspPSCRiskAnalysis?"));
+                var analysis = EvraTo.Framework.Inspection.ViewModel.Start.Analysis.PSCRiskAnalysisViewModel.Create();
+                analysis.HookContext(new NavigationContext("Inspection", "PSCRiskAnalysisView"));
+                analysis.RefreshAsync(null);
+                await ModuleHost.Until(() => queries() == 1 && !analysis.IsBusy);
+
+                analysis.RefreshMyFavCommand.Execute(null);
+                await ModuleHost.Until(() => queries() == 2 && !analysis.IsBusy);
+
+                Assert.Contains("fltType=F", host.Requests.Last(r => r.PathAndQuery.Contains("/GetInspPSCRiskAnalysis?")).PathAndQuery);
+            }
+        }
     }
 }

@@ -395,6 +395,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Analysis
         {
             this.Title = AllVesselsLabel;
             _filterSelected = AnalysisVesFilters.AllFleet;
+            this._fltType = null;
             this.RefreshDshBoard();
         }
 
@@ -402,6 +403,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Analysis
         {
             this.Title = MyVesselsLabel;
             _filterSelected = AnalysisVesFilters.MyVessels;
+            this._fltType = EnumsHelper.GetKeyValue(AnalysisFltTypes.Responsibilities);
             this.RefreshDshBoard();
         }
 
@@ -409,6 +411,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Analysis
         {
             this.Title = MyFavouritesLabel;
             _filterSelected = AnalysisVesFilters.MyFavourites;
+            this._fltType = EnumsHelper.GetKeyValue(AnalysisFltTypes.Favourites);
             this.RefreshDshBoard();
         }
 
@@ -419,6 +422,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Analysis
         {
             this.Title = MyOfficesLabel;
             _filterSelected = AnalysisVesFilters.OfflineVessels;
+            this._fltType = EnumsHelper.GetKeyValue(AnalysisFltTypes.Offices);
             this.RefreshDshBoard();
         }
 

@@ -373,24 +373,28 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Analysis
         {
             Title = AllVesselsLabel;
             _filterSelected = AnalysisVesFilters.All;
+            _fltType = null;
             RefreshDshBoard();
         }
         private void RefreshDshBoardMyRespVess()
         {
             Title = MyVesselsLabel;
             _filterSelected = AnalysisVesFilters.Responsible;
+            _fltType = EnumsHelper.GetKeyValue(AnalysisFltTypes.Responsibilities);
             RefreshDshBoard();
         }
         private void RefreshDshBoardMyFavVess()
         {
             Title = MyFavouritesLabel;
             _filterSelected = AnalysisVesFilters.Favourites;
+            _fltType = EnumsHelper.GetKeyValue(AnalysisFltTypes.Favourites);
             RefreshDshBoard();
         }
         private void RefreshDshBoardMyOffVess()
         {
             Title = MyOfficesLabel;
             _filterSelected = AnalysisVesFilters.Offices;
+            _fltType = EnumsHelper.GetKeyValue(AnalysisFltTypes.Offices);
             RefreshDshBoard();
         }
 
