@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Reporting;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
@@ -130,6 +131,26 @@ namespace EvraTo.Tests.Modules
                 await ModuleHost.Until(() => form.GroupList != null);
 
                 Assert.Equal(new[] { "Fleet", "Tankers" }, form.GroupList.Select(g => g.Description));
+            }
+        }
+
+        [Fact]
+        public async Task EditingAParameterSelectsTheReportFileParameterOfTheSameName()
+        {
+            using (new ModuleHost())
+            {
+                var dialog = new AddEditReportParameterViewModel();
+                dialog.HookContext(new NavigationContext("GeneralMaintenance", "AddEditReportParameterView"));
+                await dialog.OnNavigatedTo(new Dictionary<string, object>
+                {
+                    { "SaveAction", null }, { "Parameters", new List<ReportParameterDetails>() },
+                    { "ReportFileParameters", new List<ReportFileParameters> { new ReportFileParameters { ParameterName = "@VesselId" } } },
+                    { "SharedObject", new ReportParameterDetails { ParameterName = "@vesselid", TempParameterId = "P1" } },
+                    { "FetchImplementationList", new List<ReportFetchFilterImplementation>() }, { "FilterImplementationList", new List<ReportFetchFilterImplementation>() },
+                    { "ControlNameList", new List<ReportStandardControl>() }, { "ParameterTypeList", new List<ReportParameterTypeDetails>() },
+                });
+
+                Assert.Equal("@VesselId", dialog.ParameterDetails.SelectedFileParameter?.ParameterName);
             }
         }
     }

@@ -234,19 +234,19 @@ namespace EvraTo.Framework.GeneralMaintenance.ViewModel.ReportMaintainerViewMode
                     ParameterTypeList = parameterDictionary["ParameterTypeList"] as List<ReportParameterTypeDetails>;
                 }
 
+                //Adding Path and other parameter values
+                if (reportFileParameters != null && reportFileParameters.Any())
+                {
+                    // File parameters arrive only in the dictionary and are appended to the list
+                    // created in Initialise, before InitiailiseParameter selects one from it.
+                    ReportFileParameters.AddRange(reportFileParameters);
+                }
+
                 // The detail view model is built only once, so a later Refresh does not replace
                 // the user's edits.
                 if (ParameterDetails == null)
                 {
                     InitiailiseParameter(parameterDetails);
-                }
-
-                //Adding Path and other parameter values
-                if (reportFileParameters != null && reportFileParameters.Any())
-                {
-                    // File parameters arrive only in the dictionary and are appended to the list
-                    // created in Initialise.
-                    ReportFileParameters.AddRange(reportFileParameters);
                 }
             }
         }
