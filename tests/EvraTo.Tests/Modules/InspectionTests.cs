@@ -273,5 +273,56 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal("Error: Unmapping Requisition failed", host.Dialogs.Alerts.Last());
             }
         }
+
+        [Fact]
+        public async Task ARatingRefreshRaisesCompletionAfterItsQuestionsAreAdded()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetRatingQuestionList", "[{\"QuestionId\":\"Q1\"},{\"QuestionId\":\"Q2\"}]");
+                var questions = new EvraTo.Framework.Inspection.ViewModel.Data.RatingQuestionCollectionViewModel(new NavigationContext("Inspection", "InspectionDetailsDialogView"), "V1", "R1");
+                var seen = -1;
+                questions.OnRefreshComplete = () => seen = questions.Count;
+
+                await questions.RefreshAsync();
+
+                Assert.Equal(2, seen);
+            }
+        }
+
+        [Fact]
+        public async Task AReportSummaryRefreshRaisesCompletionAfterItsSummariesAreAdded()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetReportSummaryList", "[{\"Header\":\"Hull\"}]");
+                var summaries = new EvraTo.Framework.Inspection.ViewModel.Data.ReportSummaryCollectionViewModel(new NavigationContext("Inspection", "InspectionDetailsDialogView"), "V1", "I1");
+                var seen = -1;
+                summaries.OnRefreshComplete = () => seen = summaries.Count;
+
+                await summaries.RefreshAsync();
+
+                Assert.Equal(1, seen);
+            }
+        }
+
+        [Fact]
+        public async Task APscRiskVesselFilterPickedFromTheDropDownIsSentWithTheQuery()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetInspPSCRiskAnalysis", "[]");
+                Func<int> queries = () => host.Requests.Count(r => r.PathAndQuery.Contains("/GetInspPSCRiskAnalysis?"));
+                var analysis = EvraTo.Framework.Inspection.ViewModel.Start.Analysis.PSCRiskAnalysisViewModel.Create();
+                analysis.HookContext(new NavigationContext("Inspection", "PSCRiskAnalysisView"));
+                analysis.RefreshAsync(null);
+                await ModuleHost.Until(() => queries() == 1 && !analysis.IsBusy);
+
+                analysis.RefreshMyFavCommand.Execute(null);
+                await ModuleHost.Until(() => queries() == 2 && !analysis.IsBusy);
+
+                Assert.Contains("fltType=F", host.Requests.Last(r => r.PathAndQuery.Contains("/GetInspPSCRiskAnalysis?")).PathAndQuery);
+            }
+        }
     }
 }
