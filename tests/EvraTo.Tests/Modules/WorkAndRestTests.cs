@@ -440,5 +440,30 @@ namespace EvraTo.Tests.Modules
                 Assert.EndsWith("Drills imported successfully.", host.Dialogs.Alerts.Single());
             }
         }
+
+        [Fact]
+        public async Task ACrewEditTheServiceDoesNotSaveIsReportedAndTheScreenStaysOpenWithTheEdits()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetCrewMemberForEdit", "{\"CrewId\":\"C1\",\"FirstName\":\"Ann\",\"Surname\":\"Lee\",\"DateOfBirth\":\"1990-04-12T00:00:00\",\"RnkId\":\"R1\",\"DepId\":\"D1\",\"NatId\":\"N1\","
+                    + "\"StartDate\":\"2026-01-05T00:00:00\",\"EndDate\":\"2026-07-05T00:00:00\"}");
+                var context = new NavigationContext("WorkAndRest", "EditCrewDialogView");
+                var edit = new EditCrewViewModel();
+                edit.HookContext(context);
+                await edit.OnNavigatedTo("C1");
+                await ModuleHost.Until(() => edit.CrewDetails != null);
+
+                edit.CrewDetails.Surname = "Lee-Park";
+                edit.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => host.Dialogs.Alerts.Any());
+
+                Assert.EndsWith("The crew details updation failed.", host.Dialogs.Alerts.Single());
+                Assert.False(context.IsClosed);
+                Assert.Equal("Lee-Park", edit.CrewDetails.Surname);
+                Assert.True(edit.SaveCommand.CanExecute(null));
+            }
+        }
+
     }
 }

@@ -199,9 +199,8 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
                     }
                     else
                     {
-                        // The screen closes on failure too, discarding the unsaved edits.
+                        // The screen stays open on failure, keeping the unsaved edits for another try.
                         VMService.DialogService.AlertOnUI(MessageType.Error, "The crew details updation failed.");
-                        CloseAfterSave();
                     }
                 }
             }
