@@ -465,5 +465,25 @@ namespace EvraTo.Tests.Modules
             }
         }
 
+        [Fact]
+        public async Task AnActiveCrewMemberWithoutASignOffDateOpensWithTheirSignOnDateInTheFilter()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetCrewMonthHistory", "{}");
+                var crew = new WorkAndRestCrewViewModel();
+                crew.HookContext(new NavigationContext("WorkAndRest", "WorkAndRestCrewView"));
+                await crew.OnNavigatedTo(new Dictionary<string, object>
+                {
+                    { "CrewDetails", new VesselCrewMember { CrewId = "C1", WrkId = "W1", FirstName = "Ann", Surname = "Lee", IsActive = true, StartDate = new DateTime(2026, 1, 5) } },
+                    { "SelectedVessel", new ManagementVesselDetail { VesselId = "V1", VesselName = "Aurora" } }
+                });
+                await ModuleHost.Until(() => crew.IsSelfAppraisalVisible);
+
+                Assert.True(crew.IsSelfAppraisalVisible);
+                Assert.Equal(new DateTime(2026, 1, 5), crew.WorkAndRestFilterView.CrewSignOnDate);
+                Assert.Null(crew.WorkAndRestFilterView.CrewSignOffDate);
+            }
+        }
     }
 }

@@ -89,8 +89,8 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestCrew
             }
 
             // The ashore branch relies on CrewDetails and _selectedVessel having been supplied.
-            // CrewName, the StartDate and EndDate values and _selectedVessel.VesselId are read
-            // without a null check.
+            // CrewName, the StartDate value and _selectedVessel.VesselId are read without a null
+            // check; an active crew member without a sign-off date leaves that date empty.
             if (!IsVesselView && parameters != null)
             {
                 VesselName = _selectedVessel?.VesselName;
@@ -140,7 +140,7 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestCrew
                     WorkAndRestFilterView.VesselId = _selectedVessel.VesselId;
                     WorkAndRestFilterView.WrkId = CrewDetails.WrkId;
                     WorkAndRestFilterView.CrewSignOnDate = CrewDetails.StartDate.Value.Date;
-                    WorkAndRestFilterView.CrewSignOffDate = CrewDetails.EndDate.Value.Date;
+                    WorkAndRestFilterView.CrewSignOffDate = CrewDetails.EndDate?.Date;
 
                     // if sent from another page then select the record
                     if (parameters.ContainsKey("wktDat") && parameters["wktDat"] != null && WorkAndRestDetailsList != null && WorkAndRestDetailsList.Any())
@@ -228,7 +228,7 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestCrew
                         WorkAndRestFilterView.VesselName = VesselName;
                         WorkAndRestFilterView.VesselId = _selectedVessel.VesselId;
                         WorkAndRestFilterView.CrewSignOnDate = CrewDetails.StartDate.Value.Date;
-                        WorkAndRestFilterView.CrewSignOffDate = CrewDetails.EndDate.Value.Date;
+                        WorkAndRestFilterView.CrewSignOffDate = CrewDetails.EndDate?.Date;
                     }
                 }
             }
