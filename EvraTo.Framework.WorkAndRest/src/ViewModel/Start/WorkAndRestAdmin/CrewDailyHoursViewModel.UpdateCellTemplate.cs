@@ -14,9 +14,8 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
         /// </summary>
         private WorkAndRestHourState UpdateCellTemplate(WorkAndRestHourState currentCellState, bool isError)
         {
-            // Fallback for any state not listed in the active switch. For example,
-            // OverTimeMedicalTimeFirst in thirty-minute mode, or Work in mixed mode, are not
-            // listed there, so they become plain Rest with no error variant.
+            // Fallback for any state not listed in the active switch. Every cell state has a case
+            // in each mode, so only other states become plain Rest with no error variant.
             WorkAndRestHourState state = WorkAndRestHourState.Rest;
             if (IsThirtyMinutes)
             {
@@ -51,6 +50,10 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
                     case WorkAndRestHourState.MedicalTimeSecondHalfError:
                     case WorkAndRestHourState.MedicalTimeMixedSecondError:
                     case WorkAndRestHourState.MedicalTimeMixedFirstError:
+                    case WorkAndRestHourState.OverTimeMedicalTimeFirst:
+                    case WorkAndRestHourState.OverTimeMedicalTimeSecond:
+                    case WorkAndRestHourState.OverTimeMedicalTimeFirstError:
+                    case WorkAndRestHourState.OverTimeMedicalTimeSecondError:
                         // Work is set without looking at isError, so a cell that reaches Work
                         // never carries the error flag. Mixed states listed here also end the
                         // cycle in thirty-minute mode, so this mode never moves one mixed half to
@@ -199,9 +202,14 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
                     case WorkAndRestHourState.Work:
                     case WorkAndRestHourState.RestMixedSecond:
                     case WorkAndRestHourState.RestMixedSecondError:
+                    case WorkAndRestHourState.MedicalTimeMixedSecond:
+                    case WorkAndRestHourState.MedicalTimeMixedSecondError:
+                    case WorkAndRestHourState.OverTimeMedicalTimeSecond:
+                    case WorkAndRestHourState.OverTimeMedicalTimeSecondError:
                         // The activity priority is the same as in the other modes: drill, then
-                        // overtime, then medical, then rest. RestMixedSecond is grouped with Work,
-                        // so a mixed cell carried over from mixed mode returns to a full hour.
+                        // overtime, then medical, then rest. The second mixed states are grouped
+                        // with Work, so a mixed cell carried over from mixed mode returns to a full
+                        // hour.
                         state = IsDrillTime ? (isError ? WorkAndRestHourState.DrillError : WorkAndRestHourState.Drill) : IsOverTime ? (isError ? WorkAndRestHourState.OverTimeError : WorkAndRestHourState.OverTime) : IsMedicalTime ? (isError ? WorkAndRestHourState.MedicalTimeError : WorkAndRestHourState.MedicalTime) : (isError ? WorkAndRestHourState.RestError : WorkAndRestHourState.Rest);
                         break;
                     case WorkAndRestHourState.RestSecondHalf:
@@ -238,8 +246,8 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
                         break;
                     case WorkAndRestHourState.OverTimeMedicalTimeFirst:
                     case WorkAndRestHourState.OverTimeMedicalTimeFirstError:
-                        // OverTimeMedicalTimeSecond is not listed in this switch, so its next
-                        // click falls back to plain Rest.
+                        // OverTimeMedicalTimeSecond is grouped with Work above, so its next click
+                        // gives a full hour.
                         state = isError ? WorkAndRestHourState.OverTimeMedicalTimeSecondError : WorkAndRestHourState.OverTimeMedicalTimeSecond;
                         break;
                     case WorkAndRestHourState.Rest:

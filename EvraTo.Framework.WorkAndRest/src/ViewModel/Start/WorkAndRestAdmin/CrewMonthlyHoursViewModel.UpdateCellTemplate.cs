@@ -9,11 +9,9 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
         /// <summary>区間時刻セルのテンプレート参照更新（ドリル/残業/医療/選択反映）</summary>
         private WorkAndRestHourState UpdateCellTemplate(WorkAndRestHourState currentCellState, bool isError)
         {
-            // Any state not listed in the active mode's switch leaves this value unchanged, so it
-            // returns plain WorkCell regardless of isError or the Drill, Overtime and Medical
-            // flags. For example, MedicalFirstOvertimeSecondCell and
-            // OvertimeFirstMedicalSecondCell are not listed in thirty-minute mode; there those
-            // cells fall back to WorkCell.
+            // Every cell state has a case in each mode's switch. Any other state leaves this value
+            // unchanged, so it returns plain WorkCell regardless of isError or the Drill, Overtime
+            // and Medical flags.
             var retval = WorkAndRestHourState.WorkCell;
             // Thirty-minute mode is checked before mixed-hours mode, so when both flags are set,
             // the thirty-minute sequence wins. Each mode's switch treats an Error state and its
@@ -61,6 +59,10 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
                     case WorkAndRestHourState.ErrorMedicalSecondHalfCell:
                     case WorkAndRestHourState.ErrorMedicalFirstWorkSecondCell:
                     case WorkAndRestHourState.ErrorWorkFirstMedicalSecondCell:
+                    case WorkAndRestHourState.OvertimeFirstMedicalSecondCell:
+                    case WorkAndRestHourState.MedicalFirstOvertimeSecondCell:
+                    case WorkAndRestHourState.ErrorOvertimeFirstMedicalSecondCell:
+                    case WorkAndRestHourState.ErrorMedicalFirstOvertimeSecondCell:
                         retval = WorkAndRestHourState.RestCell;
                         break;
 
@@ -290,6 +292,8 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
                     case WorkAndRestHourState.ErrorOvertimeFirstWorkSecondCell:
                     case WorkAndRestHourState.MedicalFirstOvertimeSecondCell:
                     case WorkAndRestHourState.ErrorMedicalFirstOvertimeSecondCell:
+                    case WorkAndRestHourState.MedicalFirstWorkSecondCell:
+                    case WorkAndRestHourState.ErrorMedicalFirstWorkSecondCell:
                         retval = IsDrillTime
                             ? (isError ? WorkAndRestHourState.ErrorDrillCell : WorkAndRestHourState.DrillCell)
                             : (IsOverTime
@@ -329,8 +333,8 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
                     case WorkAndRestHourState.ErrorWorkFirstOvertimeSecondCell:
                         retval = isError ? WorkAndRestHourState.ErrorOvertimeFirstWorkSecondCell : WorkAndRestHourState.OvertimeFirstWorkSecondCell;
                         break;
-                    // The medical split swaps sides the same way. MedicalFirstWorkSecond is not
-                    // listed in this mode, so the next click gives WorkCell through the default.
+                    // The medical split swaps sides the same way. MedicalFirstWorkSecond is grouped
+                    // with rest above, so the next click gives a full cell.
                     case WorkAndRestHourState.WorkFirstMedicalSecondCell:
                     case WorkAndRestHourState.ErrorWorkFirstMedicalSecondCell:
                         retval = isError ? WorkAndRestHourState.ErrorMedicalFirstWorkSecondCell : WorkAndRestHourState.MedicalFirstWorkSecondCell;

@@ -60,6 +60,8 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestCrew
                     case WorkAndRestHourState.ViolationMedicalTimeHourMixed:
                     case WorkAndRestHourState.EditedOverTimeMedicalTimeHourMixed:
                     case WorkAndRestHourState.EditedViolationOverTimeMedicalTimeHourMixed:
+                    case WorkAndRestHourState.OverTimeMedicalTimeHourMixed:
+                    case WorkAndRestHourState.ViolationOverTimeMedicalTimeHourMixed:
                         newCellState = WorkAndRestHourState.RestPeriod;
 
                         break;
@@ -285,9 +287,9 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestCrew
 
                     case WorkAndRestHourState.OverTimeMedicalTimeHourMixed:
                     case WorkAndRestHourState.ViolationOverTimeMedicalTimeHourMixed:
-                        // OverTimeMedicalTimeHourMixed is handled in this mode and in mixed mode.
-                        // In the half-hour mode it matches no case and falls back to Active. Its
-                        // Edited forms enter this cycle at the same point as RestPeriod.
+                        // In the half-hour mode OverTimeMedicalTimeHourMixed drops back to
+                        // RestPeriod. Its Edited forms enter this cycle at the same point as
+                        // RestPeriod.
                         newCellState = isError ? WorkAndRestHourState.EditedViolationOverTimeMedicalTimeHourMixed : WorkAndRestHourState.EditedOverTimeMedicalTimeHourMixed;
 
                         break;
