@@ -437,5 +437,24 @@ namespace EvraTo.Tests.Modules
                 Assert.True((bool)JObject.Parse(host.BodyOf("SaveCrewAllotmentDetails"))["IsPriorityReorder"]);
             }
         }
+
+        [Fact]
+        public async Task APayrollWhoseTrackerHasNoCompletedStepYetStillOffersItsActions()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetUserMenu", "[]")
+                    .Answer("GetPayrollYearsById", "[2026]")
+                    .Answer("GetPayrollPeriodHeader", "[{\"PayId\":\"P1\",\"PalIdStatus\":\"GLAS00000010\"}]")
+                    .Answer("GetPayrollTracker_MV", "[{\"PalIdStatus\":\"GLAS00000010\",\"IsCompleted\":false}]");
+                var context = new NavigationContext("GrossPayroll", "PayrollStartView_NS");
+                var payroll = new EvraTo.Framework.GrossPayroll.Cyvofen.ViewModel.Payroll.PayrollItemViewModel_NS(context);
+
+                payroll.Refresh(new ClientSetUpResponseViewModel(new ClientSetUpResponse { ClientIdentifier = "CL1" }, context));
+                await ModuleHost.Until(() => payroll.Actions != null);
+
+                Assert.NotNull(payroll.Actions);
+            }
+        }
     }
 }

@@ -349,9 +349,9 @@ namespace EvraTo.Framework.GrossPayroll.Cyvofen.ViewModel.Payroll
                     //Sort
                     PayrollProcessTrackerList = new SpecialisedObservableCollection<PayrollTrackerDetailWrapperViewModel>();
                     PayrollProcessTrackerList.AddRange(trackerList.OrderBy(x => x.SortOrderNumber));
-                    // The newest completed step in display order becomes the period's status. This
-                    // throws if no row is Complete, because Last() has no default.
-                    string statusId = PayrollProcessTrackerList.ToList().Where(x => x.TrackerStatus == CustomTrackerStatus.Complete).Last().PalIdStatus;
+                    // The newest completed step in display order becomes the period's status. With
+                    // no row Complete there is none, and the period keeps its status.
+                    string statusId = PayrollProcessTrackerList.ToList().Where(x => x.TrackerStatus == CustomTrackerStatus.Complete).LastOrDefault()?.PalIdStatus;
                     if (statusId != null && _payPeriodListSelectedItem != null)
                     {
                         // When the tracker agrees with the selected period, only the screen state

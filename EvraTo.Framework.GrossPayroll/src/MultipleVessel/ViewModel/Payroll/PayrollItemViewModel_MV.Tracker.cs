@@ -109,10 +109,9 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
 
 
                     // Each complete stage was ordered by SortOrderNumber just above, so taking the
-                    // last one gives the furthest stage reached. Last() throws if no tracker is
-                    // complete, so the service is expected to return at least one completed stage
-                    // whenever the list is non-empty.
-                    var statusId = PayrollProcessTrackerList.ToList().Where(x => x.TrackerStatus == CustomTrackerStatus.Complete).Last().PalIdStatus;
+                    // last one gives the furthest stage reached. With no stage complete there is
+                    // none, and the status is left as it is.
+                    var statusId = PayrollProcessTrackerList.ToList().Where(x => x.TrackerStatus == CustomTrackerStatus.Complete).LastOrDefault()?.PalIdStatus;
 
                     if (statusId != null)
                     {

@@ -216,10 +216,9 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                     PayrollProcessTrackerList = new SpecialisedObservableCollection<PayrollTrackerDetailWrapperViewModel>();
                     PayrollProcessTrackerList.AddRange(trackerList.OrderBy(x => x.SortOrderNumber));
 
-                    // The current status is the last completed stage in display order. Last()
-                    // throws if no stage is complete, so this expects at least one completed row
-                    // whenever the service returns data.
-                    var statusId = PayrollProcessTrackerList.ToList().Where(x => x.TrackerStatus == CustomTrackerStatus.Complete).Last().PalIdStatus;
+                    // The current status is the last completed stage in display order. With no
+                    // stage complete there is none, and the status is left as it is.
+                    var statusId = PayrollProcessTrackerList.ToList().Where(x => x.TrackerStatus == CustomTrackerStatus.Complete).LastOrDefault()?.PalIdStatus;
 
                     if (statusId != null)
                     {
