@@ -1185,12 +1185,12 @@ namespace EvraTo.Framework.GrossPayroll.Cyvofen.ViewModel.Payroll
             {
                 this.CrewGridList.Clear();
 
-                // Unlike OnSelectedFilterChanged, this reads _localCrewList without a null check.
+                // Before any search the local list is null, and the grid is left empty.
                 switch (filterType)
                 {
                     case EvraTo.Framework.GrossPayroll.ViewModel.Data.Enumerations.PayrollIncludeExcludeType.ActiveInPayroll:
 
-                        if (this._localCrewList.Any(x => x.IsExcluded == false))
+                        if (this._localCrewList?.Any(x => x.IsExcluded == false) == true)
                         {
                             int srNo = 1;
                             // Only PayrollValidationType.All adds rows. Any other validation type
@@ -1217,7 +1217,7 @@ namespace EvraTo.Framework.GrossPayroll.Cyvofen.ViewModel.Payroll
 
                     case EvraTo.Framework.GrossPayroll.ViewModel.Data.Enumerations.PayrollIncludeExcludeType.Excluded:
 
-                        if (this._localCrewList.Any(x => x.IsExcluded == true))
+                        if (this._localCrewList?.Any(x => x.IsExcluded == true) == true)
                         {
                             int srNo = 1;
                             switch (validationFilterType)

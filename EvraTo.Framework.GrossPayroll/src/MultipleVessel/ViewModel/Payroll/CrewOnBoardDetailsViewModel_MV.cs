@@ -1160,7 +1160,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
                 switch (filterType)
                 {
                     case PayrollIncludeExcludeType.ActiveInPayroll:
-                        if (_localCrewList.Any(x => !x.IsExcluded))
+                        if (_localCrewList?.Any(x => !x.IsExcluded) == true)
                         {
                             int srNo = 1;
                             switch (validationFilterType)
@@ -1181,7 +1181,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
                         }
                         break;
                     case PayrollIncludeExcludeType.Excluded:
-                        if (_localCrewList.Any(x => x.IsExcluded))
+                        if (_localCrewList?.Any(x => x.IsExcluded) == true)
                         {
                             int srNo = 1;
                             switch (validationFilterType)
